@@ -581,6 +581,7 @@ public class SingleActivity
                         nNum += GiftManager.MyGiftManager.GetItemNum(n);
                     }
                 }
+                return nNum;
             }
             return 0;
         }
@@ -712,7 +713,7 @@ public class SingleActivity
         if (m_nID != -1 && ActivityConfig.dic.ContainsKey(m_nID)
             && ActivityConfig.dic[m_nID].nType == (int)MobaMessage.LAT_TYPE.LAT_SPECIAL_GIFT)
         {
-            if (ActivityConfig.dic[m_nID].LimitType > Hero.MyHero.Level)
+            if (ActivityConfig.dic[m_nID].LimitNum > Hero.MyHero.Level)
             {
                 //等级不足
                 UIFontEffectManager.AddFontEffect("LevelLow", null);
@@ -1084,8 +1085,8 @@ public class ActivityManager
                 m_GiftActivity.Add(sa);
                 if (sa.VipLevel > 0)
                     VipGiftBuyCount += sa.m_TempValue[0];
-                if (m_bGiftShine == false &&
-                    ActivityConfig.dic[sa.m_nID].nTimeType != -1)//表示限时
+                if (bShine == false &&
+                    ActivityConfig.dic[sa.m_nID].nTimeType == 1)//表示限时
                 {
                     TimeSpan dis = LocalTimeAdjustment.Localtimeadjustment.Now - (DateTime)sa.m_BeginTime;
                     if (dis.TotalDays < 1)
@@ -1294,8 +1295,7 @@ public class ActivityManager
 
     /// <summary>
     /// Maps an AssistUIType value to a screen. Most values go through AssistGoTo, a few open frames
-    /// directly, and values that match no case do nothing. The literal 16 is also routed to
-    /// RefreshEQ.
+    /// directly, and values that match no case do nothing. (AssistUI_RefreshEQ is 16.)
     /// </summary>
     private void ShowActivityUI(int refrenceUI)
     {
@@ -1338,9 +1338,6 @@ public class ActivityManager
                 break;
             case (int)AssistUIType.AssistUI_Mall:
                 AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_Mall, ID_FRAME.ID_NONE);
-                break;
-            case 16:
-                AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_RefreshEQ, ID_FRAME.ID_NONE);
                 break;
             case (int)AssistUIType.AssistUI_DemonSquare:
                 AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_DemonSquare, ID_FRAME.ID_NONE);

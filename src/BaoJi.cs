@@ -331,11 +331,11 @@ public class SquareLine : TargetsFindLogic
 					continue;
 
 				Vector3 target = colliders[i].collider.gameObject.transform.position;
-				Vector3 direToTarget = ( target - position).normalized;
+				Vector3 direToTarget = ( target - position);
 				float dist = direToTarget.sqrMagnitude; //求得差值向量的模长平方
 
-				// Both vectors are unit length, so dot is the cosine to the target, and a negative
-				// value (behind the facing) is rejected below.
+				// The facing is unit length, so dot is the distance along it, and a negative value
+				// (behind the facing) is rejected below.
 				dot =  Vector3.Dot(directionToTarget, direToTarget);//点积
 				fDot = dot * dot;
 				//判断是否大于  第一个满足y=kx，表示在直线上  后一个表示满足最长距离<=nDist

@@ -77,7 +77,7 @@ public class GuildCombatFrame : IFrame
             GuildManager.Instance.recoverWinCount = 10;
         }
        int times=(int)SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_GuildCombat_ClearCombatCount,GuildManager.Instance.recoverWinCount-1);
-       MessageBox.Show("tip", "ClearCombatLostRecord", new string[] { times.ToString() }, null, OnOkBlack, null);
+       MessageBox.Show("tip", "ClearCombatLostRecord", new string[] { times.ToString() }, null, OnOkBlack, null, true);
     }
 
     private void OnOkBlack(params object[] args)
@@ -206,6 +206,7 @@ public class GuildCombatFrame : IFrame
                 // 260 below the template.
                 item.transform.localPosition = new Vector3(m_UIGuildCombatInfo.transform.localPosition.x, m_UIGuildCombatInfo.transform.localPosition.y - i * 65, m_UIGuildCombatInfo.transform.localPosition.z);
                 item.info = GuildManager.Instance.m_GuildPKList[GuildManager.Instance.m_GuildPKList.Count - 1 - i];
+                item.Refresh();
                 item.gameObject.SetActive(true);
                 list.Add(item);
             }

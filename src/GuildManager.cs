@@ -40,9 +40,9 @@ public class GuildManager
 
     /// <summary>
     /// Null while the player has no guild, and set back to null when the player leaves. A
-    /// CreateGuild, JoinGuild or SeachIDGuild reply replaces it with a new object, and this
-    /// includes the search-by-ID reply, so after a search GuildInfo holds the searched guild's
-    /// data. Several event cases dereference it without a null check (purpose refresh, sign-in,
+    /// CreateGuild, JoinGuild or SeachIDGuild reply replaces it with a new object; a search-by-ID
+    /// reply made for the search frame (IsSearchGuild) puts the player's own back afterwards.
+    /// Several event cases dereference it without a null check (purpose refresh, sign-in,
     /// active points, gold, gifts), so those events require a guild to be loaded first.
     /// </summary>
     public Lite.Manager.GuildInfo GuildInfo;
@@ -1202,8 +1202,8 @@ public class GuildManager
                         break;
                     case GuildEventEnum.MakeOver:
                         // MakeOver: args[2] is the new chairman's name. args[1] is the member who
-                        // gets duty 2. args[3], taken from NEWROLEID in the reply, is also used as
-                        // a member key and gets duty 0.
+                        // gets duty 2. args[3], taken from NEWROLEID in the reply, is a role ID;
+                        // the member with that role ID gets duty 0.
                         if (GuildInfo != null)
                         {
                             GuildInfo.m_guildChairman = args.args[2].ToString();
@@ -1212,9 +1212,9 @@ public class GuildManager
                         {
                             dic_GuildMemberList[(long)args.args[1]].m_duty = 2;
                         }
-                        if (dic_GuildMemberList.ContainsKey((long)args.args[3]))
+                        foreach (GuildMemberInfo oldChairman in dic_GuildMemberList.Values)
                         {
-                            dic_GuildMemberList[(long)args.args[3]].m_duty = 0;
+                            if (oldChairman.m_roleID == (long)args.args[3]) oldChairman.m_duty = 0;
                         }
                         //刷新列表
                         //成功
@@ -1226,7 +1226,7 @@ public class GuildManager
                 GuildMemberListFrame.Instance.Init(dic_GuildMemberList);
                 break;
             case GameETypes.Refresh_Search_Guild_Frame:
-                SearchGuildFrame.Instance.Refresh(GuildInfo);
+                SearchGuildFrame.Instance.Refresh((Lite.Manager.GuildInfo)args.args[0]);
                 break;
             case GameETypes.Refresh_Guild_Purpose:
                 if (GuildInfo != null)
@@ -1997,6 +1997,8 @@ public class GuildManager
                     // A new GuildInfo is built for all three replies. Numbers are parsed from
                     // their string form, so any numeric boxed type is accepted. A missing key
                     // throws KeyNotFoundException.
+                    Lite.Manager.GuildInfo ownGuild = GuildInfo;
+                    int ownDonateTime = Hero.MyHero.RoleLoginData.guildDonateTime;
                     GuildInfo = new Lite.Manager.GuildInfo();
                     GuildInfo.m_guildID = int.Parse((((Dictionary<byte, object>)operationResponse.Parameters)[Basic.GUILD_ID]).ToString());
                     GuildInfo.m_guildName = (((Dictionary<byte, object>)operationResponse.Parameters)[Basic.GUILD_NAME]).ToString();
@@ -2019,20 +2021,24 @@ public class GuildManager
                     Instance.GuildActiveGiftIsReceive = int.Parse((((Dictionary<byte, object>)operationResponse.Parameters)[Guild.DAYGIFT]).ToString());
                     Instance.ActiveGiftID = int.Parse((((Dictionary<byte, object>)operationResponse.Parameters)[Guild.DAYGIFTID]).ToString());
                     Hero.MyHero.RoleLoginData.guildDonateTime = int.Parse((((Dictionary<byte, object>)operationResponse.Parameters)[Guild.DONATION_COUNT]).ToString());
-                    // A search reply consumes IsSearchGuild and only refreshes the search frame.
+                    // A search reply consumes IsSearchGuild and only refreshes the search frame with
+                    // the guild found, keeping the player's own guild and donation count.
                     // Create and join replies start loading members and skills instead.
                     if (IsSearchGuild)
                     {
                         IsSearchGuild = false;
-                        Game.Instance.AddNewEvent(GameETypes.Refresh_Search_Guild_Frame);
+                        Game.Instance.AddNewEvent(GameETypes.Refresh_Search_Guild_Frame, new object[] { GuildInfo });
+                        GuildInfo = ownGuild;
+                        Hero.MyHero.RoleLoginData.guildDonateTime = ownDonateTime;
+                        break;
                     }
                     else
                     {
                         object[] args = { GuildInfo.m_guildID, GuildInfo.m_guildName };
                         Game.Instance.AddNewEvent(GameETypes.Get_GuildMemberList, args);
                     }
-                    // Queued for every one of the three reply types. Only the join type posts a
-                    // chat line when the event is handled.
+                    // Queued for the three reply types (not for a search-frame reply). Only the
+                    // join type posts a chat line when the event is handled.
                     object[] guildargs = { typeINFO, GuildInfo.m_guildName, null };
                     Game.Instance.AddNewEvent(GameETypes.Guild_Message, guildargs);
                     break;

@@ -4,7 +4,7 @@
  * the fixed item array for the current page and then recomputes the page label through SetPageNum.
  * The previous and next buttons move PageNum within range and call RefreshItems again. PageNum is
  * kept in a field and is not reset when the frame is shown again, so reopening returns to the same
- * page. Clicking an item only clears every item's highlight background.
+ * page. Clicking an item highlights it alone.
  */
 using UnityEngine;
 
@@ -77,8 +77,7 @@ public class GuildMonsterRankFrame : IFrame
         base.OnLoad();
         foreach (UIGuildMonsterInfoItem it in m_UIGuildMonsterInfoItem)
         {
-            // Each item reports its index on click, but the handler ignores the index and only
-            // clears the highlights.
+            // Each item reports its index on click; the handler highlights only that item.
             it.OnClickItem += OnClickItem;
         }
     }
@@ -89,6 +88,7 @@ public class GuildMonsterRankFrame : IFrame
     void OnClickItem(int index)
     {
         SetItemSelectState();
+        m_UIGuildMonsterInfoItem[index].spr_Bk.gameObject.SetActive(true);
     }
     /// <summary>
     /// 重置选中状态

@@ -77,11 +77,11 @@ public class GuildSkillFrame : IFrame
         // confirmation; the cost checks run in the callbacks passed to the message box, not here.
         if (tempguildskill.m_bOpened)//升级技能
         {
-            MessageBox.Show("tip", "IsLearnGuildSkill", null, null, LearnSkillCallBack);
+            MessageBox.Show("tip", "IsLearnGuildSkill", null, null, LearnSkillCallBack, null, true);
         }
         else//开启技能
         {
-            MessageBox.Show("tip", "IsOpenGuildSkill", null, null, OpenSkillCallBack);
+            MessageBox.Show("tip", "IsOpenGuildSkill", null, null, OpenSkillCallBack, null, true);
         }
 
 
@@ -207,8 +207,8 @@ public class GuildSkillFrame : IFrame
         // There are three coefficients per cost type, so the coefficients for index i start at
         // CostNum[3i].
         int _index = m_nIndex * 3;
-        // Returns 0 once the next level, Level + 1, is not below MaxLv.
-        if (tempguildskill.Level + 1 < tempguildskill.MaxLv)
+        // Returns 0 once the next level, Level + 1, is above MaxLv.
+        if (tempguildskill.Level + 1 <= tempguildskill.MaxLv)
         {
             // Cost is a·n² + b·n + c with n = Level + 1. For index 1 with CostNum[3..5] = {2, 3,
             // 4} and Level 2, n = 3 gives 2·9 + 3·3 + 4 = 31.

@@ -187,7 +187,7 @@ public class GuildStoreFrame : IFrame
             int gemCost = 10 + (GuildStoreManage.Instance.RefreshCount) * 2;
 
             string[] args = { gemCost.ToString() };
-            MessageBox.Show("RefreshGuildStoreItemTitle", "RefreshGuildStoreItemTip", args, null, onRefreshGuildStore, null);
+            MessageBox.Show("RefreshGuildStoreItemTitle", "RefreshGuildStoreItemTip", args, null, onRefreshGuildStore, null, true);
         };
 
         // Unsubscribed in OnDestroy so the static event stops calling the destroyed frame.
@@ -543,7 +543,7 @@ public class GuildStoreFrame : IFrame
                                          (GuildManager.Instance.GetGuildStoreLevel()+1).ToString(),
                                         SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_GuildStoreItemNum, GuildManager.Instance.GetGuildStoreLevel()).ToString(),
                                         };
-                    MessageBox.Show("ShopUpgrade", "ShopUpgradeTip", args, null, OnClickOkCallBack, null);
+                    MessageBox.Show("ShopUpgrade", "ShopUpgradeTip", args, null, OnClickOkCallBack, null, true);
                 }
             }
             else

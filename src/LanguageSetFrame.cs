@@ -94,9 +94,8 @@ public class LanguageSetFrame : MonoBehaviour
         HoverCheckBox();
     }
     /// <summary>
-    /// Records the key of each checked row in localSetLanguage. A row's first pass here only sets
-    /// its choiceCheck flag, and later passes also save the key under LanguageSet: the first call
-    /// that finds a row checked leaves the pref alone, and the next one writes it.
+    /// Records the key of each checked row in localSetLanguage, saves it under LanguageSet and
+    /// sets the row's choiceCheck flag.
     /// </summary>
     void OnActivate()
     {
@@ -111,10 +110,7 @@ public class LanguageSetFrame : MonoBehaviour
 				if(null!=key)
 				{
 					localSetLanguage=key;
-					if(false!=ele.choiceCheck)
-					{
-						PlayerPrefs.SetString("LanguageSet",localSetLanguage);
-					}
+					PlayerPrefs.SetString("LanguageSet",localSetLanguage);
 					ele.choiceCheck=true;
 				}			
 			}

@@ -319,9 +319,9 @@ public class MainFrame : IFrame
 	{
 		// Picks one of three states from the branch mission manager. Completed missions turn on
 		// the effect in go_Fxs[0] and the red marker; missions in progress, or none, turn that
-		// effect off and show the green marker. In every state the background objects and count
-		// label are hidden, and only the in-progress state writes the count text. go_Fxs must hold
-		// at least one element, because index 0 is read without a length check.
+		// effect off and show the green marker. Only the in-progress state shows its background
+		// and the count label with the count; the others hide them. go_Fxs must hold at least one
+		// element, because index 0 is read without a length check.
 		if (BranchMissionManager.MyManager.m_nCompletedMission > 0)
 		{
 			if (null != go_Fxs[0])
@@ -359,11 +359,11 @@ public class MainFrame : IFrame
 			}
 			if (null != go_ActionDoingBk)
 			{
-				go_ActionDoingBk.SetActive(false);
+				go_ActionDoingBk.SetActive(true);
 			}
 			if (null != lb_ActionDoingNum)
 			{
-				lb_ActionDoingNum.gameObject.SetActive(false);
+				lb_ActionDoingNum.gameObject.SetActive(true);
 			}
 
 			if (null != lb_ActionDoingNum)
@@ -1175,8 +1175,8 @@ public class MainFrame : IFrame
 
 		GiftManager.MyGiftManager.OnRefreshGemGift += UpdateBtn;
 		GambleManager.MyGambleManager.onEnable += UpdateBtn;
-		ActivityManager.MyActivityManager.onRefreshUI -= OnRefreshServiceAction;
-		PeeragesManager.MyPeeragesManager.OnRefresh -= UpdateBtn;
+		ActivityManager.MyActivityManager.onRefreshUI += OnRefreshServiceAction;
+		PeeragesManager.MyPeeragesManager.OnRefresh += UpdateBtn;
 		PayGiftManager.MyPayGiftManager.onUpdatePayGift += UpdateBtn;
 
 		btn_monthcards.onClick += delegate(GameObject go)

@@ -20,7 +20,7 @@ public class SingleMine
     public System.DateTime? PickTime;
     /// <summary>
     /// m_State treats -1 as no owner and the hero's RoleID as the hero's own mine. Init sets this
-    /// to 0.
+    /// back to -1.
     /// </summary>
     public long nPlayerID;
     public string PlayerName = string.Empty;
@@ -150,7 +150,7 @@ public class SingleMine
     /// </summary>
     public void Init()
     {
-        nPlayerID = 0;
+        nPlayerID = -1;
         PlayerName = string.Empty;
         FightPower = 0;
         BeginTime = null;

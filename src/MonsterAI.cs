@@ -130,7 +130,7 @@ public class MonsterAI : AnimateMsgAccepter
 	/// would leave the array.
 	/// </summary>
 	public Vector3[]	m_PatrolPosList;
-	private int			m_PatrolStep;
+	private int			m_PatrolStep = 1;
 	private int			m_NextPatrolPos;
 	private float PatrolCD;
 	private float PatrolRandCD;
@@ -832,10 +832,12 @@ public class MonsterAI : AnimateMsgAccepter
 	
 	/// <summary>
 	/// With the default periods, every update starts after 1 s and repeats every 0.1 s. The methods
-	/// are invoked by name, so renaming any Do*Update method silently stops it.
+	/// are invoked by name, so renaming any Do*Update method silently stops it. Earlier invokes
+	/// are cancelled first: at the first enable both OnEnable and the engine call Start.
 	/// </summary>
 	private void InitInvokeEvent()
 	{
+		CancelInvokeEvent();
 		InvokeRepeating("DoDieUpdate", 1.0f, fDieingTime);
 		InvokeRepeating("DoScaleUpdate", 1.0f, fScaleTime);
 		InvokeRepeating("DoFoceBackUpdate", 1.0f, fFoceBackTime);
@@ -3341,7 +3343,7 @@ public class MonsterAI : AnimateMsgAccepter
 
 		float[] patrol_pos = (float[])(ht[(byte)ParameterCode.patrol_new_pos]);
 		m_PatrolNewPos.x = patrol_pos[0];
-		m_PatrolNewPos.y = m_PosBorn.y;
+		m_PatrolNewPos.y = m_localTrans.position.y;
 		m_PatrolNewPos.z = patrol_pos[1];
 		AgentRunOrMove(false);
 		m_bPatrolArrived = false;

@@ -504,9 +504,8 @@ public class PlatAccountPeer : IPhotonPeerListener
                 }
                 else
                {
-                    // Other cost types send the same eight items but leave the cost as a string,
-                    // so consumers of ReturnSeri may find either an int or a string at index 4.
-                    object[] objArray7 = new object[] { operationResponse.ReturnCode, costType, realgoodNum, perSerailNo, cost, costResult, goodName, costReason };
+                    // Other cost types send the same eight items, the cost converted to int too.
+                    object[] objArray7 = new object[] { operationResponse.ReturnCode, costType, realgoodNum, perSerailNo, string.IsNullOrEmpty(cost) ? 0 : Convert.ToInt32(cost), costResult, goodName, costReason };
                     PlatAccountPeer.Instance.AddNewEvent(AccountPeer_TYPES.AccoutPeer_TYPE_ReturnSeri, objArray7);
                 }
                 return;
@@ -677,7 +676,7 @@ public class PlatAccountPeer : IPhotonPeerListener
 		Debug.Log("AuthByPlatform ..." + Game.Instance.m_Publish + "   " + Game.Instance.p_StrOther + "  " + Game.Instance.Account);
         // For these publish versions the key-1 credential is Elmero_Jeson rather than the
         // password.
-        if (Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_ANDROID || Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_ZB || Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_JB || Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_ZB ||Game.Instance.m_Publish == PUBLISH_VERSION.AIYX_ANDROID 
+        if (Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_ANDROID || Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_ZB || Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_JB || Game.Instance.m_Publish == PUBLISH_VERSION.ELMERO_APP ||Game.Instance.m_Publish == PUBLISH_VERSION.AIYX_ANDROID 
 		|| Game.Instance.m_Publish == PUBLISH_VERSION.CHINAUNICOM_ANDROID||Game.Instance.m_Publish == PUBLISH_VERSION.MMBILLING_ANDROID )
         {
             op.Add((byte)1, Instance.Elmero_Jeson);

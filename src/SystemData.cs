@@ -307,5 +307,15 @@ public enum AssistUIType
     /// 神魔限时活动副本
     /// </summary>
     AssistUI_LimitCopy,
+    // Named by the activity code (ActivityManager.ShowActivityUI, the event calendar); appended
+    // so that the values above keep their places.
+    AssistUI_MutiManPlay,
+    AssistUI_Tort_Hotch,
+    Assistu_WorldBoss,
+    AssistUI_Exchange,
+    AssistUI_Lottery,
+    AssistUI_Treasure,
+    AssistUI_CrazyRankFrame,
+    AssistUIType_Trading,
 };
 #endregion

@@ -99,6 +99,7 @@ public class UIMarquee : MonoBehaviour
         foreach (UIWidget w in ws)
         {
             var c = w.color;
+            c.a = 0f;
             // All widgets fade together over DispearTime; only the last tween created gets the
             // finish callback.
             tc = TweenColor.Begin(w.gameObject, DispearTime, c);
@@ -287,6 +288,7 @@ public class UIMarquee : MonoBehaviour
         foreach (UIWidget w in ws)
         {
             var c = w.color;
+            c.a = 1f;
             TweenColor.Begin(w.gameObject, DispearTime, c);
             w.enabled = true;
         }

@@ -430,7 +430,7 @@ public class WishingTreeFrame : IFrame
 			str += ":" + (nMin < 10 ? "0" + nMin : nMin.ToString());
 			str += ":" + (nSec < 10 ? "0" + nSec : nSec.ToString());
 			
-			lb_time.text = string.Empty;
+			lb_time.text = str;
 		}else
 		{
 			lb_time.gameObject.SetActive(false);

@@ -119,7 +119,7 @@ public class WordExchangeFrame : IFrame
 			{
 				_activityConfig = ActivityConfig.dic[_wordexchangeSingleActivity.m_nID];
 				
-				_lbtitle.text = _activityConfig.namekey;
+				_lbtitle.text = Localization.Localize(_activityConfig.namekey);
 				
 				FreshFrame();
 			}

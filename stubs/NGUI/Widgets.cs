@@ -79,7 +79,9 @@ public class UILabel : UIWidget
     [SerializeField] Vector2 mEffectDistance = Vector2.one;
 
     public string text { get { return mText; } set { value = value ?? ""; if (mText != value) { mText = value; MarkAsChanged(); } } }
-    public UIFont font { get { return mFont; } set { mFont = value; MarkAsChanged(); } }
+    /// <summary>The label's font. The fonts are art the project does not hold: a label that was
+    /// given none draws with the kit's blank default font.</summary>
+    public UIFont font { get { if (mFont == null) mFont = Resources.Load<UIFont>("Fonts/Default"); return mFont; } set { mFont = value; MarkAsChanged(); } }
     /// <summary>Wrapping width in pixels (the label's scale units); 0 means no wrapping.</summary>
     public int lineWidth { get { return mLineWidth; } set { mLineWidth = value; MarkAsChanged(); } }
     public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; MarkAsChanged(); } }

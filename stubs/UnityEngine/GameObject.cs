@@ -75,6 +75,7 @@ namespace UnityEngine
         {
             if (type == typeof(Transform)) return m_Transform;
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.InitDefaults(c);
             Attach(c);
             foreach (object attr in type.GetCustomAttributes(typeof(RequireComponent), true))
             {

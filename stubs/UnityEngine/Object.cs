@@ -135,6 +135,24 @@ namespace UnityEngine
                 || declaring == typeof(MonoBehaviour);
         }
 
+        /// <summary>
+        /// Gives a new component's serialized fields the values the engine's serializer gives:
+        /// an empty array or list, and a new instance of a serializable class, where the field is null.
+        /// </summary>
+        internal static void InitDefaults(Component c)
+        {
+            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            {
+                if (f.DeclaringType.Assembly == typeof(Object).Assembly || f.GetValue(c) != null) continue;
+                Type t = f.FieldType;
+                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(t));
+                else if (t.IsClass && !t.IsAbstract && t != typeof(string) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                    && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+                    f.SetValue(c, Activator.CreateInstance(t));
+            }
+        }
+
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             for (Type t = type; t != null && !IsEngineBookkeeping(t); t = t.BaseType)

@@ -309,6 +309,7 @@ namespace UnityEngine
         public NavMeshPath path { get { var p = new NavMeshPath(); NavMesh.CalculatePath(transform.position, m_Destination, walkableMask, p); return p; } set { } }
         public Vector3 nextPosition { get { return transform.position; } set { } }
         public Vector3 steeringTarget { get { return m_Destination; } }
+        public Vector3 pathEndPosition { get { return m_HasPath ? m_Destination : transform.position; } }
         public float remainingDistance { get { return m_HasPath ? Vector3.Distance(Flat(transform.position), Flat(m_Destination)) : 0f; } }
         public Vector3 velocity { get; set; }
         public Vector3 desiredVelocity { get { return velocity; } }

@@ -366,6 +366,7 @@ namespace UnityEngine
         public GUIStyleState normal = new GUIStyleState();
         public GUIStyleState hover = new GUIStyleState();
         public GUIStyleState active = new GUIStyleState();
+        public static GUIStyle none { get { return new GUIStyle(); } }
     }
     public class GUISkin : Object
     {
@@ -374,6 +375,7 @@ namespace UnityEngine
         public GUIStyle button = new GUIStyle();
         public GUIStyle box = new GUIStyle();
         public GUIStyle textField = new GUIStyle();
+        public GUIStyle textArea = new GUIStyle();
         public GUIStyle window = new GUIStyle();
     }
     public enum ScaleMode { StretchToFill = 0, ScaleAndCrop = 1, ScaleToFit = 2 }
@@ -387,6 +389,7 @@ namespace UnityEngine
         public static bool Button(Rect position, string text) { return false; }
         public static bool Button(Rect position, string text, GUIStyle style) { return false; }
         public static bool Button(Rect position, Texture image) { return false; }
+        public static bool Button(Rect position, Texture image, GUIStyle style) { return false; }
         public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static void Box(Rect position, string text) { }

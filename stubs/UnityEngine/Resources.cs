@@ -88,6 +88,7 @@ namespace UnityEngine
         static Component AddDetached(GameObject go, Type type)
         {
             var c = (Component)Activator.CreateInstance(type, true);
+            Cloner.InitDefaults(c);
             go.Attach(c);
             return c;
         }

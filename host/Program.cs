@@ -1,0 +1,33 @@
+// The start: does the Unity player's part for this project. It builds the first scene's roots
+// (GameStart.Boot), runs the loop, and takes the player's input as typed commands:
+//   open ID_X          open a screen by its ID_FRAME name
+//   click PATH         click an object by its path from a root, e.g. "UI Root/MainFrame/btn_Mail"
+//   type PATH TEXT     type TEXT into the UIInput at PATH
+//   key NAME           press a key for one frame (Escape, Home ...)
+//   wait N             run N frames
+//   print              print what the open screens show (active labels and sprites)
+//   quit
+using System;
+using System.IO;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        bool connect = Array.IndexOf(args, "--offline") < 0;
+        GameStart.Boot(connect);
+        Console.WriteLine("ready");
+        string line;
+        while (!Driver.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string result = GameStart.Command(line.Trim());
+            if (result == null)
+            {
+                break;
+            }
+            Console.WriteLine(result);
+        }
+        return 0;
+    }
+}

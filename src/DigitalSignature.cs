@@ -1,0 +1,13 @@
+/*
+ * The client's signature rows (id -> signature) that PlatAccountPeer.SendDigitalSignature hashes.
+ * The project does not hold the signature table: dic stays empty.
+ */
+using System.Collections.Generic;
+
+public class DigitalSignature
+{
+    public int id;
+    public string signature = string.Empty;
+
+    public static Dictionary<int, DigitalSignature> dic = new Dictionary<int, DigitalSignature>();
+}

@@ -1,0 +1,109 @@
+/*
+ * The guild list screen: one row per guild of the page (name, level, members, chairman) and the
+ * page number. Previous / Next ask GuildManager for that page as a page click, so the reply only
+ * redraws this screen (ShowItem); past the last page GuildManager steps PageNum back.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GuildListFrame : IFrame
+{
+    public static GuildListFrame Instance;
+
+    public UIEventListener btn_Close;
+    public UIEventListener btn_Previous;
+    public UIEventListener btn_Next;
+    public UILabel lab_PageNum;
+    public UILabel[] lab_Guilds;
+
+    /// <summary>The page shown, from 0.</summary>
+    public int PageNum = 0;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void Start()
+    {
+        btn_Close.onClick += delegate { OnClose(); };
+        btn_Previous.onClick += OnClickBtnPrevious;
+        btn_Next.onClick += OnClickBtnNext;
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
+        {
+            OnClose();
+        }
+    }
+
+    void OnClose()
+    {
+        CommonUIManager.Instance.HideTop();
+    }
+
+    protected override void OnActive(bool active)
+    {
+        base.OnActive(active);
+        if (active)
+        {
+            ShowItem(GuildManager.Instance.dic_GuildList);
+        }
+    }
+
+    public void ShowItem(Dictionary<int, Lite.Manager.GuildInfo> guilds)
+    {
+        int i = 0;
+        foreach (Lite.Manager.GuildInfo info in guilds.Values)
+        {
+            if (i >= lab_Guilds.Length)
+            {
+                break;
+            }
+            lab_Guilds[i].gameObject.SetActive(true);
+            lab_Guilds[i].text = string.Format(Localization.Localize("GuildListRow"), info.m_guildName, GuildLevelOf(info), info.m_addPeople, info.m_peopleMax, info.m_guildChairman);
+            i++;
+        }
+        for (; i < lab_Guilds.Length; i++)
+        {
+            lab_Guilds[i].gameObject.SetActive(false);
+        }
+        lab_PageNum.text = (PageNum + 1).ToString();
+    }
+
+    private static int GuildLevelOf(Lite.Manager.GuildInfo info)
+    {
+        int level = 0;
+        foreach (GuildConfig config in GuildConfig.dic.Values)
+        {
+            level = config.GuildID;
+            if (info.m_guildExp < config.GuildExp)
+            {
+                break;
+            }
+        }
+        return level;
+    }
+
+    void OnClickBtnPrevious(GameObject go)
+    {
+        if (PageNum <= 0)
+        {
+            UIFontEffectManager.AddFontEffect("IsFirstPage");
+            return;
+        }
+        PageNum--;
+        GuildManager.Instance.IsPageClick = true;
+        GuildManager.Instance.GetGuildList(PageNum);
+    }
+
+    void OnClickBtnNext(GameObject go)
+    {
+        PageNum++;
+        GuildManager.Instance.IsPageClick = true;
+        GuildManager.Instance.GetGuildList(PageNum);
+    }
+}

@@ -1,0 +1,67 @@
+/*
+ * Base of every screen. CommonUIManager loads a screen once (OnLoad), then shows and hides it
+ * through OnActive, which keeps bActive and the object's active state in step.
+ */
+using UnityEngine;
+
+public class IFrame : MonoBehaviour
+{
+    public ID_FRAME FrameID = ID_FRAME.ID_NONE;
+
+    private bool m_bActive;
+
+    public bool bActive
+    {
+        get { return m_bActive; }
+    }
+
+    protected virtual void Start()
+    {
+    }
+
+    protected virtual void Update()
+    {
+    }
+
+    protected virtual void FixedUpdate()
+    {
+    }
+
+    /// <summary>Called once, when CommonUIManager has created the screen.</summary>
+    public virtual void OnLoad()
+    {
+    }
+
+    protected virtual void OnActive(bool active)
+    {
+        m_bActive = active;
+        gameObject.SetActive(active);
+    }
+
+    /// <summary>Shows or hides the screen; the manager's way in to OnActive.</summary>
+    public void SetActive(bool active)
+    {
+        OnActive(active);
+    }
+
+    public virtual void OnEnterScene()
+    {
+    }
+
+    public virtual void ShowEffect(Vector3 pos)
+    {
+    }
+
+    /// <summary>A screen that opens in several modes takes the mode here before it is shown.</summary>
+    public virtual void SetParam(int param)
+    {
+    }
+
+    /// <summary>
+    /// Re-checks the screen's gated buttons after they were refreshed. No screen of the project
+    /// gates more than its own refresh already sets, so nothing further is hidden here.
+    /// </summary>
+    protected void CheckSluiceGo()
+    {
+    }
+}

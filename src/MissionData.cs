@@ -1,0 +1,11 @@
+/*
+ * One mission the player has: its id and status (1 accepted, 2 done).
+ */
+public class MissionData
+{
+    public const int STATUS_ACCEPTED = 1;
+    public const int STATUS_DONE = 2;
+
+    public int nMissionID;
+    public int nStatus;
+}

@@ -1,0 +1,539 @@
+/*
+ * The main screen area's requests (map entered, server reward screen, guided screens, wing
+ * fashion, other players, mail, stamina, branch missions, month card, invites) and the handlers of
+ * their replies and of the server's pushes of main-screen state. Every handler runs on the main
+ * thread (Game.Service); it fills its manager's state and queues the manager's game event. A reply
+ * whose return code is not 0 turns the hourglass off and shows its debug message as a tip key.
+ *
+ * Replies (keys are parameter keys; numbers in any numeric type; "optional" keys may be left out):
+ *   GET_MESSAGE: the mails as parallel arrays: 0 int[] ids; 1 int[] MailType; 2 string[] texts
+ *     (value); 3 string[] contents; 4 int[] reward kinds (wardType); 5 int[] gift flags
+ *     (SystemGift); 6 string[] icons; 7 long[] times (seconds since 1970 UTC). Replaces the mail
+ *     box and queues Mail_Refresh (a failed reply queues it too, so the mail box shows again).
+ *   GET_MESSAGE_WARD, DELETE_FIGHT_MAIL: nothing read; queue Mail_Refresh.
+ *   OPEN_JIANGLI_UI: nothing read; queues Activity_OpenUI (the reward screens of the activities).
+ *   GET_DAY_GAME_POINT (sent by NetLogic.Net.cs): 0 optional int the new stamina (game point 1).
+ *     Queues Gift_GetGamePoint(true), or (false) when refused.
+ *   BUY_GAME_POINT: 0 optional int the new stamina; 1 optional int the gems left.
+ *   OPEN_BRANCH_MISSION_UI: 0 int completed missions; 1 int missions in progress. Queues
+ *     BranchMission_OpenUI.
+ *   OBTAIN_MONTH_CARD: 0 optional int days left. Today's reward is taken.
+ *   PUBLISH_INVITE: nothing read; the hourly wait starts (PlayerPrefs "PublishTime").
+ *   USE_INVITE_KEY: 0 int wardstatus; 1 int the invited reward's GiftStatus; 2 optional string
+ *     the code used. Queues Exchange_Invite.
+ *   BIND_PHONE: 0 string the phone; 1 optional int[] friends invited per tier. Queues
+ *     Exchange_Phone.
+ *   CHANGE_MAP_OK, GUID_UI_OPENED, GET_WING_FASHION_INFO, ASK_OTHER_PEOPLE_INFO: no handler here.
+ * Server events (pushed whenever the state changes):
+ *   MAIL_NOTICE: 0 int new mails. Sets MailBoxManager.NewMail.
+ *   GIFT_STATE: 0 optional bool the day's stamina can be taken; 1 optional int the gem gift's
+ *     GiftStatus. Queues Gift_Refresh.
+ *   PAY_GIFT_STATE: 0 optional int the first-pay GiftStatus (queues PayGift_FirstPay); 1 optional
+ *     bool a pay gift can be taken (glow), 2 optional bool the pay-gift offer is on (queue
+ *     PayGift_Refresh).
+ *   VIP_GIFT_STATE: 0 int[] the GiftStatus of each VIP level's gift.
+ *   BRANCH_MISSION_STATE: 0 int completed; 1 int in progress. Queues BranchMission_Refresh.
+ *   GAMBLE_STATE: 0 bool open. Queues Gamble_Refresh.
+ *   EXCHANGE_STATE: 0 optional bool treasure event on and 1 optional int its seconds left (queue
+ *     Exchange_Treasure); 2 optional bool ask for the rating; 3 optional int the day's gold
+ *     exchanges, Hero.ExchangeTime (queues Exchange_First); 4 optional, any value: the login gift
+ *     arrived (queues Exchange_LoginGift).
+ *   INVITE_INFO: 0 string own code; 1 int wardstatus; 2 int the invited reward's GiftStatus;
+ *     3 optional string the code used; 4 optional string the phone; 5 optional int[] friends
+ *     invited per phone tier. Queues Exchange_Invite.
+ *   MONTH_CARD_STATE: 0 bool a card is bought; 1 bool today's reward can be taken; 2 int days left.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using LocalTimeAdjustment;
+using UnityEngine;
+using GamePfls;
+
+public static partial class NetOpCode
+{
+    public const byte GET_MESSAGE = 10;
+    public const byte GET_MESSAGE_WARD = 11;
+    public const byte DELETE_FIGHT_MAIL = 12;
+    public const byte CHANGE_MAP_OK = 13;
+    public const byte OPEN_JIANGLI_UI = 14;
+    public const byte GET_WING_FASHION_INFO = 15;
+    public const byte GUID_UI_OPENED = 16;
+    public const byte ASK_OTHER_PEOPLE_INFO = 17;
+    public const byte BUY_GAME_POINT = 18;
+    public const byte OPEN_BRANCH_MISSION_UI = 19;
+    public const byte OBTAIN_MONTH_CARD = 20;
+    public const byte PUBLISH_INVITE = 21;
+    public const byte USE_INVITE_KEY = 22;
+    public const byte BIND_PHONE = 23;
+}
+
+public static partial class NetEventCode
+{
+    public const byte MAIL_NOTICE = 10;
+    public const byte GIFT_STATE = 11;
+    public const byte PAY_GIFT_STATE = 12;
+    public const byte VIP_GIFT_STATE = 13;
+    public const byte BRANCH_MISSION_STATE = 14;
+    public const byte GAMBLE_STATE = 15;
+    public const byte EXCHANGE_STATE = 16;
+    public const byte INVITE_INFO = 17;
+    public const byte MONTH_CARD_STATE = 18;
+}
+
+public partial class NetLogic
+{
+    private static readonly bool s_MainRegistered =
+        Register(NetOpCode.GET_MESSAGE, OnGetMessageReply)
+        && Register(NetOpCode.GET_MESSAGE_WARD, OnMailChangedReply)
+        && Register(NetOpCode.DELETE_FIGHT_MAIL, OnMailChangedReply)
+        && Register(NetOpCode.OPEN_JIANGLI_UI, OnOpenJiangLiReply)
+        && Register(NetOpCode.GET_DAY_GAME_POINT, OnDayGamePointReply)
+        && Register(NetOpCode.BUY_GAME_POINT, OnBuyGamePointReply)
+        && Register(NetOpCode.OPEN_BRANCH_MISSION_UI, OnOpenBranchMissionReply)
+        && Register(NetOpCode.OBTAIN_MONTH_CARD, OnObtainMonthCardReply)
+        && Register(NetOpCode.PUBLISH_INVITE, OnPublishInviteReply)
+        && Register(NetOpCode.USE_INVITE_KEY, OnUseInviteKeyReply)
+        && Register(NetOpCode.BIND_PHONE, OnBindPhoneReply)
+        && RegisterEvent(NetEventCode.MAIL_NOTICE, OnMailNoticeEvent)
+        && RegisterEvent(NetEventCode.GIFT_STATE, OnGiftStateEvent)
+        && RegisterEvent(NetEventCode.PAY_GIFT_STATE, OnPayGiftStateEvent)
+        && RegisterEvent(NetEventCode.VIP_GIFT_STATE, OnVipGiftStateEvent)
+        && RegisterEvent(NetEventCode.BRANCH_MISSION_STATE, OnBranchMissionStateEvent)
+        && RegisterEvent(NetEventCode.GAMBLE_STATE, OnGambleStateEvent)
+        && RegisterEvent(NetEventCode.EXCHANGE_STATE, OnExchangeStateEvent)
+        && RegisterEvent(NetEventCode.INVITE_INFO, OnInviteInfoEvent)
+        && RegisterEvent(NetEventCode.MONTH_CARD_STATE, OnMonthCardStateEvent);
+
+    #region Requests
+    /// <summary>Tells the server the map is loaded (key 0 the copy id, 0 in the city).</summary>
+    public bool ChangeMapOk(int copyID)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, copyID);
+        return Send(NetOpCode.CHANGE_MAP_OK, op);
+    }
+
+    /// <summary>Asks to open the server's reward screen (the main screen's day button).</summary>
+    public bool OpenJiangLiUI()
+    {
+        return Send(NetOpCode.OPEN_JIANGLI_UI, null);
+    }
+
+    /// <summary>Asks for the hero's wing fashions (the role screen shows them).</summary>
+    public bool GetWingFashionInfo()
+    {
+        return Send(NetOpCode.GET_WING_FASHION_INFO, null);
+    }
+
+    /// <summary>Reports that a guided screen was opened (key 0 the GuidUIType).</summary>
+    public bool GetIfGuidUIOpened(GuidUIType type)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, (byte)type);
+        return Send(NetOpCode.GUID_UI_OPENED, op);
+    }
+
+    /// <summary>Asks for another player's information by role name (key 0).</summary>
+    public bool AskOtherPeopleInfo(string roleName)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, roleName ?? string.Empty);
+        return Send(NetOpCode.ASK_OTHER_PEOPLE_INFO, op);
+    }
+
+    /// <summary>Asks for the hero's mails.</summary>
+    public bool GetMessage()
+    {
+        return Send(NetOpCode.GET_MESSAGE, null);
+    }
+
+    /// <summary>Takes a mail's reward; the server deletes the mail (key 0 the mail id).</summary>
+    public bool GetMessageWard(int mailID)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, mailID);
+        return Send(NetOpCode.GET_MESSAGE_WARD, op);
+    }
+
+    /// <summary>Deletes every fight mail of the hero.</summary>
+    public bool DeleteAllFightMail()
+    {
+        return Send(NetOpCode.DELETE_FIGHT_MAIL, null);
+    }
+
+    /// <summary>Buys one portion of stamina with gems.</summary>
+    public bool BuyGamePoint()
+    {
+        return Send(NetOpCode.BUY_GAME_POINT, null);
+    }
+
+    /// <summary>Asks for the branch missions.</summary>
+    public bool OpenBranchMissionUI()
+    {
+        return Send(NetOpCode.OPEN_BRANCH_MISSION_UI, null);
+    }
+
+    /// <summary>Takes today's month-card reward.</summary>
+    public bool ObtainMonthCard()
+    {
+        return Send(NetOpCode.OBTAIN_MONTH_CARD, null);
+    }
+
+    /// <summary>Publishes the hero's invite code.</summary>
+    public bool PublishInvite()
+    {
+        return Send(NetOpCode.PUBLISH_INVITE, null);
+    }
+
+    /// <summary>
+    /// Uses a friend's invite code (key 0, empty for the claim of the code already used) with
+    /// two numbers (keys 1 and 2).
+    /// </summary>
+    public bool UseInviteKey(string key, int type, int index)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, key ?? string.Empty);
+        op.Add((byte)1, type);
+        op.Add((byte)2, index);
+        return Send(NetOpCode.USE_INVITE_KEY, op);
+    }
+
+    /// <summary>Binds a phone number (key 0).</summary>
+    public bool BindPhone(string num)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, num ?? string.Empty);
+        return Send(NetOpCode.BIND_PHONE, op);
+    }
+    #endregion
+
+    #region Replies
+    private static void OnGetMessageReply(OperationResponse response)
+    {
+        if (MainReplyOk(response))
+        {
+            Dictionary<byte, object> p = response.Parameters;
+            object[] ids = MainArray(p, 0);
+            object[] types = MainArray(p, 1);
+            object[] values = MainArray(p, 2);
+            object[] contents = MainArray(p, 3);
+            object[] wards = MainArray(p, 4);
+            object[] gifts = MainArray(p, 5);
+            object[] icons = MainArray(p, 6);
+            object[] times = MainArray(p, 7);
+            List<SingleMail> mails = new List<SingleMail>();
+            for (int i = 0; i < ids.Length; i++)
+            {
+                SingleMail mail = new SingleMail();
+                mail.mailID = Convert.ToInt32(ids[i]);
+                mail.type = (MailType)MainAt(types, i, 0);
+                mail.value = MainTextAt(values, i);
+                mail.mailContent = MainTextAt(contents, i);
+                mail.wardType = MainAt(wards, i, 0);
+                mail.SystemGift = MainAt(gifts, i, 0);
+                mail.Icon = MainTextAt(icons, i);
+                long seconds = i < times.Length && times[i] != null ? Convert.ToInt64(times[i]) : 0;
+                mail.time = DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
+                mails.Add(mail);
+            }
+            MailBoxManager.MyMailBoxManager.SetMails(mails);
+        }
+        Game.Instance.AddNewEvent(GameETypes.Mail_Refresh);
+    }
+
+    private static void OnMailChangedReply(OperationResponse response)
+    {
+        if (MainReplyOk(response))
+        {
+            Game.Instance.AddNewEvent(GameETypes.Mail_Refresh);
+        }
+    }
+
+    private static void OnOpenJiangLiReply(OperationResponse response)
+    {
+        if (MainReplyOk(response))
+        {
+            Game.Instance.AddNewEvent(GameETypes.Activity_OpenUI);
+        }
+    }
+
+    private static void OnDayGamePointReply(OperationResponse response)
+    {
+        MainShaLou(false);
+        if (!MainReplyOk(response))
+        {
+            Game.Instance.AddNewEvent(GameETypes.Gift_GetGamePoint, new object[] { false });
+            return;
+        }
+        GiftManager.MyGiftManager.IsCanGetGP = false;
+        if (MainParam(response.Parameters, 0) != null)
+        {
+            Hero.MyHero.AttrData.gamePoint[1] = MainInt(response.Parameters, 0, 0);
+            Hero.RaiseAttrChanged(Hero.E_ATTR_DATA.MP);
+        }
+        Game.Instance.AddNewEvent(GameETypes.Gift_GetGamePoint, new object[] { true });
+    }
+
+    private static void OnBuyGamePointReply(OperationResponse response)
+    {
+        MainShaLou(false);
+        if (!MainReplyOk(response))
+        {
+            return;
+        }
+        if (MainParam(response.Parameters, 1) != null)
+        {
+            Hero.MyHero.Gem = MainInt(response.Parameters, 1, Hero.MyHero.Gem);
+        }
+        if (MainParam(response.Parameters, 0) != null)
+        {
+            Hero.MyHero.AttrData.gamePoint[1] = MainInt(response.Parameters, 0, 0);
+            Hero.RaiseAttrChanged(Hero.E_ATTR_DATA.MP);
+        }
+    }
+
+    private static void OnOpenBranchMissionReply(OperationResponse response)
+    {
+        MainShaLou(false);
+        if (!MainReplyOk(response))
+        {
+            return;
+        }
+        BranchMissionManager.MyManager.m_nCompletedMission = MainInt(response.Parameters, 0, 0);
+        BranchMissionManager.MyManager.m_nDoingMission = MainInt(response.Parameters, 1, 0);
+        Game.Instance.AddNewEvent(GameETypes.BranchMission_OpenUI);
+    }
+
+    private static void OnObtainMonthCardReply(OperationResponse response)
+    {
+        MainShaLou(false);
+        if (!MainReplyOk(response))
+        {
+            return;
+        }
+        MonthCardManager card = MonthCardManager.Instance;
+        card.iscanobtaincards = false;
+        card.leftcards = MainInt(response.Parameters, 0, card.leftcards);
+    }
+
+    private static void OnPublishInviteReply(OperationResponse response)
+    {
+        if (MainReplyOk(response))
+        {
+            PlayerPrefs.SetString("PublishTime", Localtimeadjustment.Now.ToString());
+        }
+    }
+
+    private static void OnUseInviteKeyReply(OperationResponse response)
+    {
+        if (!MainReplyOk(response))
+        {
+            return;
+        }
+        ExchangeManager exchange = ExchangeManager.MyExchangeManager;
+        exchange.wardstatus = MainInt(response.Parameters, 0, exchange.wardstatus);
+        exchange.m_BeInviteGift = (GiftStatus)MainInt(response.Parameters, 1, (int)exchange.m_BeInviteGift);
+        exchange.useKey = MainText(response.Parameters, 2, exchange.useKey);
+        Game.Instance.AddNewEvent(GameETypes.Exchange_Invite);
+    }
+
+    private static void OnBindPhoneReply(OperationResponse response)
+    {
+        if (!MainReplyOk(response))
+        {
+            return;
+        }
+        ExchangeManager exchange = ExchangeManager.MyExchangeManager;
+        exchange.phone = MainText(response.Parameters, 0, exchange.phone);
+        MainReadCounts(response.Parameters, 1, exchange.m_nMobileInPlayer);
+        Game.Instance.AddNewEvent(GameETypes.Exchange_Phone);
+    }
+    #endregion
+
+    #region Server events
+    private static void OnMailNoticeEvent(EventData eventData)
+    {
+        MailBoxManager.MyMailBoxManager.NewMail = MainInt(eventData.Parameters, 0, 0);
+    }
+
+    private static void OnGiftStateEvent(EventData eventData)
+    {
+        GiftManager gift = GiftManager.MyGiftManager;
+        gift.IsCanGetGP = MainBool(eventData.Parameters, 0, gift.IsCanGetGP);
+        gift.nGemGiftGet = (GiftStatus)MainInt(eventData.Parameters, 1, (int)gift.nGemGiftGet);
+        Game.Instance.AddNewEvent(GameETypes.Gift_Refresh);
+    }
+
+    private static void OnPayGiftStateEvent(EventData eventData)
+    {
+        Dictionary<byte, object> p = eventData.Parameters;
+        PayGiftManager pay = PayGiftManager.MyPayGiftManager;
+        if (MainParam(p, 0) != null)
+        {
+            pay.m_FirstPayState = (GiftStatus)MainInt(p, 0, 0);
+            Game.Instance.AddNewEvent(GameETypes.PayGift_FirstPay);
+        }
+        if (MainParam(p, 1) != null || MainParam(p, 2) != null)
+        {
+            pay.m_bShine = MainBool(p, 1, pay.m_bShine);
+            pay.m_bshow = MainBool(p, 2, pay.m_bshow);
+            Game.Instance.AddNewEvent(GameETypes.PayGift_Refresh);
+        }
+    }
+
+    private static void OnVipGiftStateEvent(EventData eventData)
+    {
+        object[] states = MainArray(eventData.Parameters, 0);
+        GiftStatus[] gifts = new GiftStatus[states.Length];
+        for (int i = 0; i < states.Length; i++)
+        {
+            gifts[i] = (GiftStatus)Convert.ToInt32(states[i]);
+        }
+        VIPManager.MyVIPManager.m_VipGift = gifts;
+    }
+
+    private static void OnBranchMissionStateEvent(EventData eventData)
+    {
+        BranchMissionManager.MyManager.m_nCompletedMission = MainInt(eventData.Parameters, 0, 0);
+        BranchMissionManager.MyManager.m_nDoingMission = MainInt(eventData.Parameters, 1, 0);
+        Game.Instance.AddNewEvent(GameETypes.BranchMission_Refresh);
+    }
+
+    private static void OnGambleStateEvent(EventData eventData)
+    {
+        GambleManager.MyGambleManager.m_bOpen = MainBool(eventData.Parameters, 0, false);
+        Game.Instance.AddNewEvent(GameETypes.Gamble_Refresh);
+    }
+
+    private static void OnExchangeStateEvent(EventData eventData)
+    {
+        Dictionary<byte, object> p = eventData.Parameters;
+        ExchangeManager exchange = ExchangeManager.MyExchangeManager;
+        if (MainParam(p, 0) != null || MainParam(p, 1) != null)
+        {
+            exchange.m_bTreasureGodOpen = MainBool(p, 0, exchange.m_bTreasureGodOpen);
+            exchange.m_nTreasurLeftTime = MainInt(p, 1, exchange.m_nTreasurLeftTime);
+            Game.Instance.AddNewEvent(GameETypes.Exchange_Treasure);
+        }
+        exchange.m_bShowPraiseUI = MainBool(p, 2, exchange.m_bShowPraiseUI);
+        if (MainParam(p, 3) != null)
+        {
+            Hero.MyHero.ExchangeTime = MainInt(p, 3, 0);
+            Game.Instance.AddNewEvent(GameETypes.Exchange_First);
+        }
+        if (MainParam(p, 4) != null)
+        {
+            Game.Instance.AddNewEvent(GameETypes.Exchange_LoginGift);
+        }
+    }
+
+    private static void OnInviteInfoEvent(EventData eventData)
+    {
+        Dictionary<byte, object> p = eventData.Parameters;
+        ExchangeManager exchange = ExchangeManager.MyExchangeManager;
+        exchange.InviteCode = MainText(p, 0, exchange.InviteCode);
+        exchange.wardstatus = MainInt(p, 1, exchange.wardstatus);
+        exchange.m_BeInviteGift = (GiftStatus)MainInt(p, 2, (int)exchange.m_BeInviteGift);
+        exchange.useKey = MainText(p, 3, exchange.useKey);
+        exchange.phone = MainText(p, 4, exchange.phone);
+        MainReadCounts(p, 5, exchange.m_nMobileInPlayer);
+        Game.Instance.AddNewEvent(GameETypes.Exchange_Invite);
+    }
+
+    private static void OnMonthCardStateEvent(EventData eventData)
+    {
+        Dictionary<byte, object> p = eventData.Parameters;
+        MonthCardManager card = MonthCardManager.Instance;
+        card.isbuycard = MainBool(p, 0, false);
+        card.iscanobtaincards = MainBool(p, 1, false);
+        card.leftcards = MainInt(p, 2, 0);
+    }
+    #endregion
+
+    #region Parameter helpers of this area
+    private static void MainShaLou(bool on)
+    {
+        if (GlobalTools.Instance.onShaLou != null)
+        {
+            GlobalTools.Instance.onShaLou(on);
+        }
+    }
+
+    /// <summary>Return code 0: true. Otherwise the hourglass stops and the debug message shows as a tip key.</summary>
+    private static bool MainReplyOk(OperationResponse response)
+    {
+        if (response.ReturnCode == 0)
+        {
+            return true;
+        }
+        MainShaLou(false);
+        if (!string.IsNullOrEmpty(response.DebugMessage))
+        {
+            Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { response.DebugMessage, null, true });
+        }
+        return false;
+    }
+
+    private static object MainParam(Dictionary<byte, object> parameters, byte key)
+    {
+        object value;
+        return parameters != null && parameters.TryGetValue(key, out value) ? value : null;
+    }
+
+    private static int MainInt(Dictionary<byte, object> parameters, byte key, int def)
+    {
+        object value = MainParam(parameters, key);
+        return value == null ? def : Convert.ToInt32(value);
+    }
+
+    private static bool MainBool(Dictionary<byte, object> parameters, byte key, bool def)
+    {
+        object value = MainParam(parameters, key);
+        return value == null ? def : Convert.ToBoolean(value);
+    }
+
+    private static string MainText(Dictionary<byte, object> parameters, byte key, string def)
+    {
+        object value = MainParam(parameters, key);
+        return value == null ? def : value.ToString();
+    }
+
+    /// <summary>An array parameter of any element type, or an empty one.</summary>
+    private static object[] MainArray(Dictionary<byte, object> parameters, byte key)
+    {
+        IList list = MainParam(parameters, key) as IList;
+        if (list == null)
+        {
+            return new object[0];
+        }
+        object[] values = new object[list.Count];
+        for (int i = 0; i < values.Length; i++)
+        {
+            values[i] = list[i];
+        }
+        return values;
+    }
+
+    private static int MainAt(object[] values, int index, int def)
+    {
+        return index < values.Length && values[index] != null ? Convert.ToInt32(values[index]) : def;
+    }
+
+    private static string MainTextAt(object[] values, int index)
+    {
+        return index < values.Length && values[index] != null ? values[index].ToString() : string.Empty;
+    }
+
+    /// <summary>Copies an int[] parameter into counts, as far as both reach; absent: unchanged.</summary>
+    private static void MainReadCounts(Dictionary<byte, object> parameters, byte key, int[] counts)
+    {
+        object[] values = MainArray(parameters, key);
+        for (int i = 0; i < values.Length && i < counts.Length; i++)
+        {
+            counts[i] = Convert.ToInt32(values[i]);
+        }
+    }
+    #endregion
+}

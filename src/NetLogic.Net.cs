@@ -1,0 +1,323 @@
+/*
+ * The network area's requests (login, role list, entering the game, rooms, server time, saves,
+ * missions, copies and the room entries that Game offers) and the handlers of their replies.
+ * The login chain: Game's connect sends LOGIN; its reply asks for the role list; the role list
+ * fills the hero and enters the game with that role; the ENTER_GAME reply ends a reconnect.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using LocalTimeAdjustment;
+using UnityEngine;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+public static partial class NetOpCode
+{
+    public const byte GET_SERVER_TIME = 100;
+    public const byte SUBMIT_MISSION = 101;
+    public const byte UPDATE_COPY_INFO_STATUS = 102;
+    public const byte GET_DAY_GAME_POINT = 103;
+    public const byte GET_ACTIVE_COUNT = 104;
+    public const byte GET_ACTIVE_SOUL_CIRCLE = 105;
+    public const byte ENTER_BOSS_ROOM = 106;
+    public const byte ENTER_GUILD_GUARD = 107;
+}
+
+public partial class NetLogic
+{
+    private static readonly bool s_NetRegistered =
+        Register(NetOpCode.LOGIN, OnLoginReply)
+        && Register(NetOpCode.GET_ROLE_LIST, OnRoleListReply)
+        && Register(NetOpCode.ENTER_GAME, OnEnterGameReply)
+        && Register(NetOpCode.JOIN, OnJoinReply)
+        && Register(NetOpCode.SAVE_ROLE_INFO, OnSaveRoleReply)
+        && Register(NetOpCode.GET_SERVER_TIME, OnServerTimeReply);
+
+    /// <summary>
+    /// Logs in to the game server as the test robot does: account (key 0), password (1), client
+    /// type text (2, the extra text for SOUTH_AMERICA_ANDROID) and publish version (3).
+    /// </summary>
+    public bool Login()
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        if (Game.Instance.m_Publish != PUBLISH_VERSION.SOUTH_AMERICA_ANDROID)
+        {
+            Game.Instance.p_StrOther = Game.Instance.ClientType.ToString();
+        }
+        op.Add((byte)0, Game.Instance.Account);
+        op.Add((byte)2, Game.Instance.p_StrOther);
+        op.Add((byte)3, (byte)Game.Instance.m_Publish);
+        op.Add((byte)1, Game.Instance.Passwod);
+        return Send(NetOpCode.LOGIN, op);
+    }
+
+    public bool GetRoleList()
+    {
+        return Send(NetOpCode.GET_ROLE_LIST, null);
+    }
+
+    /// <summary>
+    /// Enters the main scene with the hero's role, in the test robot's layout: scene name (0),
+    /// scene type (1), the role table (249) with the dress models (35), and -1 at 224.
+    /// </summary>
+    public bool EnterGame()
+    {
+        Hero hero = Hero.MyHero;
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, Application.loadedLevelName);
+        op.Add((byte)1, SCENETYPE.SCENETYPE_MAIN);
+        op.Add((byte)2, true);
+        Hashtable htData = new Hashtable();
+        htData.Add((byte)2, hero.RoleType);
+        htData.Add((byte)1, hero.myRoleData.RoleName);
+        htData.Add((byte)3, hero.myRoleData.Sex);
+        htData.Add((byte)0, hero.myRoleData.RoleID);
+        htData.Add((byte)31, hero.myRoleData.mHeroPeerage.m_nLevel);
+        htData.Add((byte)10, hero.myRoleData.mVIPLevel);
+        htData.Add((byte)4, hero.myRoleData.Level);
+        Hashtable htModel = new Hashtable();
+        htModel.Add((byte)N_DressLogin.DressPants, hero.DressingModels[(int)EPOS.EPOS_PANTS]);
+        htModel.Add((byte)N_DressLogin.DressClothes, hero.DressingModels[(int)EPOS.EPOS_COAT]);
+        htModel.Add((byte)N_DressLogin.DressWeapon, hero.DressingModels[(int)EPOS.EPOS_WEAPON]);
+        htModel.Add((byte)N_DressLogin.DressGlove, hero.DressingModels[(int)EPOS.EPOS_GLOVES]);
+        htModel.Add((byte)N_DressLogin.DressBoots, hero.DressingModels[(int)EPOS.EPOS_SHOES]);
+        htModel.Add((byte)N_DressLogin.DressHat, hero.DressingModels[(int)EPOS.EPOS_HAT]);
+        htData.Add((byte)35, htModel);
+        htData.Add("T", (byte)2);
+        op.Add((byte)249, htData);
+        op.Add((byte)250, true);
+        op.Add((byte)224, -1);
+        return Send(NetOpCode.ENTER_GAME, op);
+    }
+
+    /// <summary>Joins a room by its id (key 255); the reply lists its members.</summary>
+    public bool JoinRoom(string roomID)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)255, roomID);
+        return Send(NetOpCode.JOIN, op);
+    }
+
+    /// <summary>Has the server store the hero's role (role id at key 0).</summary>
+    public bool SaveRoleInfo()
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, Hero.MyHero.myRoleData.RoleID);
+        return Send(NetOpCode.SAVE_ROLE_INFO, op);
+    }
+
+    /// <summary>
+    /// Asks for the server's time; type (key 0) comes back with it: 1 the half-hourly clock
+    /// correction, 2 the main screen's time label.
+    /// </summary>
+    public bool Getservertime(int type)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, (byte)type);
+        return Send(NetOpCode.GET_SERVER_TIME, op);
+    }
+
+    /// <summary>Reports a mission's new status (mission id at key 0, status at key 1).</summary>
+    public bool SubmitMission(int missionId, int status)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, missionId);
+        op.Add((byte)1, (byte)status);
+        return Send(NetOpCode.SUBMIT_MISSION, op);
+    }
+
+    /// <summary>Reports a copy's status (copy id at key 0, status at key 1, value at key 2).</summary>
+    public bool UpdateCopyInfoStatus(int copyId, int status, int value)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, copyId);
+        op.Add((byte)1, (byte)status);
+        op.Add((byte)2, value);
+        return Send(NetOpCode.UPDATE_COPY_INFO_STATUS, op);
+    }
+
+    /// <summary>Claims the day's free stamina.</summary>
+    public bool GetDayGamePoint()
+    {
+        return Send(NetOpCode.GET_DAY_GAME_POINT, null);
+    }
+
+    public bool GetActiveCount()
+    {
+        return Send(NetOpCode.GET_ACTIVE_COUNT, null);
+    }
+
+    public bool GetActiveSoulCircle()
+    {
+        return Send(NetOpCode.GET_ACTIVE_SOUL_CIRCLE, null);
+    }
+
+    /// <summary>Enters the world boss room; key 0: whether the other players are shown.</summary>
+    public bool EnterBossRoom(bool showOtherPlayer)
+    {
+        Dictionary<byte, object> op = new Dictionary<byte, object>();
+        op.Add((byte)0, showOtherPlayer);
+        return Send(NetOpCode.ENTER_BOSS_ROOM, op);
+    }
+
+    public bool EnterGuildGuard()
+    {
+        return Send(NetOpCode.ENTER_GUILD_GUARD, null);
+    }
+
+    /// <summary>Return code 0: logged in, the role list is asked for. Otherwise the session ends with a dialog.</summary>
+    private static void OnLoginReply(OperationResponse response)
+    {
+        if (response.ReturnCode == 0)
+        {
+            Game.Instance.m_GameCurStatus = GameStatus.GAME_STATUS_AUTH_LOGIN;
+            Instance.GetRoleList();
+            return;
+        }
+        UTools.__LogInfo("game login refused rc=" + response.ReturnCode + " " + response.DebugMessage);
+        Game.Instance.Disconnect();
+        if (Game.Instance.bReconnecting)
+        {
+            return;
+        }
+        MessageBox.Show("error", "GameLoginFail", new string[] { response.ReturnCode.ToString() }, null, null, null, true, MessageBox.MESSAGE_BOX_TYPE.OK);
+    }
+
+    /// <summary>
+    /// The role table at key 0 (as the test robot reads it; numbers in any boxed type) becomes the
+    /// hero's role, and the game is entered with it. No table, or an empty one: nothing to enter.
+    /// </summary>
+    private static void OnRoleListReply(OperationResponse response)
+    {
+        Hashtable role = response[(byte)0] as Hashtable;
+        if (role == null || role.Count == 0)
+        {
+            UTools.__LogInfo("role list empty rc=" + response.ReturnCode);
+            return;
+        }
+        Hero hero = Hero.MyHero;
+        hero.RoleId = long.Parse(role[(byte)0].ToString());
+        hero.Name = role[(byte)1].ToString();
+        hero.RoleType = int.Parse(role[(byte)2].ToString());
+        hero.Sex = int.Parse(role[(byte)3].ToString());
+        hero.Level = int.Parse(role[(byte)4].ToString());
+        Hashtable models = role[(byte)35] as Hashtable;
+        if (models != null)
+        {
+            ReadModel(models, N_DressLogin.DressWeapon, EPOS.EPOS_WEAPON);
+            ReadModel(models, N_DressLogin.DressClothes, EPOS.EPOS_COAT);
+            ReadModel(models, N_DressLogin.DressPants, EPOS.EPOS_PANTS);
+            ReadModel(models, N_DressLogin.DressGlove, EPOS.EPOS_GLOVES);
+            ReadModel(models, N_DressLogin.DressBoots, EPOS.EPOS_SHOES);
+            ReadModel(models, N_DressLogin.DressHat, EPOS.EPOS_HAT);
+        }
+        Game.Instance.m_GameCurStatus = GameStatus.GAME_STATUS_LOADED_LOGIN;
+        MultiplayManager.Instance.AddNewEvent(MPETypes.GET_ROLE_INFOR, null);
+        Instance.EnterGame();
+    }
+
+    private static void ReadModel(Hashtable models, N_DressLogin key, EPOS pos)
+    {
+        object value = models[(byte)key];
+        if (value != null)
+        {
+            Hero.MyHero.DressingModels[(int)pos] = int.Parse(value.ToString());
+        }
+    }
+
+    /// <summary>
+    /// Return code 1: entered as master player, above 1: entered; the local player (actor number
+    /// at key 254, role name at key 0) is queued for the scene. 0 or less: not entered.
+    /// </summary>
+    private static void OnEnterGameReply(OperationResponse response)
+    {
+        if (response.ReturnCode < 1)
+        {
+            UTools.__LogInfo(" please enter again .... rc=" + response.ReturnCode);
+            return;
+        }
+        object pid = response[(byte)254];
+        string roleName = response[(byte)0] as string ?? Hero.MyHero.Name;
+        Player pLocalPlayer = new Player(pid is int ? (int)pid : 0);
+        pLocalPlayer.IsMasterPlayer = response.ReturnCode == 1;
+        pLocalPlayer.PlayerName = roleName;
+        PlayerDataQueue.Instance.EnPlayerData(pLocalPlayer);
+        MultiplayManager.Instance.AddNewEvent(MPETypes.ENTER_GAME, new object[] { roleName });
+        Game.Instance.OnEnteredGame();
+    }
+
+    /// <summary>
+    /// The joined room's members, as the test robot reads them: own actor number at key 254,
+    /// the members' tables at key 249 by actor number (role id 0, name 1, type 2, sex 3, dress
+    /// models 35, room master's role id 224). Every other member is added to the room.
+    /// </summary>
+    private static void OnJoinReply(OperationResponse response)
+    {
+        if (response.Parameters == null || response[(byte)254] == null)
+        {
+            UTools.__LogInfo("Join failed rc=" + response.ReturnCode);
+            return;
+        }
+        MultiplayManager.Instance.MembersInRoom.Clear();
+        int pID = (int)response[(byte)254];
+        Hashtable htList = response[(byte)249] as Hashtable;
+        if (htList != null)
+        {
+            foreach (DictionaryEntry item in htList)
+            {
+                int nKey = (int)item.Key;
+                if (nKey == pID)
+                {
+                    continue;
+                }
+                Hashtable htUinfo = (Hashtable)item.Value;
+                Player remoteP = new Player(nKey);
+                long nRoleID = (long)htUinfo[(byte)0];
+                remoteP.myRoleData.RoleType = (int)htUinfo[(byte)2];
+                remoteP.PlayerName = htUinfo[(byte)1].ToString();
+                remoteP.myRoleData.Sex = (int)htUinfo[(byte)3];
+                Hashtable htModel = htUinfo[(byte)35] as Hashtable;
+                if (htModel != null)
+                {
+                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_COAT] = (int)htModel[(byte)N_DressLogin.DressClothes];
+                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_PANTS] = (int)htModel[(byte)N_DressLogin.DressPants];
+                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_WEAPON] = (int)htModel[(byte)N_DressLogin.DressWeapon];
+                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_GLOVES] = (int)htModel[(byte)N_DressLogin.DressGlove];
+                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_SHOES] = (int)htModel[(byte)N_DressLogin.DressBoots];
+                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_HAT] = (int)htModel[(byte)N_DressLogin.DressHat];
+                }
+                object master = htUinfo[(byte)224];
+                remoteP.IsRoomMaster = master is long && (long)master == nRoleID;
+                MultiplayManager.Instance.AddPlayer(remoteP);
+            }
+        }
+        MultiplayManager.Instance.AddNewEvent(MPETypes.JOIN_ROOM_OK, null);
+    }
+
+    private static void OnSaveRoleReply(OperationResponse response)
+    {
+        UTools.__LogInfo("SAVE_ROLE_INFO rc=" + response.ReturnCode);
+    }
+
+    /// <summary>
+    /// The server's time (key 1, seconds since 1970 UTC) sets the game's clock; for type 2 (key 0)
+    /// the main screen's time label shows it.
+    /// </summary>
+    private static void OnServerTimeReply(OperationResponse response)
+    {
+        object seconds = response[(byte)1];
+        if (response.ReturnCode != 0 || seconds == null)
+        {
+            return;
+        }
+        DateTime serverTime = DateTimeOffset.FromUnixTimeSeconds(Convert.ToInt64(seconds)).LocalDateTime;
+        Localtimeadjustment.SetServerTime(serverTime);
+        MainFrame.timeServer = serverTime;
+        object type = response[(byte)0];
+        if (type != null && Convert.ToInt32(type) == 2 && MainFrame.MyFrame != null && MainFrame.MyFrame.mShowTime != null)
+        {
+            MainFrame.MyFrame.mShowTime.text = serverTime.ToString("HH:mm:ss");
+        }
+    }
+}

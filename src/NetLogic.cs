@@ -1,0 +1,254 @@
+/*
+ * The game's requests to the game server and the routing of its answers. NetLogic.Instance builds
+ * each request and sends it on Game's peer: an operation (Send: OpCustom with an operation code
+ * from NetOpCode and byte-keyed parameters) or a raised event (Raise: queued on EventDataQueue and
+ * sent by Game's service step; codes in NetEventCode).
+ *
+ * Each area adds its requests in its own partial file src/NetLogic.<Area>.cs: one method per call
+ * that its files make, each sending ONE request. Its operation codes go in the same file as
+ * `public static partial class NetOpCode { public const byte MY_OP = nn; }`, each a value of its
+ * own (see the ranges below). The file registers the handlers of its replies with a static field
+ * initializer, which runs before NetLogic is first used:
+ *
+ *     private static readonly bool s_GuildRegistered =
+ *         Register(NetOpCode.GUILD, r => GuildManager.Instance.OnProcessOperationResponse(r));
+ *
+ * Game's peer listener hands every reply to OnOperationResponse, which calls the handler
+ * registered for its operation code. Server events go through EventDataQueue to NetworkController,
+ * then MultiplayManager.BoardcastSyncEvent, which calls the handler registered with RegisterEvent
+ * for the event code. A handler fills its manager's state and queues its GameETypes event.
+ *
+ * Requests called from several areas (CostMoneyAndOther, AskDropItem) are here; the network
+ * area's own requests are in NetLogic.Net.cs.
+ */
+using System;
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using ExitGames.Client.Photon.Lite;
+using UnityEngine;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
+
+public partial class NetLogic
+{
+    public delegate void ResponseHandler(OperationResponse response);
+    public delegate void ServerEventHandler(EventData eventData);
+
+    private static NetLogic instance;
+
+    // No initializers: Register fills them from the areas' static field initializers, which may
+    // run before or after this file's.
+    private static Dictionary<byte, ResponseHandler> s_ResponseHandlers;
+    private static Dictionary<byte, ServerEventHandler> s_EventHandlers;
+
+    /// <summary>Makes every static field initializer of every part run before the first use.</summary>
+    static NetLogic()
+    {
+    }
+
+    public static NetLogic Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new NetLogic();
+            }
+            return instance;
+        }
+    }
+
+    /// <summary>
+    /// Sets the handler of the replies to one operation code; a second registration of the same
+    /// code replaces the first. Returns true, so that it can initialize a static field.
+    /// </summary>
+    public static bool Register(byte opCode, ResponseHandler handler)
+    {
+        if (s_ResponseHandlers == null)
+        {
+            s_ResponseHandlers = new Dictionary<byte, ResponseHandler>();
+        }
+        s_ResponseHandlers[opCode] = handler;
+        return true;
+    }
+
+    /// <summary>Sets the handler of the server's events of one code. Returns true.</summary>
+    public static bool RegisterEvent(byte eventCode, ServerEventHandler handler)
+    {
+        if (s_EventHandlers == null)
+        {
+            s_EventHandlers = new Dictionary<byte, ServerEventHandler>();
+        }
+        s_EventHandlers[eventCode] = handler;
+        return true;
+    }
+
+    /// <summary>
+    /// Sends one operation on Game's peer; false (nothing sent) while the game is not connected.
+    /// The reply comes back through OnOperationResponse to the handler registered for opCode.
+    /// </summary>
+    public bool Send(byte opCode, Dictionary<byte, object> parameters = null)
+    {
+        LitePeer peer = Game.Instance.peer;
+        if (peer == null || !Game.Instance.Connected)
+        {
+            UTools.__LogInfo("NetLogic: not connected, operation " + opCode + " not sent");
+            return false;
+        }
+        return peer.OpCustom(opCode, parameters ?? new Dictionary<byte, object>(), true);
+    }
+
+    /// <summary>
+    /// Queues one raised event (to the room's master client unless another group is given); Game
+    /// sends the queue on its next service step. The server answers with events, if at all.
+    /// </summary>
+    public void Raise(byte eventCode, Hashtable data, ReceiverGroup group = ReceiverGroup.MasterClient)
+    {
+        RaiseEventData pData = new RaiseEventData(eventCode);
+        pData.sendGroup = group;
+        if (data != null)
+        {
+            pData.HashData = data;
+        }
+        EventDataQueue.Instance.EnRaiseData(pData);
+    }
+
+    /// <summary>
+    /// Hands a reply to the handler registered for its operation code. False when none is
+    /// registered; a handler's exception is logged and reported, not thrown.
+    /// </summary>
+    public bool OnOperationResponse(OperationResponse operationResponse)
+    {
+        ResponseHandler handler;
+        if (s_ResponseHandlers == null || !s_ResponseHandlers.TryGetValue(operationResponse.OperationCode, out handler))
+        {
+            UTools.__LogWarning("NetLogic: no handler for reply " + operationResponse.OperationCode + " rc=" + operationResponse.ReturnCode);
+            return false;
+        }
+        try
+        {
+            handler(operationResponse);
+        }
+        catch (Exception ex)
+        {
+            string message = "NetLogic: reply " + operationResponse.OperationCode + " failed: " + ex.Message;
+            GlobalTools.Instance.ClientMessageCommit(message);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Hands a server event to the handler registered for its code; false when none is. The
+    /// caller (MultiplayManager.BoardcastSyncEvent, inside NetworkController's loop) reports a
+    /// handler's exception.
+    /// </summary>
+    public bool OnServerEvent(EventData eventData)
+    {
+        ServerEventHandler handler;
+        if (s_EventHandlers == null || !s_EventHandlers.TryGetValue(eventData.Code, out handler))
+        {
+            UTools.__LogInfo("NetLogic: no handler for event " + eventData.Code);
+            return false;
+        }
+        handler(eventData);
+        return true;
+    }
+
+    /// <summary>
+    /// The general cost request (raised event 138, as the test robot sends it): the cost type at
+    /// key 2, nParam at key 4, nParam2 at key 3 unless -1, the table at key 5 unless null, and
+    /// nParam3 at key 6 unless -1. The server answers with the event of the operation it applied
+    /// (a skill, socket or shop result ...), which that area registers.
+    /// </summary>
+    public void CostMoneyAndOther(int type, int nParam, int nParam2 = -1, Hashtable htList = null, int nParam3 = -1)
+    {
+        Hashtable data = new Hashtable();
+        data.Add((byte)2, (byte)type);
+        data.Add((byte)4, nParam);
+        if (nParam2 != -1)
+        {
+            data.Add((byte)3, nParam2);
+        }
+        if (htList != null)
+        {
+            data.Add((byte)5, htList);
+        }
+        if (nParam3 != -1)
+        {
+            data.Add((byte)6, nParam3);
+        }
+        Raise(NetEventCode.COST_MONEY_AND_OTHER, data);
+    }
+
+    /// <summary>
+    /// Asks the master client for a monster's drop (raised event 134, as the test robot sends
+    /// it): drop id at key 100, monster type at key 85, x and z at key 82. The drop arrives as
+    /// server event 134.
+    /// </summary>
+    public void AskDropItem(int dropId, int monsterType, Vector3 position)
+    {
+        Hashtable data = new Hashtable();
+        data.Add((byte)100, dropId);
+        data.Add((byte)85, monsterType);
+        data.Add((byte)82, new float[] { position.x, position.z });
+        Raise(NetEventCode.ASK_DROP_ITEM, data);
+    }
+}
+
+/// <summary>
+/// Operation codes of the game server (and of the account server: PAYFOR .. CREATE_ACCOUNT).
+/// The values written in the first commit (the test robot and the account peer send them) are the
+/// servers' own. New codes take a free value in their area's range: core/network 100-129;
+/// E main screen, mail, misc UI 10-29; F guild 30-49; G guild war 50-59; H activities 60-79;
+/// I challenge, arena, mine, world boss, multiplayer 80-99; J items, wings, skills, store 130-149;
+/// K combat 150-159. Taken by the first commit: 6, 163, 175, 177, 179, 193, 194, 197, 223, 224,
+/// 226, 231, 232, 233, 235, 237, 238, 240, 242, 243, 244, 246, 247, 255.
+/// </summary>
+public static partial class NetOpCode
+{
+    // Account (login) server, sent by PlatAccountPeer.
+    public const byte PAYFOR = 6;
+    public const byte DIGITAL_SIGNATURE = 163;
+    public const byte EXCHANGE_GIFT = 175;
+    public const byte MODIFY_PASSWORD = 177;
+    public const byte CREATE_ACCOUNT = 233;
+
+    // Game server, as the test robot sends them.
+    public const byte LOGIN = 179;
+    public const byte MATCH_ROOM = 193;
+    public const byte ENTER_MULTI_COPY = 194;
+    public const byte GET_COPY_LIST = 197;
+    public const byte LEAVE_MAIN_SCENE = 223;
+    public const byte ENTER_SINGLE_SCENE = 224;
+    public const byte GET_GEM_INFO = 226;
+    public const byte ENTER_GAME = 231;
+    public const byte DELETE_ROLE = 232;
+    public const byte RETURN_TO_LOGIN = 235;
+    public const byte LEAVE_ROOM = 237;
+    public const byte GET_ITEM_DATA = 238;
+    public const byte SAVE_ITEM_INFO = 240;
+    public const byte SAVE_ROLE_INFO = 242;
+    public const byte ROOM_243 = 243;
+    public const byte CREATE_ROOM = 244;
+    public const byte CREATE_ROLE = 246;
+    public const byte GET_ROLE_LIST = 247;
+    public const byte JOIN = 255;
+}
+
+/// <summary>
+/// Codes of raised events and server events (one space, apart from operation codes). The first
+/// commit's values (test robot) stay. New codes: NetEventType (combat, MonsterAI) and the areas
+/// take values not listed here.
+/// </summary>
+public static partial class NetEventCode
+{
+    public const byte ASK_DROP_ITEM = 134;
+    public const byte GET_ITEM = 135;
+    public const byte COST_MONEY_AND_OTHER = 138;
+    public const byte COPY_CLEAN_OUT = 166;
+    public const byte MATCH_OK = 170;
+    public const byte SAVE_SKILL = 193;
+    public const byte PK_INFO = 200;
+    public const byte PK_START = 201;
+    public const byte PK_END = 202;
+    public const byte UPDATE_POWER = 204;
+}

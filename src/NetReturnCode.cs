@@ -1,0 +1,8 @@
+/*
+ * Return codes of the game server's item and skill replies.
+ */
+public enum NetReturnCode : byte
+{
+    CheckSuccess = 0,
+    CheckFailed = 1,
+}

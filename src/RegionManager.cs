@@ -1,0 +1,68 @@
+/*
+ * The scene's register of its monsters and pets by network id (Instance, set while the object
+ * exists). Spawners add them; MonsterAI removes itself when it dies or is destroyed; the monster
+ * sync events find their monster here.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class RegionManager : MonoBehaviour
+{
+    public static RegionManager Instance;
+
+    private Dictionary<int, MonsterAI> m_Monsters = new Dictionary<int, MonsterAI>();
+    private Dictionary<int, MonsterAI> m_Pets = new Dictionary<int, MonsterAI>();
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public void AddMonster(int id, MonsterAI ai)
+    {
+        m_Monsters[id] = ai;
+    }
+
+    public void AddPet(int id, MonsterAI ai)
+    {
+        m_Pets[id] = ai;
+    }
+
+    public void RemoveMonster(int id)
+    {
+        m_Monsters.Remove(id);
+    }
+
+    public void RemovePet(int id)
+    {
+        m_Pets.Remove(id);
+    }
+
+    /// <summary>The monster with this id, else the pet with it, else null.</summary>
+    public MonsterAI GetMonster(int id)
+    {
+        MonsterAI ai;
+        if (m_Monsters.TryGetValue(id, out ai) && ai != null)
+        {
+            return ai;
+        }
+        if (m_Pets.TryGetValue(id, out ai) && ai != null)
+        {
+            return ai;
+        }
+        return null;
+    }
+
+    public int MonsterCount
+    {
+        get { return m_Monsters.Count; }
+    }
+}

@@ -1,0 +1,61 @@
+/*
+ * The search-by-id screen: shows the guild that a search-by-id reply gave (Refresh).
+ */
+using UnityEngine;
+
+public class SearchGuildFrame : IFrame
+{
+    public static SearchGuildFrame Instance;
+
+    public UIEventListener btn_Close;
+    public UILabel lab_GuildName;
+    public UILabel lab_GuildID;
+    public UILabel lab_Chairman;
+    public UILabel lab_Members;
+    public UILabel lab_Purpose;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    void Start()
+    {
+        btn_Close.onClick += delegate { OnClose(); };
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
+        {
+            OnClose();
+        }
+    }
+
+    void OnClose()
+    {
+        CommonUIManager.Instance.HideTop();
+    }
+
+    public void Refresh(Lite.Manager.GuildInfo info)
+    {
+        if (info == null)
+        {
+            return;
+        }
+        lab_GuildName.text = info.m_guildName;
+        lab_GuildID.text = info.m_guildID.ToString();
+        lab_Chairman.text = info.m_guildChairman;
+        lab_Members.text = info.m_addPeople + "/" + info.m_peopleMax;
+        lab_Purpose.text = info.m_announcement;
+    }
+}

@@ -1,0 +1,10 @@
+/*
+ * The kinds of item slot, as a slot's GetSlotType reports them.
+ */
+public enum SlotType
+{
+    SLOT_BAG = 0,
+    SLOT_EQUIPMENT = 1,
+    SLOT_FASHION = 2,
+    SLOT_PET_SKILL = 3,
+}

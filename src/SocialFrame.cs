@@ -1,0 +1,60 @@
+/*
+ * The chat screen; here its guild channel: each guild chat line (GlobalTools.OnGuildChat) becomes
+ * one row of chatPannel_Guild. GuildManager clears the rows and replays its stored lines when a
+ * chat record arrives.
+ */
+using UnityEngine;
+
+public class SocialFrame : IFrame
+{
+    public static SocialFrame Instance;
+
+    public UIEventListener btn_Close;
+    public UIListCreateChild chatPannel_Guild;
+
+    void Awake()
+    {
+        Instance = this;
+        GlobalTools.Instance.OnGuildChat += OnGuildChat;
+    }
+
+    void OnDestroy()
+    {
+        GlobalTools.Instance.OnGuildChat -= OnGuildChat;
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    void Start()
+    {
+        btn_Close.onClick += delegate { OnClose(); };
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
+        {
+            OnClose();
+        }
+    }
+
+    void OnClose()
+    {
+        CommonUIManager.Instance.HideTop();
+    }
+
+    /// <summary>One row holding the line's text.</summary>
+    private void OnGuildChat(GlobalTools.chatInfor info)
+    {
+        GameObject row = chatPannel_Guild.AddChild();
+        UILabel label = row.GetComponent<UILabel>();
+        if (label == null)
+        {
+            label = row.AddComponent<UILabel>();
+        }
+        label.text = info.content;
+    }
+}

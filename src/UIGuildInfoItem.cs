@@ -1,0 +1,61 @@
+/*
+ * One guild of OtherGuildListFrame: name, rank and score of its GuildPKInfo (SetItemValue), and
+ * the highlight spr_Bk. A click reports the row's place among the list's rows (OnClickItem).
+ */
+using UnityEngine;
+
+public class UIGuildInfoItem : MonoBehaviour
+{
+    public delegate void ClickItem(int index);
+
+    public ClickItem OnClickItem;
+    public Lite.Manager.GuildPKInfo m_GuildPKInfo;
+    public UISprite spr_Bk;
+    public UILabel lb_GuildName;
+    public UILabel lb_Rank;
+    public UILabel lb_Score;
+
+    void Start()
+    {
+        UIEventListener.Get(gameObject).onClick += OnClick;
+    }
+
+    public void SetItemValue()
+    {
+        if (m_GuildPKInfo == null)
+        {
+            return;
+        }
+        lb_GuildName.text = m_GuildPKInfo.m_GuildName;
+        lb_Rank.text = m_GuildPKInfo.m_nGuildRank.ToString();
+        lb_Score.text = m_GuildPKInfo.m_nGuildScore.ToString();
+    }
+
+    void OnClick(GameObject go)
+    {
+        if (OnClickItem != null)
+        {
+            OnClickItem(RowIndex());
+        }
+    }
+
+    /// <summary>The place of this row among its parent's rows of the same kind.</summary>
+    private int RowIndex()
+    {
+        int index = 0;
+        Transform parent = transform.parent;
+        for (int i = 0; parent != null && i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            if (child == transform)
+            {
+                return index;
+            }
+            if (child.GetComponent<UIGuildInfoItem>() != null)
+            {
+                index++;
+            }
+        }
+        return 0;
+    }
+}

@@ -1,0 +1,61 @@
+/*
+ * One row of GuildMonsterRankFrame: the member's place, name and damage (RefreshItem), and the
+ * highlight spr_Bk. A click reports the row's place among the list's rows (OnClickItem).
+ */
+using UnityEngine;
+
+public class UIGuildMonsterInfoItem : MonoBehaviour
+{
+    public delegate void ClickItem(int index);
+
+    public ClickItem OnClickItem;
+    public GuildMonsterMemberInfo m_GuildMonsterMemberInfo;
+    public UISprite spr_Bk;
+    public UILabel lb_Rank;
+    public UILabel lb_RoleName;
+    public UILabel lb_Damage;
+
+    void Start()
+    {
+        UIEventListener.Get(gameObject).onClick += OnClick;
+    }
+
+    public void RefreshItem()
+    {
+        if (m_GuildMonsterMemberInfo == null)
+        {
+            return;
+        }
+        lb_Rank.text = m_GuildMonsterMemberInfo.m_RoleRank.ToString();
+        lb_RoleName.text = m_GuildMonsterMemberInfo.m_RoleName;
+        lb_Damage.text = m_GuildMonsterMemberInfo.m_Damage.ToString();
+    }
+
+    void OnClick(GameObject go)
+    {
+        if (OnClickItem != null)
+        {
+            OnClickItem(RowIndex());
+        }
+    }
+
+    /// <summary>The place of this row among its parent's rows of the same kind.</summary>
+    private int RowIndex()
+    {
+        int index = 0;
+        Transform parent = transform.parent;
+        for (int i = 0; parent != null && i < parent.childCount; i++)
+        {
+            Transform child = parent.GetChild(i);
+            if (child == transform)
+            {
+                return index;
+            }
+            if (child.GetComponent<UIGuildMonsterInfoItem>() != null)
+            {
+                index++;
+            }
+        }
+        return 0;
+    }
+}

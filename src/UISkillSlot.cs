@@ -1,0 +1,9 @@
+/*
+ * A skill button of the fight screen; ForceUpdate asks it to redraw its skill at its next update.
+ */
+using UnityEngine;
+
+public class UISkillSlot : MonoBehaviour
+{
+    public bool ForceUpdate;
+}

@@ -1,0 +1,10 @@
+/*
+ * The slide-skill button of the fight screen; ForceUpdate asks it to redraw its skill at its next
+ * update.
+ */
+using UnityEngine;
+
+public class UISlideSkillSlot : MonoBehaviour
+{
+    public bool ForceUpdate;
+}
