@@ -1,0 +1,123 @@
+// Test helpers: the scene as the start builds it, the game server stand-in on a free port, and
+// the loop ticked until what a test waits for has happened.
+using System;
+using System.IO;
+using System.Linq;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class World
+{
+    static World()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+        Directory.CreateDirectory(dir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", dir);
+        Driver.Log = TextWriter.Null;
+    }
+
+    /// <summary>The first scene, offline: roots, UI root, tables, the main screen.</summary>
+    public static void Boot()
+    {
+        if (Game.Instance.Connected)
+        {
+            Game.Instance.Disconnect();
+        }
+        Game.Instance.m_GameMode = GameMode.MODE_LOCAL;
+        Hero.mInstance = null;
+        PlayerPrefs.DeleteAll();
+        GameStart.Boot(false);
+    }
+
+    /// <summary>Starts the server stand-in with these replies and points both server settings at it.</summary>
+    public static GameServerStandIn Server(string repliesJson)
+    {
+        var server = new GameServerStandIn(repliesJson);
+        server.Start(0);
+        LoginInfo.Instance.Set("GIP", "127.0.0.1:" + server.Port);
+        LoginInfo.Instance.Set("RIP", "127.0.0.1:" + server.Port);
+        return server;
+    }
+
+    /// <summary>The replies that let the hero log in and enter the game (level 10 "Hero"), then these.</summary>
+    public static string LoginReplies(string more = "")
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "replies.game.json");
+        string json = File.ReadAllText(file).Trim();
+        return more.Length == 0 ? json : json.Substring(0, json.LastIndexOf(']')) + "," + more + "]";
+    }
+
+    /// <summary>Boots the scene and logs in to a new server stand-in that also answers with these rules.</summary>
+    public static GameServerStandIn Online(string moreRules = "")
+    {
+        Boot();
+        GameServerStandIn server = Server(LoginReplies(moreRules));
+        Game.Instance.m_GameMode = GameMode.MODE_NET;
+        Game.Instance.Connect();
+        Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 1000, 5), "the game was not entered");
+        return server;
+    }
+
+    public static void Tick(int frames = 1)
+    {
+        Driver.Tick(frames);
+    }
+
+    /// <summary>Ticks until the server has received this operation; returns it.</summary>
+    public static ReceivedRequest Request(GameServerStandIn server, byte op)
+    {
+        ReceivedRequest found = null;
+        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.Kind == RequestKind.Operation && r.Code == op)) != null, 500, 5);
+        Assert.True(found != null, "operation " + op + " did not reach the server");
+        return found;
+    }
+
+    /// <summary>Ticks until the server has received this raised event; returns it.</summary>
+    public static ReceivedRequest Raised(GameServerStandIn server, byte code)
+    {
+        ReceivedRequest found = null;
+        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.Kind == RequestKind.Event && r.Code == code)) != null, 500, 5);
+        Assert.True(found != null, "event " + code + " did not reach the server");
+        return found;
+    }
+
+    public static T Frame<T>(ID_FRAME id) where T : IFrame
+    {
+        return (T)CommonUIManager.Instance.GetFrame(id);
+    }
+
+    /// <summary>Opens a screen as the player does and runs a frame.</summary>
+    public static T Open<T>(ID_FRAME id) where T : IFrame
+    {
+        CommonUIManager.Instance.ShowUI(id);
+        Tick();
+        return Frame<T>(id);
+    }
+
+    public static void Click(Component c)
+    {
+        Driver.Click(c.gameObject);
+        Tick();
+    }
+
+    public static void Click(GameObject go)
+    {
+        Driver.Click(go);
+        Tick();
+    }
+
+    public static void Key(KeyCode key)
+    {
+        Driver.PressKey(key);
+        Tick();
+    }
+
+    /// <summary>The texts of the active tips (UIFontEffectManager.AddFontEffect).</summary>
+    public static string[] Tips()
+    {
+        return GameStart.UIRoot.GetComponent<UIFontEffectManager>().tips.Select(l => l.text).ToArray();
+    }
+}
