@@ -21,7 +21,17 @@ public static class Program
         string line;
         while (!Driver.QuitRequested && (line = Console.ReadLine()) != null)
         {
-            string result = GameStart.Command(line.Trim());
+            string result;
+            try
+            {
+                result = GameStart.Command(line.Trim());
+            }
+            catch (Exception e)
+            {
+                // As the engine does with a script's exception: reported, and the game goes on.
+                Debug.LogException(e);
+                result = "error: " + e.Message;
+            }
             if (result == null)
             {
                 break;

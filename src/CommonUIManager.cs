@@ -113,11 +113,7 @@ public class CommonUIManager : MonoBehaviour
             if (hideOthers && shown.Count > 0 && !shown.Contains(id))
             {
                 GoBackFrame.Add(new List<ID_FRAME>(shown));
-                foreach (ID_FRAME other in shown)
-                {
-                    frames[other].SetActive(false);
-                }
-                shown.Clear();
+                CloseShown();
             }
             shown.Remove(id);
             shown.Add(id);
@@ -143,19 +139,18 @@ public class CommonUIManager : MonoBehaviour
     /// <summary>Closes the screens on top and shows again the ones they had hidden.</summary>
     public void HideTop()
     {
-        foreach (ID_FRAME id in shown)
-        {
-            frames[id].SetActive(false);
-        }
-        shown.Clear();
+        CloseShown();
         if (GoBackFrame.Count > 0)
         {
             List<ID_FRAME> back = GoBackFrame[GoBackFrame.Count - 1];
             GoBackFrame.RemoveAt(GoBackFrame.Count - 1);
             foreach (ID_FRAME id in back)
             {
-                shown.Add(id);
-                frames[id].SetActive(true);
+                if (!shown.Contains(id))
+                {
+                    shown.Add(id);
+                    frames[id].SetActive(true);
+                }
             }
         }
         UIBackEventFlag = shown.Count > 0 ? AndroidBackKeyFlag.CLOSE_UI : AndroidBackKeyFlag.QUIT_GAME;
@@ -186,20 +181,30 @@ public class CommonUIManager : MonoBehaviour
     /// </summary>
     public void HideAll(bool recheck = true)
     {
-        foreach (ID_FRAME id in shown)
-        {
-            frames[id].SetActive(false);
-        }
-        shown.Clear();
         GoBackFrame.Clear();
+        CloseShown();
         if (recheck)
         {
             Recheck = 0;
         }
-        UIBackEventFlag = AndroidBackKeyFlag.QUIT_GAME;
+        UIBackEventFlag = shown.Count > 0 ? AndroidBackKeyFlag.CLOSE_UI : AndroidBackKeyFlag.QUIT_GAME;
         if (GlobalTools.onHideUIAll != null)
         {
             GlobalTools.onHideUIAll();
+        }
+    }
+
+    /// <summary>
+    /// Hides the screens on top. The list is emptied first: a screen that opens another as it
+    /// closes (a rule screen going back to its owner) starts a new list.
+    /// </summary>
+    private void CloseShown()
+    {
+        List<ID_FRAME> closing = new List<ID_FRAME>(shown);
+        shown.Clear();
+        foreach (ID_FRAME id in closing)
+        {
+            frames[id].SetActive(false);
         }
     }
 
