@@ -34,6 +34,8 @@ public class CommonUIManager : MonoBehaviour
 
     private readonly Dictionary<ID_FRAME, IFrame> frames = new Dictionary<ID_FRAME, IFrame>();
     private readonly List<ID_FRAME> shown = new List<ID_FRAME>();
+    /// <summary>The screen being opened: a HideTop it calls while opening closes the others, not it.</summary>
+    private ID_FRAME opening = ID_FRAME.ID_NONE;
     private Dictionary<ID_FRAME, string> prefabs;
 
     void Awake()
@@ -121,7 +123,10 @@ public class CommonUIManager : MonoBehaviour
             }
             shown.Remove(id);
             shown.Add(id);
+            ID_FRAME outer = opening;
+            opening = id;
             frame.SetActive(true);
+            opening = outer;
             UIBackEventFlag = AndroidBackKeyFlag.CLOSE_UI;
         }
         if (GlobalTools.Instance.onShowUI != null)
@@ -145,10 +150,13 @@ public class CommonUIManager : MonoBehaviour
     {
         foreach (ID_FRAME id in shown)
         {
-            frames[id].SetActive(false);
+            if (id != opening)
+            {
+                frames[id].SetActive(false);
+            }
         }
-        shown.Clear();
-        if (GoBackFrame.Count > 0)
+        shown.RemoveAll(id => id != opening);
+        if (shown.Count == 0 && GoBackFrame.Count > 0)
         {
             List<ID_FRAME> back = GoBackFrame[GoBackFrame.Count - 1];
             GoBackFrame.RemoveAt(GoBackFrame.Count - 1);

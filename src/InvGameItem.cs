@@ -136,7 +136,7 @@ public class InvGameItem
 			// Attack is rolled only when both bounds are nonzero. nVal is a fifth of the range,
 			// and the loop assigns the first fifth the roll fits under. Example: min 10 and max 60
 			// give nVal 10; a roll of 34 fails the 20 and 30 limits but passes 40, so the quality
-			// is 2.
+			// is 2. The last fifth also takes the rolls that the truncated fifths leave above it.
 			if (mBaseItem.ExtraAtkMax != 0 && mBaseItem.ExtraAtkMin != 0)
 			{
 				ExtraAttr exattr = new ExtraAttr();
@@ -145,7 +145,7 @@ public class InvGameItem
 				int nVal = (((int)mBaseItem.ExtraAtkMax) - ((int)mBaseItem.ExtraAtkMin)) / 5;
 				for (int i=0; i<5; ++i)
 				{
-					if (exattr.m_Attr <= (int)mBaseItem.ExtraAtkMin + nVal * (i+1))
+					if (exattr.m_Attr <= (int)mBaseItem.ExtraAtkMin + nVal * (i+1) || i == 4)
 					{
 						exattr.m_nQuality = i;
 						break;
@@ -176,7 +176,7 @@ public class InvGameItem
 				int nVal = (((int)mBaseItem.ExtraHPMax) - ((int)mBaseItem.ExtraHPMin)) / 5;
 				for (int i=0; i<5; ++i)
 				{
-					if (exattr.m_Attr <= (int)mBaseItem.ExtraHPMin + nVal * (i+1))
+					if (exattr.m_Attr <= (int)mBaseItem.ExtraHPMin + nVal * (i+1) || i == 4)
 					{
 						exattr.m_nQuality = i;
 						break;
@@ -424,9 +424,8 @@ public class InvGameItem
     }
 
     /// <summary>
-    /// Maps a config entry's quality to an NGUI name colour. Unlike ItemColor and
-    /// GetItemColorByQuality it has no Red case, so a Red quality stays white, as does any unlisted
-    /// value.
+    /// Maps a config entry's quality to an NGUI name colour, as ItemColor does; any unlisted value
+    /// stays white.
     /// </summary>
     public static UnityEngine.Color GetItemColor(itemconfig itemconfig)
     {
@@ -452,6 +451,9 @@ public class InvGameItem
                 break;
             case Quality.Green:
                 nameColor = NGUIMath.HexToColor(0x00ff00ff);
+                break;
+            case Quality.Red:
+                nameColor = NGUIMath.HexToColor(0xff0000ff);
                 break;
         }
         return nameColor;
@@ -719,8 +721,7 @@ public class InvGameItem
     }
     /// <summary>
     /// Packs the item into a Photon Hashtable keyed by byte. 0 holds the UID, 3 the template uid, 6
-    /// the item level and 7 the quality. 4 and 5 are always written as 1, so the stack count is
-    /// never sent.
+    /// the item level and 7 the quality. 4 holds the stack count and 5 is always written as 1.
     /// </summary>
     public Hashtable GenerateNetItem()
     {
@@ -729,7 +730,7 @@ public class InvGameItem
         ht[(byte)0] = ItemUID;
         ht[(byte)3] = baseItem.uid;
         ht[(byte)5] = 1;
-        ht[(byte)4] = 1;    // num
+        ht[(byte)4] = m_ItemNum;    // num
         ht[(byte)6] = ItemLevel;
         ht[(byte)7] = ItemQuality;
         // Key 8 is written only when there are properties, so a reader must treat a missing key 8
@@ -777,8 +778,8 @@ public class InvGameItem
     }
 
 	/// <summary>
-	/// Returns 0 when there is no template. The setter writes into the ItemBase object held by
-	/// mBaseItem rather than into this item.
+	/// Returns 0 when there is no template. The setter gives this item its own copy of the
+	/// template first, so other items of the same id keep their quality.
 	/// </summary>
 	public int ItemQuality
 	{
@@ -795,6 +796,7 @@ public class InvGameItem
         }
         set
         {
+            baseItem = baseItem.Clone();
             baseItem.quality = value;
         }
 	}

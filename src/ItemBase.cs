@@ -127,6 +127,12 @@ public class ItemBase
         dodge = cfg.dodge;
     }
 
+    /// <summary>A copy of the template, for an item whose own values differ from it.</summary>
+    public ItemBase Clone()
+    {
+        return (ItemBase)MemberwiseClone();
+    }
+
     /// <summary>The model part that an equipment slot dresses; other slots give None.</summary>
     public static EquipPart ConvertFromSlot(Slot slot)
     {

@@ -251,8 +251,8 @@ public class MallManager
     public void NextPage()
     {
         int n = m_nPageNum;
-        // Stops once nItemPage + 1 would exceed m_nPageNum.
-        if ((nItemPage + 1) > n)
+        // Stops on the last page: nItemPage + 1 must stay below m_nPageNum.
+        if ((nItemPage + 1) >= n)
             return;
         nItemPage += 1;
         UpdateCurPageItems(nItemPage);

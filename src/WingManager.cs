@@ -137,6 +137,7 @@ public class WingManager
         set
         {
             m_bIsShowWing = value;
+            PlayerPrefs.SetInt("IsShowWing", value ? 1 : 0);
         }
     }
 
