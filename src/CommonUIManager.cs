@@ -34,6 +34,8 @@ public class CommonUIManager : MonoBehaviour
 
     private readonly Dictionary<ID_FRAME, IFrame> frames = new Dictionary<ID_FRAME, IFrame>();
     private readonly List<ID_FRAME> shown = new List<ID_FRAME>();
+    /// <summary>The screen being opened: a HideTop it calls while opening closes the others, not it.</summary>
+    private ID_FRAME opening = ID_FRAME.ID_NONE;
     private Dictionary<ID_FRAME, string> prefabs;
 
     void Awake()
@@ -117,7 +119,10 @@ public class CommonUIManager : MonoBehaviour
             }
             shown.Remove(id);
             shown.Add(id);
+            ID_FRAME outer = opening;
+            opening = id;
             frame.SetActive(true);
+            opening = outer;
             UIBackEventFlag = AndroidBackKeyFlag.CLOSE_UI;
         }
         if (GlobalTools.Instance.onShowUI != null)
@@ -139,8 +144,8 @@ public class CommonUIManager : MonoBehaviour
     /// <summary>Closes the screens on top and shows again the ones they had hidden.</summary>
     public void HideTop()
     {
-        CloseShown();
-        if (GoBackFrame.Count > 0)
+        CloseShown(opening);
+        if (opening == ID_FRAME.ID_NONE && GoBackFrame.Count > 0)
         {
             List<ID_FRAME> back = GoBackFrame[GoBackFrame.Count - 1];
             GoBackFrame.RemoveAt(GoBackFrame.Count - 1);
@@ -198,10 +203,10 @@ public class CommonUIManager : MonoBehaviour
     /// Hides the screens on top. The list is emptied first: a screen that opens another as it
     /// closes (a rule screen going back to its owner) starts a new list.
     /// </summary>
-    private void CloseShown()
+    private void CloseShown(ID_FRAME keep = ID_FRAME.ID_NONE)
     {
-        List<ID_FRAME> closing = new List<ID_FRAME>(shown);
-        shown.Clear();
+        List<ID_FRAME> closing = shown.FindAll(id => id != keep);
+        shown.RemoveAll(id => id != keep);
         foreach (ID_FRAME id in closing)
         {
             frames[id].SetActive(false);
