@@ -104,6 +104,7 @@ public partial class Game : IPhotonPeerListener
             peer = null;
         }
         Connected = false;
+        InGame = false;
         m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
     }
 
