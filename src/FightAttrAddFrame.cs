@@ -221,6 +221,7 @@ public class FightAttrAddFrame : IFrame
     void Update()
     {
         UpdateOther();
+        Udpate();
         if (!pkbegin)
         {
             // Runs every frame until the fight starts; for guild and Angell types it calls EnterPK

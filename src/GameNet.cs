@@ -104,6 +104,7 @@ public partial class Game : IPhotonPeerListener
             peer = null;
         }
         Connected = false;
+        InGame = false;
         m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
     }
 
@@ -243,6 +244,7 @@ public partial class Game : IPhotonPeerListener
                 break;
             case StatusCode.Disconnect:
                 Connected = false;
+                InGame = false;
                 m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
                 break;
             case StatusCode.QueueOutgoingReliableWarning:
