@@ -69,7 +69,7 @@ public class MainScreenTests : IDisposable
         World.Boot();
         using GameServerStandIn server = World.Server(World.LoginReplies());
         GameStart.Boot(true);
-        Assert.Equal(0, World.Request(server, NetOpCode.CHANGE_MAP_OK).Get(0));
+        Assert.Equal(CopyManager.MyCopyManager.m_nCurrentCopyID, World.Request(server, NetOpCode.CHANGE_MAP_OK).Get(0));
         MainFrame main = Main;
         Until(() => main.mShowTime.text.Length > 0, "no server time shown");
         Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(1700000000).LocalDateTime.ToString("HH:mm:ss"), main.mShowTime.text);
