@@ -3343,7 +3343,7 @@ public class MonsterAI : AnimateMsgAccepter
 
 		float[] patrol_pos = (float[])(ht[(byte)ParameterCode.patrol_new_pos]);
 		m_PatrolNewPos.x = patrol_pos[0];
-		m_PatrolNewPos.y = m_localTrans.position.y;
+		m_PatrolNewPos.y = m_PosBorn.y;
 		m_PatrolNewPos.z = patrol_pos[1];
 		AgentRunOrMove(false);
 		m_bPatrolArrived = false;

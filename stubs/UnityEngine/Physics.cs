@@ -273,7 +273,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Walks straight to its destination at its speed, one step each frame.</summary>
+    /// <summary>Walks straight to its destination at its speed, one step each frame, and stops just
+    /// inside its stopping distance (as the engine's agent does), so remainingDistance &lt;= stoppingDistance.</summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
@@ -330,7 +331,7 @@ namespace UnityEngine
             Vector3 to = Flat(m_Destination) - Flat(transform.position);
             float dist = to.magnitude;
             if (dist <= Mathf.Max(stoppingDistance, 0.01f)) { velocity = Vector3.zero; return; }
-            float step = Mathf.Min(speed * Time.deltaTime, dist - stoppingDistance);
+            float step = Mathf.Min(speed * Time.deltaTime, dist - Mathf.Max(stoppingDistance - 0.001f, 0f));
             velocity = to / dist * speed;
             if (updatePosition) transform.position += to / dist * step;
             if (updateRotation) transform.rotation = Quaternion.LookRotation(to);
