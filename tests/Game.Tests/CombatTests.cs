@@ -337,6 +337,7 @@ public class CombatTests
         try
         {
             MultiplayManager.Instance.m_SceneType = SCENETYPE.SCENETYPE_MULTI_COPY;
+            CopyManager.MyCopyManager.m_bIsInChallenge = false;
             new GameObject("regions").AddComponent<RegionManager>();
             PlayerController hero = Player(new Vector3(0, 0, 30));
             MonsterAI master = Monster(Vector3.zero, m => { m.SetMasterMonster(true, 5); m.m_GeBuLinCanDropTime = 1; m.m_GeBuLinDropId = 7; m.m_MonsterType = 2001; });
