@@ -28,6 +28,7 @@ public static class ConfigTables
         BuffConfig.load();
         Collect.load();
         CopyConfig.load();
+        CopyMonsterConfig.load();
         GiftConfig.load();
         GiftItemEx.load();
         GuildConfig.load();

@@ -85,7 +85,7 @@ public class DrawIxvirioPayFootPage : MonoBehaviour
 				m_pWebView.Stop();
 				m_pWebView.Hide();
 				SetState(DrawIxvirioPayFootPage.PurchaseState.IDLE);
-				string str = Localization.Localize("IxviRioFaq");
+				string str = Localization.Localize("IxviRioContact");
 				Application.OpenURL(str);
 			}
 			if(GUI.Button(new Rect((float)Screen.width * 0.01f, (float)Screen.height * 0.88f, (float)Screen.width * 0.07f, (float)Screen.width * 0.07f), questionTex, GUIStyle.none))
@@ -94,7 +94,7 @@ public class DrawIxvirioPayFootPage : MonoBehaviour
 				m_pWebView.Stop();
 				m_pWebView.Hide();
 				SetState(DrawIxvirioPayFootPage.PurchaseState.IDLE);
-				string str = Localization.Localize("IxviRioContact");
+				string str = Localization.Localize("IxviRioFaq");
 				Application.OpenURL(str);
 			}
         }		

@@ -257,9 +257,8 @@ CA4c3diMdRtLENExPjuykuFBulxKKtfmAg0d+kGl+XW/BzYujqTnMp38yGBfz4Y=
 
                                 string boa_gameId = "4";
                                 string order_id = string.Empty;
-                                // The price is MoneyCost as it stands, not divided by 100, and it
-                                // is looked up by the peer's nPayfor and not by pid.
-                                string price = PayConfig.dic[PlatAccountPeer.Instance.nPayfor].MoneyCost.ToString();
+                                // The price of the reply's item (pid), in whole currency units.
+                                string price = costPointMoney.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 string itemDescription = "Sample Description";
                                 string currencyCode = "USD";
                                 string payload = string.Empty;

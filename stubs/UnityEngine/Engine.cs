@@ -218,6 +218,8 @@ namespace UnityEngine
         public static TextWriter Log = Console.Error;
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static readonly List<string> OpenedUrls = new List<string>();
+        /// <summary>The web requests that posted data: url, a space, the posted text.</summary>
+        public static readonly List<string> WebPosts = new List<string>();
         public static bool QuitRequested;
 
         public static void Tick(int frames = 1)
@@ -248,6 +250,21 @@ namespace UnityEngine
 
         public static void Click(GameObject go) { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
         public static void PressKey(KeyCode key) { Input.s_Down.Add(key); }
+
+        /// <summary>One OnGUI pass with a click at this screen point (GUI coordinates): the first
+        /// GUI.Button whose rectangle holds it returns true.</summary>
+        public static void ClickGui(Vector2 point)
+        {
+            s_GuiClick = point;
+            Scene.Broadcast("OnGUI");
+            s_GuiClick = null;
+        }
+        static Vector2? s_GuiClick;
+        internal static bool GuiPressed(Rect r)
+        {
+            if (s_GuiClick is Vector2 p && r.Contains(p)) { s_GuiClick = null; return true; }
+            return false;
+        }
         public static void SetAxis(string axis, float value) { Input.s_Axes[axis] = value; }
         public static void ApplicationPause(bool paused) { Scene.Broadcast("OnApplicationPause", paused); }
         public static void ApplicationFocus(bool focused) { Scene.Broadcast("OnApplicationFocus", focused); }
@@ -276,7 +293,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Time.timeScale = 1f;
             Input.s_Down.Clear(); Input.s_Held.Clear(); Input.s_Axes.Clear();
-            Exceptions.Clear(); OpenedUrls.Clear();
+            Exceptions.Clear(); OpenedUrls.Clear(); WebPosts.Clear();
             QuitRequested = false;
         }
     }

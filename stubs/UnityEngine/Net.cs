@@ -11,9 +11,9 @@ namespace UnityEngine
     {
         public WWW(string url) { this.url = url; }
         public WWW(string url, WWWForm form) { this.url = url; }
-        public WWW(string url, byte[] postData) { this.url = url; }
-        public WWW(string url, byte[] postData, Hashtable headers) { this.url = url; }
-        public WWW(string url, byte[] postData, Dictionary<string, string> headers) { this.url = url; }
+        public WWW(string url, byte[] postData) { this.url = url; Driver.WebPosts.Add(url + " " + Encoding.UTF8.GetString(postData)); }
+        public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData) { }
+        public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData) { }
         public string url { get; private set; }
         public bool isDone { get { return true; } }
         public float progress { get { return 1f; } }

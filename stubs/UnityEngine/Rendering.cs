@@ -386,10 +386,10 @@ namespace UnityEngine
         public static Color color { get; set; } = Color.white;
         public static int depth { get; set; }
         public static bool enabled { get; set; } = true;
-        public static bool Button(Rect position, string text) { return false; }
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-        public static bool Button(Rect position, Texture image) { return false; }
-        public static bool Button(Rect position, Texture image, GUIStyle style) { return false; }
+        public static bool Button(Rect position, string text) { return Driver.GuiPressed(position); }
+        public static bool Button(Rect position, string text, GUIStyle style) { return Driver.GuiPressed(position); }
+        public static bool Button(Rect position, Texture image) { return Driver.GuiPressed(position); }
+        public static bool Button(Rect position, Texture image, GUIStyle style) { return Driver.GuiPressed(position); }
         public static void Label(Rect position, string text) { }
         public static void Label(Rect position, string text, GUIStyle style) { }
         public static void Box(Rect position, string text) { }

@@ -22,10 +22,8 @@ public static class World
     /// <summary>The first scene, offline: roots, UI root, tables, the main screen.</summary>
     public static void Boot()
     {
-        if (Game.Instance.Connected)
-        {
-            Game.Instance.Disconnect();
-        }
+        Game.Instance.Disconnect();
+        Game.Instance.bReconnecting = false;
         Game.Instance.m_GameMode = GameMode.MODE_LOCAL;
         Hero.mInstance = null;
         PlayerPrefs.DeleteAll();
