@@ -143,11 +143,14 @@ public class CommonUIManager : MonoBehaviour
     /// <summary>Closes the screens on top and shows again the ones they had hidden.</summary>
     public void HideTop()
     {
-        foreach (ID_FRAME id in shown)
+        // The list is emptied first: a screen that opens another as it hides (OnActive) adds to
+        // it anew.
+        List<ID_FRAME> closing = new List<ID_FRAME>(shown);
+        shown.Clear();
+        foreach (ID_FRAME id in closing)
         {
             frames[id].SetActive(false);
         }
-        shown.Clear();
         if (GoBackFrame.Count > 0)
         {
             List<ID_FRAME> back = GoBackFrame[GoBackFrame.Count - 1];
@@ -186,11 +189,12 @@ public class CommonUIManager : MonoBehaviour
     /// </summary>
     public void HideAll(bool recheck = true)
     {
-        foreach (ID_FRAME id in shown)
+        List<ID_FRAME> closing = new List<ID_FRAME>(shown);
+        shown.Clear();
+        foreach (ID_FRAME id in closing)
         {
             frames[id].SetActive(false);
         }
-        shown.Clear();
         GoBackFrame.Clear();
         if (recheck)
         {

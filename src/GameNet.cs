@@ -95,7 +95,7 @@ public partial class Game : IPhotonPeerListener
         return true;
     }
 
-    /// <summary>Closes the session and drops the peer; nothing is reported back.</summary>
+    /// <summary>Closes the session and drops the peer (the game is left); nothing is reported back.</summary>
     public void Disconnect()
     {
         if (peer != null)
@@ -104,6 +104,7 @@ public partial class Game : IPhotonPeerListener
             peer = null;
         }
         Connected = false;
+        InGame = false;
         m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
     }
 

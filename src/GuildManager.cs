@@ -533,8 +533,8 @@ public class GuildManager
     public bool IsPromotion()
     {
         // Counts members whose duty is 1, the duty the Promotion event assigns. It returns false
-        // once that count reaches GuildInfo.m_viceChairmanPeople. GuildInfo must be non-null, and
-        // the Promotion and Demotion events change m_viceChairmanPeople by one each.
+        // once that count reaches the limit GuildInfo.m_viceChairmanPeople. GuildInfo must be
+        // non-null.
         bool isCanPromotion = true;
         int currentNumber = 0;
         foreach (GuildMemberInfo member in dic_GuildMemberList.Values)
@@ -955,11 +955,11 @@ public class GuildManager
 
 
     //打开军团战玩家列表
-    public void ApplyOpenGuildPKListFrame()
+    public void ApplyOpenGuildPKListFrame(int page = -1)
     {
         if (Game.Instance.NetWorkOk())
         {
-            NetLogic.Instance.GetGuildCombatList();
+            NetLogic.Instance.GetGuildCombatList(page);
             if (GlobalTools.Instance.onShaLou != null)
                 GlobalTools.Instance.onShaLou.Invoke(true);
         }
@@ -1178,12 +1178,11 @@ public class GuildManager
                         }
                         break;
                     case GuildEventEnum.Promotion:
-                        // Promotion sets duty 1 and raises GuildInfo.m_viceChairmanPeople, the
-                        // value IsPromotion compares against.
+                        // Promotion sets duty 1; IsPromotion counts those members against the
+                        // limit GuildInfo.m_viceChairmanPeople.
                         if (dic_GuildMemberList.ContainsKey((long)args.args[1]))
                         {
                             dic_GuildMemberList[(long)args.args[1]].m_duty = 1;
-                            GuildInfo.m_viceChairmanPeople++;
                         }
                         //刷新列表
                         //成功
@@ -1192,9 +1191,8 @@ public class GuildManager
                     case GuildEventEnum.Demotion:
                         if (dic_GuildMemberList.ContainsKey((long)args.args[1]))
                         {
-                            // Demotion sets duty 0 and lowers m_viceChairmanPeople by one.
+                            // Demotion sets duty 0.
                             dic_GuildMemberList[(long)args.args[1]].m_duty = 0;
-                            GuildInfo.m_viceChairmanPeople--;
                         }
                         //刷新列表
                         //成功

@@ -331,7 +331,7 @@ public class GuildStoreFrame : IFrame
     /// <summary>
     /// Shows the item in the first selected slot on the dummy model, if it is equipment, a wing or
     /// a set; otherwise the view stays unchanged. Equipment replaces one preview entry, a set
-    /// replaces every piece except weapon and belt, and the last branch shows a pet.
+    /// replaces every piece except weapon and belt, and a wing replaces the wing.
     /// </summary>
     private void OnPreview(GameObject go)
     {
@@ -388,7 +388,8 @@ public class GuildStoreFrame : IFrame
             {
                 dumyPreview.gameObject.SetActive(true);
                 tooltip.gameObject.SetActive(false);
-                SingleSet set = item.GetSetBelongto;
+                // A set item names its set by Broadcast, as the fashion pieces do.
+                SingleSet set = FashionManager.MyFashionManager.m_CurrentSet.Find(s => s.m_SetId == item.baseItem.Broadcast);
                 List<InvGameItem> equips = set.Equipments;
                 foreach (InvGameItem i in equips)
                 {
@@ -410,7 +411,7 @@ public class GuildStoreFrame : IFrame
                 {
                     dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, DressModels, WeaponId, WindId);
                 }
-                // Sets are shown at 1.3 scale and the pet branch resets it to 1.0. The equipment
+                // Sets are shown at 1.3 scale and the wing branch resets it to 1.0. The equipment
                 // branch keeps whatever scale was set last.
                 dumyPreview.mDummyPosition.transform.localScale = new Vector3(1.3F, 1.3F, 1.3F);
             }
@@ -418,10 +419,10 @@ public class GuildStoreFrame : IFrame
             {
                 dumyPreview.gameObject.SetActive(true);
                 tooltip.gameObject.SetActive(false);
-                // The pet comes from PetConfig.dic, keyed by the item's EffectTime.
-                int id = (int)item.baseItem.EffectTime;
-                int petID = PetConfig.dic[id].nPetPrefab;
-                dumyPreview.SetPet(petID);
+                // A wing replaces the preview wing with its model.
+                WindId = (int)item.baseItem.eqpartID;
+                dumyPreview.ClearData();
+                dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, DressModels, WeaponId, WindId);
                 dumyPreview.mDummyPosition.transform.localScale = new Vector3(1.0F, 1.0F, 1.0F);
             }
         }

@@ -198,7 +198,7 @@ public class GuildStoreManage
         int nTotalPage = m_nPageNum;
 
         //页码值错误返回
-        if (nItemPage + 1 > nTotalPage)
+        if (nItemPage + 1 >= nTotalPage)
         {
             return;
         }
@@ -306,13 +306,13 @@ public class GuildStoreManage
                 }
         }
 
-        // The loop does not stop at a match, so if several entries share the ItemId, the last
-        // one's id goes to the buy frame.
+        // The first entry with the ItemId, the one priced above, goes to the buy frame.
         foreach (NpcStore item in m_AllItems.Values)
         {
             if (item.ItemId == index)
             {
                 BuyItemFrame.BuyItemID = item.id;
+                break;
             }
         }
 

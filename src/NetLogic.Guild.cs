@@ -226,9 +226,15 @@ public partial class NetLogic
         SendGuild(GuildEventEnum.GetGuildCombatSeasonGift);
     }
 
-    public void GetGuildCombatList()
+    /// <summary>The opponents to challenge; with a page (from 0), that page under Guild.COMPARE_ID.</summary>
+    public void GetGuildCombatList(int page = -1)
     {
-        SendGuild(GuildEventEnum.GetGuildCombatList);
+        if (page < 0)
+        {
+            SendGuild(GuildEventEnum.GetGuildCombatList);
+            return;
+        }
+        SendGuild(GuildEventEnum.GetGuildCombatList, Guild.COMPARE_ID, page);
     }
 
     public void RefreshGuildCombatList()

@@ -1,8 +1,8 @@
 /*
  * Lists other guilds that can be challenged, one page at a time, from GuildManager's list, and
  * requests a challenge when a guild is clicked. RefreshItem fills the entries and the page label.
- * The previous and next buttons change the local page number and then ask GuildManager for the
- * list again. Escape closes the frame when the back-key flag is CLOSE_UI.
+ * The previous and next buttons change the local page number and then ask GuildManager for that
+ * page of the list. Escape closes the frame when the back-key flag is CLOSE_UI.
  */
 using UnityEngine;
 
@@ -145,7 +145,7 @@ public class OtherGuildListFrame : IFrame {
         if (PageNum > 0)
         {
             PageNum--;
-            GuildManager.Instance.ApplyOpenGuildPKListFrame();
+            GuildManager.Instance.ApplyOpenGuildPKListFrame(PageNum);
         }
         else
         {
@@ -161,7 +161,7 @@ public class OtherGuildListFrame : IFrame {
         if (GuildManager.Instance.m_TotalGuildPKInfoCount > PageNum + 1)
         {
             PageNum++;
-            GuildManager.Instance.ApplyOpenGuildPKListFrame();
+            GuildManager.Instance.ApplyOpenGuildPKListFrame(PageNum);
         }
         else
         {

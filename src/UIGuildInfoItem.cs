@@ -17,7 +17,7 @@ public class UIGuildInfoItem : MonoBehaviour
 
     void Start()
     {
-        UIEventListener.Get(gameObject).onClick += OnClick;
+        UIEventListener.Get(gameObject).onClick += OnClickRow;
     }
 
     public void SetItemValue()
@@ -31,7 +31,8 @@ public class UIGuildInfoItem : MonoBehaviour
         lb_Score.text = m_GuildPKInfo.m_nGuildScore.ToString();
     }
 
-    void OnClick(GameObject go)
+    // Not named OnClick: the click message would call it beside the listener's handler.
+    void OnClickRow(GameObject go)
     {
         if (OnClickItem != null)
         {

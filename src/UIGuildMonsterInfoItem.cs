@@ -17,7 +17,7 @@ public class UIGuildMonsterInfoItem : MonoBehaviour
 
     void Start()
     {
-        UIEventListener.Get(gameObject).onClick += OnClick;
+        UIEventListener.Get(gameObject).onClick += OnClickRow;
     }
 
     public void RefreshItem()
@@ -31,7 +31,8 @@ public class UIGuildMonsterInfoItem : MonoBehaviour
         lb_Damage.text = m_GuildMonsterMemberInfo.m_Damage.ToString();
     }
 
-    void OnClick(GameObject go)
+    // Not named OnClick: the click message would call it beside the listener's handler.
+    void OnClickRow(GameObject go)
     {
         if (OnClickItem != null)
         {

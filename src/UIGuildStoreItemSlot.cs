@@ -36,7 +36,7 @@ public class UIGuildStoreItemSlot : MonoBehaviour
 
     void Start()
     {
-        UIEventListener.Get(gameObject).onClick += OnClick;
+        UIEventListener.Get(gameObject).onClick += OnClickRow;
         btn_Buy.onClick += OnBuy;
     }
 
@@ -73,7 +73,8 @@ public class UIGuildStoreItemSlot : MonoBehaviour
         go_Bought.SetActive(state == 1);
     }
 
-    void OnClick(GameObject go)
+    // Not named OnClick: the click message would call it beside the listener's handler.
+    void OnClickRow(GameObject go)
     {
         if (OnClickItem != null && m_mf != null)
         {
