@@ -36,23 +36,23 @@ public class UIGuildInfoItem : MonoBehaviour
     {
         if (OnClickItem != null)
         {
-            OnClickItem(RowIndex());
+            OnClickItem(RowIndex<UIGuildInfoItem>(transform));
         }
     }
 
-    /// <summary>The place of this row among its parent's rows of the same kind.</summary>
-    private int RowIndex()
+    /// <summary>The place of a row among its parent's rows of the same kind (T).</summary>
+    public static int RowIndex<T>(Transform row) where T : Component
     {
         int index = 0;
-        Transform parent = transform.parent;
+        Transform parent = row.parent;
         for (int i = 0; parent != null && i < parent.childCount; i++)
         {
             Transform child = parent.GetChild(i);
-            if (child == transform)
+            if (child == row)
             {
                 return index;
             }
-            if (child.GetComponent<UIGuildInfoItem>() != null)
+            if (child.GetComponent<T>() != null)
             {
                 index++;
             }

@@ -36,27 +36,7 @@ public class UIGuildMonsterInfoItem : MonoBehaviour
     {
         if (OnClickItem != null)
         {
-            OnClickItem(RowIndex());
+            OnClickItem(UIGuildInfoItem.RowIndex<UIGuildMonsterInfoItem>(transform));
         }
-    }
-
-    /// <summary>The place of this row among its parent's rows of the same kind.</summary>
-    private int RowIndex()
-    {
-        int index = 0;
-        Transform parent = transform.parent;
-        for (int i = 0; parent != null && i < parent.childCount; i++)
-        {
-            Transform child = parent.GetChild(i);
-            if (child == transform)
-            {
-                return index;
-            }
-            if (child.GetComponent<UIGuildMonsterInfoItem>() != null)
-            {
-                index++;
-            }
-        }
-        return 0;
     }
 }
