@@ -2,8 +2,12 @@
 // answers the typed commands of Program (also used by the tests, as the program joins the parts).
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Threading;
+using ExitGames.Client.Photon;
 using UnityEngine;
 
 public static class GameStart
@@ -68,7 +72,14 @@ public static class GameStart
         return go;
     }
 
-    /// <summary>Runs one typed command; returns what it prints, or null for quit.</summary>
+    /// <summary>Longest real time that a command waits for the replies to its requests.</summary>
+    private const int SettleMilliseconds = 3000;
+
+    /// <summary>
+    /// Runs one typed command; returns what it prints, or null for quit. After a command that
+    /// runs the loop, the loop goes on until every operation sent so far has had its reply
+    /// handled (for at most SettleMilliseconds), so that its outcome is in before the next one.
+    /// </summary>
     public static string Command(string line)
     {
         if (line.Length == 0)
@@ -81,10 +92,12 @@ public static class GameStart
         {
             case "quit":
                 return null;
+            case "print":
+                return Describe();
             case "wait":
                 int frames;
                 Driver.Tick(int.TryParse(arg, out frames) ? frames : 1);
-                return "ok";
+                break;
             case "open":
                 ID_FRAME id;
                 if (!Enum.TryParse(arg, out id))
@@ -93,7 +106,7 @@ public static class GameStart
                 }
                 CommonUIManager.Instance.ShowUI(id);
                 Driver.Tick();
-                return "ok";
+                break;
             case "click":
                 GameObject go = Driver.Find(arg);
                 if (go == null)
@@ -102,18 +115,43 @@ public static class GameStart
                 }
                 Driver.Click(go);
                 Driver.Tick();
-                return "ok";
+                break;
             case "type":
-                string[] pt = arg.Split(new[] { ' ' }, 2);
-                GameObject field = Driver.Find(pt[0]);
+                // The path ends at the first '|'; the text is all after it but one space.
+                int bar = arg.IndexOf('|');
+                if (bar < 0)
+                {
+                    return "type PATH | TEXT";
+                }
+                string path = arg.Substring(0, bar).Trim();
+                string text = arg.Substring(bar + 1);
+                GameObject field = Driver.Find(path);
                 UIInput input = field != null ? field.GetComponent<UIInput>() : null;
                 if (input == null)
                 {
-                    return "no input at: " + pt[0];
+                    return "no input at: " + path;
                 }
-                input.SendMessage("OnInput", pt.Length > 1 ? pt[1] : string.Empty, SendMessageOptions.DontRequireReceiver);
+                input.SendMessage("OnInput", text.StartsWith(" ") ? text.Substring(1) : text, SendMessageOptions.DontRequireReceiver);
                 Driver.Tick();
-                return "ok";
+                break;
+            case "drag":
+                // The path is all but the last two words: the drag's x and y.
+                string[] pd = arg.Split(' ');
+                float dx = 0f, dy = 0f;
+                if (pd.Length < 3 || !float.TryParse(pd[pd.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                    || !float.TryParse(pd[pd.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+                {
+                    return "drag PATH DX DY";
+                }
+                string dragPath = string.Join(" ", pd, 0, pd.Length - 2);
+                GameObject dragged = Driver.Find(dragPath);
+                if (dragged == null)
+                {
+                    return "no such object: " + dragPath;
+                }
+                Driver.Drag(dragged, new Vector2(dx, dy));
+                Driver.Tick();
+                break;
             case "key":
                 KeyCode key;
                 if (!Enum.TryParse(arg, true, out key))
@@ -122,15 +160,45 @@ public static class GameStart
                 }
                 Driver.PressKey(key);
                 Driver.Tick();
-                return "ok";
-            case "print":
-                return Describe();
+                break;
             default:
-                return "commands: open ID, click PATH, type PATH TEXT, key NAME, wait N, print, quit";
+                return "commands: open ID, click PATH, type PATH | TEXT, drag PATH DX DY, key NAME, wait N, print, quit";
         }
+        Settle();
+        return "ok";
     }
 
-    /// <summary>The active labels and sprites of the UI, one a line, with their paths.</summary>
+    /// <summary>Ticks until the replies to all the operations sent have been handled, then one
+    /// frame more for what they queued; does nothing when none is awaited.</summary>
+    private static void Settle()
+    {
+        if (Outstanding() == 0)
+        {
+            return;
+        }
+        Stopwatch watch = Stopwatch.StartNew();
+        while (Outstanding() > 0 && watch.ElapsedMilliseconds < SettleMilliseconds)
+        {
+            Thread.Sleep(1);
+            Driver.Tick();
+        }
+        Driver.Tick();
+    }
+
+    /// <summary>The requests of the game server's and the account server's peers awaiting replies.</summary>
+    private static int Outstanding()
+    {
+        return Awaited(Game.Instance.peer) + Awaited(PlatAccountPeer.Instance.peer);
+    }
+
+    private static int Awaited(PhotonPeer peer)
+    {
+        return peer != null ? peer.OutstandingOperations : 0;
+    }
+
+    /// <summary>What the shown UI offers, one a line with its path: labels ("text"), sprites
+    /// ([sprite name]) and the objects that take a click (a listener with a handler, or any
+    /// other enabled component with an OnClick message), marked (button).</summary>
     public static string Describe()
     {
         var sb = new StringBuilder();
@@ -138,28 +206,47 @@ public static class GameStart
         {
             return string.Empty;
         }
-        foreach (UIWidget w in UIRoot.GetComponentsInChildren<UIWidget>())
+        foreach (Transform t in UIRoot.GetComponentsInChildren<Transform>())
         {
-            UILabel label = w as UILabel;
-            UISprite sprite = w as UISprite;
-            if (label != null && !string.IsNullOrEmpty(label.text))
+            foreach (UIWidget w in t.GetComponents<UIWidget>())
             {
-                sb.AppendLine(PathOf(w.transform) + ": \"" + label.text + "\"");
+                UILabel label = w as UILabel;
+                UISprite sprite = w as UISprite;
+                if (label != null && !string.IsNullOrEmpty(label.text))
+                {
+                    sb.AppendLine(PathOf(t) + ": \"" + label.text + "\"");
+                }
+                else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+                {
+                    sb.AppendLine(PathOf(t) + ": [" + sprite.spriteName + "]");
+                }
             }
-            else if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+            if (t.GetComponents<MonoBehaviour>().Any(TakesClick))
             {
-                sb.AppendLine(PathOf(w.transform) + ": [" + sprite.spriteName + "]");
+                sb.AppendLine(PathOf(t) + ": (button)");
             }
         }
         return sb.ToString().TrimEnd();
     }
 
+    private static bool TakesClick(MonoBehaviour c)
+    {
+        UIEventListener listener = c as UIEventListener;
+        return c.enabled && (listener != null ? listener.onClick != null : Driver.Receives(c, "OnClick"));
+    }
+
+    /// <summary>The object's path from its root, as Driver.Find takes it: "Name#N" for the Nth
+    /// (N from 2) of same-named siblings.</summary>
     public static string PathOf(Transform t)
     {
-        string path = t.name;
-        for (Transform p = t.parent; p != null; p = p.parent)
+        string path = null;
+        for (; t != null; t = t.parent)
         {
-            path = p.name + "/" + path;
+            IEnumerable<Transform> siblings = t.parent != null ? t.parent.Cast<Transform>() : Driver.Roots;
+            Transform self = t;
+            int before = siblings.TakeWhile(s => s != self).Count(s => s.name == self.name);
+            string part = before > 0 ? t.name + "#" + (before + 1) : t.name;
+            path = path == null ? part : part + "/" + path;
         }
         return path;
     }

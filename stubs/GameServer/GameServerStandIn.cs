@@ -1,6 +1,6 @@
 // Plain stand-in for the game's servers (login server and game server): answers each request
-// from the replies rules, pushes the events they name, and records every request. It computes
-// nothing of the game.
+// from the replies rules, pushes the replies and events they name, and records every request.
+// It computes nothing of the game.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -64,9 +64,10 @@ namespace GameServer
 
     /// <summary>
     /// Listens on 127.0.0.1. An operation gets the reply of the first rule that fits it, then that
-    /// rule's events; one that no rule fits gets return code -1 and the debug message "no reply".
-    /// A raised event gets no reply, only the events of a fitting rule; a new connection gets the
-    /// events of the first "connect" rule that fits. Every request is recorded and logged.
+    /// rule's pushed replies and events, all in one write; one that no rule fits gets return code
+    /// -1 and the debug message "no reply". A raised event gets no reply, only the pushes of a
+    /// fitting rule; a new connection gets the pushes of the first "connect" rule that fits. Every
+    /// request is recorded and logged.
     /// </summary>
     public sealed class GameServerStandIn : IDisposable
     {
@@ -284,6 +285,7 @@ namespace GameServer
                 Monitor.PulseAll(gate);
             }
             Write(request.ToString());
+            List<WireMessage> messages = new List<WireMessage>();
             if (request.Kind == RequestKind.Operation)
             {
                 WireMessage reply = new WireMessage();
@@ -292,25 +294,22 @@ namespace GameServer
                 reply.ReturnCode = rule == null ? (short)-1 : rule.ReturnCode;
                 reply.Text = rule == null ? "no reply" : rule.DebugMessage;
                 reply.Parameters = rule == null ? new Dictionary<byte, object>() : rule.Parameters;
-                Send(connection, reply);
+                messages.Add(reply);
             }
-            if (rule == null)
+            if (rule != null)
             {
-                if (request.Kind != RequestKind.Connect)
-                {
-                    Write("#" + connection.Number + " unmatched " + (request.Kind == RequestKind.Operation ? "op " : "event ") + request.Code);
-                }
-                return;
+                messages.AddRange(rule.Pushes);
             }
-            foreach (PushedEvent pushed in rule.Events)
+            else if (request.Kind != RequestKind.Connect)
             {
-                Send(connection, new WireMessage { Kind = WireKind.Event, Code = pushed.Code, Parameters = pushed.Parameters });
+                Write("#" + connection.Number + " unmatched " + (request.Kind == RequestKind.Operation ? "op " : "event ") + request.Code);
             }
+            Send(connection, messages.ToArray());
         }
 
-        private void Send(Connection connection, WireMessage message)
+        private void Send(Connection connection, params WireMessage[] messages)
         {
-            byte[] frame = WireFormat.Frame(message);
+            byte[] frame = messages.SelectMany(WireFormat.Frame).ToArray();
             try
             {
                 lock (connection)

@@ -9,18 +9,16 @@ using ExitGames.Client.Photon;
 
 namespace GameServer
 {
-    /// <summary>One event the server pushes to the client.</summary>
-    public sealed class PushedEvent
-    {
-        public byte Code { get; set; }
-        public Dictionary<byte, object> Parameters { get; set; }
-    }
-
     /// <summary>
     /// One rule of the replies file. Exactly one of "op" (an operation code), "event" (the code of
-    /// an event the client raises, answered only by the rule's events) or "connect": true (a new
+    /// an event the client raises, answered only by what the rule pushes) or "connect": true (a new
     /// connection) says what it answers; the first rule in file order that fits is used. "match"
     /// compares one operation parameter, or one byte key of a raised event's data, by type and value.
+    /// An operation's answer has "returnCode" (default 0), "debugMessage" and "params". After the
+    /// answer the rule pushes, in this order, the operation replies of its "replies" list, each
+    /// {"op": code, "returnCode": n, "debugMessage": text, "params": {...}} (only "op" required),
+    /// as the server sends a reply that no request asked for, then the events of its "events"
+    /// list, each {"code": code, "params": {...}}.
     /// </summary>
     public sealed class ReplyRule
     {
@@ -33,7 +31,8 @@ namespace GameServer
         public short ReturnCode { get; set; }
         public string DebugMessage { get; set; }
         public Dictionary<byte, object> Parameters { get; set; }
-        public List<PushedEvent> Events { get; set; } = new List<PushedEvent>();
+        /// <summary>The pushed operation replies, then the pushed events.</summary>
+        public List<WireMessage> Pushes { get; set; } = new List<WireMessage>();
 
         public bool Fits(ReceivedRequest request)
         {
@@ -118,27 +117,44 @@ namespace GameServer
                 rule.MatchKey = value.GetProperty("key").GetByte();
                 rule.MatchValue = ParseValue(value.GetProperty("value"));
             }
-            if (element.TryGetProperty("returnCode", out value))
+            WireMessage answer = ParseMessage(WireKind.Response, rule.Code, element);
+            rule.ReturnCode = answer.ReturnCode;
+            rule.DebugMessage = answer.Text;
+            rule.Parameters = answer.Parameters;
+            if (element.TryGetProperty("replies", out value))
             {
-                rule.ReturnCode = value.GetInt16();
+                foreach (JsonElement item in value.EnumerateArray())
+                {
+                    rule.Pushes.Add(ParseMessage(WireKind.Response, item.GetProperty("op").GetByte(), item));
+                }
             }
-            if (element.TryGetProperty("debugMessage", out value))
-            {
-                rule.DebugMessage = value.GetString();
-            }
-            rule.Parameters = element.TryGetProperty("params", out value) ? ParseParameters(value) : new Dictionary<byte, object>();
             if (element.TryGetProperty("events", out value))
             {
                 foreach (JsonElement item in value.EnumerateArray())
                 {
-                    PushedEvent pushed = new PushedEvent();
-                    pushed.Code = item.GetProperty("code").GetByte();
-                    JsonElement parameters;
-                    pushed.Parameters = item.TryGetProperty("params", out parameters) ? ParseParameters(parameters) : new Dictionary<byte, object>();
-                    rule.Events.Add(pushed);
+                    rule.Pushes.Add(ParseMessage(WireKind.Event, item.GetProperty("code").GetByte(), item));
                 }
             }
             return rule;
+        }
+
+        /// <summary>A response or an event: "returnCode", "debugMessage" and "params" when given.</summary>
+        private static WireMessage ParseMessage(WireKind kind, byte code, JsonElement element)
+        {
+            WireMessage message = new WireMessage();
+            message.Kind = kind;
+            message.Code = code;
+            JsonElement value;
+            if (element.TryGetProperty("returnCode", out value))
+            {
+                message.ReturnCode = value.GetInt16();
+            }
+            if (element.TryGetProperty("debugMessage", out value))
+            {
+                message.Text = value.GetString();
+            }
+            message.Parameters = element.TryGetProperty("params", out value) ? ParseParameters(value) : new Dictionary<byte, object>();
+            return message;
         }
 
         /// <summary>{"0": typed, "1": typed} to Dictionary&lt;byte,object&gt;; JSON null stays null.</summary>

@@ -72,6 +72,7 @@ public class UIDraggablePanel : MonoBehaviour
     public int curGridIndex;
 
     bool mIgnoreScrollBars;
+    Vector3 mPressPosition;
 
     UIPanel panel { get { return UIPanel.Of(gameObject); } }
 
@@ -171,12 +172,17 @@ public class UIDraggablePanel : MonoBehaviour
         MoveRelative(new Vector3(delta.x * scale.x, delta.y * scale.y, 0f));
     }
 
-    /// <summary>Releasing the press springs the content back within the window and reports it.</summary>
+    /// <summary>Releasing the press springs the content back within the window and reports it. A
+    /// panel that does not clip (a blank placeholder's) takes where the press found the content as its window.</summary>
     void OnPress(bool pressed)
     {
-        if (pressed) return;
+        if (pressed)
+        {
+            mPressPosition = transform.localPosition;
+            return;
+        }
         UIPanel p = panel;
-        constraintDirection = p.ConstrainOffset(bounds);
+        constraintDirection = p.clips ? p.ConstrainOffset(bounds) : mPressPosition - transform.localPosition;
         constraintDirection.x *= scale.x != 0f ? 1f : 0f;
         constraintDirection.y *= scale.y != 0f ? 1f : 0f;
         if (constraintDirection.sqrMagnitude > 1e-6f)

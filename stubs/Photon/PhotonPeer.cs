@@ -22,6 +22,7 @@ namespace ExitGames.Client.Photon
         private readonly List<byte[]> outgoing = new List<byte[]>();
         private int session;
         private int lostSession;
+        private int pending;
         private TcpClient client;
         private NetworkStream stream;
         private volatile PeerStateValue state = PeerStateValue.Disconnected;
@@ -50,6 +51,22 @@ namespace ExitGames.Client.Photon
         public PeerStateValue PeerState
         {
             get { return state; }
+        }
+
+        /// <summary>
+        /// Operations of the open session that await their response: counted when queued, done
+        /// when the listener's OnOperationResponse has returned for a response. A response that
+        /// the server pushes while none is awaited counts nothing; closing the session clears it.
+        /// </summary>
+        public int OutstandingOperations
+        {
+            get
+            {
+                lock (gate)
+                {
+                    return pending;
+                }
+            }
         }
 
         /// <summary>
@@ -140,10 +157,10 @@ namespace ExitGames.Client.Photon
             message.Code = customOpCode;
             message.Parameters = customOpParameters;
             message.Reliable = sendReliable;
-            return Enqueue(message);
+            return Enqueue(message, true);
         }
 
-        protected bool Enqueue(WireMessage message)
+        protected bool Enqueue(WireMessage message, bool awaitsResponse = false)
         {
             byte[] frame = WireFormat.Frame(message);
             lock (gate)
@@ -153,6 +170,10 @@ namespace ExitGames.Client.Photon
                     return false;
                 }
                 outgoing.Add(frame);
+                if (awaitsResponse)
+                {
+                    pending++;
+                }
                 return true;
             }
         }
@@ -194,10 +215,18 @@ namespace ExitGames.Client.Photon
             }
             try
             {
+                // What the server wrote at once (a response and what it pushes after it) is
+                // queued at once, so that one Service delivers all of it.
+                List<WireMessage> batch = new List<WireMessage>();
                 WireMessage message;
                 while ((message = WireFormat.ReadMessage(net)) != null)
                 {
-                    Receive(current, message);
+                    batch.Add(message);
+                    if (!net.DataAvailable)
+                    {
+                        Receive(current, batch);
+                        batch.Clear();
+                    }
                 }
                 Lost(current, StatusCode.DisconnectByServer, "closed by server");
             }
@@ -211,9 +240,23 @@ namespace ExitGames.Client.Photon
             }
         }
 
-        private void Receive(int current, WireMessage message)
+        private void Receive(int current, List<WireMessage> messages)
         {
-            Action deliver;
+            lock (gate)
+            {
+                foreach (WireMessage message in messages)
+                {
+                    Action deliver = Delivery(current, message);
+                    if (session == current && deliver != null)
+                    {
+                        incoming.Enqueue((current, deliver));
+                    }
+                }
+            }
+        }
+
+        private Action Delivery(int current, WireMessage message)
+        {
             if (message.Kind == WireKind.Response)
             {
                 OperationResponse response = new OperationResponse();
@@ -221,24 +264,35 @@ namespace ExitGames.Client.Photon
                 response.ReturnCode = message.ReturnCode;
                 response.DebugMessage = message.Text;
                 response.Parameters = message.Parameters;
-                deliver = () => Listener.OnOperationResponse(response);
+                return () =>
+                {
+                    try
+                    {
+                        Listener.OnOperationResponse(response);
+                    }
+                    finally
+                    {
+                        Answered(current);
+                    }
+                };
             }
-            else if (message.Kind == WireKind.Event)
+            if (message.Kind == WireKind.Event)
             {
                 EventData data = new EventData();
                 data.Code = message.Code;
                 data.Parameters = message.Parameters ?? new Dictionary<byte, object>();
-                deliver = () => Listener.OnEvent(data);
+                return () => Listener.OnEvent(data);
             }
-            else
-            {
-                return;
-            }
+            return null;
+        }
+
+        private void Answered(int current)
+        {
             lock (gate)
             {
-                if (session == current)
+                if (session == current && pending > 0)
                 {
-                    incoming.Enqueue((current, deliver));
+                    pending--;
                 }
             }
         }
@@ -277,6 +331,7 @@ namespace ExitGames.Client.Photon
         private void CloseSocket()
         {
             outgoing.Clear();
+            pending = 0;
             if (client != null)
             {
                 client.Dispose();

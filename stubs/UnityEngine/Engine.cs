@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): Time, Debug, Application, Screen, Input,
 // PlayerPrefs (kept in a file) and the Driver that the start (host/) and the tests use to run
-// the loop: tick frames, click an object, press a key.
+// the loop: tick frames, click or drag an object, press a key.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -249,6 +249,18 @@ namespace UnityEngine
         }
 
         public static void Click(GameObject go) { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
+
+        /// <summary>A drag as the UI camera delivers one: OnPress(true), OnDrag(delta), OnPress(false).</summary>
+        public static void Drag(GameObject go, Vector2 delta)
+        {
+            go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+            go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>Whether the component has a message method of this name.</summary>
+        public static bool Receives(Component c, string message) { return Messages.Find(c.GetType(), message) != null; }
+
         public static void PressKey(KeyCode key) { Input.s_Down.Add(key); }
 
         /// <summary>One OnGUI pass with a click at this screen point (GUI coordinates): the first
@@ -272,15 +284,29 @@ namespace UnityEngine
         /// <summary>All the objects of the scene, active or not.</summary>
         public static IEnumerable<GameObject> SceneObjects { get { return Scene.Objects(); } }
 
-        /// <summary>An object by its path from a root ("UI Root/Frame/Button"), inactive ones too.</summary>
+        /// <summary>An object by its path from a root ("UI Root/Frame/Button"), inactive ones too.
+        /// "Name#N" is the Nth (from 1) of the same-named siblings; a bare name is the first one
+        /// under which the rest of the path is found.</summary>
         public static GameObject Find(string path)
         {
-            string[] parts = path.Split(new[] { '/' }, 2);
-            foreach (GameObject go in Scene.Objects().Where(o => o.transform.parent == null && o.name == parts[0]))
+            Transform t = Find(Roots, path.Split('/'), 0);
+            return t != null ? t.gameObject : null;
+        }
+
+        /// <summary>The scene's root objects, in the order of the scene.</summary>
+        public static IEnumerable<Transform> Roots { get { return Scene.Objects().Where(o => o.transform.parent == null).Select(o => o.transform); } }
+
+        static Transform Find(IEnumerable<Transform> level, string[] parts, int i)
+        {
+            string name = parts[i];
+            int hash = name.LastIndexOf('#'), n;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n) && n > 0) name = name.Substring(0, hash);
+            else n = 0;
+            IEnumerable<Transform> named = level.Where(t => t.name == name);
+            foreach (Transform t in n > 0 ? named.Skip(n - 1).Take(1) : named)
             {
-                if (parts.Length == 1) return go;
-                Transform t = go.transform.Find(parts[1]);
-                if (t != null) return t.gameObject;
+                Transform found = i == parts.Length - 1 ? t : Find(t.Cast<Transform>(), parts, i + 1);
+                if (found != null) return found;
             }
             return null;
         }

@@ -267,7 +267,7 @@ public class ActivityTests
         Assert.Equal(new[] { 1002, 1003 }, Uids(bag.slots));
     }
 
-    // H23 H24
+    // H23 H24; the start's path to the Nth of same-named siblings
     [Fact]
     public void TheMultiPackShowsATilePerGiftAndTheItemsOfTheChosenTile()
     {
@@ -282,7 +282,11 @@ public class ActivityTests
         Assert.Equal(Localization.Localize("GoPay"), pack.lb_BtnGoText.text);
         Assert.False(pack.sp_left.gameObject.activeSelf);
         Assert.Equal(new[] { 1001 }, Uids(pack.m_Slot));
-        World.Click(tiles[1]);
+        // The start names the second of the same-named tiles "#2", lists it as a button and clicks it by that path.
+        string path = GameStart.PathOf(tiles[1].transform);
+        Assert.EndsWith("/m_ActivityGiftItem(Clone)#2", path);
+        Assert.Contains(path + ": (button)", GameStart.Command("print").Split('\n'));
+        Assert.Equal("ok", GameStart.Command("click " + path));
         Assert.True(tiles[1].sp_selectbk.gameObject.activeSelf);
         Assert.False(tiles[0].sp_selectbk.gameObject.activeSelf);
         Assert.Equal(new[] { 1002, 1003 }, Uids(pack.m_Slot));

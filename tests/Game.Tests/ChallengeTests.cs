@@ -328,7 +328,7 @@ public class ChallengeTests
         Assert.Equal(-100f, p.transform.localPosition.y, 3);
     }
 
-    // I12, I14: open -> rows, rank, score, gift state; drag past the end or start -> next or previous page
+    // I12, I14: open -> rows, rank, score, gift state; drag up or down -> next or previous page
     [Fact]
     public void HeroRankingShowsItsPageAndPagesOnDrag()
     {
@@ -342,8 +342,7 @@ public class ChallengeTests
         Assert.Equal("--", f.lb_CurRank.text);
         Assert.Equal("--", f.lb_FightScore.text);
         Assert.True(f.ws_Obtain.Gray);
-        f.rankPannel.constraintDirection = new Vector3(0, -10, 0);
-        f.rankPannel.onDragFinished();
+        Driver.Drag(f.rankPannel.gameObject, new Vector2(0, 10));
         Assert.Equal(1, World.Request(server, 94).Get(0));
         Until(() => f.slots[1].gameObject.activeSelf);
         Assert.Equal(new[] { "12", "Bob", "850" }, f.slots[1].lb_cols.Take(3).Select(l => l.text));
@@ -352,8 +351,7 @@ public class ChallengeTests
         Assert.Equal("1200", f.lb_FightScore.text);
         Assert.False(f.ws_Obtain.Gray);
         Assert.Equal("Obtain", f.loc_Obtain.Key);
-        f.rankPannel.constraintDirection = new Vector3(0, 10, 0);
-        f.rankPannel.onDragFinished();
+        Driver.Drag(f.rankPannel.gameObject, new Vector2(0, -10));
         Until(() => Count(server, 94) == 2);
         Assert.Equal(0, server.Requests.Last(r => r.Code == 94).Get(0));
         server.Stop();

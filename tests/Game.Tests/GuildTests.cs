@@ -372,10 +372,13 @@ public class GuildTests
     }
 
     // F36, F35, F11: Donate over the server; the reply adds contribution, guild gold and the count, and the frame shows the next one.
+    // The start's click is settled when it returns: the reply and the chat line that the server pushes after it are handled.
     [Fact]
     public void DonatingOverTheServerAddsContributionGoldAndTheCount()
     {
-        using GameServerStandIn server = World.Online(Rule(GuildEventEnum.Donation, "\"57\":10,\"58\":100"));
+        string chat = Rule(GuildEventEnum.GuildChat, "\"53\":\"#2<1, >Ann#Thanks\"");
+        string donation = Rule(GuildEventEnum.Donation, "\"57\":10,\"58\":100");
+        using GameServerStandIn server = World.Online(donation.Substring(0, donation.Length - 1) + ",\"replies\":[" + chat + "]}");
         FillGuild();
         Hero.MyHero.RoleLoginData.viplevel = 0;
         Hero.MyHero.RoleLoginData.guildDonateTime = 0;
@@ -383,10 +386,10 @@ public class GuildTests
         Assert.Equal("Gold", frame.spr_Icon.spriteName);
         Assert.Equal(new[] { "10", "100", "10", "40" }, new[] { frame.lab_GemNum.text, frame.lab_GuildMoney.text, frame.lab_Contribution.text, frame.lab_MyContribution.text });
         Assert.Equal("Donations today: 0/3", frame.lab_TxtNum.text);
-        World.Click(frame.btn_Donate);
+        Assert.Equal("ok", GameStart.Command("click " + GameStart.PathOf(frame.btn_Donate.transform)));
+        Assert.Equal(1, Hero.MyHero.RoleLoginData.guildDonateTime);
+        Assert.Equal("#2<1, >Ann#Thanks", GM.diclist.Last());
         Assert.Equal(0, Sent(server, GuildEventEnum.Donation).Get(Guild.DONATION_TYPE));
-        Assert.True(Driver.TickUntil(() => Hero.MyHero.RoleLoginData.guildDonateTime == 1, 500, 5));
-        World.Tick();
         Assert.Equal(50, GM.dic_GuildMemberList[1].m_contribution);
         Assert.Equal(1000, GM.GuildInfo.m_guildGold);
         Assert.Equal("Diamond", frame.spr_Icon.spriteName);
