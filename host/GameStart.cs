@@ -47,15 +47,9 @@ public static class GameStart
         EnterMainScreen();
     }
 
-    /// <summary>Opens the main screen. Its VIP label carries a 2D collider in its prefab, which
-    /// the screen's refresh reads; the blank placeholder gets one here.</summary>
+    /// <summary>Opens the main screen.</summary>
     public static void EnterMainScreen()
     {
-        MainFrame main = (MainFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
-        if (main.lb_VIP.GetComponent<BoxCollider2D>() == null)
-        {
-            main.lb_VIP.gameObject.AddComponent<BoxCollider2D>();
-        }
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
         Driver.Tick();
     }

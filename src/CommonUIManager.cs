@@ -41,6 +41,8 @@ public class CommonUIManager : MonoBehaviour
     void Awake()
     {
         Instance = this;
+        // The UI root is kept across level loads, as the first scene's other kept objects.
+        DontDestroyOnLoad(gameObject);
     }
 
     void OnDestroy()

@@ -1,6 +1,8 @@
 /*
  * Base of every screen. CommonUIManager loads a screen once (OnLoad), then shows and hides it
- * through OnActive, which keeps bActive and the object's active state in step.
+ * through OnActive, which keeps bActive and the object's active state in step; a screen whose
+ * OnActive does not reach the base is still shown and hidden. A close button that the screen's
+ * own code does not handle sends OnClose.
  */
 using UnityEngine;
 
@@ -42,6 +44,17 @@ public class IFrame : MonoBehaviour
     public void SetActive(bool active)
     {
         OnActive(active);
+        if (m_bActive != active)
+        {
+            m_bActive = active;
+            gameObject.SetActive(active);
+        }
+    }
+
+    /// <summary>Closes the screen, showing again those it had hidden.</summary>
+    void OnClose()
+    {
+        CommonUIManager.Instance.HideUI(FrameID);
     }
 
     public virtual void OnEnterScene()

@@ -1,7 +1,7 @@
-// Small working replacement of the NGUI widget kit, written from the callers in src/: the event
-// listener, checkbox, slider and text input. Input reaches them as the engine's messages by
-// name: OnClick (Driver.Click sends it to every component of the object) and OnInput(string)
-// for typed text.
+// Small working replacement of the NGUI widget kit, written from the callers in src/ and the
+// views in src/Resources/Views: the event listener, the button message, checkbox, slider and text
+// input. Input reaches them as the engine's messages by name: OnClick (Driver.Click sends it to
+// every component of the object), OnPress(bool) and OnInput(string) for typed text.
 using UnityEngine;
 
 /// <summary>Forwards the object's click to delegates: UIEventListener.Get(go).onClick += ...</summary>
@@ -19,6 +19,26 @@ public class UIEventListener : MonoBehaviour
         UIEventListener listener = go.GetComponent<UIEventListener>();
         if (listener == null) listener = go.AddComponent<UIEventListener>();
         return listener;
+    }
+}
+
+/// <summary>A prefab button that calls a handler by name: on its trigger it sends functionName,
+/// with the button as the argument, to target (the button itself when unset).</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public enum Trigger { OnClick, OnPress, OnRelease }
+
+    public GameObject target;
+    public string functionName;
+    public Trigger trigger = Trigger.OnClick;
+
+    void OnClick() { if (trigger == Trigger.OnClick) Send(); }
+    void OnPress(bool pressed) { if (trigger == (pressed ? Trigger.OnPress : Trigger.OnRelease)) Send(); }
+
+    void Send()
+    {
+        if (!enabled || string.IsNullOrEmpty(functionName)) return;
+        (target != null ? target : gameObject).SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
 }
 

@@ -67,7 +67,9 @@ public sealed class Localization
 
 /// <summary>Shows the localized text of key on the object's label (or the sprite of that name
 /// on its sprite), formatted with RepacleText when that is set ("{0}" takes its first entry).
-/// It localizes when enabled, when Key or RepacleText is set, and when the language changes.</summary>
+/// It localizes when enabled, when Key or RepacleText is set, and when the language changes.
+/// It sits on a label, as the kit's own does.</summary>
+[RequireComponent(typeof(UILabel))]
 public class UILocalize : MonoBehaviour
 {
     public string key;

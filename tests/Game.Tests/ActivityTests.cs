@@ -85,12 +85,8 @@ public class ActivityTests
     [Fact]
     public void TheCentreSortsItsRowsShowsTheChosenOneAndComesBackToIt()
     {
-        NewActivityCenterFrame centre = null;
-        using var server = Listed(before: () =>
-        {
-            centre = (NewActivityCenterFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
-            centre.m_UIActivityCenterElement.transform.parent = centre.m_offset.transform;
-        });
+        using var server = Listed();
+        var centre = World.Frame<NewActivityCenterFrame>(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
         World.Tick();
         var rows = centre.m_offset.GetComponentsInChildren<UINewActivityCenterElement>(true)
             .Where(r => r.m_SingleActivity != null && r.gameObject.activeSelf).OrderByDescending(r => r.transform.localPosition.y).ToList();
@@ -390,7 +386,6 @@ public class ActivityTests
     {
         World.Boot();
         var row = Prefab<UINewAnounceActivityCenterElement>();
-        row.scrollVor.AddComponent<UIScrollBar>();
         row.m_SingleActivity = Act(105);
         row.RefreshSelf();
         World.Tick();
@@ -452,7 +447,6 @@ public class ActivityTests
         Hero.MyHero.Level = 10;
         HotchpotchManager.MyHotchpotchManager.m_nCurPage = 0;
         var detail = Prefab<UINewTortchHotchBottomDetail>();
-        detail.ls_Items = detail.ls_Items.Take(4).ToArray();
         detail.Index = 0;
         World.Tick();
         Assert.Equal(new[] { "icon_gift201", "icon_gift202", "icon_gift203", "icon_gift204" }, detail.sp_Items.Take(4).Select(s => s.spriteName));
@@ -491,8 +485,6 @@ public class ActivityTests
             , { "op": 66, "params": { "0": { "byte": 1 } } }
             """);
         var help = (HelpFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_HELP_FRAME);
-        help.HelpElmentPannel.template = (GameObject)Resources.Load("UI/UIHelpElement", typeof(GameObject));
-        help.slots[1].lv = 1;
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_HELP_FRAME);
         Assert.False(help.gameObject.activeSelf);
         World.Request(server, NetOpCode.GET_ASSISTANT_INFO);
@@ -550,7 +542,6 @@ public class ActivityTests
         server.PushEvent(NetEventCode.INVITE_INFO, new Dictionary<byte, object> { { 0, "ABC12" }, { 1, 0 }, { 2, 0 }, { 3, "" }, { 4, "" }, { 5, new[] { 0, 2, 0 } } });
         Assert.True(Driver.TickUntil(() => ExchangeManager.MyExchangeManager.InviteCode == "ABC12", 200, 5));
         var invite = (FriendsAwardFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_FRIENDS_AWARD_FRAME);
-        invite.dy_ListDragPannel.template = (GameObject)Resources.Load("UI/UIFriendsAwardElement", typeof(GameObject));
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_FRIENDS_AWARD_FRAME);
         World.Tick();
         return invite;
@@ -571,13 +562,13 @@ public class ActivityTests
         Assert.Equal("ABC12", invite.lb_MyInviteNum.text);
         Assert.False(invite.m_MobileAwardFrame.gameObject.activeSelf);
         Assert.Equal("Obtain", invite.loc_Obtain.Key);
-        invite.lb_TypeTip.text = " ";
+        invite.ip_TypeTip.text = " ";
         World.Click(invite.btn_Comfirm);
         Assert.Equal(1, Tipped("InvoteCodeIsNull"));
-        invite.lb_TypeTip.text = " abc12";
+        invite.ip_TypeTip.text = " abc12";
         World.Click(invite.btn_Comfirm);
         Assert.Equal(1, Tipped("notInputSelfInivteCode"));
-        invite.lb_TypeTip.text = "xyz9";
+        invite.ip_TypeTip.text = "xyz9";
         World.Click(invite.btn_Comfirm);
         Assert.Equal("XYZ9", World.Request(server, NetOpCode.USE_INVITE_KEY).Get(0));
         Assert.True(Driver.TickUntil(() => invite.m_inivtecode.gameObject.activeSelf, 200, 5));
@@ -616,13 +607,13 @@ public class ActivityTests
         Assert.True(phone.gameObject.activeSelf);
         Assert.Equal("FriendNum1", phone.nums[1].Key);
         Assert.Equal(new[] { "2", "5" }, phone.nums[1].RepacleText);
-        phone.lab_num.text = "";
+        phone.ip_Input.text = "";
         World.Click(phone.btn_comfirm);
         Assert.Equal(1, Tipped("PhoneNumIsNull"));
-        phone.lab_num.text = "1380000000";
+        phone.ip_Input.text = "1380000000";
         World.Click(phone.btn_comfirm);
         Assert.Equal(1, Tipped("PhoneNumLength"));
-        phone.lab_num.text = "13800000000";
+        phone.ip_Input.text = "13800000000";
         World.Click(phone.btn_comfirm);
         Assert.Equal("13800000000", World.Request(server, NetOpCode.BIND_PHONE).Get(0));
         Assert.True(Driver.TickUntil(() => phone.phonenum.gameObject.activeSelf, 200, 5));

@@ -132,7 +132,6 @@ public class ChallengeTests
         var server = World.Online(Info + """,{ "op": 89, "params": { "2": {"long[]":[7,8]}, "3": {"string[]":["Ann","Bob"]}, "4": {"int[]":[30,25]}, "6": {"int[]":[40,33]} } }""");
         var f = OpenChallenge(server);
         var list = World.Frame<ChallengeListFrame>(ID_FRAME.ID_CHALLENG_LIST_FRAME);
-        list.dyPannel.template = (GameObject)Resources.Load("UI/UIChalengeListSlot");
         World.Click(f.btn_List);
         var req = World.Request(server, 89);
         Assert.Equal((byte)3, req.Get(0));
@@ -200,9 +199,7 @@ public class ChallengeTests
     {
         var server = World.Online("""{ "op": 84, "params": { "0": 3 }, "events": [{ "code": 80, "params": { "0": 120, "1": 15, "2": 30, "4": 3 } }] }""");
         var win = World.Frame<ChallengeWinFrame>(ID_FRAME.ID_CHALLENGE_WIN_FRAME);
-        var row = new GameObject("gemRow");
-        row.transform.parent = win.transform;
-        win.lb_GemNum.transform.parent = row.transform;
+        var row = win.lb_GemNum.transform.parent.gameObject;
         var cm = CopyManager.MyCopyManager;
         cm.m_bAutoChallenge = true;
         cm.IsOpenMultiRward = true;
@@ -301,8 +298,7 @@ public class ChallengeTests
         World.Tick();
         Assert.Equal("01:15", f.lb_Time.text);
         am.m_PKEndTime = null;
-        var sprite = NGUITools.AddChild(f.btn_StartREC.gameObject).AddComponent<UISprite>();
-        sprite.name = "sprite";
+        var sprite = f.btn_StartREC.transform.Find("sprite").GetComponent<UISprite>();
         f.btn_StartREC.gameObject.SetActive(true);
         World.Click(f.btn_StartREC);
         var box = Box();
@@ -321,8 +317,6 @@ public class ChallengeTests
     {
         World.Boot();
         var p = World.Frame<FightAttrBuffFrame>(ID_FRAME.ID_FIGHT_ATTR_BUFF_FRAME).curDragPannel;
-        (p.GetComponent<UIPanel>() ?? p.gameObject.AddComponent<UIPanel>()).clipRange = new Vector4(0, 0, 100, 100);
-        NGUITools.AddChild(p.gameObject).AddComponent<UISprite>().transform.localScale = new Vector3(100, 300, 1);
         p.MoveRelative(new Vector3(0, 70, 0));
         World.Open<FightAttrBuffFrame>(ID_FRAME.ID_FIGHT_ATTR_BUFF_FRAME);
         Assert.Equal(-100f, p.transform.localPosition.y, 3);
@@ -375,7 +369,6 @@ public class ChallengeTests
         Until(() => f.loc_Obtain.Key == "Obtained");
         Assert.True(f.ws_Obtain.Gray);
         var award = World.Frame<SimpleRankFrame>(ID_FRAME.ID_BRAVEMAN_RANK_AWARD_FRAME);
-        award.dyContentPanel.template = (GameObject)Resources.Load("UI/UISimpleRankElement");
         World.Click(f.btn_CheckAward);
         Assert.Equal(4, award.dyContentPanel.Childs.Count);
         var row = award.dyContentPanel.Childs[1].GetComponent<UISimpleRankElement>();
@@ -584,7 +577,7 @@ public class ChallengeTests
         server.Stop();
     }
 
-    // I24, I25: mine slot -> marks, holder colour, sprites, button by state; protection countdown; the button acts
+    // I24, I25: mine slot -> marks, holder colour, sprites, button by state; protection countdown; the buttons act
     [Fact]
     public void MineSlotShowsAMineAndItsButtonActs()
     {
@@ -626,6 +619,8 @@ public class ChallengeTests
         Assert.True(slot.btn.gameObject.activeSelf);
         World.Click(slot.btn);
         Assert.Equal((byte)0, World.Request(server, 208).Get(0));
+        World.Click(slot.transform.Find("btn_Detail").gameObject);
+        Assert.Equal("Hero", World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME).lb_PlayerName.text);
         server.Stop();
     }
 
@@ -680,7 +675,7 @@ public class ChallengeTests
         server.Stop();
     }
 
-    // I28: entry screen -> last rank, reward state; Rank / Obtain / Challenge -> list, reward, boss room; close -> all closed
+    // I28: entry screen -> last rank, reward state; Rank / Obtain / Challenge -> list, reward, boss room; network box; close -> all closed
     [Fact]
     public void WorldBossEntryScreen()
     {
@@ -689,7 +684,7 @@ public class ChallengeTests
         wb.m_nMyLastRank = 7;
         wb.m_bIsCanGetReward = false;
         var f = World.Frame<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
-        var mark = f.obtainGiftObj.AddComponent<UISprite>();
+        var mark = f.obtainGiftObj.GetComponent<UISprite>();
         World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         Assert.Equal(new[] { "7" }, f.loc_LastRank.RepacleText);
         Assert.Equal("LastRank", f.loc_LastRank.Key);
@@ -704,6 +699,10 @@ public class ChallengeTests
         World.Request(server, 210);
         World.Click(f.btn_Challenge);
         Assert.Equal(true, World.Request(server, 106).Get(0));
+        World.Click(f.cb_NetOptimize);
+        Assert.False(wb.m_bShowOtherPlayer);
+        World.Click(f.cb_NetOptimize);
+        Assert.True(wb.m_bShowOtherPlayer);
         World.Click(f.btn_Close);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
         World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
@@ -725,7 +724,7 @@ public class ChallengeTests
         return World.Frame<MutiPlayerFubenTipFrame>(ID_FRAME.ID_MUTI_PLAYER_FUBEN_TIP_FRAME);
     }
 
-    // I29: ready check -> dungeon, countdown, members; Prepare -> ready sent, countdown stopped
+    // I29: ready check -> dungeon, countdown, members; leaving the sign-up; Prepare -> ready sent, countdown stopped
     [Fact]
     public void ReadyCheckShowsTheTeamAndPrepares()
     {
@@ -739,6 +738,8 @@ public class ChallengeTests
         Assert.True(f.btn_Prepare.gameObject.activeSelf && f.btn_exit[0].gameObject.activeSelf && !f.btn_exit[1].gameObject.activeSelf);
         World.Tick();
         Assert.Matches("^00:1[45]$", f.loc_Time.text);
+        World.Click("MutiPlayerFubenTipFrame/btn_ExitRegistration");
+        Assert.Equal(2001, World.Request(server, NetOpCode.MULTI_COPY_STOP_APPLY).Get(0));
         World.Click(f.btn_Prepare);
         var ready = World.Request(server, 86);
         Assert.Equal(new object[] { 2001, true }, new[] { ready.Get(0), ready.Get(1) });

@@ -134,14 +134,12 @@ public class GuildTests
         return "{\"dict\":[[6," + guild + "],[20,\"" + guildName + "\"],[2,{\"long\":" + role + "}],[12,\"" + name + "\"],[80,50],[81,8],[5,0],[14,1]]}";
     }
 
-    /// <summary>The store frame, loaded and hidden; its page-dot template gets the highlight that its prefab art holds.
-    /// The store's manager is made first, as its list request makes it.</summary>
+    /// <summary>The store frame, loaded and hidden. The store's manager is made first, as its list request makes it.</summary>
     static GuildStoreFrame StoreFrame()
     {
         GuildStoreManage.Instance.Init();
         GuildStoreFrame f = World.Frame<GuildStoreFrame>(ID_FRAME.ID_GUILD_STORE_FRAME);
         f.gameObject.SetActive(false);
-        f.pointTemplate.gameObject.AddComponent<UIWegitSave>().ws = new UIWidget[] { NGUITools.AddChild(f.pointTemplate.gameObject).AddComponent<UISprite>() };
         return f;
     }
 
@@ -664,7 +662,6 @@ public class GuildTests
     {
         using GameServerStandIn server = World.Online();
         GuildBossItem item = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/GuildBossItem"))).GetComponent<GuildBossItem>();
-        item.btn_Lottery.gameObject.AddComponent<BoxCollider2D>();
         item.m_Index = 3;
         item.m_GuildBossGift = new GuildBossGift { m_GiftID = 201 };
         World.Tick();
@@ -830,9 +827,11 @@ public class GuildTests
         Assert.Equal(new[] { false, true, false }, f.slots.Take(3).Select(x => x.go_Bought.activeSelf));
         Assert.Equal("GuildStoreNextRefreshTime", f.lab_Countdown.Key);
         Assert.StartsWith("01:02:0", f.lab_Countdown.RepacleText[0]);
-        f.NextPage();
+        World.Click("GuildStoreFrame/btn_NextPage");
         Assert.Equal(1007, f.slots[0].m_GuildShowItem.baseItem.uid);
         Assert.False(f.slots[1].gameObject.activeSelf);
+        World.Click("GuildStoreFrame/btn_LastPage");
+        Assert.Equal(1006, f.slots[0].m_GuildShowItem.baseItem.uid);
         GuildStoreManage.Instance.RefrehsHour = 0;
         World.Tick(110);
         Assert.Equal(2, Count(server, GuildEventEnum.GetGuildShopItem));
@@ -970,7 +969,6 @@ public class GuildTests
         role.m_GuildOpenSkill[3] = GuildPersonalSkill.dic[3].Copy();
         skills.SkillType = GuildSkillType.oneSkill;
         GuildSkillFrame f = World.Frame<GuildSkillFrame>(ID_FRAME.ID_GUILD_SKILL_FRAME);
-        f.contentpanel.m_Template = (GameObject)Resources.Load("UI/GuildSkillListboxItem");
         World.Open<GuildSkillFrame>(ID_FRAME.ID_GUILD_SKILL_FRAME);
         Assert.Equal(2, f.contentpanel.Childs.Count(c => c.activeSelf));
         Assert.Equal(new[] { Loc("GuildSkillOpenTip"), Loc("Study"), "100" }, new[] { f.lb_currentskill.text, f.lb_studyorlearn.text, f.lb_currentcost.text });

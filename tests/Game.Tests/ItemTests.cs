@@ -297,7 +297,7 @@ public class ItemTests
             SkillManager.MySkill.InitHeroSkill();
             bool opened = false;
             SkillManager.MySkill.OnOpenSkillUI = () => opened = true;
-            World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME).SendMessage("OnShowSkill");
+            World.Click("MainFrame/btn_Skill");
             Assert.Equal((byte)0, World.Request(server, 130).Get(0));
             Assert.True(Driver.TickUntil(() => opened, 200, 5));
             PSkill skill = Hero.MyHero.myRoleData.GetSkill(10100);
@@ -383,7 +383,7 @@ public class ItemTests
         }
     }
 
-    // J17, J18: the skill screen lists the skills; a picked skill goes in a custom slot, saved on close
+    // J17, J18: the skill screen lists the skills; a picked skill goes in a custom slot, saved when its close button closes it
     [Fact]
     public void SkillScreenPutsAPickedSkillInACustomSlotAndSavesItOnClose()
     {
@@ -395,14 +395,7 @@ public class ItemTests
             {
                 s.m_nSkillLevel = 1;
             }
-            SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
-            for (int i = 0; i < 9; i++)
-            {
-                SkillElement e = Add<SkillElement>(frame.pannel, "Skill" + i);
-                e.lb_name = Add<UILabel>(e, "name");
-                e.specialeffect = new GameObject("fx");
-            }
-            World.Open<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
+            SkillBaseFrame frame = World.Open<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
             SkillElement row = frame.pannel.transform.GetChild(1).GetComponent<SkillElement>();
             Assert.Equal("Whirlwind", row.lb_name.text);
             Assert.Equal(0, SkillFrameManager.Instance.selected_skllitem);
@@ -411,7 +404,8 @@ public class ItemTests
             World.Click(frame.custom_skill[2]);
             Assert.Equal(10200, Hero.MyHero.myRoleData.m_SelectedSkill[2]);
             Assert.False(row.specialeffect.activeSelf);
-            CommonUIManager.Instance.HideTop();
+            World.Click("SkillBaseFrame/btn_Close");
+            Assert.False(frame.bActive || frame.gameObject.activeSelf);
             Hashtable slots = (Hashtable)World.Raised(server, 193).Get(1);
             Assert.Equal(10200, ((Hashtable)slots[(byte)2])[(byte)1]);
         }
@@ -438,17 +432,13 @@ public class ItemTests
         wing.m_EndTime = System.DateTime.MaxValue;
         FashionManager.MyFashionManager.ApplyEquipFashion(wing, true);
         FashionAvatarFrame avatar = World.Frame<FashionAvatarFrame>(ID_FRAME.ID_FASHION_AVATAR_FRAME);
-        UIWingFashionSlot slot = Add<UIWingFashionSlot>(avatar, "wing");
-        slot.icon = Add<UISprite>(slot, "icon");
-        avatar.cb_ShowFashion.eventReceiver = avatar.gameObject;
-        avatar.cb_ShowFashion.functionName = "OnCheckBoxChange";
-        Main.SendMessage("OnShowFashionArmoire");
-        World.Tick();
+        UIWingFashionSlot slot = avatar.GetComponentInChildren<UIWingFashionSlot>();
+        World.Click("MainFrame/btn_Fashion");
         Assert.True(avatar.bActive);
         Assert.Equal("Hero", avatar.name_label.text);
         Assert.Equal(931, avatar.dummy.WingID);
         Assert.Equal("icon9301", slot.icon.spriteName);
-        avatar.cb_ShowFashion.isChecked = false;
+        World.Click(avatar.cb_ShowFashion);
         Assert.Equal(0, avatar.dummy.WingID);
         Assert.False(FashionManager.m_bShowFashion);
         FashionManager.m_bShowFashion = true;
@@ -521,11 +511,10 @@ public class ItemTests
             wm.onOpenUI = () => opened = true;
             wm.onWingReturn = ok => upgraded = ok;
             Hero.MyHero.Level = 10;
-            Main.SendMessage("OnShowWingFrame");
-            World.Tick();
+            World.Click("MainFrame/btn_Wing");
             Assert.Contains("Wings open at level 30.", World.Tips());
             Hero.MyHero.Level = 30;
-            Main.SendMessage("OnShowWingFrame");
+            World.Click("MainFrame/btn_Wing");
             World.Request(server, 131);
             Assert.True(Driver.TickUntil(() => opened, 200, 5));
             Assert.Equal(370100, wm.m_nWingID);
@@ -713,13 +702,6 @@ public class ItemTests
         InvGameItem seal = InvGameItem.createNewItem(4001);
         ItemFuwenOpenFrame.Item = seal;
         ItemFuwenOpenFrame frame = World.Frame<ItemFuwenOpenFrame>(ID_FRAME.ID_ITEM_FUWEN_OPEN_FRAME);
-        foreach (UIFuwenRefreshElement e in frame.elements.Take(3))
-        {
-            UIKeyValue kv = Add<UIKeyValue>(e.infor, "kv");
-            Add<UILabel>(kv, "key");
-            kv.key = kv.transform.GetChild(0).gameObject.AddComponent<UILocalize>();
-            kv.value = Add<UILabel>(kv, "value");
-        }
         Hero.MyHero.Gem = 100;
         World.Open<ItemFuwenOpenFrame>(ID_FRAME.ID_ITEM_FUWEN_OPEN_FRAME);
         UIFuwenRefreshElement[] rows = frame.elements;
@@ -754,7 +736,7 @@ public class ItemTests
             Hero.MyHero.myRoleData.mVIPLevel = 1;
             Hero.MyHero.myRoleData.m_VIPActionTimes = new int[6];
             Hero.MyHero.myRoleData.m_VIPActionTimes[5] = 3;
-            Main.SendMessage("OnActivateCatchSoul");
+            World.Click("MainFrame/btn_CatchSoul");
             World.Request(server, 105);
             SoulManager souls = SoulManager.MySoulManager;
             Assert.True(Driver.TickUntil(() => souls.m_Splinter == 50, 200, 5));

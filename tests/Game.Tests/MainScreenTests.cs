@@ -276,22 +276,32 @@ public class MainScreenTests : IDisposable
         Assert.False(main.lb_ActionDoingNum.gameObject.activeSelf);
     }
 
-    // E8
+    // E8: the screen's buttons reach their handlers by name: screens, requests, tips, effects
     [Fact]
-    public void HandlersByNameOpenTheirScreensAndTellTheServer()
+    public void ButtonsCallTheirHandlersByNameOpeningScreensAndTellingTheServer()
     {
         using GameServerStandIn server = World.Online();
-        MainFrame main = Main;
-        main.SendMessage("OnShowRole");
-        Assert.True(Shown(ID_FRAME.ID_ROLE_FRAME) && Shown(ID_FRAME.ID_PACKAGE_FRAME));
+        var screens = new[] { ("Role", ID_FRAME.ID_PACKAGE_FRAME), ("Insert", ID_FRAME.ID_INSERT_FRAME), ("Fashion", ID_FRAME.ID_FASHION_ARMOIRE_FRAME),
+            ("CatchSoul", ID_FRAME.ID_SOUL_STONE_BAG_FRAME), ("ItemFuwen", ID_FRAME.ID_REFRESH_AVATAR_FRAME), ("Soul", ID_FRAME.ID_STRENGHT_LEVEL_DETIAL_FRAME),
+            ("LevelUp", ID_FRAME.ID_STRENGHT_LEVEL_FRAME), ("Exchange", ID_FRAME.ID_EXCHAGE_FRAME), ("DimandStore", ID_FRAME.ID_DIMAND_STORE_FRAME),
+            ("DemonSquare", ID_FRAME.ID_FUBEN_FRAME), ("Message", ID_FRAME.ID_MESSAGE_FRAME) };
+        foreach (var (button, screen) in screens)
+        {
+            World.Click("MainFrame/btn_" + button);
+            Assert.True(Shown(screen), button);
+            CommonUIManager.Instance.HideAll();
+        }
         World.Request(server, NetOpCode.GET_WING_FASHION_INFO);
-        main.SendMessage("OnShowInsert");
-        Assert.True(Shown(ID_FRAME.ID_INSERT_FRAME));
-        Assert.Equal((byte)GamePfls.GuidUIType.Socket, World.Request(server, NetOpCode.GUID_UI_OPENED).Get(0));
-        main.SendMessage("OnShowWingFrame");
+        Assert.Equal((byte)GamePfls.GuidUIType.EquipmentStrengthen, World.Request(server, NetOpCode.GUID_UI_OPENED).Get(0));
+        foreach (string button in new[] { "Guild", "Skill", "Pet", "Wing", "Practice", "MessageFx", "Facebook" })
+        {
+            World.Click("MainFrame/btn_" + button);
+        }
+        World.Request(server, NetOpCode.GUILD);
+        World.Request(server, NetOpCode.SKILL_OPERATE);
+        World.Request(server, NetOpCode.OPEN_PET_UI);
         Assert.Contains(World.Tips(), t => t.StartsWith("Wings open at level"));
-        main.SendMessage("OnShowFashionArmoire");
-        Assert.True(Shown(ID_FRAME.ID_FASHION_ARMOIRE_FRAME));
+        Assert.True(Hero.MyHero.mHangOn && Main.go_MessageFx.activeSelf);
         Assert.Empty(Driver.Exceptions);
     }
 

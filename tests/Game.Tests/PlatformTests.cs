@@ -79,6 +79,7 @@ public class PlatformTests
         World.Boot();
         SKBonjour.InitPublishSDK();
         Assert.Equal("LoginGUI", Application.loadedLevelName);
+        Assert.True(World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME).bActive && NetworkController.Instance != null);
     }
 
     // D4, D19: Escape on the main screen asks to quit; OK quits and the game disconnects.

@@ -191,15 +191,13 @@ public class WidgetTests
     {
         World.Boot();
         UIMarquee m = GameStart.UIRoot.GetComponentInChildren<UIMarquee>();
-        m.pannel.clipRange = new Vector4(0, 0, 400, 40);
-        m.moveSpeed = 120;
-        m.lb.transform.localScale = new Vector3(20, 20, 1);
+        UIMarquee guild = Driver.Find("UI Root/MainFrame/banner_Guild").GetComponent<UIMarquee>();
         Assert.False(m.lb.enabled);
         GlobalTools.Instance.OnMaquee(MarqueeType.RIGHT_LEFT_ONCE, 0, "Hello", 0.1f);
         GlobalTools.Instance.OnMaquee(MarqueeType.RIGHT_LEFT_ONCE, 1, "other banner", 0f);
         World.Tick(10);
         Assert.True(m.lb.enabled);
-        Assert.Equal("Hello", m.lb.text);
+        Assert.Equal(new[] { "Hello", "other banner" }, new[] { m.lb.text, guild.lb.text });
         float x = m.lb.transform.localPosition.x;
         Assert.InRange(x, 180f, 199f);
         World.Tick(150);
@@ -227,12 +225,6 @@ public class WidgetTests
     {
         World.Boot();
         var frame = Object.Instantiate(Resources.Load<LanguageSetFrame>("LanguageSetFrame"));
-        GameObject row = Object.Instantiate(Resources.Load<LanguageSetElement>("LanguageSetElement")).gameObject;
-        row.SetActive(false);
-        var check = row.AddComponent<UICheckbox>();
-        check.eventReceiver = frame.gameObject;
-        check.radioButtonRoot = frame.dyPannel.transform;
-        frame.dyPannel.template = row;
         World.Tick(2);
         var rows = frame.dyPannel.Childs.Select(r => r.GetComponent<LanguageSetElement>()).ToList();
         Assert.Equal(new[] { "English", "Russian", "Thai", "Portuguese" }, rows.Select(r => r.locLanguage.key));

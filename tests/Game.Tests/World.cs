@@ -107,6 +107,14 @@ public static class World
         Tick();
     }
 
+    /// <summary>Clicks an object by its path under the UI root ("MainFrame/btn_Skill"), as the player does.</summary>
+    public static void Click(string path)
+    {
+        GameObject go = Driver.Find("UI Root/" + path);
+        Assert.True(go != null, "no object " + path);
+        Click(go);
+    }
+
     public static void Key(KeyCode key)
     {
         Driver.PressKey(key);
