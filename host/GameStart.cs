@@ -22,13 +22,17 @@ public static class GameStart
         cam.tag = "MainCamera";
         cam.AddComponent<SKCameraController>();
         new GameObject("NetworkController").AddComponent<NetworkController>();
-        new GameObject("SceneDefine").AddComponent<SceneDefine>();
+        GameObject define = new GameObject("SceneDefine", typeof(SceneDefine));
         UIRoot = new GameObject("UI Root");
         UIRoot.AddComponent<CommonUIManager>();
         UIRoot.AddComponent<UIFontEffectManager>();
         UIRoot.AddComponent<ToolTipManager>();
         AddPrefab("MessageBox");
         AddPrefab("UIMarquee");
+        // The first scene's camera, tuning numbers and UI are kept across the level loads.
+        UnityEngine.Object.DontDestroyOnLoad(cam);
+        UnityEngine.Object.DontDestroyOnLoad(define);
+        UnityEngine.Object.DontDestroyOnLoad(UIRoot);
 
         ActivityManager.MyActivityManager.Init();
         ConfigTables.LoadAll();

@@ -33,6 +33,9 @@ public class ArenaManager
         Game.Instance.onGameEvent += OnGameEventHandler;
     }
 
+    /// <summary>The scene of the arena fights.</summary>
+    public const string PKScene = "GuildWar";
+
     public voidDelegate onOpenRankListUI;
     public voidDelegate onRefreshRankFrame;
     public PkEndDelegate onEndBattle;
@@ -148,6 +151,31 @@ public class ArenaManager
         }
     }
 
+    /// <summary>
+    /// The fight's scene with the hero in it and the opponents before him, in RankOpponents: each
+    /// a fighter of the opponent's HP that comes to life when the countdown ends
+    /// (PlayerController.OnBeginPK). The fall of the hero or of an opponent ends the fight.
+    /// </summary>
+    private void EnterPKScene()
+    {
+        Hero.MyHero.InCity = false;
+        GameSceneManager.LoadScene(PKScene);
+        Hero.MyHero.m_Controller.m_MainHealth.OnDie += OnFighterDie;
+        RankOpponents.Clear();
+        for (int i = 0; i < m_MultiOpponents.Count; i++)
+        {
+            MonsterAI ai = MonsterCreator.CreateBody("Player/" + m_MultiOpponents[i].RoleType, GameSceneManager.StartPoint + new Vector3(2f * i, 0f, 6f), m_MultiOpponents[i].MaxHP);
+            ai.name = ai.m_szName = m_MultiOpponents[i].RoleName;
+            ai.GetComponent<Health>().OnDie += OnFighterDie;
+            RankOpponents.Add(ai.gameObject);
+        }
+    }
+
+    private void OnFighterDie(Health health)
+    {
+        LeavePK();
+    }
+
     private void OnGameEventHandler(GameEventArgs args)
     {
         switch (args.Type)
@@ -162,13 +190,14 @@ public class ArenaManager
                     onRefreshRankFrame();
                 break;
             case GameETypes.Arena_OpponentsInfo:
-                // The opponents are known: the fight opens with the pre-fight screen.
+                // The opponents are known: the fight opens in its scene with the pre-fight screen.
                 applying = false;
                 ShaLou(false);
+                EnterPKScene();
                 CommonUIManager.Instance.ShowUI(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME);
                 break;
             case GameETypes.Arena_LeavePK:
-                CommonUIManager.Instance.HideAll(false);
+                CopyManager.MyCopyManager.BackToCity();
                 break;
         }
     }

@@ -70,6 +70,8 @@ public class CopyManager
     public int RoundRewardSP;
     public int RoundRewardFirstGem;
     public MonsterCreator m_MonsterCreator = new MonsterCreator();
+    /// <summary>The city's scene, where the hero comes back to.</summary>
+    public const string CityScene = "MainCity";
 
     private List<CopyConfig> m_ChallengeCopies = new List<CopyConfig>();
     private List<ChallengePlayerInfo> m_ChallengePlayers = new List<ChallengePlayerInfo>();
@@ -179,6 +181,59 @@ public class CopyManager
         return CopyConfig.dic.TryGetValue(copyID, out copy) ? copy.m_nLevel : 0;
     }
 
+    /// <summary>
+    /// Enters a copy: its scene (CopyConfig) is loaded with the hero in it. A challenge asks for
+    /// its first round, whose reply brings the monsters; another copy has them at once. The hero's
+    /// death leaves the copy.
+    /// </summary>
+    public void EnterCopy(int copyID)
+    {
+        CopyConfig copy;
+        if (!CopyConfig.dic.TryGetValue(copyID, out copy))
+        {
+            return;
+        }
+        m_nCurrentCopyID = copyID;
+        m_nCurrentCopyType = copy.m_nCopyType;
+        Hero.MyHero.InCity = false;
+        GameSceneManager.LoadScene(copy.m_SceneName);
+        Hero.MyHero.m_Controller.m_MainHealth.OnDie += OnHeroDie;
+        if (m_bIsInChallenge)
+        {
+            ApplyStartRound();
+        }
+        else
+        {
+            m_MonsterCreator.BeginTurn(copyID);
+        }
+    }
+
+    private void OnHeroDie(Health health)
+    {
+        GameTipManager.instance.AddReson(GameTipManager.TIP_RESON.DEATH);
+        Game.Instance.AddNewEvent(GameETypes.Copy_Leave, null);
+    }
+
+    /// <summary>A won round's screen closed by the player ends the challenge, unless it goes on by itself.</summary>
+    private void OnWinClosed(UnityEngine.GameObject go)
+    {
+        if (!m_bAutoChallenge)
+        {
+            Game.Instance.AddNewEvent(GameETypes.Copy_Leave, null);
+        }
+    }
+
+    /// <summary>Back from a copy or a fight to the city's scene, under the main screen.</summary>
+    public void BackToCity()
+    {
+        m_bIsInChallenge = false;
+        m_MonsterCreator.TurnBegin = false;
+        m_nCurrentCopyID = 0;
+        Hero.MyHero.InCity = true;
+        CommonUIManager.Instance.HideAll(false);
+        GameSceneManager.LoadScene(CityScene);
+    }
+
     private static void ShaLou(bool on)
     {
         if (GlobalTools.Instance.onShaLou != null)
@@ -281,9 +336,20 @@ public class CopyManager
                 // The challenge scene takes over: every screen closes.
                 ShaLou(false);
                 CommonUIManager.Instance.HideAll(false);
+                EnterCopy(m_nCurrentCopyID);
                 break;
             case GameETypes.Challenge_RoundWin:
                 CommonUIManager.Instance.ShowUI(ID_FRAME.ID_CHALLENGE_WIN_FRAME);
+                ChallengeWinFrame win = (ChallengeWinFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_CHALLENGE_WIN_FRAME);
+                win.btn_Close.onClick -= OnWinClosed;
+                win.btn_Close.onClick += OnWinClosed;
+                break;
+            case GameETypes.MultiCopy_Start:
+                CommonUIManager.Instance.HideAll(false);
+                EnterCopy(m_nMultiGameCopyID);
+                break;
+            case GameETypes.Copy_Leave:
+                BackToCity();
                 break;
             case GameETypes.Challenge_PlayerList:
                 if (onReceiveChallengePlayer != null)

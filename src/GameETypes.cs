@@ -63,10 +63,13 @@ public enum GameETypes
     Challenge_PlayerList,
     MultiCopy_UpdatePlayer,
     MultiCopy_ReadyCheck,
+    MultiCopy_Start,
     Arena_RankList,
     Arena_Gift,
     Arena_OpponentsInfo,
     Arena_LeavePK,
+    /// <summary>The hero leaves the copy or the fight for the city.</summary>
+    Copy_Leave,
     Sidekick_OpenUI,
     /// <summary>A top list came (NetLogic.GetTopList): args are the list type and the reply's parameters.</summary>
     Get_Top_List,

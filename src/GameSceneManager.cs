@@ -1,7 +1,12 @@
 /*
  * Scene changes of the game: s_LoadScene is set while a scene loads (NetworkController leaves the
  * queued server events queued meanwhile), and onEnterScene is raised once the new scene is in.
+ * Every scene holds the register of its monsters (RegionManager) and the hero's object at the
+ * scene's start point; the scenes' art is not in the game's data, so every scene has the same
+ * start point and the hero's object carries only the parts that the scripts read.
  */
+using UnityEngine;
+
 public static class GameSceneManager
 {
     public delegate void SceneDelegate();
@@ -10,14 +15,40 @@ public static class GameSceneManager
 
     public static bool s_LoadScene;
 
+    public static Vector3 StartPoint = new Vector3(0f, 0f, -6f);
+
     public static void LoadScene(string sceneName)
     {
         s_LoadScene = true;
         BundlesController.m_Instance.LoadLevel(sceneName);
+        new GameObject("RegionManager").AddComponent<RegionManager>();
+        CreateHero();
         s_LoadScene = false;
         if (onEnterScene != null)
         {
             onEnterScene();
         }
+    }
+
+    /// <summary>The hero's object: a player (layer 8) with the hero's health.</summary>
+    private static void CreateHero()
+    {
+        Hero hero = Hero.MyHero;
+        GameObject obj = new GameObject(hero.Name);
+        obj.layer = 8;
+        obj.transform.position = StartPoint;
+        obj.AddComponent<BoxCollider>();
+        Health health = obj.AddComponent<Health>();
+        health.m_IsPlayer = true;
+        if (hero.HP <= 0)
+        {
+            hero.HP = hero.MaxHP;
+        }
+        health.maxHealth = hero.MaxHP;
+        health.health = hero.HP;
+        obj.AddComponent<RoleData>().DataRaw = hero.myRoleData;
+        obj.AddComponent<PlayerAnimation>();
+        hero.heroObj = obj;
+        hero.m_Controller = obj.AddComponent<PlayerController>();
     }
 }

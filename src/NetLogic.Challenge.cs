@@ -56,6 +56,8 @@ public static partial class NetEventCode
     public const byte HOLE_BATTLE_BUY_ROB = 82;
     /// <summary>Answer to CostMoneyAndOther(_WorldBoss): a world boss buff bought.</summary>
     public const byte WORLD_BOSS_BUFF = 83;
+    /// <summary>The multiplayer copy team is ready: the copy starts (layout of ReadMultiTeam).</summary>
+    public const byte MULTI_COPY_START = 84;
 }
 
 public partial class NetLogic
@@ -89,7 +91,8 @@ public partial class NetLogic
         && RegisterEvent(NetEventCode.CHALLENGE_ROUND_WIN, OnChallengeRoundWinEvent)
         && RegisterEvent(NetEventCode.MULTI_COPY_READY_CHECK, OnMultiCopyReadyCheckEvent)
         && RegisterEvent(NetEventCode.HOLE_BATTLE_BUY_ROB, OnHoleBattleBuyRobEvent)
-        && RegisterEvent(NetEventCode.WORLD_BOSS_BUFF, OnWorldBossBuffEvent);
+        && RegisterEvent(NetEventCode.WORLD_BOSS_BUFF, OnWorldBossBuffEvent)
+        && RegisterEvent(NetEventCode.MULTI_COPY_START, OnMultiCopyStartEvent);
 
     #region requests
 
@@ -472,7 +475,7 @@ public partial class NetLogic
         Game.Instance.AddNewEvent(GameETypes.Challenge_RefreshInfo, null);
     }
 
-    /// <summary>The round began: its turn (0).</summary>
+    /// <summary>The round began: its turn (0); its monsters come.</summary>
     private static void OnChallengeRoundReply(OperationResponse response)
     {
         if (!ReplyOk(response))
@@ -481,7 +484,7 @@ public partial class NetLogic
         }
         CopyManager cm = CopyManager.MyCopyManager;
         cm.m_nCurrentTurn = GetInt(response.Parameters, 0, cm.m_nCurrentTurn + 1);
-        cm.m_MonsterCreator.TurnBegin = true;
+        cm.m_MonsterCreator.BeginTurn(cm.m_nCurrentCopyID);
     }
 
     /// <summary>
@@ -573,6 +576,13 @@ public partial class NetLogic
         Game.Instance.AddNewEvent(GameETypes.MultiCopy_UpdatePlayer, null);
     }
 
+    /// <summary>The team is ready (layout of ReadMultiTeam): the hero enters the copy.</summary>
+    private static void OnMultiCopyStartEvent(EventData eventData)
+    {
+        ReadMultiTeam(eventData.Parameters);
+        Game.Instance.AddNewEvent(GameETypes.MultiCopy_Start, null);
+    }
+
     #endregion
 
     #region ranking lists
@@ -651,7 +661,7 @@ public partial class NetLogic
 
     /// <summary>
     /// The opponents: role ids (0, long[]), names (1, string[]), icons (2, string[]), guild names
-    /// (3, string[]), levels (4, int[]); the fight's length in seconds (5).
+    /// (3, string[]), levels (4, int[]); the fight's length in seconds (5); their HP (6, int[]).
     /// </summary>
     private static void OnPkOpponentsReply(OperationResponse response)
     {
@@ -667,6 +677,7 @@ public partial class NetLogic
         string[] icons = GetStringArray(p, 2);
         string[] guilds = GetStringArray(p, 3);
         int[] levels = GetIntArray(p, 4);
+        int[] hps = GetIntArray(p, 6);
         am.m_MultiOpponents.Clear();
         am.RankOpponents.Clear();
         for (int i = 0; i < ids.Length; i++)
@@ -677,6 +688,7 @@ public partial class NetLogic
             role.IconName = At(icons, i, string.Empty);
             role.GuildName = At(guilds, i, string.Empty);
             role.Level = At(levels, i, 1);
+            role.MaxHP = role.HP = At(hps, i, role.MaxHP);
             am.m_MultiOpponents.Add(role);
         }
         if (Has(p, 5))

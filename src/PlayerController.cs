@@ -3,7 +3,9 @@
  * (monsters look for targets there) with its Health and RoleData. It holds the player's current
  * target (the monster the hero attacks), the follow slots of its pet and the pet out now, the
  * pet's re-summon times, the skill in use, and a launch by a monster's skill (BeHitFly). The
- * hero's own controller becomes Hero.m_Controller.
+ * hero's own controller becomes Hero.m_Controller. Outside the city the hero fights by the keys:
+ * Space strikes the enemies in a sector before him, 1 to 3 cast the skill of that slot on the
+ * enemies around him; each first turns him to his target, the nearest enemy when he has none.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -68,11 +70,75 @@ public class PlayerController : MonoBehaviour
         }
     }
 
+    /// <summary>The reach of a strike and of a skill, and the cosine of the strike's half angle.</summary>
+    public float m_AttackDist = 3f;
+    public float m_SkillDist = 4f;
+    public float m_AttackFan = 0.5f;
+
     void Update()
     {
         if (m_IsHitFlying && Time.time >= m_HitFlyEnd)
         {
             m_IsHitFlying = false;
+        }
+        if (Hero.MyHero.heroObj != gameObject || Hero.MyHero.InCity)
+        {
+            return;
+        }
+        if (Input.GetKeyDown(KeyCode.Space))
+        {
+            UseSkill(-1);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            if (Input.GetKeyDown(KeyCode.Alpha1 + i))
+            {
+                UseSkill(i);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Slot -1 strikes (a sector before the player), a skill slot casts its skill (a circle around
+    /// him): each enemy in it takes the hero's attack less its defence, at least 1.
+    /// </summary>
+    public void UseSkill(int slot)
+    {
+        if (m_MainHealth.IsDead || ArenaManager.MyArenaManager.bcantmove)
+        {
+            return;
+        }
+        int enemies = skillLogicManager.Instance().GetEnimy_MaskLayerByPlayer(gameObject.layer);
+        if (Target == null || !Target.activeInHierarchy || Target.GetComponent<Health>().IsDead)
+        {
+            Target = null;
+            foreach (Collider c in Physics.OverlapSphere(transform.position, 50f, enemies))
+            {
+                Health h = c.GetComponent<Health>();
+                if (h != null && !h.IsDead && (Target == null || Vector3.Distance(c.transform.position, transform.position) < Vector3.Distance(Target.transform.position, transform.position)))
+                {
+                    Target = c.gameObject;
+                }
+            }
+        }
+        if (Target != null)
+        {
+            transform.LookAt(new Vector3(Target.transform.position.x, transform.position.y, Target.transform.position.z));
+        }
+        TargetsFindLogic shape = slot < 0 ? (TargetsFindLogic)new Sector() : new Circle();
+        shape.Init(enemies);
+        m_SkillId = slot < 0 ? 0 : SkillManager.SlotSkill[slot];
+        float reduce = SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_Damage_Reduce, 0);
+        foreach (GameObject go in shape.Find(gameObject, 0, slot < 0 ? m_AttackDist : m_SkillDist, m_AttackFan))
+        {
+            Health h = go.GetComponent<Health>();
+            if (h == null || h.IsDead)
+            {
+                continue;
+            }
+            int damage = Hero.MyHero.AttrData.GetHeroAttack() - (int)(h.m_DefPhysic / reduce);
+            h.m_Attacker = gameObject;
+            h.OnDamage(damage > 0 ? damage : 1, go.transform.position - transform.position, 1, h.GetBeAttackType(), 0f, 0f, 0);
         }
     }
 
@@ -98,9 +164,13 @@ public class PlayerController : MonoBehaviour
         m_HitFlyEnd = Time.time + m_HitFlyTime;
     }
 
-    /// <summary>Invoked when the arena countdown ends: the fight starts.</summary>
+    /// <summary>Invoked when the arena countdown ends: the fight starts, the opponents come to life.</summary>
     void OnBeginPK()
     {
         m_PKBegin = true;
+        foreach (GameObject opponent in ArenaManager.MyArenaManager.RankOpponents)
+        {
+            opponent.SetActive(true);
+        }
     }
 }

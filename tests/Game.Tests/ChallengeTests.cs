@@ -265,25 +265,37 @@ public class ChallengeTests
         server.Stop();
     }
 
-    // I8: the opponents' reply opens the panel; a mine fight skips the buffs and starts
+    // I8, I16: the opponents' reply opens the fight's scene with the opponent placed; a guild fight skips the buffs and starts after the countdown
     [Fact]
-    public void MineFightSkipsTheBuffPanel()
+    public void GuildFightPlacesTheOpponentAndStartsAfterTheCountdown()
     {
-        var server = World.Online("""{ "op": 90, "params": { "0": {"long[]":[77]}, "1": {"string[]":["Foe"]}, "5": 100 } }""");
-        var hero = HeroController();
+        string g = ((int)Lite.Guild.GuildEventEnum.GuildCombatStart).ToString();
+        var server = World.Online("{ \"op\": 30, \"match\": {\"key\":1,\"value\":{\"byte\":" + g + "}}, \"params\": { \"0\": {\"byte\":0}, \"1\": {\"byte\":" + g + "}, \"2\": {\"long\":77} } },"
+            + """{ "op": 90, "params": { "0": {"long[]":[77]}, "1": {"string[]":["Foe"]}, "5": 100, "6": {"int[]":[300]} } }, { "op": 92 }""");
         var am = ArenaManager.MyArenaManager;
-        am.m_OppoIDs.Clear();
-        am.m_OppoIDs.Add(77);
-        am.ApplyOpponentsInfo(PKType.PK_Mine);
+        am.applying = false;
+        GuildManager.Instance.ApplySatrtGuildPK(77);
         var req = World.Request(server, 90);
-        Assert.Equal((byte)PKType.PK_Mine, req.Get(0));
+        Assert.Equal((byte)PKType.PK_Guild, req.Get(0));
         Assert.Equal(new long[] { 77 }, req.Get(1));
         Until(() => Shown(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME));
-        Assert.Equal("Foe", am.m_MultiOpponents[0].RoleName);
+        Assert.Equal("GuildWar", Application.loadedLevelName);
+        Health foe = am.RankOpponents.Single().GetComponent<Health>();
+        Assert.Equal(new[] { 300, 300 }, new[] { foe.health, foe.maxHealth });
+        Assert.Equal("Foe", foe.name);
         Assert.False(World.Frame<FightAttrAddFrame>(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME).go_trr.activeSelf);
         Assert.True(Shown(ID_FRAME.ID_TOURNAMENT_STATUS));
+        Assert.False(foe.gameObject.activeSelf);
         World.Tick(160);
+        PlayerController hero = Hero.MyHero.m_Controller;
         Assert.True(hero.m_PKBegin);
+        Assert.True(foe.gameObject.activeSelf);
+        Until(() => hero.m_MainHealth.health < 100);
+        foe.m_Attacker = hero.gameObject;
+        foe.OnDamage(300, Vector3.forward, 0, 2, 0, 0, 0);
+        Assert.Equal((byte)PKType.PK_Guild, World.Request(server, 92).Get(0));
+        Until(() => Application.loadedLevelName == CopyManager.CityScene);
+        Assert.True(Hero.MyHero.InCity);
         server.Stop();
     }
 

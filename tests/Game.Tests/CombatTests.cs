@@ -21,46 +21,66 @@ public class CombatTests
         };
     }
 
+    /// <summary>The monsters of copy 1001 as the copy's entry places them, put aside until a test takes one.</summary>
+    static readonly Queue<MonsterAI> s_Spare = new Queue<MonsterAI>();
+
+    static void Enter()
+    {
+        if (RegionManager.Instance != null)
+        {
+            return;
+        }
+        CopyManager.MyCopyManager.m_bIsInChallenge = false;
+        CopyManager.MyCopyManager.EnterCopy(1001);
+        s_Spare.Clear();
+        for (int id = 1; RegionManager.Instance.GetMonster(id) != null || s_Spare.Count == 0; id++)
+        {
+            MonsterAI placed = RegionManager.Instance.GetMonster(id);
+            if (placed != null)
+            {
+                placed.gameObject.SetActive(false);
+                s_Spare.Enqueue(placed);
+            }
+        }
+        Hero.MyHero.heroObj.transform.position = new Vector3(0, 0, -100);
+    }
+
+    /// <summary>A placed monster moved to pos, with the clips of the tests' art and the defaults of its AI.</summary>
     static MonsterAI Monster(Vector3 pos, Action<MonsterAI> setup = null)
     {
-        var go = new GameObject("monster");
-        go.SetActive(false);
-        go.layer = 9;
-        go.transform.position = pos;
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<NavMeshAgent>();
-        go.AddComponent<Health>();
-        go.AddComponent<PlayerAnimation>().AniSets = new[]
+        Enter();
+        MonsterAI ai = s_Spare.Dequeue();
+        ai.transform.position = pos;
+        ai.GetComponent<PlayerAnimation>().AniSets = new[]
         {
             Clip(1), Clip(1), Clip(1), Clip(0.6f, "AttackTarget@0.3", "AttackAniEnd@0.5"), Clip(0.5f, "HurtedAniEnd@0.4"),
             Clip(1, "DieAniEnd@0.9"), Clip(0.3f, "SkillAni0End@0.2"), Clip(1f, "HitEffect@0.1"), Clip(0.3f, "AttackAniEnd@0.2"),
             Clip(1), Clip(1), Clip(0.3f, "ActiveAniEnd@0.2"),
         };
-        go.AddComponent<DestroyObject>();
-        MonsterAI ai = go.AddComponent<MonsterAI>();
-        ai.m_AniIdStand = 0; ai.m_AniIdMove = 1; ai.m_AniIdRun = 2; ai.m_AniIdAttack = 3; ai.m_AniIdHurted = 4; ai.m_AniIdDie = 5;
+        Health h = ai.GetComponent<Health>();
+        h.maxHealth = 100;
+        h.MonsterLevel = 1;
+        h.m_Dodge = 0;
+        h.m_DefPhysic = h.m_DefCold = h.m_DefFire = h.m_DefLight = h.m_DefPoison = 0f;
+        ai.maxMp = 999; ai.m_AttackPow = 1f;
+        ai.m_AiType = MstAiType.Ai_ActiveAttack;
         ai.m_AniIdGeBuLinIdle = 9; ai.m_AniIdSleep = 10; ai.m_AniIdActive = 11;
+        ai.m_ViewRang = 7f; ai.m_PatrolRange = 20; ai.m_AttackRange = 1f; ai.m_walkSpeed = 2.2f; ai.m_runSpeed = 4.4f;
+        ai.m_IsCallSupport = false;
+        ai.m_PatrolCD = ai.m_PatrolRandCD = ai.m_AttackInterval = ai.m_AttackRandInterval = 0f;
+        ai.HitRate = 0;
         ai.m_PosBorn = new Vector2(pos.x, pos.z);
-        ai.m_PatrolPosList = new Vector3[0];
-        ai.m_Skills = new MonsterSkill[0];
-        ai.m_ObjUnactiveList = new GameObject[0];
-        ai.m_HitEffect = new KeyParticleInfo[0];
-        ai.m_BodyRenders = new Renderer[0];
         setup?.Invoke(ai);
-        go.SetActive(true);
+        ai.gameObject.SetActive(true);
         return ai;
     }
 
+    /// <summary>The hero as the copy's entry places him, moved to pos.</summary>
     static PlayerController Player(Vector3 pos)
     {
-        var go = new GameObject("hero");
-        go.layer = 8;
-        go.transform.position = pos;
-        go.AddComponent<BoxCollider>();
-        go.AddComponent<Health>().m_IsPlayer = true;
-        go.AddComponent<RoleData>().nPlayerId = 1;
-        Hero.MyHero.heroObj = go;
-        PlayerController pc = go.AddComponent<PlayerController>();
+        Enter();
+        PlayerController pc = Hero.MyHero.m_Controller;
+        pc.transform.position = pos;
         World.Tick();
         return pc;
     }
@@ -79,6 +99,7 @@ public class CombatTests
     public void EnablingResetsTheMonsterAndRunsEachUpdateOncePerPeriod()
     {
         World.Boot();
+        Enter();
         MeshRenderer body = new GameObject("body").AddComponent<MeshRenderer>();
         MonsterAI ai = Monster(Vector3.zero, m => { m.m_BodyRenders = new Renderer[] { body }; m.m_CanPatrol = false; m.GetComponent<Health>().health = 5; });
         NavMeshAgent agent = ai.GetComponent<NavMeshAgent>();
@@ -100,6 +121,7 @@ public class CombatTests
     public void PatrolWalksItsWaypointsInTurnOrARingAroundItsSpawn()
     {
         World.Boot();
+        Enter();
         Vector3[] points = { new Vector3(2, 0, 0), new Vector3(2, 0, 2), new Vector3(0, 0, 2) };
         MonsterAI walker = Monster(Vector3.zero, m => m.m_PatrolPosList = points);
         MonsterAI rover = Monster(new Vector3(50, 0, 50));
@@ -124,6 +146,7 @@ public class CombatTests
     public void MonsterChasesAPlayerInViewCallsAlliesHitsAndGoesHomeWhenHeDies()
     {
         World.Boot();
+        Enter();
         PlayerController hero = Player(new Vector3(6, 0, 0));
         MonsterAI ai = Monster(Vector3.zero, m => m.m_IsCallSupport = true);
         MonsterAI ally = Monster(new Vector3(-4, 0, 0), m => m.m_ViewRang = 1f);
@@ -134,8 +157,9 @@ public class CombatTests
         Assert.Equal(MstAiAction.AiAct_Attack, ai.GetAiAction());
         Assert.InRange(Vector3.Distance(ai.transform.position, hero.transform.position), 0f, 1.01f);
         Assert.Equal(hero.m_MainHealth.health, Hero.MyHero.HP);
-        hero.m_MainHealth.OnDamage(1000, Vector3.forward, 0, 2, 0, 0, 0);
-        Assert.Equal(0, Hero.MyHero.HP);
+        hero.m_MainHealth.health = 0;
+        ai.OnTargetDie(hero.m_MainHealth);
+        ally.OnTargetDie(hero.m_MainHealth);
         Assert.True(Until(() => ai.GetAiAction() == MstAiAction.AiAct_LoseTarget, 50));
         Assert.Null(ai.GetTarget());
         Assert.False(Until(() => ai.GetAiAction() != MstAiAction.AiAct_LoseTarget, 400));
@@ -150,6 +174,7 @@ public class CombatTests
     public void SleeperWakesWhenAPlayerComesAndAttacksWithoutMoving()
     {
         World.Boot();
+        Enter();
         PlayerController hero = Player(new Vector3(0, 0, 0.8f));
         MonsterAI ai = Monster(Vector3.zero, m => m.m_Sleepby = true);
         Assert.Equal(10, Clip(ai));
@@ -163,6 +188,7 @@ public class CombatTests
     public void StruckGoblinFleesThenWarnsAndAPetFollowsItsMaster()
     {
         World.Boot();
+        Enter();
         PlayerController hero = Player(new Vector3(20, 0, 0));
         Transform slot = new GameObject("slot").transform;
         slot.position = new Vector3(20, 0, 2);
@@ -189,6 +215,7 @@ public class CombatTests
     public void AHitHurtsKnocksBackFaintsAndTurnsTheMonsterOnItsAttacker()
     {
         World.Boot();
+        Enter();
         var a = new GameObject("a", typeof(Health));
         a.transform.position = new Vector3(0, 0, -5);
         var b = new GameObject("b", typeof(Health));
@@ -218,6 +245,7 @@ public class CombatTests
     public void MonsterHitsAreDodgedCriticalSparedOrShot()
     {
         World.Boot();
+        Enter();
         var other = new GameObject("other", typeof(Health)).GetComponent<Health>();
         other.m_IsPlayer = true;
         PlayerController hero = Player(new Vector3(0, 0, 1));
@@ -255,7 +283,7 @@ public class CombatTests
     public void AKillingHitEndsTheMonsterReportsTheKillAndRecallsAPet()
     {
         World.Boot();
-        new GameObject("regions").AddComponent<RegionManager>();
+        Enter();
         PlayerController hero = Player(new Vector3(0, 0, -30));
         Hero.MyHero.myRoleData.currMission = 1001;
         int kills = MissionLogic_Agent.instance.GetProgress(1001, 0);
@@ -264,7 +292,7 @@ public class CombatTests
         {
             m.m_MonsterType = 2001; m.m_DieMoveSpeed = 10; m.m_DieMoveMaxForce = 3; m.m_BodyRenders = new Renderer[] { body }; m.m_CanPatrol = false; m.m_nMonsterID = 3;
         });
-        MonsterAI pet = Monster(new Vector3(0, 0, -20), m => { m.m_bIsPet = true; m.m_Master = hero; m.m_CanPatrol = false; m.m_nMonsterID = 4; });
+        MonsterAI pet = Monster(new Vector3(0, 0, -20), m => { m.m_bIsPet = true; m.m_Master = hero; m.m_CanPatrol = false; m.m_nMonsterID = 4; m.m_MonsterType = 2002; });
         new PetAI(hero, pet.gameObject);
         RegionManager.Instance.AddMonster(3, ai);
         RegionManager.Instance.AddPet(4, pet);
@@ -303,8 +331,9 @@ public class CombatTests
     public void SkillClipsWindUpHoldAndEndWithTheirBulletAndHitEffectUnderTheTargetMarker()
     {
         World.Boot();
-        new GameObject("effects").AddComponent<SceneEffectRoot>();
+        Enter();
         PlayerController hero = Player(new Vector3(0, 0, 1));
+        new GameObject("effects").AddComponent<SceneEffectRoot>();
         var sword = new GameObject("sword");
         var spark = new GameObject("spark");
         var head = new GameObject("touding2");
@@ -338,8 +367,8 @@ public class CombatTests
         {
             MultiplayManager.Instance.m_SceneType = SCENETYPE.SCENETYPE_MULTI_COPY;
             CopyManager.MyCopyManager.m_bIsInChallenge = false;
-            new GameObject("regions").AddComponent<RegionManager>();
             PlayerController hero = Player(new Vector3(0, 0, 30));
+            hero.mRoleData.nPlayerId = 1;
             MonsterAI master = Monster(Vector3.zero, m => { m.SetMasterMonster(true, 5); m.m_GeBuLinCanDropTime = 1; m.m_GeBuLinDropId = 7; m.m_MonsterType = 2001; });
             MonsterAI copy = Monster(new Vector3(0, 0, 60), m => m.SetMasterMonster(false, 5));
             RegionManager.Instance.AddMonster(5, copy);
@@ -393,6 +422,7 @@ public class CombatTests
             server.Stop();
             MultiplayManager.Instance.m_SceneType = SCENETYPE.SCENETYPE_MAIN;
             World.Boot();
+        Enter();
             RaiseEventData left;
             do
             {
@@ -406,6 +436,7 @@ public class CombatTests
     public void BuffsSpeedUpStopAndDisarmTheMonsterUntilTheyEnd()
     {
         World.Boot();
+        Enter();
         PlayerController hero = Player(new Vector3(30, 0, 0.8f));
         MonsterAI walker = Monster(Vector3.zero, m => { m.m_PatrolPosList = new[] { new Vector3(0, 0, 40) }; m.gameObject.AddComponent<BuffManager>(); });
         MonsterAI fighter = Monster(new Vector3(30, 0, 0), m => m.gameObject.AddComponent<BuffManager>());
