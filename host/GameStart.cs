@@ -33,10 +33,9 @@ public static class GameStart
         UIRoot.AddComponent<ToolTipManager>();
         AddPrefab("MessageBox");
         AddPrefab("UIMarquee");
-        // The first scene's camera, tuning numbers and UI are kept across the level loads.
+        // The first scene's camera and tuning numbers are kept across the level loads.
         UnityEngine.Object.DontDestroyOnLoad(cam);
         UnityEngine.Object.DontDestroyOnLoad(define);
-        UnityEngine.Object.DontDestroyOnLoad(UIRoot);
 
         ActivityManager.MyActivityManager.Init();
         ConfigTables.LoadAll();
