@@ -12,52 +12,56 @@ public static class GameStart
 
     /// <summary>
     /// The first scene: camera, network driver, tuning numbers and the UI root with the screen
-    /// manager, tips, tooltip and dialog; then the settings and tables are loaded and, when
-    /// connect is set, the game logs in to the server and enters the main screen.
+    /// manager, tips, tooltip and dialog, kept across level loads; then the settings and tables
+    /// are loaded. With launch the game starts as it does at launch (SKBonjour.InitPublishSDK: the
+    /// SDKs, then the login level, whose login screen the player logs in with); without, the
+    /// camera gets its SKCameraController and the main screen opens with a blank hero (offline).
     /// </summary>
-    public static void Boot(bool connect)
+    public static void Boot(bool launch)
     {
         Driver.Reset();
         GameObject cam = new GameObject("Main Camera", typeof(Camera));
         cam.tag = "MainCamera";
-        cam.AddComponent<SKCameraController>();
         new GameObject("NetworkController").AddComponent<NetworkController>();
-        new GameObject("SceneDefine").AddComponent<SceneDefine>();
+        GameObject tuning = new GameObject("SceneDefine", typeof(SceneDefine));
         UIRoot = new GameObject("UI Root");
         UIRoot.AddComponent<CommonUIManager>();
         UIRoot.AddComponent<UIFontEffectManager>();
         UIRoot.AddComponent<ToolTipManager>();
         AddPrefab("MessageBox");
         AddPrefab("UIMarquee");
+        foreach (GameObject kept in new[] { cam, tuning, UIRoot })
+        {
+            UnityEngine.Object.DontDestroyOnLoad(kept);
+        }
 
         ActivityManager.MyActivityManager.Init();
         ConfigTables.LoadAll();
         ActivityManager.MyActivityManager.onOpenUI = delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME); };
+        GlobalTools.Instance.onShowUI -= AddVipCollider;
+        GlobalTools.Instance.onShowUI += AddVipCollider;
         Driver.Tick();
 
-        if (connect)
+        if (launch)
         {
-            Game.Instance.m_GameMode = GameMode.MODE_NET;
-            Game.Instance.Connect();
-            if (!Driver.TickUntil(() => Game.Instance.InGame, 1000, 5))
-            {
-                UTools.__LogError("the game server did not let the hero in");
-            }
+            SKBonjour.InitPublishSDK();
         }
-        EnterMainScreen();
+        else
+        {
+            cam.AddComponent<SKCameraController>();
+            CommonUIManager.Instance.ShowUI(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
+        }
+        Driver.Tick();
     }
 
-    /// <summary>Opens the main screen. Its VIP label carries a 2D collider in its prefab, which
-    /// the screen's refresh reads; the blank placeholder gets one here.</summary>
-    public static void EnterMainScreen()
+    /// <summary>The main screen's VIP label carries a 2D collider in its prefab, which the screen's
+    /// refresh reads; the blank placeholder gets one when the screen is first shown.</summary>
+    private static void AddVipCollider(ID_FRAME id)
     {
-        MainFrame main = (MainFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
-        if (main.lb_VIP.GetComponent<BoxCollider2D>() == null)
+        if (id == ID_FRAME.ID_REALLY_CITY_MAIN_FRAME && MainFrame.MyFrame.lb_VIP.GetComponent<BoxCollider2D>() == null)
         {
-            main.lb_VIP.gameObject.AddComponent<BoxCollider2D>();
+            MainFrame.MyFrame.lb_VIP.gameObject.AddComponent<BoxCollider2D>();
         }
-        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
-        Driver.Tick();
     }
 
     private static GameObject AddPrefab(string name)

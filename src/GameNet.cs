@@ -1,6 +1,7 @@
 /*
  * The game's connection to the game server (the rest of Game is in Game.cs). Connect opens the
- * peer to the "GIP" setting; on connect the game logs in as the test robot does (LOGIN), and the
+ * peer to GameServerIP (the server that SKBonjour.ApplyLogin chose, connected once the account
+ * server let the player in); on connect the game logs in as the test robot does (LOGIN), and the
  * login replies (NetLogic.Net.cs) ask for the role list and enter the game with the first role.
  * Service, called at the start of Game.UpdateGameEvent on every NetworkController tick, sends the
  * queued raised events and services the peer, so every listener callback runs on the main
@@ -31,6 +32,9 @@ public partial class Game : IPhotonPeerListener
     public bool InGame { get; private set; }
 
     public GameStatus m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
+
+    /// <summary>A save asked for while the hero was out of the game, sent on the next entry.</summary>
+    private bool m_SavePending;
 
     /// <summary>The device id sent when an account is created.</summary>
     public static string strUID
@@ -63,9 +67,9 @@ public partial class Game : IPhotonPeerListener
     }
 
     /// <summary>
-    /// Opens a new session to the game server named by the "GIP" setting (or GameServerIP when the
-    /// settings name none). False when a session is already open or connecting, or the address is
-    /// not "host:port". The outcome arrives through OnStatusChanged during Service.
+    /// Opens a new session to the game server at GameServerIP. False when a session is already
+    /// open or connecting, or the address is not "host:port". The outcome arrives through
+    /// OnStatusChanged during Service.
     /// </summary>
     public bool Connect()
     {
@@ -74,11 +78,7 @@ public partial class Game : IPhotonPeerListener
             UTools.__LogInfo("already connected! disconnect first.");
             return false;
         }
-        string address = LoginInfo.Instance.Get("GIP");
-        if (string.IsNullOrEmpty(address))
-        {
-            address = GameServerIP;
-        }
+        string address = GameServerIP;
         if (peer == null)
         {
             peer = new LitePeer(this, ConnectionProtocol.Udp);
@@ -168,12 +168,19 @@ public partial class Game : IPhotonPeerListener
         BundlesController.m_Instance.LoadLevel("RealLogin");
     }
 
-    /// <summary>Has the server store the hero's role data (online only).</summary>
+    /// <summary>
+    /// Has the server store the hero's role data (online only). Asked for while the hero is not
+    /// in the game (a relogin), the save waits for the entry.
+    /// </summary>
     public void Save()
     {
-        if (NetWorkOk())
+        if (NetWorkOk() && InGame)
         {
             NetLogic.Instance.SaveRoleInfo();
+        }
+        else if (IsNetGame)
+        {
+            m_SavePending = true;
         }
     }
 
@@ -285,10 +292,15 @@ public partial class Game : IPhotonPeerListener
         MessageBox.Show("error", "ConnectServerFail", new string[] { statusCode.ToString() }, null, null, null, true, MessageBox.MESSAGE_BOX_TYPE.OK);
     }
 
-    /// <summary>The game is entered (ENTER_GAME reply): a reconnect is over, the clock runs.</summary>
+    /// <summary>The game is entered (ENTER_GAME reply): a reconnect is over, the clock runs, a waiting save goes.</summary>
     public void OnEnteredGame()
     {
         InGame = true;
+        if (m_SavePending)
+        {
+            m_SavePending = false;
+            Save();
+        }
         bool reconnected = bReconnecting;
         bReconnecting = false;
         bIngameOutLine = false;

@@ -14,7 +14,7 @@
  *   COMMON_GET_UI_INFO: 0 byte UI_TYPE; 1 int activity id; 2 string[] player names of the rank.
  *   WISHING_TREE_ACTIVE: 0 byte draw type; 1 int score; 2 int gold draws used; 3 int[] prize ids
  *     (LuckyTree) of a ten-draw.
- *   ZIMU_COLLECT_ACTIVE: nothing read; the items arrive with the items area's events.
+ *   ZIMU_COLLECT_ACTIVE: nothing read; the prize comes in the reply's gains (GainKey, NetLogic.cs).
  *   GET_ASSISTANT_INFO: 0 int[] task ids; 1 int[] their done counts; 2 byte[] the five reward
  *     states; 3 optional int the day's activity points. GET_ASSISTANT_AWARD: 0 byte tier; 1
  *     optional byte new state (default Gift_Got). GET_ACTIVE_COUNT (sent by NetLogic.Net.cs): 0 int

@@ -23,7 +23,12 @@
  *     the code used. Queues Exchange_Invite.
  *   BIND_PHONE: 0 string the phone; 1 optional int[] friends invited per tier. Queues
  *     Exchange_Phone.
- *   CHANGE_MAP_OK, GUID_UI_OPENED, GET_WING_FASHION_INFO, ASK_OTHER_PEOPLE_INFO: no handler here.
+ *   CHANGE_MAP_OK, GUID_UI_OPENED: nothing read.
+ *   GET_WING_FASHION_INFO: 0 optional the worn fashion wing's item table (InvGameItem.GenerateNetItem's
+ *     layout: 0 UID, 3 template id), Hero's wingFashion; absent: none worn.
+ *   ASK_OTHER_PEOPLE_INFO: 0 the player's role table in the role list's keys (0 id, 1 name, 2 class,
+ *     3 sex, 9 fight power, 35 dress models) and 17 weapon id, 18 wing model, 19 fashion wing
+ *     model. Fills OtherRoleInfo and opens the profile screen (ID_HOLY_GRAIL_FRAME).
  * Server events (pushed whenever the state changes):
  *   MAIL_NOTICE: 0 int new mails. Sets MailBoxManager.NewMail.
  *   GIFT_STATE: 0 optional bool the day's stamina can be taken; 1 optional int the gem gift's
@@ -96,6 +101,10 @@ public partial class NetLogic
         && Register(NetOpCode.PUBLISH_INVITE, OnPublishInviteReply)
         && Register(NetOpCode.USE_INVITE_KEY, OnUseInviteKeyReply)
         && Register(NetOpCode.BIND_PHONE, OnBindPhoneReply)
+        && Register(NetOpCode.CHANGE_MAP_OK, r => MainReplyOk(r))
+        && Register(NetOpCode.GUID_UI_OPENED, r => MainReplyOk(r))
+        && Register(NetOpCode.GET_WING_FASHION_INFO, OnWingFashionInfoReply)
+        && Register(NetOpCode.ASK_OTHER_PEOPLE_INFO, OnOtherPeopleInfoReply)
         && RegisterEvent(NetEventCode.MAIL_NOTICE, OnMailNoticeEvent)
         && RegisterEvent(NetEventCode.GIFT_STATE, OnGiftStateEvent)
         && RegisterEvent(NetEventCode.PAY_GIFT_STATE, OnPayGiftStateEvent)
@@ -337,6 +346,35 @@ public partial class NetLogic
         exchange.m_BeInviteGift = (GiftStatus)MainInt(response.Parameters, 1, (int)exchange.m_BeInviteGift);
         exchange.useKey = MainText(response.Parameters, 2, exchange.useKey);
         Game.Instance.AddNewEvent(GameETypes.Exchange_Invite);
+    }
+
+    private static void OnWingFashionInfoReply(OperationResponse response)
+    {
+        if (MainReplyOk(response))
+        {
+            Hero.MyHero.myRoleData.wingFashion = ItemOf(MainParam(response.Parameters, 0));
+        }
+    }
+
+    private static void OnOtherPeopleInfoReply(OperationResponse response)
+    {
+        ExitGames.Client.Photon.Hashtable role = MainParam(response.Parameters, 0) as ExitGames.Client.Photon.Hashtable;
+        if (!MainReplyOk(response) || role == null)
+        {
+            return;
+        }
+        OtherRoleInfo info = OtherRoleInfo.Instance;
+        info.roleID = Convert.ToInt64(role[(byte)0]);
+        info.name = Convert.ToString(role[(byte)1]);
+        info.roleType = IntOf(role[(byte)2], 1);
+        info.roleSex = IntOf(role[(byte)3], 0);
+        info.nPow = IntOf(role[(byte)9], 0);
+        info.DressingModels = new int[8];
+        ReadModels(role[(byte)35] as ExitGames.Client.Photon.Hashtable, info.DressingModels);
+        info.WeaponID = IntOf(role[(byte)17], 0);
+        info.EquipModel_Wing = IntOf(role[(byte)18], 0);
+        info.EquipModel_WingFashion = IntOf(role[(byte)19], 0);
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_HOLY_GRAIL_FRAME);
     }
 
     private static void OnBindPhoneReply(OperationResponse response)

@@ -187,6 +187,12 @@ public partial class NetLogic
     /// <summary>
     /// The role table at key 0 (as the test robot reads it; numbers in any boxed type) becomes the
     /// hero's role, and the game is entered with it. No table, or an empty one: nothing to enter.
+    /// The keys are those of the role data sent on entering: 0 id, 1 name, 2 class, 3 sex, 4 level,
+    /// 10 VIP level, 31 peerage level, 35 dress models (by N_DressLogin); and, each optional, the
+    /// hero's values: 5 HP, 6 max HP, 7 gold, 8 gems, 9 fight power, 11 icon, 12 guild id (-1:
+    /// none), 13 int[] the two stamina maxima, 14 int[] the stamina by kind, 15 a table of base
+    /// attributes (AttrForUI number: value), 16 int[] the day's uses of each VIP action. The
+    /// hero's skills are then set up for its class.
     /// </summary>
     private static void OnRoleListReply(OperationResponse response)
     {
@@ -202,27 +208,68 @@ public partial class NetLogic
         hero.RoleType = int.Parse(role[(byte)2].ToString());
         hero.Sex = int.Parse(role[(byte)3].ToString());
         hero.Level = int.Parse(role[(byte)4].ToString());
-        Hashtable models = role[(byte)35] as Hashtable;
-        if (models != null)
+        hero.MaxHP = IntOf(role[(byte)6], hero.MaxHP);
+        hero.HP = IntOf(role[(byte)5], hero.HP);
+        hero.Gold = IntOf(role[(byte)7], hero.Gold);
+        hero.Gem = IntOf(role[(byte)8], hero.Gem);
+        hero.mFightPower = IntOf(role[(byte)9], hero.mFightPower);
+        hero.myRoleData.mVIPLevel = IntOf(role[(byte)10], 0);
+        hero.RoleLoginData.viplevel = hero.myRoleData.mVIPLevel;
+        if (role[(byte)11] != null)
         {
-            ReadModel(models, N_DressLogin.DressWeapon, EPOS.EPOS_WEAPON);
-            ReadModel(models, N_DressLogin.DressClothes, EPOS.EPOS_COAT);
-            ReadModel(models, N_DressLogin.DressPants, EPOS.EPOS_PANTS);
-            ReadModel(models, N_DressLogin.DressGlove, EPOS.EPOS_GLOVES);
-            ReadModel(models, N_DressLogin.DressBoots, EPOS.EPOS_SHOES);
-            ReadModel(models, N_DressLogin.DressHat, EPOS.EPOS_HAT);
+            hero.IconName = role[(byte)11].ToString();
         }
+        hero.RoleLoginData.guildID = IntOf(role[(byte)12], -1);
+        int[] maxima = role[(byte)13] as int[];
+        if (maxima != null && maxima.Length > 1)
+        {
+            hero.MaxGamePoint01 = maxima[0];
+            hero.MaxGamePoint02 = maxima[1];
+        }
+        int[] stamina = role[(byte)14] as int[];
+        for (int i = 0; stamina != null && i < stamina.Length && i < hero.AttrData.gamePoint.Length; i++)
+        {
+            hero.AttrData.gamePoint[i] = stamina[i];
+        }
+        Hashtable attrs = role[(byte)15] as Hashtable;
+        if (attrs != null)
+        {
+            foreach (DictionaryEntry attr in attrs)
+            {
+                hero.AttrData.baseAttr[(AttrForUI)Convert.ToInt32(attr.Key)] = Convert.ToInt32(attr.Value);
+            }
+        }
+        hero.myRoleData.m_VIPActionTimes = role[(byte)16] as int[];
+        hero.myRoleData.mHeroPeerage.m_nLevel = IntOf(role[(byte)31], hero.myRoleData.mHeroPeerage.m_nLevel);
+        ReadModels(role[(byte)35] as Hashtable, hero.DressingModels);
+        SkillManager.MySkill.InitHeroSkill();
+        hero.UpdateAttrData();
         Game.Instance.m_GameCurStatus = GameStatus.GAME_STATUS_LOADED_LOGIN;
         MultiplayManager.Instance.AddNewEvent(MPETypes.GET_ROLE_INFOR, null);
         Instance.EnterGame();
     }
 
-    private static void ReadModel(Hashtable models, N_DressLogin key, EPOS pos)
+    /// <summary>The dress models of a role table (by N_DressLogin) into models, by EPOS; absent ones stay.</summary>
+    private static void ReadModels(Hashtable table, int[] models)
     {
-        object value = models[(byte)key];
+        if (table == null)
+        {
+            return;
+        }
+        ReadModel(table, N_DressLogin.DressWeapon, EPOS.EPOS_WEAPON, models);
+        ReadModel(table, N_DressLogin.DressClothes, EPOS.EPOS_COAT, models);
+        ReadModel(table, N_DressLogin.DressPants, EPOS.EPOS_PANTS, models);
+        ReadModel(table, N_DressLogin.DressGlove, EPOS.EPOS_GLOVES, models);
+        ReadModel(table, N_DressLogin.DressBoots, EPOS.EPOS_SHOES, models);
+        ReadModel(table, N_DressLogin.DressHat, EPOS.EPOS_HAT, models);
+    }
+
+    private static void ReadModel(Hashtable table, N_DressLogin key, EPOS pos, int[] models)
+    {
+        object value = table[(byte)key];
         if (value != null)
         {
-            Hero.MyHero.DressingModels[(int)pos] = int.Parse(value.ToString());
+            models[(int)pos] = int.Parse(value.ToString());
         }
     }
 

@@ -19,7 +19,9 @@
  * for the event code. A handler fills its manager's state and queues its GameETypes event.
  *
  * Requests called from several areas (CostMoneyAndOther, AskDropItem) are here; the network
- * area's own requests are in NetLogic.Net.cs.
+ * area's own requests are in NetLogic.Net.cs. Any reply or server event that gives the hero items
+ * or money (gift and activity claims, draws, mail attachments, store and mall buys, exchanges)
+ * carries them in the keys of GainKey, taken before its handler runs (TakeGains).
  */
 using System;
 using System.Collections.Generic;
@@ -113,36 +115,44 @@ public partial class NetLogic
     }
 
     /// <summary>
-    /// Hands a reply to the handler registered for its operation code. False when none is
-    /// registered; a handler's exception is logged and reported, not thrown.
+    /// Hands a reply to the handler registered for its operation code, once a successful reply's
+    /// gains are taken. False when none is registered; an exception is logged and reported, not
+    /// thrown.
     /// </summary>
     public bool OnOperationResponse(OperationResponse operationResponse)
     {
-        ResponseHandler handler;
+        ResponseHandler handler = null;
         if (s_ResponseHandlers == null || !s_ResponseHandlers.TryGetValue(operationResponse.OperationCode, out handler))
         {
             UTools.__LogWarning("NetLogic: no handler for reply " + operationResponse.OperationCode + " rc=" + operationResponse.ReturnCode);
-            return false;
         }
         try
         {
-            handler(operationResponse);
+            if (operationResponse.ReturnCode == 0)
+            {
+                TakeGains(operationResponse.Parameters);
+            }
+            if (handler != null)
+            {
+                handler(operationResponse);
+            }
         }
         catch (Exception ex)
         {
             string message = "NetLogic: reply " + operationResponse.OperationCode + " failed: " + ex.Message;
             GlobalTools.Instance.ClientMessageCommit(message);
         }
-        return true;
+        return handler != null;
     }
 
     /// <summary>
-    /// Hands a server event to the handler registered for its code; false when none is. The
-    /// caller (MultiplayManager.BoardcastSyncEvent, inside NetworkController's loop) reports a
-    /// handler's exception.
+    /// Takes a server event's gains, then hands it to the handler registered for its code; false
+    /// when none is. The caller (MultiplayManager.BoardcastSyncEvent, inside NetworkController's
+    /// loop) reports an exception.
     /// </summary>
     public bool OnServerEvent(EventData eventData)
     {
+        TakeGains(eventData.Parameters);
         ServerEventHandler handler;
         if (s_EventHandlers == null || !s_EventHandlers.TryGetValue(eventData.Code, out handler))
         {
@@ -151,6 +161,58 @@ public partial class NetLogic
         }
         handler(eventData);
         return true;
+    }
+
+    /// <summary>
+    /// What a reply or server event gives the hero (keys of GainKey; absent keys change nothing):
+    /// the gold and the gems it has after it, and the items it gets (item tables, see ItemOf),
+    /// each put into the pack of its kind.
+    /// </summary>
+    private static void TakeGains(Dictionary<byte, object> parameters)
+    {
+        object value;
+        if (parameters == null)
+        {
+            return;
+        }
+        if (parameters.TryGetValue(GainKey.GOLD, out value))
+        {
+            Hero.MyHero.Gold = Convert.ToInt32(value);
+        }
+        if (parameters.TryGetValue(GainKey.GEM, out value))
+        {
+            Hero.MyHero.Gem = Convert.ToInt32(value);
+        }
+        if (parameters.TryGetValue(GainKey.ITEMS, out value) && value is System.Collections.IList)
+        {
+            foreach (object entry in (System.Collections.IList)value)
+            {
+                InvGameItem item = ItemOf(entry);
+                if (item != null)
+                {
+                    InvGameItem.AddItemToPack(item);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The item of an item table as InvGameItem.GenerateNetItem lays it out (0 UID, 3 template id,
+    /// 4 count, 1 when absent); null for no table or an unknown template.
+    /// </summary>
+    private static InvGameItem ItemOf(object entry)
+    {
+        Hashtable table = entry as Hashtable;
+        if (table == null)
+        {
+            return null;
+        }
+        InvGameItem item = InvGameItem.NetCreateNewItem(Convert.ToInt32(table[(byte)3]), Convert.ToInt32(table[(byte)0]));
+        if (item != null)
+        {
+            item.m_ItemNum = table[(byte)4] != null ? Convert.ToInt32(table[(byte)4]) : 1;
+        }
+        return item;
     }
 
     /// <summary>
@@ -232,6 +294,17 @@ public static partial class NetOpCode
     public const byte CREATE_ROLE = 246;
     public const byte GET_ROLE_LIST = 247;
     public const byte JOIN = 255;
+}
+
+/// <summary>
+/// Keys of what a reply or server event gives the hero (NetLogic.TakeGains): ITEMS an object[] of
+/// item tables, GOLD and GEM the hero's gold and gems after it. Apart from every reply's own keys.
+/// </summary>
+public static class GainKey
+{
+    public const byte ITEMS = 200;
+    public const byte GOLD = 201;
+    public const byte GEM = 202;
 }
 
 /// <summary>

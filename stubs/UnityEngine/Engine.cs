@@ -100,13 +100,16 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename) { }
 
         /// <summary>Loads a level: the objects not kept by DontDestroyOnLoad are destroyed and
-        /// the remaining ones get OnLevelWasLoaded.</summary>
+        /// the remaining ones get OnLevelWasLoaded. The scenes are not in the project: a level
+        /// named after a component class holds one object with that component (its own code).</summary>
         public static void LoadLevel(string name)
         {
             Scene.DestroyAll(true);
             loadedLevelName = name;
             loadedLevel++;
             s_LevelLoadTime = Time.time;
+            Type script = Scene.FindType(name);
+            if (script != null) new GameObject(name, script);
             Scene.Broadcast("OnLevelWasLoaded", loadedLevel);
         }
         public static void LoadLevel(int index) { LoadLevel("Level" + index); }

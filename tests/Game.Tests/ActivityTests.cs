@@ -414,6 +414,7 @@ public class ActivityTests
     public void ACalendarTileShowsItsEventByLevelAndHourAndClaimsTheBossReward()
     {
         using var server = World.Online();
+        Driver.TickUntil(() => false, 350, 1); // the main screen asks the server's time for its first 6 s
         Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 12, 30, 0));
         HotchpotchManager.MyHotchpotchManager.m_nCurPage = 0;
         WorldBossManager.MyWorldBossManager.m_bIsCanGetReward = true;

@@ -443,6 +443,8 @@ public class ChallengeTests
     static GameServerStandIn MineServer(string more)
     {
         var server = World.Online();
+        Driver.TickUntil(() => false, 350, 1); // the main screen asks the server's time for its first 6 s
+        Hero.MyHero.myRoleData.mVIPLevel = 0;
         server.SetReplies(World.LoginReplies($$"""
             { "op": 95, "params": { "0": 3, "1": {"int[]":[2563,2563,2563]}, "2": {"long[]":[-1,4294967297,77]},
               "3": {"string[]":["","Hero","Other"]}, "4": {"int[]":[0,1,2]}, "5": {"int[]":[2,1,3]},

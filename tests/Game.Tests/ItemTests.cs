@@ -294,7 +294,6 @@ public class ItemTests
             + "[[{\"byte\":0},{\"byte\":1}], [{\"byte\":1},{\"byte\":0}], [{\"byte\":2}," + Skills(3) + "]] } } }] }");
         try
         {
-            SkillManager.MySkill.InitHeroSkill();
             bool opened = false;
             SkillManager.MySkill.OnOpenSkillUI = () => opened = true;
             World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME).SendMessage("OnShowSkill");
@@ -390,7 +389,6 @@ public class ItemTests
         var server = World.Online();
         try
         {
-            SkillManager.MySkill.InitHeroSkill();
             foreach (PSkill s in Hero.MyHero.myRoleData.PlayerSkill)
             {
                 s.m_nSkillLevel = 1;

@@ -66,9 +66,7 @@ public class MainScreenTests : IDisposable
     [Fact]
     public void EnteringTheCityTellsTheMapAndShowsServerTimeForSixSeconds()
     {
-        World.Boot();
-        using GameServerStandIn server = World.Server(World.LoginReplies());
-        GameStart.Boot(true);
+        using GameServerStandIn server = World.Online();
         Assert.Equal(CopyManager.MyCopyManager.m_nCurrentCopyID, World.Request(server, NetOpCode.CHANGE_MAP_OK).Get(0));
         MainFrame main = Main;
         Until(() => main.mShowTime.text.Length > 0, "no server time shown");
@@ -364,11 +362,11 @@ public class MainScreenTests : IDisposable
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
     }
 
-    // E12, E13
+    // E12, E13: the reward (the README's reply) puts its items into the packs and sets the gold and gems
     [Fact]
     public void MailRowOpensItsDetailAndObtainTakesTheRewardAndSaves()
     {
-        using GameServerStandIn server = World.Online(MailReply(new[] { 0, 2, 0 }, new[] { 1, 1, 0 }, new[] { 0, 5, 0 }) + ",{\"op\":11}");
+        using GameServerStandIn server = World.Online(MailReply(new[] { 0, 2, 0 }, new[] { 1, 1, 0 }, new[] { 0, 5, 0 }));
         MessageFrame frame = OpenMail(server);
         World.Click(frame.btn_Gift);
         UIMessageSlot row = frame.ms[0];
@@ -389,6 +387,8 @@ public class MainScreenTests : IDisposable
         World.Click(row.obtain_btn);
         Assert.Equal(1, World.Request(server, NetOpCode.GET_MESSAGE_WARD).Get(0));
         World.Request(server, NetOpCode.SAVE_ROLE_INFO);
+        Until(() => Main.lb_God.text == "13500", "the gold was not set");
+        Assert.Equal((5, 1, "370"), (Hero.MyHero.HeroBackpack.CountItemNum(1003), Hero.MyHero.HeroBackpack.CountItemNum(1001), Main.lb_Dimand.text));
         Assert.Equal(new[] { 2, 3 }, MailBoxManager.MyMailBoxManager.m_mailIdList);
         Assert.Equal(2, MailBoxManager.MyMailBoxManager.m_MailList.Count);
         Assert.True(row.message_list.activeSelf);
@@ -606,11 +606,12 @@ public class MainScreenTests : IDisposable
         Assert.True(marker.anis.isPlaying);
     }
 
-    // E22
+    // E22, J27: the member's profile (the reply's role table) shows on the profile screen
     [Fact]
     public void PartyMemberWidgetShowsTheMemberOutsideTheCityAndAsksForTheirInfo()
     {
-        using GameServerStandIn server = World.Online();
+        using GameServerStandIn server = World.Online("{\"op\":17,\"params\":{\"0\":{\"hashtable\":[[{\"byte\":1},\"Cora\"],[{\"byte\":2},{\"int\":2}],"
+            + "[{\"byte\":9},{\"int\":4321}],[{\"byte\":19},{\"int\":931}]]}}}");
         MemberInforScripte widget = Placed<MemberInforScripte>();
         widget.index = 0;
         Player p = new Player(2) { PlayerName = "Cora", MaxHP = 400 };
@@ -626,6 +627,9 @@ public class MainScreenTests : IDisposable
         Assert.Equal("face2", widget.icon.spriteName);
         World.Click(widget);
         Assert.Equal("Cora", World.Request(server, NetOpCode.ASK_OTHER_PEOPLE_INFO).Get(0));
+        HolyGrailFrame profile = World.Frame<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME);
+        Until(() => profile.bActive, "no profile shown");
+        Assert.Equal(("Cora", "4321", 2, 931), (profile.lb_userName.text, profile.lb_fp.text, profile.dumy.RoleType, profile.dumy.WingID));
         Hero.MyHero.InCity = true;
         World.Tick();
         Assert.False(widget.nameLabel.enabled);

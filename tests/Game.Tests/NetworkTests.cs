@@ -61,24 +61,45 @@ public class NetworkTests
         return got;
     }
 
-    // D1, D17: the start logs in and opens the main screen with the hero of the replies.
+    // D1, D17, D18, D20: the launch opens the account SDK's login screen; the typed account logs in to the account
+    // server, the game server of ServerConfig lets the hero in and the main screen shows the hero of the replies.
     [Fact]
-    public void TheStartEntersTheMainScreenWithTheHeroFromTheReplies()
+    public void TheStartLogsInByTheLoginScreenAndShowsTheHeroFromTheReplies()
     {
-        World.Boot();
-        using var server = World.Server(World.LoginReplies());
         Player p;
         do { PlayerDataQueue.Instance.DePlayerData(out p); } while (p != null);
-        GameStart.Boot(true);
-        Assert.True(Game.Instance.InGame);
+        using var server = World.Online();
+        ReceivedRequest auth = LoginRequest(server, 179);
+        Assert.Equal(("hero", "secret", 1), (auth.Get(0), auth.Get(1), auth.Get(4)));
+        Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
+        Assert.Empty(CommonUIManager.Instance.ShownFrames);
         var main = World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
         Assert.True(main.gameObject.activeSelf);
-        Assert.Equal("Hero", main.lb_Name.text);
-        Assert.Equal("10", main.lb_lv.text);
+        Assert.Equal(new[] { "Hero", "10", "VIP.3", "4321", "12500", "320" },
+            new[] { main.lb_Name.text, main.lb_lv.text, main.lb_VIP.text, main.LB_fp.text, main.lb_God.text, main.lb_Dimand.text });
+        Assert.Equal((850, 1000, 150, 100), (Hero.MyHero.HP, Hero.MyHero.MaxHP, Hero.MyHero.MaxGamePoint01 + Hero.MyHero.MaxGamePoint02, Hero.MyHero.AttrData.GetHeroGamePoint(1) + Hero.MyHero.AttrData.GetHeroGamePoint(2)));
+        Assert.Equal((40, 1, -1), (Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_STR, false), Hero.MyHero.myRoleData.m_VIPActionTimes[5], Hero.MyHero.RoleLoginData.guildID));
+        Assert.Equal(10100, Hero.MyHero.myRoleData.PlayerSkill[0].m_nSkillID);
         PlayerDataQueue.Instance.DePlayerData(out p);
         Assert.True(p.IsMasterPlayer);
         Assert.Same(Hero.MyHero.myRoleData, p.myRoleData);
         Assert.Equal("Hero", p.PlayerName);
+    }
+
+    // D18: a wrong password shows the account server's tip and stays at the login screen; the right one then gets in.
+    [Fact]
+    public void AWrongPasswordShowsTheTipAndStaysAtLogin()
+    {
+        World.Boot(true);
+        using var server = World.Server(World.LoginReplies());
+        World.LogIn("wrong");
+        Assert.True(Driver.TickUntil(() => World.Tips().Length > 0, 300, 5));
+        Assert.Equal(Localization.Localize("LoginFail"), World.Tips().Single());
+        Assert.Equal(new[] { ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.False(Game.Instance.Connected);
+        FreshPeer();
+        World.LogIn("secret");
+        Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 500, 5));
     }
 
     // D6: the clock runs a second a second; the half-hourly request sets it from the server's reply.
@@ -143,7 +164,7 @@ public class NetworkTests
         Assert.False(Game.Instance.Connected);
     }
 
-    // D5: a pause schedules a notice; resuming clears it and, the power having changed, logs in again.
+    // D5: a pause schedules a notice; resuming clears it and, the power having changed, logs in again and saves.
     [Fact]
     public void PauseAndResumeWithChangedPowerLogsInAgain()
     {
@@ -155,6 +176,7 @@ public class NetworkTests
         Driver.ApplicationPause(false);
         Assert.Empty(PushManager.myPushMgr.m_Notices);
         Assert.True(Driver.TickUntil(() => Game.Instance.InGame && server.Requests.Count(r => r.Code == NetOpCode.LOGIN) > logins, 500, 5));
+        World.Request(server, NetOpCode.SAVE_ROLE_INFO);
     }
 
     // D7, D8, D12: the login action goes to the login server; its reply fills the ids and reaches a subscriber through the queue.
@@ -217,17 +239,16 @@ public class NetworkTests
         Assert.Equal((short)3, got[1].args[0]);
     }
 
-    // D11: a gift code is sent with the role id; the reply's code picks the tip and the session closes.
+    // D11: the gift-code screen sends the typed code with the role id; the reply's code picks the tip and the session closes.
     [Fact]
     public void GiftCodeResultShowsItsTipAndCloses()
     {
-        using var server = LoginServer("[" + Rule(175, "", 2) + "]");
-        Hero.MyHero.RoleId = (1L << 32) | 123;
-        Game.Instance.GameServerID = 1;
-        Game.Instance.ExchangeCode = "GIFT-1";
-        PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_EXCHANGE);
+        using var server = World.Online(Rule(175, "", 2));
+        var frame = World.Open<ExchangeCodeFrame>(ID_FRAME.ID_EXCHANGE_CODE_FRAME);
+        frame.ip_Code.SendMessage("OnInput", "GIFT-1");
+        World.Click(frame.btn_Exchange);
         ReceivedRequest req = LoginRequest(server, 175);
-        Assert.Equal((1L << 32) | 123, req.Get(0));
+        Assert.Equal((1L << 32) | 1, req.Get(0));
         Assert.Equal((byte)1, req.Get(1));
         Assert.Equal("GIFT-1", req.Get(2));
         Assert.True(Driver.TickUntil(() => World.Tips().Length > 0, 300, 5));

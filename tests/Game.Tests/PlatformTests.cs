@@ -36,7 +36,7 @@ public class PlatformTests
         Camera().SendMessage("OnAcount", "demo");
         Camera().SendMessage("OnPassword", "pw");
         Assert.Equal(("S1", "S1"), (PlayerPrefs.GetString("RecentSever"), PlayerPrefs.GetString("FirstServer")));
-        Assert.Equal(("127.0.0.1:5056", 1), (Game.Instance.GameServerIP, Game.Instance.GameServerID));
+        Assert.Equal(("127.0.0.1:" + server.Port, 1), (Game.Instance.GameServerIP, Game.Instance.GameServerID));
         Assert.Equal(GameMode.MODE_NET, Game.Instance.m_GameMode);
         ReceivedRequest req = NetworkTests.LoginRequest(server, 179);
         Assert.Equal(("demo", "pw"), (req.Get(0), req.Get(1)));
@@ -290,7 +290,8 @@ public class PlatformTests
         World.Click(f.btn_OK);
         Assert.Equal("NotEnoughGemtoRenewGotoPayFrame", box.localize.Key);
         World.Click(box.btn_ok);
-        Assert.Equal(1, NetworkTests.LoginRequest(server, 6).Get(2));
+        ReceivedRequest pay = NetworkTests.LoginRequest(server, 6);
+        Assert.Equal((1, (int)PUBLISH_VERSION.SELTENOR_ANDROID), (pay.Get(2), (int)(byte)pay.Get(3)));
         Game.Instance.m_Publish = PUBLISH_VERSION.INTERNAL_VERSION;
         NetworkTests.FreshPeer();
 

@@ -19,44 +19,58 @@ public static class World
         Driver.Log = TextWriter.Null;
     }
 
-    /// <summary>The first scene, offline: roots, UI root, tables, the main screen.</summary>
-    public static void Boot()
+    /// <summary>The first scene, offline (roots, UI root, tables, the main screen), or as at launch (the login screen).</summary>
+    public static void Boot(bool launch = false)
     {
         Game.Instance.Disconnect();
         Game.Instance.bReconnecting = false;
         Game.Instance.m_GameMode = GameMode.MODE_LOCAL;
+        Game.Instance.Passwod = string.Empty;
         Hero.mInstance = null;
         PlayerPrefs.DeleteAll();
-        GameStart.Boot(false);
+        GameStart.Boot(launch);
     }
 
-    /// <summary>Starts the server stand-in with these replies and points both server settings at it.</summary>
+    /// <summary>Starts the server stand-in with these replies and points the account server and the game servers at it.</summary>
     public static GameServerStandIn Server(string repliesJson)
     {
         var server = new GameServerStandIn(repliesJson);
         server.Start(0);
-        LoginInfo.Instance.Set("GIP", "127.0.0.1:" + server.Port);
         LoginInfo.Instance.Set("RIP", "127.0.0.1:" + server.Port);
+        foreach (ServerConfig s in ServerConfig.dic.Values)
+        {
+            s.port = server.Port;
+        }
         return server;
     }
 
-    /// <summary>The replies that let the hero log in and enter the game (level 10 "Hero"), then these.</summary>
+    /// <summary>These rules, then the README's replies (login "hero"/"secret", level 10 "Hero").</summary>
     public static string LoginReplies(string more = "")
     {
-        string file = Path.Combine(AppContext.BaseDirectory, "replies.game.json");
-        string json = File.ReadAllText(file).Trim();
-        return more.Length == 0 ? json : json.Substring(0, json.LastIndexOf(']')) + "," + more + "]";
+        string json = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "replies.game.json")).Trim();
+        return more.Length == 0 ? json : "[" + more + "," + json.Substring(1);
     }
 
-    /// <summary>Boots the scene and logs in to a new server stand-in that also answers with these rules.</summary>
+    /// <summary>Launches, and logs in by the login screen to a new server stand-in that also answers with these rules.</summary>
     public static GameServerStandIn Online(string moreRules = "")
     {
-        Boot();
+        NetworkTests.FreshPeer();
+        Boot(true);
         GameServerStandIn server = Server(LoginReplies(moreRules));
-        Game.Instance.m_GameMode = GameMode.MODE_NET;
-        Game.Instance.Connect();
+        LogIn("secret");
         Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 1000, 5), "the game was not entered");
+        Tick(2);
         return server;
+    }
+
+    /// <summary>Types the account "hero" and the password into the account SDK's login screen and presses its button.</summary>
+    public static void LogIn(string password)
+    {
+        var login = Frame<IFrame>(ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME).GetComponent<AccountSystemSdk.SouthAmericanLoginFrame>();
+        login.ip_Account.text = login.ip_Password.text = string.Empty;
+        login.ip_Account.SendMessage("OnInput", "hero");
+        login.ip_Password.SendMessage("OnInput", password);
+        Click(login.btn_Login);
     }
 
     public static void Tick(int frames = 1)
