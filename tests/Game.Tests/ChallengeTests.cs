@@ -287,7 +287,8 @@ public class ChallengeTests
         PlayerController hero = Hero.MyHero.m_Controller;
         Assert.True(hero.m_PKBegin);
         Assert.True(foe.gameObject.activeSelf);
-        Until(() => hero.m_MainHealth.health < 100);
+        int hp = hero.m_MainHealth.health;
+        Until(() => hero.m_MainHealth.health < hp);
         foe.m_Attacker = hero.gameObject;
         foe.OnDamage(300, Vector3.forward, 0, 2, 0, 0, 0);
         Assert.Equal((byte)PKType.PK_Guild, World.Request(server, 92).Get(0));
@@ -446,6 +447,8 @@ public class ChallengeTests
     static GameServerStandIn MineServer(string more)
     {
         var server = World.Online();
+        Driver.TickUntil(() => false, 350, 1); // the main screen asks the server's time for its first 6 s
+        Hero.MyHero.myRoleData.mVIPLevel = 0;
         server.SetReplies(World.LoginReplies($$"""
             { "op": 95, "params": { "0": 3, "1": {"int[]":[2563,2563,2563]}, "2": {"long[]":[-1,4294967297,77]},
               "3": {"string[]":["","Hero","Other"]}, "4": {"int[]":[0,1,2]}, "5": {"int[]":[2,1,3]},
