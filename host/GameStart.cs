@@ -187,9 +187,9 @@ public static class GameStart
         return peer != null ? peer.OutstandingOperations : 0;
     }
 
-    /// <summary>What the shown UI offers, one a line with its path: labels ("text"), sprites
-    /// ([sprite name]) and the objects that take a click (a listener with a handler, or any
-    /// other enabled component with an OnClick message), marked (button).</summary>
+    /// <summary>What the shown UI offers, one a line with its path: the drawn (enabled) labels
+    /// ("text") and sprites ([sprite name]) and the objects that take a click (a listener with a
+    /// handler, or any other enabled component with an OnClick message), marked (button).</summary>
     public static string Describe()
     {
         var sb = new StringBuilder();
@@ -199,7 +199,7 @@ public static class GameStart
         }
         foreach (Transform t in UIRoot.GetComponentsInChildren<Transform>())
         {
-            foreach (UIWidget w in t.GetComponents<UIWidget>())
+            foreach (UIWidget w in t.GetComponents<UIWidget>().Where(w => w.enabled))
             {
                 UILabel label = w as UILabel;
                 UISprite sprite = w as UISprite;

@@ -1,10 +1,11 @@
 /*
  * The daily sign-in: the days signed this month and the state of today's sign-in gift.
- * ApplyOpenDailyRegisterUI (the anniversary sign-in activity) asks the server for them;
- * ApplyGetGift signs one day (the renewal dialog, SetCountFrame, sends one per day renewed). The
- * replies fill the state and queue DailyRegister_Refresh, on which onRefreshUI is raised for the
- * sign-in screen.
+ * ApplyOpenDailyRegisterUI (the anniversary sign-in activity) asks the server for them, and its
+ * answer opens the renewal dialog (SetCountFrame) for the days missed this month; ApplyGetGift
+ * signs one day (the dialog sends one per day renewed). The replies fill the state and queue
+ * DailyRegister_Refresh, on which onRefreshUI is raised for the sign-in screen.
  */
+using LocalTimeAdjustment;
 using UnityEngine;
 
 public class DailyRegisterManager
@@ -45,12 +46,37 @@ public class DailyRegisterManager
         Game.Instance.onGameEvent += OnGameEventHandler;
     }
 
+    /// <summary>Set while the sign-in state asked for by ApplyOpenDailyRegisterUI is awaited.</summary>
+    private bool m_bOpenRenew;
+
+    /// <summary>Days of this month, today included, that are not signed: the most a renewal signs.</summary>
+    public int MissedDays
+    {
+        get
+        {
+            int days = Localtimeadjustment.Now.Day - m_nSignDays;
+            return days > 0 ? days : 0;
+        }
+    }
+
     void OnGameEventHandler(GameEventArgs args)
     {
-        if (args.Type == GameETypes.DailyRegister_Refresh && onRefreshUI != null)
+        if (args.Type != GameETypes.DailyRegister_Refresh)
+        {
+            return;
+        }
+        if (onRefreshUI != null)
         {
             onRefreshUI();
         }
+        // The state asked for on opening the sign-in offers the renewal of the missed days.
+        if (m_bOpenRenew && MissedDays > 0)
+        {
+            CommonUIManager.Instance.ShowUI(ID_FRAME.ID_SET_COUNT_FRAME);
+            SetCountFrame frame = (SetCountFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_SET_COUNT_FRAME);
+            frame.setMaxCount(MissedDays);
+        }
+        m_bOpenRenew = false;
     }
 
     /// <summary>
@@ -64,6 +90,7 @@ public class DailyRegisterManager
             {
                 GlobalTools.Instance.onShaLou(true);
             }
+            m_bOpenRenew = true;
             NetLogic.Instance.GetDailyRegisterInfo();
         }
     }

@@ -1,7 +1,8 @@
 /*
  * Upgrade screen for a costume item: OnActive picks the hero's first fashion equipment as the
  * target when it is an equipped head item, the upgrade button sends that target to the upgrade
- * manager, and the store button opens the mall and then passes it parameter 1.
+ * manager, and the store button opens the mall and then passes it parameter 1. The upgrade's item
+ * slots show the target and its next level.
  */
 using UnityEngine;
 
@@ -75,9 +76,18 @@ public class FashionIntensifyFrame : IFrame {
                 itemToIntensify = Hero.MyHero.myRoleData.FashionEquipments[0];
             }
         }
+        ShowLevelUp();
     }
 
     void PlayFx()
     {
+        ShowLevelUp();
+    }
+
+    // The upgrade's slots show the target and what one more level makes of it (none at the cap).
+    void ShowLevelUp()
+    {
+        UIOrangeLUItem.Item = itemToIntensify;
+        UIOrangeLUResult.Item = itemToIntensify != null && !itemToIntensify.UpgradeMax ? InvGameItem.NetCreateNewItem(itemToIntensify.baseItem.uid, itemToIntensify.ItemUID, itemToIntensify.m_nItemUpgradeLevel + 1) : null;
     }
 }

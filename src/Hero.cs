@@ -75,7 +75,8 @@ public class Hero
     public RoleLoginData RoleLoginData = new RoleLoginData();
     public HeroAttrData AttrData = new HeroAttrData();
     public HeroBasePack HeroBackpack = new HeroBasePack(HeroBasePack.BackpackType.BackPack, 6, 5, null);
-    public HeroBasePack HeroFeatherPack = new HeroBasePack(HeroBasePack.BackpackType.WingPack, 4, 5, null);
+    /// <summary>The feather pack over the role's feathers; WingManager.m_HeroFeatherPack makes it on first use.</summary>
+    public HeroBasePack HeroFeatherPack;
     public HeroBasePack HeroSoulPack = new HeroBasePack(HeroBasePack.BackpackType.SoulPack, 4, 5, null);
 
     public GameObject heroObj;
@@ -90,6 +91,10 @@ public class Hero
     public int WingModelID;
     public int EquipWingModelID;
     public int mFightPower;
+    /// <summary>The attribute bonuses counted in mFightPower at the last UpdateAttrData.</summary>
+    private int mPowerBonus;
+    /// <summary>How many of the hero's skills were active at the last UpdateHeroSkill; -1 before the first.</summary>
+    private int mActiveSkillNum = -1;
 
     private int gold;
     private int spirit;
@@ -205,22 +210,51 @@ public class Hero
         return InCity && !mHangOn;
     }
 
+    /// <summary>
+    /// The attribute sources changed (equipment, fashion, upgrades, training, feathers): the fight
+    /// power moves by the change of the bonuses they add to the hero's attributes since the last
+    /// update, and the screens that show it redraw.
+    /// </summary>
     public void UpdateAttrData()
     {
+        int bonus = 0;
+        for (int i = 0; i < (int)AttrForUI.UI_MAXNUM; i++)
+        {
+            bonus += AttrData.GetUIAttr((AttrForUI)i) - AttrData.GetUIAttr((AttrForUI)i, false);
+        }
+        mFightPower += bonus - mPowerBonus;
+        mPowerBonus = bonus;
         RaiseAttrChanged(E_ATTR_DATA.POWER);
     }
 
+    /// <summary>
+    /// The hero's skills changed: a skill that became active since the last update is told as a
+    /// new skill (the first update after entering only counts them).
+    /// </summary>
     public void UpdateHeroSkill()
     {
-        if (onGotNewSkill != null)
+        int active = 0;
+        foreach (PSkill skill in myRoleData.PlayerSkill)
+        {
+            if (skill != null && skill.m_bSkillActive)
+            {
+                active++;
+            }
+        }
+        bool gotNew = mActiveSkillNum >= 0 && active > mActiveSkillNum;
+        mActiveSkillNum = active;
+        if (gotNew && onGotNewSkill != null)
         {
             onGotNewSkill();
         }
     }
 
+    /// <summary>The models the hero is drawn with: the weapon of its dress models and the wing's model part.</summary>
     public void RefreshPlayerModel()
     {
-        WingModelID = myRoleData.WingID;
+        WeaponID = myRoleData.DressingModels[(int)EPOS.EPOS_WEAPON];
+        ItemBase wing = myRoleData.WingID > 0 ? GameConfig.Instance.ItemDatabase.FindItemByID(myRoleData.WingID) : null;
+        WingModelID = wing != null ? wing.eqpartID : 0;
     }
 
     /// <summary>

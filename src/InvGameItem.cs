@@ -1126,8 +1126,8 @@ public class InvGameItem
                         nResult = UnityEngine.Random.Range(iValue.m_Level[positionlevel - 1], iValue.m_Level[positionlevel]);
                     }
                     // Qualities 2, 3 and 4 record the row's first entry as this item's minimum,
-                    // and take entries 24, 49 and 99 as the maximum. Other qualities keep nMax at
-                    // -1.
+                    // and take entries 24, 49 and 99 as the maximum, the top of the range shown.
+                    // Other qualities keep nMax at -1.
                     if ((int)baseItem.quality == 2)
                     {
                         m_SealAttr.m_nThisMin[index] = iValue.m_Level[0];
@@ -1143,6 +1143,7 @@ public class InvGameItem
                         m_SealAttr.m_nThisMin[index] = iValue.m_Level[0];
                         nMax = iValue.m_Level[99];
                     }
+                    m_SealAttr.m_nThisMax[index] = nMax < 0 ? 0 : nMax;
                     break;
                 }
             }

@@ -489,6 +489,8 @@ public class MainFrame : IFrame
         GameSceneManager.onEnterScene -= OnEnterScene;
 		ExchangeManager.MyExchangeManager.onGetLoginGift -= UpdateBtn;
 		Hero.onGotNewSkill -= onGotNewSkill;
+		SkillManager.MySkill.OnOpenSkillUI -= OnOpenSkillUI;
+		WingManager.MyWingManager.onOpenUI -= OnOpenWingUI;
 		GlobalTools.Instance.onShowUI -= OnUIActive;
 		Hero.onAttrDataChanged -= OnAttrDataChanged;
         Hero.onMissionChanged -= UpdateBtn;
@@ -759,6 +761,17 @@ public class MainFrame : IFrame
 		}
         SkillManager.MySkill.ApplyOpenSkillUI();
 		NetLogic.Instance.GetIfGuidUIOpened(GuidUIType.Skills);
+	}
+
+	// The replies to the skill and wing requests above open their screens.
+	void OnOpenSkillUI()
+	{
+		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_SKILL_BASE_FRAME);
+	}
+
+	void OnOpenWingUI()
+	{
+		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_WING_FRAME);
 	}
 
 	void OnActivateCatchSoulCallBack()
@@ -1166,6 +1179,8 @@ public class MainFrame : IFrame
 
 		Hero.onGotNewSkill += onGotNewSkill;
 		go_SkillFx.SetActive(false);
+		SkillManager.MySkill.OnOpenSkillUI += OnOpenSkillUI;
+		WingManager.MyWingManager.onOpenUI += OnOpenWingUI;
 
 		PayGiftManager.MyPayGiftManager.onUpdateFirstPayState += UpdateBtn;
 		GlobalTools.onHideUIAll += UpdateBtn;

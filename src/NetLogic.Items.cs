@@ -2,7 +2,8 @@
  * The items area's requests (skills, wings, fashion, upgrades, seals, chests, pets, selling) and
  * the handlers of their replies. A skill reply becomes the SkillOperate game event (operation
  * type, return code, skill table) that SkillManager applies; the other replies go to their
- * manager's OnXxxReturn, which applies them.
+ * manager's OnXxxReturn, which applies them. A socket opened (cost request 40) comes back as the
+ * socket result event.
  */
 using System;
 using System.Collections.Generic;
@@ -27,6 +28,8 @@ public static partial class NetEventCode
 {
     /// <summary>The server's skill result after a cost request (e.g. a training level, cost type 4).</summary>
     public const byte SKILL_OPERATE_RESULT = 140;
+    /// <summary>The server's socket result after a cost request (cost type 40): item UID at key 0, its socket states (int[]) at key 1.</summary>
+    public const byte ADD_SOCKET_RESULT = 141;
 }
 
 public partial class NetLogic
@@ -34,6 +37,7 @@ public partial class NetLogic
     private static readonly bool s_ItemsRegistered =
         Register(NetOpCode.SKILL_OPERATE, OnSkillOperateReply)
         && RegisterEvent(NetEventCode.SKILL_OPERATE_RESULT, OnSkillOperateEvent)
+        && RegisterEvent(NetEventCode.ADD_SOCKET_RESULT, OnAddSocketEvent)
         && Register(NetOpCode.WING_OPERATE, OnWingOperateReply)
         && Register(NetOpCode.ONE_KEY_SELL, OnOneKeySellReply)
         && Register(NetOpCode.EQUIP_FASHION, r => FashionManager.MyFashionManager.OnEquipFashionReturn(r.ReturnCode))
@@ -181,7 +185,10 @@ public partial class NetLogic
         QueueSkillOperate(type, (byte)response.ReturnCode, response[(byte)1] as Hashtable);
     }
 
-    /// <summary>The server's skill result event: at key 245 a table of type (0), return code (1) and skills (2).</summary>
+    /// <summary>
+    /// The server's skill result event: at key 245 a table of type (0), return code (1), skills (2)
+    /// and, after a training, the training levels by training id (3, int[]).
+    /// </summary>
     private static void OnSkillOperateEvent(EventData eventData)
     {
         Hashtable data = eventData[(byte)245] as Hashtable;
@@ -189,7 +196,40 @@ public partial class NetLogic
         {
             return;
         }
+        int[] training = data[(byte)3] as int[];
+        int[] levels = Hero.MyHero.myRoleData.mSkillTraining;
+        if (training != null && levels != null)
+        {
+            Array.Copy(training, levels, Math.Min(training.Length, levels.Length));
+            Hero.MyHero.UpdateAttrData();
+        }
         QueueSkillOperate((byte)ToInt(data[(byte)0], 0), (byte)ToInt(data[(byte)1], 0), data[(byte)2] as Hashtable);
+    }
+
+    /// <summary>
+    /// The socket result: the worn or packed item of that UID takes its new socket states (0 open,
+    /// -1 closed) and the socket screens redraw.
+    /// </summary>
+    private static void OnAddSocketEvent(EventData eventData)
+    {
+        if (GlobalTools.Instance.onShaLou != null)
+        {
+            GlobalTools.Instance.onShaLou(false);
+        }
+        int uid = ToInt(eventData[(byte)0], 0);
+        int[] states = eventData[(byte)1] as int[];
+        List<InvGameItem> items = new List<InvGameItem>(Hero.MyHero.myRoleData.Equipments);
+        items.AddRange(Hero.MyHero.HeroBackpack.Items);
+        InvGameItem item = items.Find(i => i != null && i.ItemUID == uid);
+        if (item == null || states == null)
+        {
+            return;
+        }
+        item.mSocketState = states;
+        if (SocketGemManager.MySocketGemManager.onChangeEqGems != null)
+        {
+            SocketGemManager.MySocketGemManager.onChangeEqGems();
+        }
     }
 
     /// <summary>

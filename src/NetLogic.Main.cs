@@ -28,7 +28,9 @@
  *     layout: 0 UID, 3 template id), Hero's wingFashion; absent: none worn.
  *   ASK_OTHER_PEOPLE_INFO: 0 the player's role table in the role list's keys (0 id, 1 name, 2 class,
  *     3 sex, 9 fight power, 35 dress models) and 17 weapon id, 18 wing model, 19 fashion wing
- *     model. Fills OtherRoleInfo and opens the profile screen (ID_HOLY_GRAIL_FRAME).
+ *     model; optional 20 int[] its pet's skill item ids and 21 int[] their levels, by slot. Fills
+ *     OtherRoleInfo and the pet skills (TargetFrame, OtherPetInfoFrame) and opens the profile
+ *     screen (ID_HOLY_GRAIL_FRAME) with the target screen beside it.
  * Server events (pushed whenever the state changes):
  *   MAIL_NOTICE: 0 int new mails. Sets MailBoxManager.NewMail.
  *   GIFT_STATE: 0 optional bool the day's stamina can be taken; 1 optional int the gem gift's
@@ -374,7 +376,20 @@ public partial class NetLogic
         info.WeaponID = IntOf(role[(byte)17], 0);
         info.EquipModel_Wing = IntOf(role[(byte)18], 0);
         info.EquipModel_WingFashion = IntOf(role[(byte)19], 0);
+        int[] petSkills = role[(byte)20] as int[];
+        int[] petLevels = role[(byte)21] as int[];
+        for (int i = 0; i < TargetFrame.PetSkillNum; i++)
+        {
+            InvGameItem skill = petSkills != null && i < petSkills.Length ? InvGameItem.NetCreateNewItem(petSkills[i], 0) : null;
+            if (skill != null && skill.mPetSkill != null && petLevels != null && i < petLevels.Length)
+            {
+                skill.mPetSkill.m_nLevel = petLevels[i];
+            }
+            TargetFrame.PetSkills[i] = skill;
+            OtherPetInfoFrame.PetSkills[i] = skill;
+        }
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_HOLY_GRAIL_FRAME);
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_TARGET_FRAME, null, false);
     }
 
     private static void OnBindPhoneReply(OperationResponse response)

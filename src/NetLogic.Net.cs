@@ -191,8 +191,8 @@ public partial class NetLogic
     /// 10 VIP level, 31 peerage level, 35 dress models (by N_DressLogin); and, each optional, the
     /// hero's values: 5 HP, 6 max HP, 7 gold, 8 gems, 9 fight power, 11 icon, 12 guild id (-1:
     /// none), 13 int[] the two stamina maxima, 14 int[] the stamina by kind, 15 a table of base
-    /// attributes (AttrForUI number: value), 16 int[] the day's uses of each VIP action. The
-    /// hero's skills are then set up for its class.
+    /// attributes (AttrForUI number: value), 16 int[] the day's uses of each VIP action, 22 the
+    /// spirit. The hero's skills are then set up for its class.
     /// </summary>
     private static void OnRoleListReply(OperationResponse response)
     {
@@ -213,6 +213,7 @@ public partial class NetLogic
         hero.Gold = IntOf(role[(byte)7], hero.Gold);
         hero.Gem = IntOf(role[(byte)8], hero.Gem);
         hero.mFightPower = IntOf(role[(byte)9], hero.mFightPower);
+        hero.Spirit = IntOf(role[(byte)22], hero.Spirit);
         hero.myRoleData.mVIPLevel = IntOf(role[(byte)10], 0);
         hero.RoleLoginData.viplevel = hero.myRoleData.mVIPLevel;
         if (role[(byte)11] != null)
@@ -242,6 +243,7 @@ public partial class NetLogic
         hero.myRoleData.m_VIPActionTimes = role[(byte)16] as int[];
         hero.myRoleData.mHeroPeerage.m_nLevel = IntOf(role[(byte)31], hero.myRoleData.mHeroPeerage.m_nLevel);
         ReadModels(role[(byte)35] as Hashtable, hero.DressingModels);
+        hero.RefreshPlayerModel();
         SkillManager.MySkill.InitHeroSkill();
         hero.UpdateAttrData();
         Game.Instance.m_GameCurStatus = GameStatus.GAME_STATUS_LOADED_LOGIN;

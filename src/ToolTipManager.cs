@@ -1,8 +1,11 @@
 /*
- * The tooltip under the UI root: a text tip at a position, or an item's tip with up to one
- * button per callback (labelled by the given keys). A button runs its callback and closes the tip.
+ * The tooltip under the UI root: a text tip at a position, or an item's tip (its name, description
+ * and attributes, and as its caller asks the comparison with the worn item, the price and the sell
+ * price) with up to one button per callback (labelled by the given keys). A button runs its
+ * callback and closes the tip.
  */
 using System.Collections.Generic;
+using System.Text;
 using UnityEngine;
 
 public delegate void Callback();
@@ -46,7 +49,48 @@ public class ToolTipManager : MonoBehaviour
         bool showPrice = false, bool showSell = false, bool showCompare = false)
     {
         this.item = item;
-        Show(pos, item != null ? item.name : string.Empty, showButtons ? callbacks : null, buttonKeys);
+        Show(pos, item != null ? ItemText(item, compare || showCompare, showPrice, showSell) : string.Empty, showButtons ? callbacks : null, buttonKeys);
+    }
+
+    /// <summary>
+    /// An item's tip: its name in its quality colour, its description and its attributes; then, as
+    /// asked, what it changes against the item worn in its slot (equipment), its store price and
+    /// what it sells for.
+    /// </summary>
+    private static string ItemText(InvGameItem item, bool compare, bool showPrice, bool showSell)
+    {
+        StringBuilder text = new StringBuilder("[" + item.ItemColorHex + "]" + item.name + "[-]\n");
+        text.Append(Localization.Localize(item.baseItem.description));
+        foreach (ItemAddAttr attr in System.Enum.GetValues(typeof(ItemAddAttr)))
+        {
+            int value = attr == ItemAddAttr.ItemAttr_NeedLvReduce ? 0 : item.GetBaseAttrData(attr) + item.GetAttrData(attr);
+            if (value != 0)
+            {
+                text.Append("\n" + Localization.Localize(attr.ToString()) + " +" + value);
+            }
+        }
+        if (compare && item.IsEquipment() && item.baseItem.slot != ItemBase.Slot.None)
+        {
+            // CompareEquip gives the changes of HP, defence and attack.
+            int[] diff = item.CompareEquip();
+            ItemAddAttr[] kinds = { ItemAddAttr.ItemAttr_HP, ItemAddAttr.ItemAttr_ArmorClass, ItemAddAttr.ItemAttr_Attack };
+            for (int i = 0; i < kinds.Length; i++)
+            {
+                if (diff[i] != 0)
+                {
+                    text.Append("\n" + (diff[i] > 0 ? "[00ff00]" : "[ff0000]") + Localization.Localize(kinds[i].ToString()) + " " + diff[i].ToString("+0;-0") + "[-]");
+                }
+            }
+        }
+        if (showPrice)
+        {
+            text.Append("\n" + Localization.Localize("Price") + " " + item.BuyCostNum);
+        }
+        if (showSell)
+        {
+            text.Append("\n" + Localization.Localize("SellPrice") + " " + item.baseItem.SellPrice + " " + Localization.Localize(item.ItemSellType));
+        }
+        return text.ToString();
     }
 
     private void Show(Vector3 pos, string text, Callback[] callbacks, string[] buttonKeys)

@@ -1,6 +1,8 @@
 /*
  * One socket of an item in the socket screen: the gem set in socket slot of equip (insertItem,
- * null for an empty socket). A click shows the gem's tooltip.
+ * null for an empty socket). A socket not yet opened shows its lock, and a click opens it when the
+ * hero has the items it takes (InvGameItem.ApplyAddSocket); an open socket's click shows its gem's
+ * tooltip.
  */
 using UnityEngine;
 
@@ -25,8 +27,23 @@ public class UIDimandSlot : UIItemSlot
         get { return false; }
     }
 
+    public override bool IsLock()
+    {
+        return equip != null && equip.mSocketState != null && slot < equip.mSocketState.Length && equip.mSocketState[slot] < 0;
+    }
+
     protected override void OnSingleClick()
     {
+        if (IsLock())
+        {
+            if (equip.SocketItemInPack < equip.SocketItemNeedNum)
+            {
+                UIFontEffectManager.AddFontEffect("NotEnoughItem");
+                return;
+            }
+            equip.ApplyAddSocket();
+            return;
+        }
         if (insertItem != null && ToolTipManager.instance != null)
         {
             ToolTipManager.instance.ShowToolTip(m_pos, false, false, insertItem, null, null);

@@ -2,7 +2,7 @@
  * A slot of the hero's worn equipment: it shows the item worn in its slot, while its frame (when
  * it has one) is open. When the worn item changes it redraws, lets the frame play its equip effect
  * once after ShowEquiped was set, and raises OnSlotChange. A drop wears the dropped item through
- * equipment; a click shows the item's tooltip.
+ * equipment; a click shows the item's tooltip, or on the socket screen shows the item's sockets.
  */
 using UnityEngine;
 
@@ -77,6 +77,13 @@ public class UIEquipmentSlot : UIItemSlot
 
     protected override void OnSingleClick()
     {
+        // On the socket screen a slot chooses the worn item whose sockets it shows.
+        FashionInsetFrame inset = equipFrame as FashionInsetFrame;
+        if (inset != null)
+        {
+            inset.ShowInsert(slot);
+            return;
+        }
         if (observedItem != null && ToolTipManager.instance != null)
         {
             ToolTipManager.instance.ShowToolTip(m_pos, false, false, observedItem, null, null);

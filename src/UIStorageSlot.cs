@@ -1,6 +1,8 @@
 /*
  * A slot of a pack grid: by default it shows the hero's backpack item at index slot, and a drop
- * swaps the dropped item with the one there. Slots of other packs override observedItem.
+ * swaps the dropped item with the one there. A click shows the item's tip with its comparison and
+ * sell price, and for a skill book the button that uses it. Slots of other packs override
+ * observedItem.
  */
 using UnityEngine;
 
@@ -23,5 +25,21 @@ public class UIStorageSlot : UIItemSlot
         InvGameItem prev = pack.Items[slot];
         pack.Items[slot] = item;
         return prev;
+    }
+
+    protected override void OnSingleClick()
+    {
+        InvGameItem item = observedItem;
+        if (item == null || ToolTipManager.instance == null)
+        {
+            return;
+        }
+        bool book = item.baseItem.type == ItemConfig.ItemType_SkillBook;
+        ToolTipManager.instance.ShowToolTip(m_pos, book, true, item, new Callback[] { OnUse }, new string[] { "Use" }, false, true);
+    }
+
+    void OnUse()
+    {
+        SkillManager.MySkill.ExchangeSkillBook(observedItem);
     }
 }

@@ -455,7 +455,7 @@ public class ItemTests
         World.Boot();
         InvGameItem hat = InvGameItem.createNewItem(1002);
         Hero.MyHero.myRoleData.Equipments[1] = hat;
-        FashionInsetFrame inset = World.Open<FashionInsetFrame>(ID_FRAME.ID_FASHION_INSET_FRAME);
+        FashionInsetFrame inset = World.Open<FashionInsetFrame>(ID_FRAME.ID_INSERT_FRAME);
         inset.selectSlot.equipFrame = inset;
         Assert.False(inset.selectSlot.gameObject.activeSelf);
         Assert.True(inset.loc_Des.gameObject.activeSelf);
