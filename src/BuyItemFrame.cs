@@ -78,6 +78,16 @@ public class BuyItemFrame : IFrame
         {
             return;
         }
+        if (GuildStoreManage.Instance.BuyGuildStoreItemID == store.ItemId)
+        {
+            // The item the guild store is buying: the guild's store sells it (BuyShop).
+            if (Game.Instance.NetWorkOk())
+            {
+                NetLogic.Instance.BuyGuildShopItem(store.ItemId);
+            }
+            CommonUIManager.Instance.HideTop();
+            return;
+        }
         if (Price * m_nBuyNum > Hero.MyHero.Gem)
         {
             UIFontEffectManager.AddFontEffect("NotEnoughGem");

@@ -1,7 +1,9 @@
 /*
  * The blessing screen: how many blessings the player has had and the contribution they give
- * (GuildManager.BlessingTime and ContributionValue), redrawn by RefreshLabel.
+ * (GuildManager.BlessingTime and ContributionValue), redrawn by RefreshLabel. Bless blesses the
+ * member picked on the member screen; Collect takes the contribution the blessings gave.
  */
+using Lite.Guild;
 using UnityEngine;
 
 public class GetGuildBlessingFrame : IFrame
@@ -43,6 +45,20 @@ public class GetGuildBlessingFrame : IFrame
         {
             RefreshLabel();
         }
+    }
+
+    void OnBless()
+    {
+        GuildManager guild = GuildManager.Instance;
+        if (guild.dic_GuildMemberList.ContainsKey(guild.SelectMemberID))
+        {
+            NetLogic.Instance.SendGuild(GuildEventEnum.UseZhuFu, Guild.BLESSING_ID, guild.dic_GuildMemberList[guild.SelectMemberID].m_roleID);
+        }
+    }
+
+    void OnCollect()
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetZhuFuContribution);
     }
 
     public void RefreshLabel()

@@ -3,9 +3,12 @@
  * guild's gold, 3 guild war. GuildManager and GuildActivityMamage fill the values and call the
  * redraw of the part that changed: balances, sign-in state, activity gift, mission and its reward
  * button, the war's ranks and scores, the fight history, the day gift and war gift, and the castle
- * war's two steps (castle list, then the castle's defenders).
+ * war's two steps (castle list, then the castle's defenders). Its buttons ask for each tab's
+ * values: the missions (a new mission, the reward), sign-in, the war (ranks, history, the guilds
+ * and members to fight, the castles), the guild boss's loot and the hunting ranking.
  */
 using System.Collections.Generic;
+using Lite.Guild;
 using UnityEngine;
 
 public class GuildActivityFrame : IFrame
@@ -54,11 +57,18 @@ public class GuildActivityFrame : IFrame
     {
         base.OnLoad();
         defendchallengewindow.SetActive(false);
+        foreach (GuildCastleItem castle in castleItems)
+        {
+            castle.OnResetGuildWarFrameBottom = OnPickCastle;
+        }
     }
 
     void Start()
     {
         btn_Close.onClick += delegate { OnClose(); };
+        btn_Sign.onClick += delegate { NetLogic.Instance.SendGuild(GuildEventEnum.Sign); };
+        btn_GetReward.onClick += OnGetReward;
+        btn_DayGift.onClick += delegate { GuildManager.Instance.ApplyGuildPKDayGift(); };
     }
 
     protected override void Update()
@@ -86,6 +96,75 @@ public class GuildActivityFrame : IFrame
                 RefreshFrame();
             }
         }
+    }
+
+    void OnMissions()
+    {
+        onChange(0);
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetGuildActiveInfo);
+    }
+
+    void OnNewMission()
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.UpMissionReward);
+    }
+
+    /// <summary>The reward of all rings when it waits, else that of the mission done.</summary>
+    void OnGetReward(GameObject go)
+    {
+        GuildActivityInfo info = GuildActivityMamage.Instance.m_GuildActivityInfo;
+        NetLogic.Instance.SendGuild(info != null && info.m_IsGetAllReward == 1 ? GuildEventEnum.GetMissionFinalReward : GuildEventEnum.UpdateMissionState);
+    }
+
+    void OnSignTab()
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetIsSign);
+    }
+
+    void OnWar()
+    {
+        GuildManager.Instance.ApplyOpenGuildPKInfoFrame();
+    }
+
+    void OnHistory()
+    {
+        GuildManager.Instance.ApplyGuildCombatHistoryList();
+    }
+
+    void OnCombat()
+    {
+        GuildManager.Instance.ApplyOpenGuildPKListFrame();
+    }
+
+    void OnOtherGuilds()
+    {
+        GuildManager.Instance.ApplyOpenGuildPKListFrame(0);
+    }
+
+    void OnWarMembers()
+    {
+        GuildManager.Instance.ApplyOpenGuildPlayerPKListFrame();
+    }
+
+    void OnCastles()
+    {
+        GuildPKManager.MyManager.ApplyOpenGuildCastleUI();
+    }
+
+    void OnBoss()
+    {
+        GuildManager.Instance.ApplyOpenGuildBoss();
+    }
+
+    void OnHuntingRank()
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetGuildHuntingRank);
+    }
+
+    /// <summary>A castle picked in the list: its defenders are asked for.</summary>
+    void OnPickCastle(GuildCastle castle)
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetFangshouRoleList, Basic.GUILD_MINEID, castle.m_nID);
     }
 
     /// <summary>Shows tab index and hides the others.</summary>

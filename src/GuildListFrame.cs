@@ -1,7 +1,9 @@
 /*
  * The guild list screen: one row per guild of the page (name, level, members, chairman) and the
  * page number. Previous / Next ask GuildManager for that page as a page click, so the reply only
- * redraws this screen (ShowItem); past the last page GuildManager steps PageNum back.
+ * redraws this screen (ShowItem); past the last page GuildManager steps PageNum back. A row picks
+ * its guild (GuildManager.SelectGuildID), which Join asks to join; Create asks for a new guild of
+ * the name typed in ip_GuildName.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,6 +17,7 @@ public class GuildListFrame : IFrame
     public UIEventListener btn_Next;
     public UILabel lab_PageNum;
     public UILabel[] lab_Guilds;
+    public UIInput ip_GuildName;
 
     /// <summary>The page shown, from 0.</summary>
     public int PageNum = 0;
@@ -29,6 +32,10 @@ public class GuildListFrame : IFrame
         btn_Close.onClick += delegate { OnClose(); };
         btn_Previous.onClick += OnClickBtnPrevious;
         btn_Next.onClick += OnClickBtnNext;
+        foreach (UILabel row in lab_Guilds)
+        {
+            UIEventListener.Get(row.gameObject).onClick += OnClickGuild;
+        }
     }
 
     protected override void Update()
@@ -86,6 +93,22 @@ public class GuildListFrame : IFrame
             }
         }
         return level;
+    }
+
+    void OnClickGuild(GameObject go)
+    {
+        int row = System.Array.IndexOf(lab_Guilds, go.GetComponent<UILabel>());
+        GuildManager.Instance.SelectGuildID = new List<int>(GuildManager.Instance.dic_GuildList.Keys)[row];
+    }
+
+    void OnJoin()
+    {
+        GuildManager.Instance.JoinGuild(GuildManager.Instance.SelectGuildID);
+    }
+
+    void OnCreate()
+    {
+        GuildManager.Instance.CreateGuild(ip_GuildName.text);
     }
 
     void OnClickBtnPrevious(GameObject go)

@@ -200,12 +200,13 @@ public class GuildManager
     public int m_nGuildPKScore = 0;//军团积分
     public int m_nGuildPKRank = 0;//军团排名
     /// <summary>
-    /// Not assigned anywhere in this class.
+    /// The number of pages of the guilds to challenge, from a paged GetGuildCombatList reply.
     /// </summary>
     public int m_TotalGuildPKInfoCount = 0;//总场次
 
     /// <summary>
-    /// Not filled anywhere in this class; the guild-war history shown in the UI is m_GuildPKList.
+    /// One page of the guilds to challenge, from a paged GetGuildCombatList reply; the guild-war
+    /// history shown in the UI is m_GuildPKList.
     /// </summary>
     public List<Lite.Manager.GuildPKInfo> m_GuildPKInfo = new List<Lite.Manager.GuildPKInfo>();
     /// <summary>
@@ -1540,6 +1541,18 @@ public class GuildManager
                 // The duty arrives as an int and is narrowed to byte for RoleLoginData.
                 byte playerduty = (byte)int.Parse(args.args[0].ToString());
                 Hero.MyHero.RoleLoginData.guildDuty = playerduty;
+                // The player's own row takes the new duty too.
+                foreach (GuildMemberInfo self in dic_GuildMemberList.Values)
+                {
+                    if (self.m_roleID == Hero.MyHero.RoleId)
+                    {
+                        self.m_duty = playerduty;
+                    }
+                }
+                if (GuildMemberListFrame.Instance != null)
+                {
+                    GuildMemberListFrame.Instance.Init(dic_GuildMemberList);
+                }
                 break;
             //处理公会聊天中与公会有关的系统提示
             case GameETypes.Guild_Message:
@@ -1962,6 +1975,51 @@ public class GuildManager
                     }
                 }        
                 break;
+            case GameETypes.Guild_PK_List:
+                // One page of the guilds to challenge, shown by the list of guilds to challenge.
+                m_GuildPKInfo.Clear();
+                foreach (Dictionary<byte, object> s in ((Dictionary<byte, object>)args.args[0]).Values)
+                {
+                    Lite.Manager.GuildPKInfo pkInfo = new Lite.Manager.GuildPKInfo();
+                    pkInfo.m_GuildID = (int)s[Basic.GUILD_ID];
+                    pkInfo.m_GuildName = (string)s[Basic.GUILD_NAME];
+                    pkInfo.m_nGuildRank = (int)s[Guild.GUILD_RANK];
+                    pkInfo.m_nGuildScore = (int)s[ImpactProperty.Score];
+                    m_GuildPKInfo.Add(pkInfo);
+                }
+                m_TotalGuildPKInfoCount = (int)args.args[2];
+                CommonUIManager.Instance.ShowUI(ID_FRAME.ID_OTHER_GUILD_LIST_FRAME);
+                OtherGuildListFrame.My.RefreshItem((int)args.args[1]);
+                break;
+            case GameETypes.Guild_Boss_Gift:
+                // The loot rows in the server's order; the loot screen opens, or redraws after a roll.
+                m_BossGift.Clear();
+                foreach (Dictionary<byte, object> s in ((Dictionary<byte, object>)args.args[0]).Values)
+                {
+                    GuildBossGift gift = new GuildBossGift();
+                    gift.m_GiftID = (int)s[Guild.GIFT_ID];
+                    gift.m_MyPoint = (int)s[Guild.ROLL_POINT];
+                    gift.m_HighestPoint = (int)s[Guild.HIGHEST_POINT];
+                    gift.m_PlayerName = (string)s[Role.ROLE_NAME];
+                    m_BossGift.Add(gift);
+                }
+                m_Self_CallRoll = (int)args.args[1];
+                CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GUILD_BOSS_FRAME);
+                break;
+            case GameETypes.Guild_Hunting_Rank:
+                // The hunting ground's damage ranking, keyed by place from 0 in the server's order.
+                m_GuildMonsterMemberInfo.Clear();
+                foreach (Dictionary<byte, object> s in ((Dictionary<byte, object>)args.args[0]).Values)
+                {
+                    GuildMonsterMemberInfo hunter = new GuildMonsterMemberInfo();
+                    hunter.m_RoleID = (long)s[Basic.ROLE_ID];
+                    hunter.m_RoleName = (string)s[Role.ROLE_NAME];
+                    hunter.m_RoleRank = m_GuildMonsterMemberInfo.Count + 1;
+                    hunter.m_Damage = (long)s[Guild.HUNTING_DAMAGE];
+                    m_GuildMonsterMemberInfo.Add(m_GuildMonsterMemberInfo.Count, hunter);
+                }
+                CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GUILD_MONSTER_RANK_FRAME);
+                break;
         }
         // Hides the hourglass after every event, so a request's spinner ends as soon as any event
         // is handled, whether or not that event was the request's reply.
@@ -2301,6 +2359,15 @@ public class GuildManager
                     break;
                 case (GuildEventEnum.GetGuildCombatList):
                 case (GuildEventEnum.RefreshGetGuildCombatList):
+                    // Asked with a page, the list is a page of the guilds to challenge: the guilds,
+                    // the page and the count of pages.
+                    if (((Dictionary<byte, object>)operationResponse.Parameters).ContainsKey(Guild.COMPARE_ID))
+                    {
+                        object[] argPage = { ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.GUILD_INFORDICTIONARY],
+                        ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.COMPARE_ID], ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.PAGE_COUNT] };
+                        Game.Instance.AddNewEvent(GameETypes.Guild_PK_List, argPage);
+                        break;
+                    }
                     // typeINFO is kept as a byte so the handler can tell a full list from a
                     // refresh.
                     object[] arg31 = {typeINFO, ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.GUILD_COMBAT_LIST], 
@@ -2392,6 +2459,17 @@ public class GuildManager
                     {
                         GuildSkillManager.MyGuildSkillManager.m_OpenItems.Add(curSkill);
                     }
+                    break;
+                case (GuildEventEnum.GuildBossOpenUI):
+                case (GuildEventEnum.GuildBossRandGet):
+                    // The boss's loot rows and the player's own roll state, after opening and after a
+                    // roll alike.
+                    object[] argBoss = { ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.GIFTDICTIONARY], ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.SELF_ROLL] };
+                    Game.Instance.AddNewEvent(GameETypes.Guild_Boss_Gift, argBoss);
+                    break;
+                case (GuildEventEnum.GetGuildHuntingRank):
+                    object[] argHunting = { ((Dictionary<byte, object>)operationResponse.Parameters)[Guild.GUILD_MEMBERLIST] };
+                    Game.Instance.AddNewEvent(GameETypes.Guild_Hunting_Rank, argHunting);
                     break;
                 case (GuildEventEnum.GetGuildCastleList):
                     // Castle replies carry their values by position; the GetGuildCastleList event

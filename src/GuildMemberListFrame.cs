@@ -2,7 +2,10 @@
  * The player's guild screen: the guild's name, level, gold, member count and purpose, the
  * player's contribution and activity, and one row per member (name, level, duty, contribution,
  * blessed today). GuildManager opens it with the member list and calls the redraw of what a reply
- * changed.
+ * changed. A row picks its member (GuildManager.SelectMemberID), whom Promote, Demote, Transfer
+ * and Expel ask for; Exit leaves the guild; the purpose and the join power are sent from their
+ * inputs. Its other buttons lead on to the store, the donation, skills, blessing and activity
+ * screens.
  */
 using System.Collections.Generic;
 using Lite.Guild;
@@ -21,6 +24,8 @@ public class GuildMemberListFrame : IFrame
     public UILabel lab_MyContribution;
     public UILabel lab_MyActive;
     public UILabel[] lab_Members;
+    public UIInput ip_Purpose;
+    public UIInput ip_Power;
 
     private Dictionary<long, GuildMemberInfo> m_Members = new Dictionary<long, GuildMemberInfo>();
 
@@ -32,6 +37,10 @@ public class GuildMemberListFrame : IFrame
     void Start()
     {
         btn_Close.onClick += delegate { OnClose(); };
+        foreach (UILabel row in lab_Members)
+        {
+            UIEventListener.Get(row.gameObject).onClick += OnClickMember;
+        }
     }
 
     protected override void Update()
@@ -112,6 +121,66 @@ public class GuildMemberListFrame : IFrame
         {
             lab_Members[i].gameObject.SetActive(false);
         }
+    }
+
+    void OnClickMember(GameObject go)
+    {
+        int row = System.Array.IndexOf(lab_Members, go.GetComponent<UILabel>());
+        GuildManager.Instance.SelectMemberID = new List<long>(m_Members.Keys)[row];
+    }
+
+    void OnPromotion()
+    {
+        GuildManager.Instance.Promotion();
+    }
+
+    void OnDemotion()
+    {
+        GuildManager.Instance.Demotion();
+    }
+
+    void OnTransfer()
+    {
+        GuildManager.Instance.GuildTransfer();
+    }
+
+    void OnExpel()
+    {
+        GuildManager.Instance.ExpelGuildMember();
+    }
+
+    void OnExit()
+    {
+        GuildManager.Instance.ExitGuild();
+    }
+
+    void OnPurpose()
+    {
+        GuildManager.Instance.ModilyPurpose(ip_Purpose.text);
+    }
+
+    void OnPower()
+    {
+        int power;
+        int.TryParse(ip_Power.text, out power);
+        GuildManager.Instance.ModilyPower(power);
+    }
+
+    void OnStore()
+    {
+        GuildStoreManage.Instance.GetGuildStoreList();
+    }
+
+    /// <summary>The blessing screen opens with the reply of the blessing info.</summary>
+    void OnBlessing()
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetZhuFuInfo);
+    }
+
+    /// <summary>The activity screen opens with the reply of the mission info.</summary>
+    void OnActivity()
+    {
+        NetLogic.Instance.SendGuild(GuildEventEnum.GetGuildActiveInfo);
     }
 
     public void RefershItemBlessingState(long memberID)

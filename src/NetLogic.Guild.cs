@@ -12,8 +12,9 @@ public partial class NetLogic
     private static readonly bool s_GuildRegistered =
         Register(NetOpCode.GUILD, r => GuildManager.Instance.OnProcessOperationResponse(r));
 
-    /// <summary>Sends one guild operation: its packet type plus the given values.</summary>
-    private bool SendGuild(GuildEventEnum type, Dictionary<byte, object> parameters = null)
+    /// <summary>Sends one guild operation: its packet type plus the given values. The guild screens
+    /// send the requests that carry no more than one value through it.</summary>
+    public bool SendGuild(GuildEventEnum type, Dictionary<byte, object> parameters = null)
     {
         if (parameters == null)
         {
@@ -23,7 +24,7 @@ public partial class NetLogic
         return Send(NetOpCode.GUILD, parameters);
     }
 
-    private bool SendGuild(GuildEventEnum type, byte key, object value)
+    public bool SendGuild(GuildEventEnum type, byte key, object value)
     {
         Dictionary<byte, object> parameters = new Dictionary<byte, object>();
         parameters[key] = value;
@@ -127,6 +128,12 @@ public partial class NetLogic
     public void RefreshGuildStoreItem()
     {
         SendGuild(GuildEventEnum.GetGuildShopRefresh);
+    }
+
+    /// <summary>Buys a guild store item (its item id); the reply marks it bought.</summary>
+    public void BuyGuildShopItem(int itemID)
+    {
+        SendGuild(GuildEventEnum.BuyShop, Guild.BUYITEM_COUNT, itemID);
     }
 
     public void GuildStoreUpgrade()

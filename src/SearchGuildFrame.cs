@@ -1,5 +1,6 @@
 /*
- * The search-by-id screen: shows the guild that a search-by-id reply gave (Refresh).
+ * The search-by-id screen: Search asks for the guild of the id typed in ip_GuildID as a search
+ * (GuildManager.IsSearchGuild), and the reply's guild shows here (Refresh).
  */
 using UnityEngine;
 
@@ -13,6 +14,7 @@ public class SearchGuildFrame : IFrame
     public UILabel lab_Chairman;
     public UILabel lab_Members;
     public UILabel lab_Purpose;
+    public UIInput ip_GuildID;
 
     void Awake()
     {
@@ -44,6 +46,16 @@ public class SearchGuildFrame : IFrame
     void OnClose()
     {
         CommonUIManager.Instance.HideTop();
+    }
+
+    void OnSearch()
+    {
+        int id;
+        if (int.TryParse(ip_GuildID.text, out id))
+        {
+            GuildManager.Instance.IsSearchGuild = true;
+            GuildManager.Instance.GetGuildInfo(id);
+        }
     }
 
     public void Refresh(Lite.Manager.GuildInfo info)

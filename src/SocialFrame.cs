@@ -1,7 +1,7 @@
 /*
  * The chat screen; here its guild channel: each guild chat line (GlobalTools.OnGuildChat) becomes
- * one row of chatPannel_Guild. GuildManager clears the rows and replays its stored lines when a
- * chat record arrives.
+ * one row of chatPannel_Guild. The first opening asks for the guild's chat record; GuildManager
+ * clears the rows and replays its stored lines when the record arrives.
  */
 using UnityEngine;
 
@@ -30,6 +30,10 @@ public class SocialFrame : IFrame
     void Start()
     {
         btn_Close.onClick += delegate { OnClose(); };
+        if (Game.Instance.NetWorkOk())
+        {
+            NetLogic.Instance.SendGuild(Lite.Guild.GuildEventEnum.LoadGuildChatRecord);
+        }
     }
 
     protected override void Update()

@@ -108,6 +108,16 @@ namespace Lite.Guild
         public const byte DONATION_TYPE = 96;
         /// <summary>The boss loot row rolled for (GuildRandGet).</summary>
         public const byte ROLL_INDEX = 97;
+
+        // Guild war pages, boss loot and hunting ranking.
+        /// <summary>The number of pages of a paged list (the guilds to challenge).</summary>
+        public const byte PAGE_COUNT = 98;
+        /// <summary>A boss loot row's roll of the player (0 before rolling) and the best roll.</summary>
+        public const byte ROLL_POINT = 99;
+        public const byte HIGHEST_POINT = 112;
+        /// <summary>The player's own roll state (-1 when he did not beat the boss).</summary>
+        public const byte SELF_ROLL = 113;
+        public const byte HUNTING_DAMAGE = 114;
     }
 
     public static class GuildSkill

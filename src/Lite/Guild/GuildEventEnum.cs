@@ -83,7 +83,8 @@ namespace Lite.Guild
         GetFangshouRoleList = 59,
         IsOpenGuildCastle = 60,
 
-        // Guild boss and hunting ground (requests only; no reply is handled).
+        // Guild boss and hunting ground: the boss's loot after opening and after a roll, and the
+        // hunting ground's damage ranking; the other replies are not handled.
         GuildBossOpenUI = 61,
         GuildBossOpen = 62,
         GuildBossEnterRoom = 63,
@@ -92,5 +93,6 @@ namespace Lite.Guild
         GuildBossCopyInfo = 66,
         GuildHuntingOpenUI = 67,
         GuildHuntingEnterRoom = 68,
+        GetGuildHuntingRank = 69,
     }
 }
