@@ -16,17 +16,18 @@ public static class GameStart
 
     /// <summary>
     /// The first scene: camera, network driver, tuning numbers and the UI root with the screen
-    /// manager, tips, tooltip and dialog; then the settings and tables are loaded and, when
-    /// connect is set, the game logs in to the server and enters the main screen.
+    /// manager, tips, tooltip and dialog, kept across level loads; then the settings and tables
+    /// are loaded. With launch the game starts as it does at launch (SKBonjour.InitPublishSDK: the
+    /// SDKs, then the login level, whose login screen the player logs in with); without, the
+    /// camera gets its SKCameraController and the main screen opens with a blank hero (offline).
     /// </summary>
-    public static void Boot(bool connect)
+    public static void Boot(bool launch)
     {
         Driver.Reset();
         GameObject cam = new GameObject("Main Camera", typeof(Camera));
         cam.tag = "MainCamera";
-        cam.AddComponent<SKCameraController>();
         new GameObject("NetworkController").AddComponent<NetworkController>();
-        GameObject define = new GameObject("SceneDefine", typeof(SceneDefine));
+        GameObject tuning = new GameObject("SceneDefine", typeof(SceneDefine));
         UIRoot = new GameObject("UI Root");
         UIRoot.AddComponent<CommonUIManager>();
         UIRoot.AddComponent<UIFontEffectManager>();
@@ -35,29 +36,22 @@ public static class GameStart
         AddPrefab("UIMarquee");
         // The first scene's camera and tuning numbers are kept across the level loads.
         UnityEngine.Object.DontDestroyOnLoad(cam);
-        UnityEngine.Object.DontDestroyOnLoad(define);
+        UnityEngine.Object.DontDestroyOnLoad(tuning);
 
         ActivityManager.MyActivityManager.Init();
         ConfigTables.LoadAll();
         ActivityManager.MyActivityManager.onOpenUI = delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME); };
         Driver.Tick();
 
-        if (connect)
+        if (launch)
         {
-            Game.Instance.m_GameMode = GameMode.MODE_NET;
-            Game.Instance.Connect();
-            if (!Driver.TickUntil(() => Game.Instance.InGame, 1000, 5))
-            {
-                UTools.__LogError("the game server did not let the hero in");
-            }
+            SKBonjour.InitPublishSDK();
         }
-        EnterMainScreen();
-    }
-
-    /// <summary>Opens the main screen.</summary>
-    public static void EnterMainScreen()
-    {
-        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
+        else
+        {
+            cam.AddComponent<SKCameraController>();
+            CommonUIManager.Instance.ShowUI(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
+        }
         Driver.Tick();
     }
 
