@@ -7,7 +7,6 @@ using GameServer;
 using Lite.Guild;
 using UnityEngine;
 using Xunit;
-using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public class GuildTests
 {
@@ -45,22 +44,87 @@ public class GuildTests
         return d;
     }
 
-    static Hashtable H(params object[] kv)
+    /// <summary>A reply rule of the server stand-in for one guild operation, pushing these rules' replies after it.</summary>
+    static string Rule(GuildEventEnum type, string parameters = "", params string[] pushes)
     {
-        var h = new Hashtable();
-        for (int i = 0; i < kv.Length; i += 2)
-        {
-            h[kv[i]] = kv[i + 1];
-        }
-        return h;
+        return Match(1, "{\"byte\":" + (int)type + "}", type, parameters, pushes);
     }
 
-    /// <summary>A reply rule of the server stand-in for one guild operation.</summary>
-    static string Rule(GuildEventEnum type, string parameters = "")
+    /// <summary>A reply rule for the guild requests that carry this value (typed JSON) at this key.</summary>
+    static string Match(int key, string value, GuildEventEnum type, string parameters, params string[] pushes)
     {
         int t = (int)type;
-        return "{\"op\":30,\"match\":{\"key\":1,\"value\":{\"byte\":" + t + "}},\"params\":{\"0\":{\"byte\":0},\"1\":{\"byte\":" + t + "}"
-            + (parameters.Length > 0 ? "," + parameters : "") + "}}";
+        return "{\"op\":30,\"match\":{\"key\":" + key + ",\"value\":" + value + "},\"params\":{\"0\":{\"byte\":0},\"1\":{\"byte\":" + t + "}"
+            + (parameters.Length > 0 ? "," + parameters : "") + "}" + (pushes.Length > 0 ? ",\"replies\":[" + string.Join(",", pushes) + "]" : "") + "}";
+    }
+
+    /// <summary>The guild chat lines that the client sends are taken without a reply of their own.</summary>
+    const string ChatAck = "{\"op\":30,\"match\":{\"key\":1,\"value\":{\"byte\":16}},\"params\":{\"0\":{\"byte\":0},\"1\":{\"byte\":0}}}";
+
+    /// <summary>The README's hero.</summary>
+    const long HeroId = 4294967297;
+
+    /// <summary>The values of a create, join or search-by-id reply.</summary>
+    static string GuildJson(int id, string name)
+    {
+        return "\"6\":" + id + ",\"7\":\"" + name + "\",\"21\":150,\"22\":900,\"23\":\"Hero\",\"24\":\"Be brave\",\"25\":1,\"26\":\"Hero\",\"27\":0,"
+            + "\"28\":\"today\",\"29\":2,\"30\":30,\"31\":1,\"32\":0,\"33\":0,\"34\":0,\"35\":0,\"36\":0,\"42\":3";
+    }
+
+    static string MemberJson(long id, long role, string name, int duty, int contribution)
+    {
+        return "{\"dict\":[[8,{\"long\":" + id + "}],[2,{\"long\":" + role + "}],[12,\"" + name + "\"],[13,10],[10," + contribution + "],[47,{\"byte\":" + duty
+            + "}],[16,\"\"],[15,true],[48,false],[49,3],[50,3],[51,0],[52,0],[14,1],[5,0],[11,0],[17,1500]]}";
+    }
+
+    static string ListedJson(int id, string name)
+    {
+        return "{\"dict\":[[6," + id + "],[25,4],[30,20],[21,50],[26,\"Rex\"],[23,\"Rex\"],[29,1],[7,\"" + name + "\"],[22,10],[27,0],[24,\"Howl\"],[28,\"today\"]]}";
+    }
+
+    /// <summary>These typed values as a Dictionary&lt;byte,object&gt; with keys 0, 1, ...</summary>
+    static string Dict(params string[] entries)
+    {
+        return "{\"dict\":[" + string.Join(",", entries.Select((e, i) => "[" + i + "," + e + "]")) + "]}";
+    }
+
+    /// <summary>
+    /// Online with these rules. The role data gives the hero guild 77 "Lions", which he chairs with Ann (vice), Bob and Cat (members
+    /// 1 to 4); the main screen's guild button opens its member screen. The mission info opens the activity screen.
+    /// </summary>
+    static GameServerStandIn OwnGuild(params string[] rules)
+    {
+        string role = "{\"op\":247,\"app\":\"LiteLobby\",\"params\":{\"0\":{\"hashtable\":[[{\"byte\":0},{\"long\":" + HeroId
+            + "}],[{\"byte\":1},\"Hero\"],[{\"byte\":2},1],[{\"byte\":3},0],[{\"byte\":4},10],[{\"byte\":12},77]]}}}";
+        string members = Dict(MemberJson(1, HeroId, "Hero", 2, 40), MemberJson(2, 6, "Ann", 1, 0), MemberJson(3, 7, "Bob", 0, 0), MemberJson(4, 8, "Cat", 0, 0));
+        string mission = "\"62\":" + Dict("{\"dict\":[[37,5],[38,2],[39,{\"byte\":1}],[40,{\"byte\":3}],[46,{\"byte\":0}],[56,{\"byte\":0}]]}");
+        GameServerStandIn server = World.Online(string.Join(",", rules.Concat(new[] { role, Rule(GuildEventEnum.SeachIDGuild, GuildJson(77, "Lions")),
+            Rule(GuildEventEnum.GetGuildMemberList, "\"45\":" + members), Rule(GuildEventEnum.GetGuildSkill, "\"103\":{\"hashtable\":[]}"), ChatAck,
+            Rule(GuildEventEnum.GetGuildActiveInfo, mission) })));
+        Press("MainFrame/btn_Guild");
+        Assert.Equal(77, Sent(server, GuildEventEnum.SeachIDGuild).Get(Basic.GUILD_ID));
+        Assert.True(World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME).bActive);
+        return server;
+    }
+
+    /// <summary>OwnGuild, then the member screen's activity button.</summary>
+    static GameServerStandIn Activity(params string[] rules)
+    {
+        GameServerStandIn server = OwnGuild(rules);
+        Press("GuildMemberListFrame/btn_Activity");
+        return server;
+    }
+
+    /// <summary>Clicks an object under the UI root through the start, which settles the replies and what they ask for next.</summary>
+    static void Press(string path)
+    {
+        Assert.Equal("ok", GameStart.Command("click UI Root/" + path));
+        GameStart.Command("wait 1");
+    }
+
+    static void Type(string path, string text)
+    {
+        Assert.Equal("ok", GameStart.Command("type UI Root/" + path + " | " + text));
     }
 
     /// <summary>Ticks until a guild request of this type reached the server.</summary>
@@ -100,15 +164,6 @@ public class GuildTests
         GM.IsSearchGuild = false;
         GM.IsPageClick = false;
         GM.IsInRank = false;
-    }
-
-    /// <summary>The values of a create, join or search-by-id reply.</summary>
-    static object[] Info(int id, string name)
-    {
-        return new object[] { Basic.GUILD_ID, id, Basic.GUILD_NAME, name, Guild.GUILD_EXP, 50, Guild.GUILD_GOLD, 10, Guild.GUILD_CHAIRMAN, "Rex",
-            Guild.GUILD_ANNOUNCEMENT, "Howl", Guild.GUILD_ADDPEOPLE, 4, Guild.GUILD_CREATEROLE, "Rex", Guild.AUTO_JOIN, 0, Guild.CREATE_TIME, "today",
-            Guild.VICE_CHAIRMAN, 1, Guild.GUILD_PEOPLEMAX, 20, Guild.GUILD_SHOP_LEVEL, 1, Guild.GUILD_ACTIVE_POINT, 0, Guild.GUILD_SIGN_COUNT, 0,
-            Guild.DAY_ACTIVE_POINT, 0, Guild.DAYGIFT, 0, Guild.DAYGIFTID, 0, Guild.DONATION_COUNT, 0 };
     }
 
     /// <summary>One guild of a list or ranking reply.</summary>
@@ -153,43 +208,223 @@ public class GuildTests
         return GameStart.UIRoot.GetComponentsInChildren<MessageBox>(true)[0];
     }
 
-    // F2, F4, F14: a guild created over the server; the reply loads the guild, its members and its skills; joining also tells the chat.
+    // F5, F3, F2, F4, F14, F6 (and F1's no-guild code): without a guild, the main screen's guild button opens the list; it pages and
+    // steps back past the last page; the search by id shows the guild found; Join joins the picked row's guild and tells the chat;
+    // Exit leaves it and tells the chat; Create makes a guild of the typed name, whose reply loads it, its members and its skills.
     [Fact]
-    public void CreateGuildOverTheServerLoadsTheGuildItsMembersAndSkills()
+    public void WithoutAGuildTheListPagesSearchesJoinsAndCreates()
     {
-        string lions = "\"6\":77,\"7\":\"Lions\",\"21\":150,\"22\":900,\"23\":\"Hero\",\"24\":\"Be brave\",\"25\":1,"
-            + "\"26\":\"Hero\",\"27\":0,\"28\":\"today\",\"29\":2,\"30\":30,\"31\":1,\"32\":0,\"33\":0,\"34\":0,\"35\":0,\"36\":0,\"42\":3";
-        string me = "{\"dict\":[[8,{\"long\":501}],[2,{\"long\":4294967297}],[12,\"Hero\"],[13,10],[10,40],[47,{\"byte\":2}],[16,\"\"],"
-            + "[15,true],[48,false],[49,3],[50,3],[51,0],[52,0],[14,1],[5,0],[11,0],[17,1500]]}";
-        using GameServerStandIn server = World.Online(
-            Rule(GuildEventEnum.CreateGuild, lions) + "," + Rule(GuildEventEnum.JoinGuild, lions) + ","
-            + Rule(GuildEventEnum.GetGuildMemberList, "\"45\":{\"dict\":[[0," + me + "]]}") + ","
-            + Rule(GuildEventEnum.GetGuildSkill, "\"103\":{\"hashtable\":[[{\"int\":3},{\"int\":2}]]}"));
+        using GameServerStandIn server = World.Online(string.Join(",",
+            Match(44, "1", GuildEventEnum.SeachGuildList, "\"43\":" + Dict(ListedJson(14, "Owls"))),
+            "{\"op\":30,\"match\":{\"key\":44,\"value\":2},\"params\":{\"0\":{\"byte\":" + Lite.ErrorCode.NoExistGuild + "}}}",
+            Rule(GuildEventEnum.SeachGuildList, "\"43\":" + Dict(ListedJson(12, "Wolves"), ListedJson(13, "Bears"))),
+            Match(6, "13", GuildEventEnum.SeachIDGuild, GuildJson(13, "Bears")), Rule(GuildEventEnum.JoinGuild, GuildJson(12, "Wolves")),
+            Rule(GuildEventEnum.CreateGuild, GuildJson(77, "Lions")), Rule(GuildEventEnum.GetGuildMemberList, "\"45\":" + Dict(MemberJson(501, HeroId, "Hero", 2, 40))),
+            Rule(GuildEventEnum.GetGuildSkill, "\"103\":{\"hashtable\":[[{\"int\":3},{\"int\":2}]]}"), Rule(GuildEventEnum.ExitGuild), ChatAck));
         GM.GuildInfo = null;
         Hero.MyHero.myRoleData.m_GuildOpenSkill[3] = GuildPersonalSkill.dic[3].Copy();
+        Press("MainFrame/btn_Guild");
+        GuildListFrame list = World.Frame<GuildListFrame>(ID_FRAME.ID_GUILD_LIST_FRAME);
+        Assert.True(list.bActive);
+        Assert.Equal(new[] { 12, 13 }, GM.dic_GuildList.Keys);
+        Press("GuildListFrame/btn_Next");
+        Assert.Equal("2", list.lab_PageNum.text);
+        Assert.Contains("Owls", list.lab_Guilds[0].text);
+        Assert.False(list.lab_Guilds[1].gameObject.activeSelf);
+        Press("GuildListFrame/btn_Next");
+        Assert.Equal(1, list.PageNum);
+        Assert.Equal(Loc("IsLasePage"), World.Tips().Last());
+        Press("GuildListFrame/btn_Previous");
+        Assert.Contains("Wolves", list.lab_Guilds[0].text);
 
-        GM.CreateGuild("Lions");
+        Press("GuildListFrame/btn_Search");
+        Type("SearchGuildFrame/ip_GuildID", "13");
+        Press("SearchGuildFrame/btn_Search");
+        SearchGuildFrame search = World.Frame<SearchGuildFrame>(ID_FRAME.ID_SEARCH_GUILD_FRAME);
+        Assert.Equal(new[] { "Bears", "13", "1/30" }, new[] { search.lab_GuildName.text, search.lab_GuildID.text, search.lab_Members.text });
+        Assert.Null(GM.GuildInfo);
+        Assert.False(GM.IsSearchGuild);
+        Press("SearchGuildFrame/btn_Close");
+        Press("GuildListFrame/lab_Guilds0");
+        Press("GuildListFrame/btn_Join");
+        Assert.Equal(12, Sent(server, GuildEventEnum.JoinGuild).Get(Basic.GUILD_ID));
+        Assert.Equal("#2<1, >System#Hero has joined the guild.", Sent(server, GuildEventEnum.GuildChat).Get(Guild.GUILD_MESSAGE));
+        GuildMemberListFrame members = World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
+        Assert.True(members.bActive);
+        Assert.Equal(new[] { "Wolves", "40" }, new[] { members.lab_GuildName.text, members.lab_MyContribution.text });
 
+        Press("GuildMemberListFrame/btn_Exit");
+        Sent(server, GuildEventEnum.ExitGuild);
+        Assert.Equal("#2<1, >System#Hero has left the guild.", Sent(server, GuildEventEnum.GuildChat).Get(Guild.GUILD_MESSAGE));
+        Assert.Null(GM.GuildInfo);
+        Assert.Empty(GM.dic_GuildMemberList);
+        Assert.Equal(new object[] { -1, string.Empty }, new object[] { Hero.MyHero.RoleLoginData.guildID, Hero.MyHero.RoleLoginData.guildName });
+        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+
+        Press("MainFrame/btn_Guild");
+        Type("GuildListFrame/ip_GuildName", "Lions");
+        Press("GuildListFrame/btn_Create");
         Assert.Equal("Lions", Sent(server, GuildEventEnum.CreateGuild).Get(Basic.GUILD_NAME));
         Assert.Equal(77, Sent(server, GuildEventEnum.GetGuildMemberList).Get(Basic.GUILD_ID));
         Assert.Equal(77, Sent(server, GuildEventEnum.GetGuildSkill).Get(Basic.GUILD_ID));
-        Assert.True(Driver.TickUntil(() => Hero.MyHero.myRoleData.m_GuildOpenSkill[3].Level == 2 && GM.dic_GuildMemberList.Count == 1, 500, 5));
-        Assert.Equal(77, GM.GuildInfo.m_guildID);
-        Assert.Equal("Be brave", GM.GuildInfo.m_announcement);
-        Assert.Equal(77, Hero.MyHero.RoleLoginData.guildID);
-        Assert.Equal("Lions", Hero.MyHero.RoleLoginData.guildName);
-        Assert.Equal(3, Hero.MyHero.RoleLoginData.guildDonateTime);
-        Assert.Equal(2, GM.GetMemberPost(4294967297));
+        Assert.Equal(new object[] { 77, "Lions", 3 }, new object[] { Hero.MyHero.RoleLoginData.guildID, Hero.MyHero.RoleLoginData.guildName, Hero.MyHero.RoleLoginData.guildDonateTime });
+        Assert.Equal(2, GM.GetMemberPost(HeroId));
         Assert.True(Hero.MyHero.myRoleData.m_GuildOpenSkill[3].m_bOpened);
-        GuildMemberListFrame frame = World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
-        Assert.True(frame.bActive);
-        Assert.Equal("Lions", frame.lab_GuildName.text);
-        Assert.Equal("40", frame.lab_MyContribution.text);
-        Assert.Equal(0, Count(server, GuildEventEnum.GuildChat));
-        GM.JoinGuild(77);
-        Assert.Equal(77, Sent(server, GuildEventEnum.JoinGuild).Get(Basic.GUILD_ID));
-        Assert.Equal("#2<1, >System#Hero has joined the guild.", Sent(server, GuildEventEnum.GuildChat).Get(Guild.GUILD_MESSAGE));
+        Assert.Equal(2, Hero.MyHero.myRoleData.m_GuildOpenSkill[3].Level);
+        Assert.True(members.bActive);
+        Assert.Equal("Lions", members.lab_GuildName.text);
         Assert.Empty(Driver.Exceptions);
+    }
+
+    // F7, F8 (and F4's member path): the guild of the login's role data opens its member screen by the main screen's guild button; a row
+    // picks the member whom Promote, Demote, Expel and Transfer send; the vice-chairman limit holds; purpose and join power go from their inputs.
+    [Fact]
+    public void MemberScreenPicksMembersForDutiesAndSendsPurposeAndPower()
+    {
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.Promotion, "\"8\":{\"long\":3}"), Rule(GuildEventEnum.Demotion, "\"8\":{\"long\":2}"),
+            Rule(GuildEventEnum.KickOut, "\"8\":{\"long\":4}"), Rule(GuildEventEnum.MakeOver, "\"8\":{\"long\":3},\"3\":\"Bob\",\"9\":{\"long\":" + HeroId + "}"),
+            Rule(GuildEventEnum.ModifyGuildAnnouncement, "\"24\":\"Hold the gate\""), Rule(GuildEventEnum.ModifyAutoJoinGuild, "\"27\":3000"));
+        GuildMemberListFrame frame = World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
+        Assert.Equal("Lions", frame.lab_GuildName.text);
+        Assert.True(GM.IsPromotion());
+        Press("GuildMemberListFrame/lab_Members2");
+        Press("GuildMemberListFrame/btn_Promotion");
+        Assert.Equal(3L, Sent(server, GuildEventEnum.Promotion).Get(Basic.MEMBERID));
+        Assert.Equal(1, GM.dic_GuildMemberList[3].m_duty);
+        Assert.False(GM.IsPromotion());
+        Press("GuildMemberListFrame/lab_Members1");
+        Press("GuildMemberListFrame/btn_Demotion");
+        Assert.Equal(2L, Sent(server, GuildEventEnum.Demotion).Get(Basic.MEMBERID));
+        Assert.Equal(0, GM.dic_GuildMemberList[2].m_duty);
+        Assert.True(GM.IsPromotion());
+        Press("GuildMemberListFrame/lab_Members3");
+        Press("GuildMemberListFrame/btn_Expel");
+        Assert.Equal(4L, Sent(server, GuildEventEnum.KickOut).Get(Basic.MEMBERID));
+        Assert.False(GM.dic_GuildMemberList.ContainsKey(4));
+        Assert.Equal("#2<1, >System#Cat was expelled from the guild.", Sent(server, GuildEventEnum.GuildChat).Get(Guild.GUILD_MESSAGE));
+        Press("GuildMemberListFrame/lab_Members2");
+        Press("GuildMemberListFrame/btn_Transfer");
+        ReceivedRequest transfer = Sent(server, GuildEventEnum.MakeOver);
+        Assert.Equal(new object[] { 3L, "Bob" }, new[] { transfer.Get(Basic.MEMBERID), transfer.Get(Basic.ROLE_NAME) });
+        Assert.Equal(new[] { 0, 2 }, new int[] { GM.dic_GuildMemberList[1].m_duty, GM.dic_GuildMemberList[3].m_duty });
+        Assert.Equal("Bob", GM.GuildInfo.m_guildChairman);
+        Assert.StartsWith("Bob Lv.10 " + Loc("GuildDuty2"), frame.lab_Members[2].text);
+        Assert.False(frame.lab_Members[3].gameObject.activeSelf);
+
+        Type("GuildMemberListFrame/ip_Purpose", "Hold the gate");
+        Press("GuildMemberListFrame/btn_Purpose");
+        Assert.Equal("Hold the gate", Sent(server, GuildEventEnum.ModifyGuildAnnouncement).Get(Guild.GUILD_ANNOUNCEMENT));
+        Assert.Equal("Hold the gate", frame.lab_Purpose.text);
+        Type("GuildMemberListFrame/ip_Power", "3000");
+        Press("GuildMemberListFrame/btn_Power");
+        Assert.Equal(3000, Sent(server, GuildEventEnum.ModifyAutoJoinGuild).Get(Guild.AUTO_JOIN));
+        Assert.Equal(3000, GM.GuildInfo.m_autoJoinCombat);
+        Assert.Equal(new[] { "Member promoted.", Loc("DemotionSucceed"), "Member expelled.", Loc("TransferSucceed"), Loc("ModilyPowerSucceed") }, World.Tips());
+    }
+
+    // F9: the member screen's blessing button opens the blessing screen with its info; Bless blesses the picked member, who is marked;
+    // Collect adds the contribution, closes the screen and redraws the member screen.
+    [Fact]
+    public void BlessingScreenBlessesThePickedMemberAndCollects()
+    {
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.GetZhuFuInfo, "\"60\":2,\"61\":30"), Rule(GuildEventEnum.UseZhuFu, "\"59\":{\"long\":6}"),
+            Rule(GuildEventEnum.GetZhuFuContribution, "\"61\":0,\"57\":30"));
+        GuildMemberListFrame members = World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
+        Press("GuildMemberListFrame/lab_Members1");
+        Press("GuildMemberListFrame/btn_Blessing");
+        GetGuildBlessingFrame blessing = World.Frame<GetGuildBlessingFrame>(ID_FRAME.ID_GET_GUILD_BLESSING_FRAME);
+        Assert.True(blessing.bActive);
+        Assert.Equal(new[] { "2", "30" }, new[] { blessing.lab_BlessingTime.text, blessing.lab_Contribution.text });
+        Press("GetGuildBlessingFrame/btn_Bless");
+        Assert.Equal(6L, Sent(server, GuildEventEnum.UseZhuFu).Get(Guild.BLESSING_ID));
+        Assert.Equal("Ann", GM.BlessingName);
+        Assert.True(GM.IsBlessingGetPoint);
+        Assert.EndsWith(Loc("GuildBlessed"), members.lab_Members[1].text);
+        Press("GetGuildBlessingFrame/btn_Collect");
+        Sent(server, GuildEventEnum.GetZhuFuContribution);
+        Assert.Equal(70, GM.dic_GuildMemberList[1].m_contribution);
+        Assert.Equal(0, GM.ContributionValue);
+        Assert.False(blessing.bActive);
+        Assert.True(members.bActive);
+        Assert.Equal("70", members.lab_MyContribution.text);
+        Assert.Equal("Contribution +30", World.Tips().Last());
+    }
+
+    // F10: the member screen's chat button opens the guild chat, which asks for the record; the record and the line another member
+    // sends after it show as its rows; a boss notice opens the dialog and the marquee.
+    [Fact]
+    public void GuildChatShowsTheRecordAndTheLinesOfOtherMembers()
+    {
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.LoadGuildChatRecord, "\"55\":" + Dict("\"#2<1, >Bob#Earlier\""),
+            Rule(GuildEventEnum.GuildChat, "\"53\":\"#2<1, >Ann#Hello\""), Rule(GuildEventEnum.GuildChat, "\"53\":\"The boss is up\",\"54\":{\"byte\":1}")));
+        GM.diclist = null;
+        GlobalTools.Instance.chatRecordList.Clear();
+        string marquee = null;
+        GlobalTools.MarqueeDelegate onMarquee = (type, i, text, delay) => marquee = text;
+        GlobalTools.Instance.OnMaquee += onMarquee;
+        Press("GuildMemberListFrame/btn_Chat");
+        GlobalTools.Instance.OnMaquee -= onMarquee;
+        Sent(server, GuildEventEnum.LoadGuildChatRecord);
+        SocialFrame chat = World.Frame<SocialFrame>(ID_FRAME.ID_SOCIAL_FRAME);
+        Assert.Equal(new[] { "Earlier", "Hello" }, chat.chatPannel_Guild.Childs.Select(r => r.GetComponent<UILabel>().text));
+        Assert.Equal(new object[] { "#2<1, >Bob#Earlier", "#2<1, >Ann#Hello" }, GM.diclist);
+        GlobalTools.chatInfor line = GlobalTools.Instance.chatRecordList.Single();
+        Assert.Equal(new object[] { "Hello", "#2<1, >Ann#", 6 }, new object[] { line.content, line.exInfor, line.channel });
+        Assert.Equal("openguildboss", Box().localize.Key);
+        Assert.Equal("The boss is up", marquee);
+    }
+
+    // F23, F12, F24, F25: the member screen's activity button opens the activity screen with the mission; sign-in, and the activity,
+    // gifts, guild gold and duty that the server pushes after it, reach the screens; a new mission, its reward, then all rings' reward.
+    [Fact]
+    public void ActivityScreenSignsInAndTakesTheMissionRewards()
+    {
+        using GameServerStandIn server = Activity(Rule(GuildEventEnum.GetIsSign, "\"68\":0"),
+            Rule(GuildEventEnum.Sign, "\"33\":6", Rule(GuildEventEnum.UpdateActivePoint, "\"32\":5"), Rule(GuildEventEnum.SendGuildInfoMessage, "\"63\":{\"byte\":1},\"64\":50"),
+                Rule(GuildEventEnum.SendGuildInfoMessage, "\"63\":{\"byte\":2},\"64\":20"), Rule(GuildEventEnum.SendGuildInfoMessage, "\"63\":{\"byte\":3},\"64\":5"),
+                Rule(GuildEventEnum.UpdateGuildGold, "\"58\":1234"), Rule(GuildEventEnum.UpdateDuty, "\"47\":1")),
+            Rule(GuildEventEnum.UpMissionReward, "\"37\":6,\"39\":2",
+                Rule(GuildEventEnum.UpdateMissionState, "\"41\":1,\"37\":6,\"40\":4,\"39\":2,\"38\":9,\"46\":0,\"56\":{\"byte\":1}")),
+            Rule(GuildEventEnum.UpdateMissionState, "\"41\":2,\"40\":10,\"46\":1,\"56\":{\"byte\":0}"), Rule(GuildEventEnum.GetMissionFinalReward, "\"46\":0"));
+        GuildMemberListFrame members = World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
+        GuildActivityInfo info = GuildActivityMamage.Instance.m_GuildActivityInfo;
+        Assert.Equal(new[] { 5, 2, 1, 3 }, new[] { info.m_MissionID, info.m_TargetState, info.m_RewardLevel, info.m_MissionStep });
+        GuildActivityFrame act = World.Frame<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
+        Assert.True(act.bActive);
+        Assert.Equal("3/10", act.lab_MissionStep.text);
+        Assert.False(act.btn_GetReward.gameObject.activeSelf);
+
+        Press("GuildActivityFrame/btn_SignTab");
+        Assert.True(act.tabs[1].activeSelf);
+        Assert.Equal(0, GM.IsSign);
+        Press("GuildActivityFrame/btn_Sign");
+        Sent(server, GuildEventEnum.Sign);
+        Assert.Equal(1, GM.IsSign);
+        Assert.Equal(new[] { "6", "5", "1234" }, new[] { act.lab_SignCount.text, act.lab_ActivePoint.text, act.lab_GuildGold.text });
+        Assert.Equal(170, GM.GuildInfo.m_guildExp);
+        Assert.Equal(new[] { "45", "8" }, new[] { members.lab_MyContribution.text, members.lab_MyActive.text });
+        Assert.Equal(1, Hero.MyHero.RoleLoginData.guildDuty);
+        Assert.StartsWith("Hero Lv.10 " + Loc("GuildDuty1"), members.lab_Members[0].text);
+        Assert.Equal(new[] { Loc("GuildSignSucceed"), "Guild gold +50", "Guild experience +20", "Contribution +5" }, World.Tips());
+
+        var badges = new List<bool>();
+        GM.onRefreshGuildBtnSub = b => badges.Add(b);
+        Press("GuildActivityFrame/btn_NewMission");
+        Sent(server, GuildEventEnum.UpMissionReward);
+        Assert.Equal(new[] { 6, 4, 2, 9, 0, 1 }, new[] { info.m_MissionID, info.m_MissionStep, info.m_RewardLevel, info.m_TargetState, info.m_IsGetAllReward, info.m_MissionWardStatus });
+        Assert.Equal("4/10", act.lab_MissionStep.text);
+        Assert.True(act.btn_GetReward.gameObject.activeSelf);
+        Press("GuildActivityFrame/btn_GetReward");
+        Sent(server, GuildEventEnum.UpdateMissionState);
+        Assert.Equal(new[] { 0, 10, 1 }, new[] { info.m_MissionID, info.m_MissionStep, info.m_IsGetAllReward });
+        Press("GuildActivityFrame/btn_GetReward");
+        Sent(server, GuildEventEnum.GetMissionFinalReward);
+        Assert.Equal(new[] { 255, 0 }, new[] { info.m_MissionStep, info.m_IsGetAllReward });
+        Assert.False(act.btn_GetReward.gameObject.activeSelf);
+        Assert.Equal(new[] { false, true, true, false }, badges);
+        GM.onRefreshGuildBtnSub = null;
+        Assert.Equal(new[] { "icon1001", "ItemDesc1001", "" }, new[] { GuildActivityMamage.Instance.GetGuildTaskGiftIcon(1001),
+            GuildActivityMamage.Instance.GetGuildTaskGiftDesc(1001), GuildActivityMamage.Instance.GetGuildTaskGiftIcon(1) });
     }
 
     // F4: the member list asked again gives the online members but the hero as friends.
@@ -224,163 +459,15 @@ public class GuildTests
         Assert.False(ArenaManager.MyArenaManager.applying);
     }
 
-    // F3: a search by id shows the guild found in the search frame and keeps the player's own guild (mended fault).
-    [Fact]
-    public void SearchByIdShowsTheGuildFoundAndKeepsTheOwnGuild()
-    {
-        Setup();
-        Hero.MyHero.RoleLoginData.guildDonateTime = 2;
-        Lite.Manager.GuildInfo own = GM.GuildInfo;
-        SearchGuildFrame search = World.Open<SearchGuildFrame>(ID_FRAME.ID_SEARCH_GUILD_FRAME);
-        GM.IsSearchGuild = true;
-        Reply(GuildEventEnum.SeachIDGuild, Info(9, "Wolves"));
-        Assert.Equal("Wolves", search.lab_GuildName.text);
-        Assert.Equal("9", search.lab_GuildID.text);
-        Assert.Equal("4/20", search.lab_Members.text);
-        Assert.Same(own, GM.GuildInfo);
-        Assert.Equal(2, Hero.MyHero.RoleLoginData.guildDonateTime);
-        Assert.Equal(77, Hero.MyHero.RoleLoginData.guildID);
-        Assert.False(GM.IsSearchGuild);
-    }
-
-    // F5 (and F1's no-guild code): the list opens, a page click redraws it, past the last page it steps back.
-    [Fact]
-    public void GuildListOpensPagesAndStepsBackPastTheLastPage()
-    {
-        Setup();
-        Reply(GuildEventEnum.SeachGuildList, Guild.GUILD_INFORDICTIONARY, D(0, Listed(9, "Wolves", 50)));
-        GuildListFrame list = World.Frame<GuildListFrame>(ID_FRAME.ID_GUILD_LIST_FRAME);
-        Assert.True(list.bActive);
-        Assert.Contains("Wolves", list.lab_Guilds[0].text);
-        World.Click(list.btn_Next);
-        Assert.True(GM.IsPageClick);
-        Reply(GuildEventEnum.SeachGuildList, Guild.GUILD_INFORDICTIONARY, D(0, Listed(10, "Bears", 350), 1, Listed(11, "Owls", 0)));
-        Assert.Equal(new[] { 10, 11 }, GM.dic_GuildList.Keys);
-        Assert.False(GM.IsPageClick);
-        Assert.Equal("2", list.lab_PageNum.text);
-        Assert.Contains("Owls", list.lab_Guilds[1].text);
-        Assert.False(list.lab_Guilds[2].gameObject.activeSelf);
-        World.Click(list.btn_Next);
-        Fail(Lite.ErrorCode.NoExistGuild);
-        Assert.Equal(1, list.PageNum);
-        Assert.Equal(Loc("IsLasePage"), World.Tips().Last());
-        Assert.Equal(new[] { 10, 11 }, GM.dic_GuildList.Keys);
-    }
-
-    // F6: leaving over the server clears the guild, closes the screens and tells the guild chat.
-    [Fact]
-    public void ExitGuildClearsTheGuildClosesTheScreensAndTellsTheChat()
-    {
-        using GameServerStandIn server = World.Online(Rule(GuildEventEnum.ExitGuild));
-        FillGuild();
-        World.Open<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
-        GM.ExitGuild();
-        Sent(server, GuildEventEnum.ExitGuild);
-        Assert.EndsWith("Hero has left the guild.", (string)Sent(server, GuildEventEnum.GuildChat).Get(Guild.GUILD_MESSAGE));
-        Assert.Null(GM.GuildInfo);
-        Assert.Empty(GM.dic_GuildMemberList);
-        Assert.Equal(-1, Hero.MyHero.RoleLoginData.guildID);
-        Assert.Equal(string.Empty, Hero.MyHero.RoleLoginData.guildName);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
-    }
-
-    // F7: expel, promote, demote and transfer replies set duties, tip and redraw the members; the vice-chairman limit holds.
-    [Fact]
-    public void MemberRepliesSetDutiesAndKeepTheViceChairmanLimit()
-    {
-        Setup();
-        GuildMemberListFrame frame = World.Open<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
-        Assert.True(GM.IsPromotion());
-        Reply(GuildEventEnum.Promotion, Basic.MEMBERID, 3L);
-        Assert.Equal(1, GM.dic_GuildMemberList[3].m_duty);
-        Assert.False(GM.IsPromotion());
-        Reply(GuildEventEnum.Demotion, Basic.MEMBERID, 2L);
-        Assert.Equal(0, GM.dic_GuildMemberList[2].m_duty);
-        Assert.True(GM.IsPromotion());
-        Reply(GuildEventEnum.KickOut, Basic.MEMBERID, 4L);
-        Assert.False(GM.dic_GuildMemberList.ContainsKey(4));
-        Reply(GuildEventEnum.MakeOver, Basic.MEMBERID, 3L, Basic.ROLE_NAME, "Bob", Basic.NEWROLEID, 5L);
-        Assert.Equal(2, GM.dic_GuildMemberList[3].m_duty);
-        Assert.Equal(0, GM.dic_GuildMemberList[1].m_duty);
-        Assert.Equal("Bob", GM.GuildInfo.m_guildChairman);
-        Assert.Equal(new[] { "Member promoted.", Loc("DemotionSucceed"), "Member expelled.", Loc("TransferSucceed") }, World.Tips());
-        Assert.True(frame.lab_Members[2].gameObject.activeSelf);
-        Assert.False(frame.lab_Members[3].gameObject.activeSelf);
-    }
-
-    // F8: purpose and join-power replies update the guild and the member frame.
-    [Fact]
-    public void PurposeAndJoinPowerRepliesUpdateTheGuild()
-    {
-        Setup();
-        GuildMemberListFrame frame = World.Open<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
-        Reply(GuildEventEnum.ModifyGuildAnnouncement, Guild.GUILD_ANNOUNCEMENT, "Hold the gate");
-        Reply(GuildEventEnum.ModifyAutoJoinGuild, Guild.AUTO_JOIN, 3000);
-        Assert.Equal("Hold the gate", GM.GuildInfo.m_announcement);
-        Assert.Equal("Hold the gate", frame.lab_Purpose.text);
-        Assert.Equal(3000, GM.GuildInfo.m_autoJoinCombat);
-        Assert.Equal(Loc("ModilyPowerSucceed"), World.Tips().Single());
-    }
-
-    // F9: a blessing marks the member; the blessing info opens its frame; collecting adds the contribution.
-    [Fact]
-    public void BlessingRepliesMarkTheMemberOpenTheFrameAndAddContribution()
-    {
-        Setup();
-        GuildMemberListFrame members = World.Open<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
-        Reply(GuildEventEnum.UseZhuFu, Guild.BLESSING_ID, 6L);
-        Assert.Equal("Ann", GM.BlessingName);
-        Assert.True(GM.IsBlessingGetPoint);
-        Assert.True(GM.dic_GuildMemberList[2].m_IsZhuFu);
-        Reply(GuildEventEnum.GetZhuFuInfo, Guild.ZHUFU_CISHU, 2, Guild.ZHUFU_ENLIGHTENMENT, 30);
-        GetGuildBlessingFrame blessing = World.Frame<GetGuildBlessingFrame>(ID_FRAME.ID_GET_GUILD_BLESSING_FRAME);
-        Assert.True(blessing.bActive);
-        Assert.Equal("2", blessing.lab_BlessingTime.text);
-        Assert.Equal("30", blessing.lab_Contribution.text);
-        Reply(GuildEventEnum.GetZhuFuContribution, Guild.ZHUFU_ENLIGHTENMENT, 0, Guild.CONTRIBUTION, 30);
-        Assert.Equal(70, GM.dic_GuildMemberList[1].m_contribution);
-        Assert.Equal(0, GM.ContributionValue);
-        Assert.False(blessing.bActive);
-        Assert.True(members.bActive);
-        Assert.Equal("70", members.lab_MyContribution.text);
-        Assert.Equal("Contribution +30", World.Tips().Last());
-    }
-
-    // F10: a chat line goes to the guild chat, a boss notice to a dialog and the marquee, a record is appended.
-    [Fact]
-    public void ChatRepliesAddLinesNoticesAndRecords()
-    {
-        Setup();
-        GM.diclist = null;
-        GlobalTools.Instance.chatRecordList.Clear();
-        string marquee = null;
-        GlobalTools.MarqueeDelegate onMarquee = (type, i, text, delay) => marquee = text;
-        GlobalTools.Instance.OnMaquee += onMarquee;
-        Reply(GuildEventEnum.GuildChat, Guild.GUILD_MESSAGE, "#2<1, >Ann#Hello");
-        GlobalTools.chatInfor line = GlobalTools.Instance.chatRecordList.Single();
-        Assert.Equal("Hello", line.content);
-        Assert.Equal("#2<1, >Ann#", line.exInfor);
-        Assert.Equal(6, line.channel);
-        Reply(GuildEventEnum.GuildChat, Guild.GUILD_MESSAGE, "The boss is up", Guild.MESSAGE_TYPE, (byte)1);
-        Assert.Equal("openguildboss", Box().localize.Key);
-        GlobalTools.Instance.OnMaquee -= onMarquee;
-        Assert.Equal("The boss is up", marquee);
-        Reply(GuildEventEnum.LoadGuildChatRecord, Guild.GUILD_CHATRECORD, D(0, "#2<1, >Bob#Earlier"));
-        Assert.Equal(new object[] { "#2<1, >Ann#Hello", "#2<1, >Bob#Earlier" }, GM.diclist);
-    }
-
-    // F36, F35, F11: Donate over the server; the reply adds contribution, guild gold and the count, and the frame shows the next one.
+    // F36, F35, F11: the member screen's donate button; Donate over the server; the reply adds contribution, guild gold and the count, and the frame shows the next one.
     // The start's click is settled when it returns: the reply and the chat line that the server pushes after it are handled.
     [Fact]
     public void DonatingOverTheServerAddsContributionGoldAndTheCount()
     {
-        string chat = Rule(GuildEventEnum.GuildChat, "\"53\":\"#2<1, >Ann#Thanks\"");
-        string donation = Rule(GuildEventEnum.Donation, "\"57\":10,\"58\":100");
-        using GameServerStandIn server = World.Online(donation.Substring(0, donation.Length - 1) + ",\"replies\":[" + chat + "]}");
-        FillGuild();
-        Hero.MyHero.RoleLoginData.viplevel = 0;
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.Donation, "\"57\":10,\"58\":100", Rule(GuildEventEnum.GuildChat, "\"53\":\"#2<1, >Ann#Thanks\"")));
         Hero.MyHero.RoleLoginData.guildDonateTime = 0;
-        GuildDonateFrame frame = World.Open<GuildDonateFrame>(ID_FRAME.ID_GUILD_DONATE_FRAME);
+        Press("GuildMemberListFrame/btn_Donate");
+        GuildDonateFrame frame = World.Frame<GuildDonateFrame>(ID_FRAME.ID_GUILD_DONATE_FRAME);
         Assert.Equal("Gold", frame.spr_Icon.spriteName);
         Assert.Equal(new[] { "10", "100", "10", "40" }, new[] { frame.lab_GemNum.text, frame.lab_GuildMoney.text, frame.lab_Contribution.text, frame.lab_MyContribution.text });
         Assert.Equal("Donations today: 0/3", frame.lab_TxtNum.text);
@@ -410,33 +497,6 @@ public class GuildTests
         Assert.False(frame.bActive);
     }
 
-    // F12: gift, sign-in, activity, duty and gold replies set their values and the activity frame.
-    [Fact]
-    public void GiftSignActivityDutyAndGoldRepliesSetTheirValues()
-    {
-        Setup();
-        GuildActivityFrame act = World.Open<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
-        Reply(GuildEventEnum.SendGuildInfoMessage, Guild.GIFTTYPE, GuildAttributeInforEnum.Gold, Guild.GIFTNUM, 50);
-        Reply(GuildEventEnum.SendGuildInfoMessage, Guild.GIFTTYPE, GuildAttributeInforEnum.Experience, Guild.GIFTNUM, 20);
-        Reply(GuildEventEnum.SendGuildInfoMessage, Guild.GIFTTYPE, GuildAttributeInforEnum.Contribution, Guild.GIFTNUM, 5);
-        Assert.Equal(950, GM.GuildInfo.m_guildGold);
-        Assert.Equal(170, GM.GuildInfo.m_guildExp);
-        Assert.Equal(45, GM.dic_GuildMemberList[1].m_contribution);
-        Reply(GuildEventEnum.GetIsSign, Guild.GUILD_SIGN_STATE, 0);
-        Assert.Equal(0, GM.IsSign);
-        Assert.True(act.tabs[1].activeSelf);
-        Reply(GuildEventEnum.Sign, Guild.GUILD_SIGN_COUNT, 6);
-        Assert.Equal(1, GM.IsSign);
-        Assert.Equal("6", act.lab_SignCount.text);
-        Reply(GuildEventEnum.UpdateActivePoint, Guild.GUILD_ACTIVE_POINT, 5);
-        Assert.Equal("5", act.lab_ActivePoint.text);
-        Reply(GuildEventEnum.UpdateDuty, Guild.DUTY, 1);
-        Assert.Equal(1, Hero.MyHero.RoleLoginData.guildDuty);
-        Reply(GuildEventEnum.UpdateGuildGold, Guild.FUND, 1234);
-        Assert.Equal("1234", act.lab_GuildGold.text);
-        Assert.Equal(new[] { "Guild gold +50", "Guild experience +20", "Contribution +5", Loc("GuildSignSucceed") }, World.Tips());
-    }
-
     // F15: the create costs, the guild level from its experience, the store level, contribution and posts.
     [Fact]
     public void QueriesReadTheTablesTheGuildAndTheMembers()
@@ -459,28 +519,36 @@ public class GuildTests
         Assert.Equal(0, GM.GetGuildStoreLevel());
     }
 
-    // F17, F20: the war-open reply over the server sets ranks and scores on the war tab and asks for the history and the day gift.
+    // F17, F20, F18: the activity screen's war button: ranks and scores on the war tab, its history and day gift asked for; the members'
+    // war ranking opens ID_GUILD_MEMBER_FRAME, one row per member in the reply's order.
     [Fact]
-    public void WarOpenOverTheServerShowsTheWarTabHistoryAndDayGift()
+    public void WarButtonShowsTheWarTabHistoryAndTheMembersRanking()
     {
         string fight = "{\"dict\":[[20,\"Lions\"],[12,\"Hero\"],[84,\"Wolves\"],[85,\"Rex\"],[86,1],[18,30],[88,1]]}";
-        using GameServerStandIn server = World.Online(
-            Rule(GuildEventEnum.GetGuildCombatOpenUI, "\"72\":3,\"18\":120,\"73\":9,\"74\":40,\"75\":2") + ","
-            + Rule(GuildEventEnum.GetGuildCombatHistoryList, "\"89\":{\"dict\":[[0," + fight + "]]}") + ","
-            + Rule(GuildEventEnum.GetGuildCombatDayGift, "\"90\":true,\"91\":7"));
-        FillGuild();
-        GuildActivityFrame act = World.Open<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
-        GM.ApplyOpenGuildPKInfoFrame();
+        using GameServerStandIn server = Activity(Rule(GuildEventEnum.GetGuildCombatOpenUI, "\"72\":3,\"18\":120,\"73\":9,\"74\":40,\"75\":2"),
+            Rule(GuildEventEnum.GetGuildCombatHistoryList, "\"89\":" + Dict(fight)), Rule(GuildEventEnum.GetGuildCombatDayGift, "\"90\":true,\"91\":7"),
+            Rule(GuildEventEnum.GetGuildCombatMemberList, "\"45\":" + Dict("{\"dict\":[[2,{\"long\":900}],[12,\"Rex\"],[15,true],[74,60]]}",
+                "{\"dict\":[[2,{\"long\":" + HeroId + "}],[12,\"Hero\"],[15,false],[74,40]]}")));
+        GuildActivityFrame act = World.Frame<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
+        Press("GuildActivityFrame/btn_War");
         Sent(server, GuildEventEnum.GetGuildCombatOpenUI);
         Sent(server, GuildEventEnum.GetGuildCombatHistoryList);
         Sent(server, GuildEventEnum.GetGuildCombatDayGift);
-        Assert.True(Driver.TickUntil(() => GM.m_IsGetGuildPKDayReward && GM.m_GuildPKList.Count == 1, 500, 5));
         Assert.Equal(new[] { 3, 120, 9, 40, 2, 7 }, new[] { GM.m_nGuildPKRank, GM.m_nGuildPKScore, GM.m_nMyPKRank, GM.m_nMyPKScore, GM.m_GuildCombatTime, GM.m_GuildPKDayGiftID });
+        Assert.True(GM.m_IsGetGuildPKDayReward);
         Assert.True(act.tabs[3].activeSelf);
         Assert.False(act.tabs[0].activeSelf);
         Assert.Equal(new[] { "3", "120", "9", "40" }, new[] { act.lab_GuildRank.text, act.lab_GuildScore.text, act.lab_MyRank.text, act.lab_MyScore.text });
         Assert.Contains("Wolves", act.lab_History[0].text);
         Assert.False(act.lab_History[1].gameObject.activeSelf);
+        Press("GuildActivityFrame/btn_WarMembers");
+        Assert.Equal(new object[] { "Hero", 2, 40 }, new object[] { GM.m_GuildPKMemberInfo[1].m_RoleName, GM.m_GuildPKMemberInfo[1].m_RoleRank, GM.m_GuildPKMemberInfo[1].m_RoleScore });
+        GuildMemberFrame ranking = World.Frame<GuildMemberFrame>(ID_FRAME.ID_GUILD_MEMBER_FRAME);
+        Assert.Equal(new[] { ID_FRAME.ID_GUILD_MEMBER_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { "1. Rex 60 online", "2. Hero 40 offline" }, ranking.lab_Members.Take(2).Select(l => l.text));
+        Assert.False(ranking.lab_Members[2].gameObject.activeSelf);
+        Press("GuildMemberFrame/btn_Close");
+        Assert.True(act.bActive);
     }
 
     // F20: a new fight record keeps the last 20; the season gift reply opens its frame with the ranks.
@@ -504,27 +572,24 @@ public class GuildTests
         Assert.Equal(new[] { "2", "5", Loc("SeasonGiftTaken") }, new[] { season.lab_GuildRank.text, season.lab_MemberRank.text, season.lab_State.text });
     }
 
-    // F18, G1, G2, F19: the combat list over the server opens the duel frame; its Refresh, Clear, Fight and close work.
+    // F18, G1, G2, F19: the activity screen's combat button opens the duel frame with the combat list; its Refresh, Clear, Fight (the
+    // guild fight's opponents asked for) and close work.
     [Fact]
-    public void CombatListOverTheServerOpensTheDuelFrameAndItsButtonsWork()
+    public void CombatButtonOpensTheDuelFrameAndItsButtonsWork()
     {
         string rex = Opponent(12, "Wolves", 900, "Rex");
-        using GameServerStandIn server = World.Online(
-            Rule(GuildEventEnum.GetGuildCombatList, "\"76\":{\"dict\":[[0," + rex + "]]},\"77\":4,\"78\":1,\"79\":2") + ","
-            + Rule(GuildEventEnum.RefreshGetGuildCombatList, "\"76\":{\"dict\":[[0," + rex + "],[1," + Opponent(13, "Bears", 901, "Max") + "]]},\"77\":3,\"78\":1,\"79\":2") + ","
-            + Rule(GuildEventEnum.ClearLostCombatCount, "\"77\":0") + ","
-            + Rule(GuildEventEnum.GuildCombatStart, "\"2\":{\"long\":900}"));
-        FillGuild();
+        using GameServerStandIn server = Activity(Rule(GuildEventEnum.GetGuildCombatList, "\"76\":{\"dict\":[[0," + rex + "]]},\"77\":4,\"78\":1,\"79\":2"),
+            Rule(GuildEventEnum.RefreshGetGuildCombatList, "\"76\":{\"dict\":[[0," + rex + "],[1," + Opponent(13, "Bears", 901, "Max") + "]]},\"77\":3,\"78\":1,\"79\":2"),
+            Rule(GuildEventEnum.ClearLostCombatCount, "\"77\":0"), Rule(GuildEventEnum.GuildCombatStart, "\"2\":{\"long\":900}"));
         ArenaManager.MyArenaManager.applying = false;
         GM.m_GuildCombatTime = 1;
         GM.m_GuildPKList.Clear();
         GM.m_GuildPKList.Add(Fight("Lions", "Hero", "Wolves", "Rex", 1));
         GM.m_GuildPKList.Add(Fight("Lions", "Hero", "Bears", "Max", 0));
-        GM.ApplyOpenGuildPKListFrame();
+        Press("GuildActivityFrame/btn_Combat");
         Sent(server, GuildEventEnum.GetGuildCombatList);
-        Assert.True(Driver.TickUntil(() => GuildCombatFrame.my != null && GuildCombatFrame.my.bActive, 500, 5));
-        World.Tick();
-        GuildCombatFrame f = GuildCombatFrame.my;
+        GuildCombatFrame f = World.Frame<GuildCombatFrame>(ID_FRAME.ID_GUILD_COMBAT_FRAME);
+        Assert.True(f.bActive);
         Assert.Equal(new[] { "4", "4", string.Format(Loc("WinsAward"), "50%") }, new[] { f.lb_Wins.text, f.lb_CombatTimes.text, f.lb_Reward.text });
         Assert.True(f.btn_Clear.gameObject.activeSelf);
         Assert.Equal("Rex", f.Slot[0].lb_RoleName.text);
@@ -555,12 +620,6 @@ public class GuildTests
         Assert.Equal("Wolves", GM.ToGuildName);
         Assert.True(Driver.TickUntil(() => ArenaManager.MyArenaManager.m_PkType == PKType.PK_Guild, 500, 5));
         Assert.Equal(new[] { 900L }, ArenaManager.MyArenaManager.m_OppoIDs);
-
-        Reply(GuildEventEnum.GetGuildCombatMemberList, Guild.GUILD_MEMBERLIST, D(0, D(Basic.ROLE_ID, 900L, Role.ROLE_NAME, "Rex", Role.ROLE_ONLINE, true,
-            Guild.PERSONAL_SCORE, 60), 1, D(Basic.ROLE_ID, 5L, Role.ROLE_NAME, "Hero", Role.ROLE_ONLINE, false, Guild.PERSONAL_SCORE, 40)));
-        Assert.Equal(new object[] { "Hero", 2, 40 }, new object[] { GM.m_GuildPKMemberInfo[1].m_RoleName, GM.m_GuildPKMemberInfo[1].m_RoleRank, GM.m_GuildPKMemberInfo[1].m_RoleScore });
-        Assert.Equal(new[] { ID_FRAME.ID_GUILD_MEMBER_FRAME }, CommonUIManager.Instance.ShownFrames);
-        CommonUIManager.Instance.HideTop();
         World.Click(f.btn_close);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
         ArenaManager.MyArenaManager.applying = false;
@@ -614,35 +673,39 @@ public class GuildTests
         lm.onUpdateGuildMember = null;
     }
 
-    static Hashtable Defender(long id, string name, int power)
+    static string Castle(int id, int guild, string name)
     {
-        return H((byte)0, id, (byte)1, 1, (byte)2, name, (byte)3, 30, (byte)4, 1, (byte)5, 0, (byte)6, power);
+        return "{\"hashtable\":[[{\"byte\":0}," + id + "],[{\"byte\":1}," + guild + "],[{\"byte\":2},\"" + name + "\"]]}";
     }
 
-    // F22, G3: castle replies fill GuildPKManager and the war tab: castle rows with owner or none, a picked castle, defenders strongest first.
-    [Fact]
-    public void CastleRepliesFillTheCastlesTheirRowsAndTheDefenders()
+    static string Defender(long id, string name, int power)
     {
-        Setup();
+        return "{\"hashtable\":[[{\"byte\":0},{\"long\":" + id + "}],[{\"byte\":1},1],[{\"byte\":2},\"" + name + "\"],[{\"byte\":3},30],[{\"byte\":4},1],[{\"byte\":5},0],[{\"byte\":6}," + power + "]]}";
+    }
+
+    // F22, G3: the activity screen's castles button: the castle list and the war state pushed after it fill the castle rows (owner or
+    // none); a castle picked asks for its defenders, shown strongest first; then the defender, opponent and castle gift replies.
+    [Fact]
+    public void CastlesButtonShowsTheCastlesAndAPickedCastlesDefenders()
+    {
+        using GameServerStandIn server = Activity(Rule(GuildEventEnum.GetGuildCastleList, "\"106\":{\"byte\":1},\"107\":true,\"45\":{\"hashtable\":[[{\"int\":0},"
+                + Castle(2, -1, "") + "],[{\"int\":1}," + Castle(1, 12, "Wolves") + "]]}", Rule(GuildEventEnum.IsOpenGuildCastle, "\"107\":true,\"56\":2")),
+            Rule(GuildEventEnum.GetGuildCombatDayGift, "\"90\":false,\"91\":7"),
+            Rule(GuildEventEnum.GetFangshouRoleList, "\"45\":{\"hashtable\":[[{\"int\":0}," + Defender(31, "Ann", 900) + "],[{\"int\":1}," + Defender(32, "Bob", 1200) + "]]},\"107\":false"));
         GuildPKManager pk = GuildPKManager.MyManager;
         pk.CastleID = -1;
-        GuildActivityFrame act = World.Open<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
-        Reply(GuildEventEnum.GetGuildCastleList, GuildCastle.Castle_HashTable, (byte)1, GuildCastle.Castel_Caopture, true, Guild.GUILD_MEMBERLIST,
-            H(0, H((byte)0, 2, (byte)1, -1, (byte)2, ""), 1, H((byte)0, 1, (byte)1, 12, (byte)2, "Wolves")));
+        GuildActivityFrame act = World.Frame<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
+        Press("GuildActivityFrame/btn_Castles");
+        Sent(server, GuildEventEnum.GetGuildCastleList);
         Assert.Equal(new[] { 1, 2 }, pk.m_Castles.Keys);
         Assert.Equal((byte)1, pk.giftstatus);
         Assert.True(act.tabs[3].activeSelf);
-        Reply(GuildEventEnum.IsOpenGuildCastle, GuildCastle.Castel_Caopture, true, Guild.MISSIONREWARDFLAG, 2);
         Assert.Equal(2, pk.CastleStatus);
         Assert.Equal(new[] { "Wolves", Loc("NoOwnerCastle") }, new[] { act.castleItems[0].lb_guildname.text, act.castleItems[1].lb_guildname.text });
         Assert.False(act.castleItems[2].gameObject.activeSelf);
-        GuildCastle picked = null;
-        act.castleItems[0].OnResetGuildWarFrameBottom = c => picked = c;
-        World.Click(act.castleItems[0].btn);
+        Press("GuildActivityFrame/castleItems0/btn");
         Assert.Equal(1, pk.CastleID);
-        Assert.Same(pk.m_Castles[1], picked);
-
-        Reply(GuildEventEnum.GetFangshouRoleList, Guild.GUILD_MEMBERLIST, H(0, Defender(31, "Ann", 900), 1, Defender(32, "Bob", 1200)), GuildCastle.Castel_Caopture, false);
+        Assert.Equal(1, Sent(server, GuildEventEnum.GetFangshouRoleList).Get(Basic.GUILD_MINEID));
         Assert.Equal(new[] { "Bob", "Ann" }, pk.m_GuardianInfo.Select(p => p.m_PlayerName));
         Assert.Equal("Bob 1200\nAnn 900", act.lab_Defenders.text);
         Assert.False(pk.ReachWarTime);
@@ -659,49 +722,51 @@ public class GuildTests
         pk.OnFightOpponentHandler = null;
     }
 
-    // G4, F16: a boss loot row rolls once over the server, then shows the scores; its icon shows the loot once the boss is beaten.
-    [Fact]
-    public void BossLootRowRollsOnceShowsScoresAndItsLoot()
+    /// <summary>A boss loot reply: gift 201 (best roll 88 by Ann) with the player's roll, gift 202 unrolled, and the player's roll state.</summary>
+    static string Loot(int myRoll, int self)
     {
-        using GameServerStandIn server = World.Online();
-        GuildBossItem item = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/GuildBossItem"))).GetComponent<GuildBossItem>();
-        item.m_Index = 3;
-        item.m_GuildBossGift = new GuildBossGift { m_GiftID = 201 };
-        World.Tick();
-        Assert.Equal(string.Format(Loc("HighestScore"), "--"), item.lb_Socre.text);
-        World.Click(item.btn_Lottery);
-        Assert.Equal((byte)3, Sent(server, GuildEventEnum.GuildBossRandGet).Get(Guild.ROLL_INDEX));
-        GM.ApplyOpenGuildHuntingGround();
-        Sent(server, GuildEventEnum.GuildHuntingOpenUI);
-        item.m_GuildBossGift.m_MyPoint = 57;
-        item.m_GuildBossGift.m_HighestPoint = 88;
-        item.m_GuildBossGift.m_PlayerName = "Ann";
-        item.RefreshItem();
-        Assert.False(item.btn_Lottery.gameObject.activeSelf);
-        Assert.Equal(new[] { string.Format(Loc("MyScore"), "57"), "Ann", string.Format(Loc("HighestScore"), "88") },
-            new[] { item.lb_MySocre.text, item.lb_playerName.text, item.lb_Socre.text });
-        GM.m_Self_CallRoll = -1;
-        World.Click(item.Icon);
-        Assert.Equal(new[] { Loc("NotKillGuildBoss") }, World.Tips());
-        GM.m_Self_CallRoll = 0;
-        World.Click(item.Icon);
+        return "\"70\":" + Dict("{\"dict\":[[71,201],[99," + myRoll + "],[112,88],[12,\"Ann\"]]}", "{\"dict\":[[71,202],[99,0],[112,0],[12,\"\"]]}") + ",\"113\":" + self;
+    }
+
+    // G4, F16: the activity screen's boss button opens the boss's loot rows with the best rolls; a row rolls once, and the roll's reply
+    // redraws the rows; a row's icon shows its loot once the boss is beaten, else a tip.
+    [Fact]
+    public void BossLootRowsRollOnceAndShowTheirLoot()
+    {
+        using GameServerStandIn server = Activity(Rule(GuildEventEnum.GuildBossOpenUI, Loot(0, -1)), Rule(GuildEventEnum.GuildBossRandGet, Loot(57, 0)));
+        Press("GuildActivityFrame/btn_Boss");
+        Sent(server, GuildEventEnum.GuildBossOpenUI);
+        GuildBossFrame f = World.Frame<GuildBossFrame>(ID_FRAME.ID_GUILD_BOSS_FRAME);
+        Assert.True(f.bActive);
+        GuildBossItem[] rows = f.items;
+        Assert.Equal(new[] { "Ann", string.Format(Loc("HighestScore"), "88"), string.Format(Loc("HighestScore"), "--") },
+            new[] { rows[0].lb_playerName.text, rows[0].lb_Socre.text, rows[1].lb_Socre.text });
+        Assert.True(rows[0].btn_Lottery.gameObject.activeSelf);
+        Assert.False(rows[2].gameObject.activeSelf);
+        Press("GuildBossFrame/items0/Icon");
+        Assert.Equal(Loc("NotKillGuildBoss"), World.Tips().Last());
+        Press("GuildBossFrame/items0/btn_Lottery");
+        Assert.Equal((byte)0, Sent(server, GuildEventEnum.GuildBossRandGet).Get(Guild.ROLL_INDEX));
+        Assert.Equal(0, GM.m_Self_CallRoll);
+        Assert.False(rows[0].btn_Lottery.gameObject.activeSelf);
+        Assert.Equal(string.Format(Loc("MyScore"), "57"), rows[0].lb_MySocre.text);
+        Press("GuildBossFrame/items0/Icon");
         BagContentFrame bag = World.Frame<BagContentFrame>(ID_FRAME.ID_BAG_CONTENT_FRAME);
         Assert.True(bag.bActive);
         Assert.Equal(new[] { 1001, 1002 }, bag.slots.Take(2).Select(s => s.contentItem.baseItem.uid));
-        GM.m_Self_CallRoll = -1;
     }
 
-    // G5: the hunting ranking shows five rows a page, pages with Previous/Next, highlights the clicked row only (mended fault); Escape closes.
+    // G5: the activity screen's hunting button: the damage ranking, five rows a page; Previous/Next; the clicked row alone is
+    // highlighted (mended fault); Escape closes.
     [Fact]
     public void HuntingRankingPagesHighlightsTheClickedRowAndCloses()
     {
-        Setup();
-        GM.m_GuildMonsterMemberInfo.Clear();
-        for (int i = 0; i < 7; i++)
-        {
-            GM.m_GuildMonsterMemberInfo.Add(i, new GuildMonsterMemberInfo { m_RoleRank = i + 1, m_RoleName = "m" + i, m_Damage = 100 * i });
-        }
-        GuildMonsterRankFrame f = World.Open<GuildMonsterRankFrame>(ID_FRAME.ID_GUILD_MONSTER_RANK_FRAME);
+        string[] hunters = Enumerable.Range(0, 7).Select(i => "{\"dict\":[[2,{\"long\":" + i + "}],[12,\"m" + i + "\"],[114,{\"long\":" + (100 * i) + "}]]}").ToArray();
+        using GameServerStandIn server = Activity(Rule(GuildEventEnum.GetGuildHuntingRank, "\"45\":" + Dict(hunters)));
+        Press("GuildActivityFrame/btn_HuntingRank");
+        GuildMonsterRankFrame f = World.Frame<GuildMonsterRankFrame>(ID_FRAME.ID_GUILD_MONSTER_RANK_FRAME);
+        Assert.True(f.bActive);
+        Assert.Equal(7, GM.m_GuildMonsterMemberInfo[6].m_RoleRank);
         Assert.Equal("1/2", f.lb_PageNum.text);
         Assert.Equal("m4", f.m_UIGuildMonsterInfoItem[4].lb_RoleName.text);
         World.Click(f.btn_Previous);
@@ -717,36 +782,44 @@ public class GuildTests
         Assert.False(f.bActive);
     }
 
-    // G6, G7: the guilds to challenge a page at a time; the own guild is refused, another challenged; paging asks for its page (mended fault).
+    /// <summary>A page of the guilds to challenge: Lions (77), Wolves (12); three pages.</summary>
+    static string ChallengePage(int page)
+    {
+        return "\"43\":" + Dict("{\"dict\":[[6,77],[7,\"Lions\"],[72,1],[18,500]]}", "{\"dict\":[[6,12],[7,\"Wolves\"],[72,2],[18,300]]}") + ",\"44\":" + page + ",\"98\":3";
+    }
+
+    // G6, G7: the activity screen's guilds button: a page of the guilds to challenge; the own guild is refused, another challenged (here
+    // refused for the day: the applying flag clears); paging asks for its page (mended fault).
     [Fact]
     public void GuildsToChallengeRefuseTheOwnChallengeAnotherAndAskForPages()
     {
-        using GameServerStandIn server = World.Online();
-        FillGuild();
+        using GameServerStandIn server = Activity(Match(44, "0", GuildEventEnum.GetGuildCombatList, ChallengePage(0)),
+            Match(44, "1", GuildEventEnum.GetGuildCombatList, ChallengePage(1)),
+            "{\"op\":30,\"match\":{\"key\":1,\"value\":{\"byte\":49}},\"params\":{\"0\":{\"byte\":" + Lite.ErrorCode.GuildCombatNoCount + "}}}");
         ArenaManager.MyArenaManager.applying = false;
-        GM.m_GuildPKInfo.Clear();
-        GM.m_GuildPKInfo.Add(new Lite.Manager.GuildPKInfo { m_GuildID = 77, m_GuildName = "Lions", m_nGuildRank = 1, m_nGuildScore = 500 });
-        GM.m_GuildPKInfo.Add(new Lite.Manager.GuildPKInfo { m_GuildID = 12, m_GuildName = "Wolves", m_nGuildRank = 2, m_nGuildScore = 300 });
-        GM.m_TotalGuildPKInfoCount = 3;
-        OtherGuildListFrame f = World.Open<OtherGuildListFrame>(ID_FRAME.ID_OTHER_GUILD_LIST_FRAME);
-        f.RefreshItem(0);
+        Press("GuildActivityFrame/btn_OtherGuilds");
+        Assert.Equal(0, Sent(server, GuildEventEnum.GetGuildCombatList).Get(Guild.COMPARE_ID));
+        OtherGuildListFrame f = World.Frame<OtherGuildListFrame>(ID_FRAME.ID_OTHER_GUILD_LIST_FRAME);
+        Assert.True(f.bActive);
         Assert.Equal("1/3", f.lb_PageNum.text);
         UIGuildInfoItem[] rows = f.m_UIGuildInfoItem;
         Assert.Equal(new[] { "Wolves", "2", "300" }, new[] { rows[1].lb_GuildName.text, rows[1].lb_Rank.text, rows[1].lb_Score.text });
         Assert.False(rows[2].gameObject.activeSelf);
         World.Click(rows[0]);
-        Assert.Equal(new[] { Loc("NotCombatMyGuild") }, World.Tips());
-        World.Click(rows[1]);
+        Assert.Equal(Loc("NotCombatMyGuild"), World.Tips().Last());
+        Press("OtherGuildListFrame/m_UIGuildInfoItem1");
         Assert.Equal(new[] { false, true }, rows.Take(2).Select(r => r.spr_Bk.gameObject.activeSelf));
         Assert.Equal(12, GM.ToGuildID);
-        Sent(server, GuildEventEnum.GuildCombatStart);
+        Assert.Equal(12L, Sent(server, GuildEventEnum.GuildCombatStart).Get(Basic.ROLE_ID));
+        Assert.Equal(Loc("guildCombatNoCount"), World.Tips().Last());
+        Assert.False(ArenaManager.MyArenaManager.applying);
         World.Click(f.btn_Previous);
         Assert.Equal(Loc("IsFirstPage"), World.Tips().Last());
-        World.Click(f.btn_Next);
+        Press("OtherGuildListFrame/btn_Next");
         Assert.Equal(1, Sent(server, GuildEventEnum.GetGuildCombatList).Get(Guild.COMPARE_ID));
+        Assert.Equal("2/3", f.lb_PageNum.text);
         World.Key(KeyCode.Escape);
         Assert.False(f.bActive);
-        ArenaManager.MyArenaManager.applying = false;
     }
 
     // G8: the war help closes by its button and by Escape.
@@ -773,53 +846,20 @@ public class GuildTests
         Assert.True(World.Frame<GetGuildBlessingFrame>(ID_FRAME.ID_GET_GUILD_BLESSING_FRAME).bActive);
     }
 
-    // F23, F24, F25: the mission reply opens the activity frame; reward, state and final replies update the mission, badge and frame.
+    // F27, F30, F34, F29: the member screen's store button opens the store with level, balances, page dots, six slots and bought marks;
+    // a slot's Buy goes through the buy screen, which asks the guild's store (BuyShop), and the reply marks the item bought; the countdown
+    // runs and asks again at 0.
     [Fact]
-    public void MissionRepliesOpenTheActivityFrameAndUpdateTheMission()
+    public void StoreButtonOpensTheStoreWhoseBuyScreenBuysFromTheGuildAndItsCountdownAsksAgain()
     {
-        Setup();
-        GuildActivityMamage.Instance.m_GuildActivityInfo = null;
-        var badges = new List<bool>();
-        GM.onRefreshGuildBtnSub = b => badges.Add(b);
-        Reply(GuildEventEnum.GetGuildActiveInfo, Guild.GUILD_ACTIVEDICTIONARY, D(0, D(37, 5, 38, 2, 39, (byte)1, 40, (byte)3, 46, (byte)0, 56, (byte)0)));
-        GuildActivityInfo info = GuildActivityMamage.Instance.m_GuildActivityInfo;
-        Assert.Equal(new[] { 5, 2, 1, 3 }, new[] { info.m_MissionID, info.m_TargetState, info.m_RewardLevel, info.m_MissionStep });
-        GuildActivityFrame act = World.Frame<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
-        Assert.True(act.bActive);
-        Assert.Equal("3/10", act.lab_MissionStep.text);
-        Assert.False(act.btn_GetReward.gameObject.activeSelf);
-        Reply(GuildEventEnum.UpMissionReward, Guild.PRO1_ID, 6, Guild.PRO1_GET, 2);
-        Assert.Equal(new[] { 6, 2 }, new[] { info.m_MissionID, info.m_RewardLevel });
-        Reply(GuildEventEnum.UpdateMissionState, Guild.MISSION_ID, 1, Guild.PRO1_ID, 7, Guild.TOATAL_VALUE, 4, Guild.PRO1_GET, 1, Guild.PRO2_GET, 9,
-            Guild.MISSION_FATIGUE, 0, Guild.MISSIONREWARDFLAG, (byte)1);
-        Assert.Equal(new[] { 7, 4, 1, 9, 0, 1 }, new[] { info.m_MissionID, info.m_MissionStep, info.m_RewardLevel, info.m_TargetState, info.m_IsGetAllReward, info.m_MissionWardStatus });
-        Assert.Equal("4/10", act.lab_MissionStep.text);
-        Assert.True(act.btn_GetReward.gameObject.activeSelf);
-        Reply(GuildEventEnum.UpdateMissionState, Guild.MISSION_ID, 2, Guild.TOATAL_VALUE, 10, Guild.MISSION_FATIGUE, 1, Guild.MISSIONREWARDFLAG, (byte)0);
-        Assert.Equal(new[] { 0, 10, 1 }, new[] { info.m_MissionID, info.m_MissionStep, info.m_IsGetAllReward });
-        Reply(GuildEventEnum.GetMissionFinalReward, Guild.MISSION_FATIGUE, 0);
-        Assert.Equal(new[] { 255, 0 }, new[] { info.m_MissionStep, info.m_IsGetAllReward });
-        Assert.False(act.btn_GetReward.gameObject.activeSelf);
-        Assert.Equal(new[] { false, true, true, false }, badges);
-        GM.onRefreshGuildBtnSub = null;
-        Assert.Equal(new[] { "icon1001", "ItemDesc1001", "" }, new[] { GuildActivityMamage.Instance.GetGuildTaskGiftIcon(1001),
-            GuildActivityMamage.Instance.GetGuildTaskGiftDesc(1001), GuildActivityMamage.Instance.GetGuildTaskGiftIcon(1) });
-    }
-
-    // F27, F30, F34: the store list over the server opens the store with level, balances, page dots, six slots and bought marks; the countdown runs and asks again at 0.
-    [Fact]
-    public void StoreListOverTheServerOpensTheStoreAndItsCountdownAsksAgain()
-    {
-        using GameServerStandIn server = World.Online(Rule(GuildEventEnum.GetGuildShopItem,
-            "\"65\":{\"intdict\":[[1006,0],[1001,1],[1002,0],[1003,0],[1004,0],[1005,0],[1007,0]]},\"66\":3725,\"67\":3"));
-        FillGuild();
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.GetGuildShopItem,
+            "\"65\":{\"intdict\":[[1006,0],[1001,1],[1002,0],[1003,0],[1004,0],[1005,0],[1007,0]]},\"66\":3725,\"67\":3"), Rule(GuildEventEnum.BuyShop, "\"57\":300,\"69\":1006"));
         Hero.MyHero.Gem = 12345678;
         Hero.MyHero.Gold = 500;
-        GuildStoreFrame f = StoreFrame();
-        GuildStoreManage.Instance.GetGuildStoreList();
+        Press("GuildMemberListFrame/btn_Store");
         Sent(server, GuildEventEnum.GetGuildShopItem);
-        Assert.True(Driver.TickUntil(() => f.bActive, 500, 5));
-        World.Tick();
+        GuildStoreFrame f = World.Frame<GuildStoreFrame>(ID_FRAME.ID_GUILD_STORE_FRAME);
+        Assert.True(f.bActive);
         Assert.Equal(new[] { "1", "12345K", "500", "40" }, new[] { f.lab_GuildStoreLevel.text, f.lab_Gem.text, f.lab_Gold.text, f.lab_Cont.text });
         Transform dots = f.pointTemplate.transform.parent;
         Assert.NotNull(dots.Find("1"));
@@ -835,6 +875,17 @@ public class GuildTests
         Assert.False(f.slots[1].gameObject.activeSelf);
         World.Click("GuildStoreFrame/btn_LastPage");
         Assert.Equal(1006, f.slots[0].m_GuildShowItem.baseItem.uid);
+
+        GM.dic_GuildMemberList[1].m_contribution = 500;
+        Press("GuildStoreFrame/slots0/btn_Buy");
+        Assert.Equal(1006, GuildStoreManage.Instance.BuyGuildStoreItemID);
+        Press("BuyItemFrame/btn_buy");
+        Assert.Equal(1006, Sent(server, GuildEventEnum.BuyShop).Get(Guild.BUYITEM_COUNT));
+        Assert.True(f.bActive);
+        Assert.Equal(1, GuildStoreManage.Instance.itemisbuy[1006]);
+        Assert.Equal(new[] { "200", "12345K" }, new[] { f.lab_Cont.text, f.lab_Gem.text });
+        Assert.True(f.slots[0].go_Bought.activeSelf);
+        Assert.Equal(-1, GuildStoreManage.Instance.BuyGuildStoreItemID);
         GuildStoreManage.Instance.RefrehsHour = 0;
         World.Tick(110);
         Assert.Equal(2, Count(server, GuildEventEnum.GetGuildShopItem));
@@ -844,15 +895,10 @@ public class GuildTests
     [Fact]
     public void StoreUpgradeAndRefreshConfirmSendAndRedrawTheStore()
     {
-        using GameServerStandIn server = World.Online(
-            Rule(GuildEventEnum.GetGuildShopItem, "\"65\":{\"intdict\":[[1006,0],[1001,0]]},\"66\":3725,\"67\":3") + ","
-            + Rule(GuildEventEnum.UpLevelGuildShop, "\"31\":2,\"58\":500") + ","
-            + Rule(GuildEventEnum.GetGuildShopRefresh, "\"65\":{\"intdict\":[[1007,0]]},\"67\":4,\"58\":450"));
-        FillGuild();
-        GuildStoreFrame f = StoreFrame();
-        GuildStoreManage.Instance.GetGuildStoreList();
-        Assert.True(Driver.TickUntil(() => f.bActive, 500, 5));
-        World.Tick();
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.GetGuildShopItem, "\"65\":{\"intdict\":[[1006,0],[1001,0]]},\"66\":3725,\"67\":3"),
+            Rule(GuildEventEnum.UpLevelGuildShop, "\"31\":2,\"58\":500"), Rule(GuildEventEnum.GetGuildShopRefresh, "\"65\":{\"intdict\":[[1007,0]]},\"67\":4,\"58\":450"));
+        Press("GuildMemberListFrame/btn_Store");
+        GuildStoreFrame f = World.Frame<GuildStoreFrame>(ID_FRAME.ID_GUILD_STORE_FRAME);
         GM.dic_GuildMemberList[1].m_duty = 0;
         World.Click(f.btn_StoreUpgrade);
         GM.dic_GuildMemberList[1].m_duty = 2;
@@ -920,16 +966,6 @@ public class GuildTests
         Assert.Equal("ContributionLackTip", Box().localize.Key);
         World.Click(Box().btn_SingleOk);
         Assert.True(World.Frame<GuildDonateFrame>(ID_FRAME.ID_GUILD_DONATE_FRAME).bActive);
-
-        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GUILD_STORE_FRAME);
-        World.Tick();
-        GM.dic_GuildMemberList[1].m_contribution = 500;
-        Reply(GuildEventEnum.BuyShop, Guild.CONTRIBUTION, 300, Guild.BUYITEM_COUNT, 1006);
-        Assert.Equal(1, store.itemisbuy[1006]);
-        Assert.Equal(200, GM.dic_GuildMemberList[1].m_contribution);
-        Assert.Equal("200", f.lab_Cont.text);
-        Assert.True(f.slots[0].go_Bought.activeSelf);
-        Assert.Equal(-1, store.BuyGuildStoreItemID);
     }
 
     // F31: a slot click shows the item's tooltip; Preview dresses the dummy with a piece, a whole set or a wing (mended faults).
