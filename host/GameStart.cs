@@ -66,6 +66,10 @@ public static class GameStart
     /// <summary>Longest real time that a command waits for the replies to its requests.</summary>
     private const int SettleMilliseconds = 3000;
 
+    /// <summary>Real time without an awaited reply after which a command's outcome counts as in
+    /// (longer than the account peer's worker sleeps between its passes while connecting).</summary>
+    private const int QuietMilliseconds = 200;
+
     /// <summary>
     /// Runs one typed command; returns what it prints, or null for quit. After a command that
     /// runs the loop, the loop goes on until every operation sent so far has had its reply
@@ -159,8 +163,9 @@ public static class GameStart
         return "ok";
     }
 
-    /// <summary>Ticks until the replies to all the operations sent have been handled, then one
-    /// frame more for what they queued; does nothing when none is awaited.</summary>
+    /// <summary>Ticks until the replies to all the operations sent have been handled and no new
+    /// one has been sent for QuietMilliseconds (what a reply leads on to, such as the game
+    /// server's login after the account server's answer); does nothing when none is awaited.</summary>
     private static void Settle()
     {
         if (Outstanding() == 0)
@@ -168,15 +173,20 @@ public static class GameStart
             return;
         }
         Stopwatch watch = Stopwatch.StartNew();
-        while (Outstanding() > 0 && watch.ElapsedMilliseconds < SettleMilliseconds)
+        Stopwatch quiet = Stopwatch.StartNew();
+        while (quiet.ElapsedMilliseconds < QuietMilliseconds && watch.ElapsedMilliseconds < SettleMilliseconds)
         {
-            Thread.Sleep(1);
+            Thread.Sleep(quiet.ElapsedMilliseconds > 0 ? 10 : 1);
             Driver.Tick();
+            if (Outstanding() > 0)
+            {
+                quiet.Restart();
+            }
         }
-        Driver.Tick();
     }
 
-    /// <summary>The requests of the game server's and the account server's peers awaiting replies.</summary>
+    /// <summary>The requests of the game server's and the account server's peers awaiting replies,
+    /// and a connection under way counted as one.</summary>
     private static int Outstanding()
     {
         return Awaited(Game.Instance.peer) + Awaited(PlatAccountPeer.Instance.peer);
@@ -184,7 +194,11 @@ public static class GameStart
 
     private static int Awaited(PhotonPeer peer)
     {
-        return peer != null ? peer.OutstandingOperations : 0;
+        if (peer == null)
+        {
+            return 0;
+        }
+        return peer.OutstandingOperations + (peer.PeerState == PeerStateValue.Connecting ? 1 : 0);
     }
 
     /// <summary>What the shown UI offers, one a line with its path: labels ("text"), sprites
