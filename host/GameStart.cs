@@ -37,9 +37,7 @@ public static class GameStart
         UnityEngine.Object.DontDestroyOnLoad(cam);
         UnityEngine.Object.DontDestroyOnLoad(define);
 
-        ActivityManager.MyActivityManager.Init();
         ConfigTables.LoadAll();
-        ActivityManager.MyActivityManager.onOpenUI = delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME); };
         Driver.Tick();
 
         if (connect)

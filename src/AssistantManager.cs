@@ -281,6 +281,9 @@ public class AssistantManager
             case AssistUIType.AssistUI_Lottery: return ID_FRAME.ID_LOTTERY_FRAME;
             case AssistUIType.AssistUI_Treasure: return ID_FRAME.ID_ROB_TREASURE_BOX_FRAME;
             case AssistUIType.AssistUI_CrazyRankFrame: return ID_FRAME.ID_TOTAL_RANK_FRAME;
+            case AssistUIType.AssistUI_DemonSquare: return ID_FRAME.ID_FUBEN_FRAME;
+            case AssistUIType.AssistUI_SocketGemInsert: return ID_FRAME.ID_INSERT_FRAME;
+            case AssistUIType.AssistUIType_Trading: return ID_FRAME.ID_STORE_FRAME;
             default: return ID_FRAME.ID_NONE;
         }
     }

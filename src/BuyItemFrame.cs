@@ -78,7 +78,8 @@ public class BuyItemFrame : IFrame
         {
             return;
         }
-        if (Price * m_nBuyNum > Hero.MyHero.Gem)
+        // The wishing score store's goods cost score, which that store checks (StoreType 11).
+        if (store.StoreType != 11 && Price * m_nBuyNum > Hero.MyHero.Gem)
         {
             UIFontEffectManager.AddFontEffect("NotEnoughGem");
             return;

@@ -11,7 +11,7 @@
  *     (SystemGift); 6 string[] icons; 7 long[] times (seconds since 1970 UTC). Replaces the mail
  *     box and queues Mail_Refresh (a failed reply queues it too, so the mail box shows again).
  *   GET_MESSAGE_WARD, DELETE_FIGHT_MAIL: nothing read; queue Mail_Refresh.
- *   OPEN_JIANGLI_UI: nothing read; queues Activity_OpenUI (the reward screens of the activities).
+ *   OPEN_JIANGLI_UI: nothing read; asks for the activity list, whose reply opens the activity centre.
  *   GET_DAY_GAME_POINT (sent by NetLogic.Net.cs): 0 optional int the new stamina (game point 1).
  *     Queues Gift_GetGamePoint(true), or (false) when refused.
  *   BUY_GAME_POINT: 0 optional int the new stamina; 1 optional int the gems left.
@@ -255,7 +255,7 @@ public partial class NetLogic
     {
         if (MainReplyOk(response))
         {
-            Game.Instance.AddNewEvent(GameETypes.Activity_OpenUI);
+            ActivityManager.MyActivityManager.ApplyActivitiesInfo();
         }
     }
 

@@ -200,6 +200,39 @@ public class NewActivityCenterFrame : IFrame
 		{
 			m_List[t].gameObject.SetActive(false);
 		}
+
+		RefreshAnnouncements();
+	}
+
+	// The announcements: a row per shown notice (type 13), in the list's order, copied from the
+	// announcement template, which stays hidden.
+	void RefreshAnnouncements()
+	{
+		int n = 0;
+		m_UINewAnounceActivityCenterElement.gameObject.SetActive(false);
+		foreach (SingleActivity act in ActivityManager.MyActivityManager.m_Activities)
+		{
+			if (act.m_bIsShow && act.ActivityType == 13)
+			{
+				if (n == ano_List.Count)
+				{
+					UINewAnounceActivityCenterElement ano = Instantiate(m_UINewAnounceActivityCenterElement) as UINewAnounceActivityCenterElement;
+					ano.transform.parent = m_UINewAnounceActivityCenterElement.transform.parent;
+					ano.transform.localScale = new Vector3(1, 1, 1);
+					ano.transform.localPosition = m_UINewAnounceActivityCenterElement.transform.localPosition - new Vector3(0, n * 120, 0);
+					ano_List.Add(ano);
+				}
+				ano_List[n].gameObject.SetActive(true);
+				ano_List[n].index = n;
+				ano_List[n].m_SingleActivity = act;
+				ano_List[n].RefreshSelf();
+				n++;
+			}
+		}
+		for (; n < ano_List.Count; n++)
+		{
+			ano_List[n].gameObject.SetActive(false);
+		}
 	}
 	
 	void HideAnnouncementContentPanel(GameObject go)

@@ -17,6 +17,7 @@ public class ActivityTests
             { "byte[]": [] }, { "byte[]": [0] }, { "byte[]": [0, 0] }, { "byte[]": [] }, { "byte[]": [1] }, { "byte[]": [1] }] },
           "2": { "int[]": [1, 5, 20, 0, 0, 0, 0, 0, 0, 0, 2] },
           "3": { "object[]": [{ "int[]": [] }, { "int[]": [] }, { "int[]": [0, 0, 3] }] } } }
+        , { "op": 14 }
         """;
 
     static ActivityManager AM { get { return ActivityManager.MyActivityManager; } }
@@ -41,25 +42,45 @@ public class ActivityTests
         }
     }
 
-    /// <summary>Logs in, asks for the activity list as the game does and waits for the centre.</summary>
-    static GameServerStandIn Listed(string more = "", Action before = null)
+    /// <summary>Logs in, presses the main screen's activities button and waits for the centre.</summary>
+    static GameServerStandIn Listed(string more = "", Action before = null, string list = List)
     {
-        GameServerStandIn server = World.Online(List + more);
+        GameServerStandIn server = World.Online(list + more);
         before?.Invoke();
-        AM.ApplyActivitiesInfo();
-        World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_LIST);
-        Assert.True(Driver.TickUntil(() => Shown.Contains(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME), 200, 5), "the centre did not open");
-        server.ClearRequests();
+        Centre(server);
         return server;
     }
 
-    // H1 H2 H7 H10 (fault ActivityManager.cs:1087)
-    [Fact]
-    public void TheListReplyFillsTheActivitiesAndTheRankReplyTheNames()
+    static NewActivityCenterFrame Centre(GameServerStandIn server)
     {
-        using var server = Listed(""", { "op": 62, "params": { "0": { "byte": 1 }, "2": { "string[]": ["Ann", "Bob"] } } }""",
-            () => Act(101).m_BeginTime = Localtimeadjustment.Now.AddHours(-20));
-        Assert.Equal(11, AM.m_ActivitiesAll.Count);
+        World.Click("MainFrame/btn_day12");
+        World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_LIST);
+        Assert.True(Driver.TickUntil(() => Shown.Contains(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME), 200, 5), "the centre did not open");
+        World.Tick();
+        server.ClearRequests();
+        return World.Frame<NewActivityCenterFrame>(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
+    }
+
+    /// <summary>The list of these activities, all without gifts claimable.</summary>
+    static string ListOf(params int[] ids)
+    {
+        return "{ \"op\": 60, \"params\": { \"0\": { \"int[]\": [" + string.Join(",", ids) + "] } } }, { \"op\": 14 }";
+    }
+
+    /// <summary>Chooses the activity's row in the centre and presses Enter.</summary>
+    static void Enter(int id)
+    {
+        var centre = World.Frame<NewActivityCenterFrame>(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
+        World.Click(centre.m_offset.GetComponentsInChildren<UINewActivityCenterElement>().First(r => r.m_SingleActivity == Act(id)));
+        World.Click(centre.bottomDetail.btn_Enter);
+    }
+
+    // H1 H2 H10 (fault ActivityManager.cs:1087)
+    [Fact]
+    public void TheListReplyFillsTheActivities()
+    {
+        using var server = Listed(before: () => Act(101).m_BeginTime = Localtimeadjustment.Now.AddHours(-20));
+        Assert.Equal(40, AM.m_ActivitiesAll.Count);
         Assert.Equal(new DateTime(2099, 12, 31, 23, 59, 59), Act(103).m_EndTime);
         Assert.Equal(new[] { 106, 101, 103, 104, 105, 102, 107, 108, 109, 110, 111 }, AM.m_Activities.Select(a => a.m_nID));
         Assert.Equal(3, AM.GiftNum);
@@ -68,17 +89,26 @@ public class ActivityTests
         Assert.True(AM.m_bGiftShine);
         Assert.True(AM.m_bShowSplinterActivity && AM.m_bShowNotice);
         Assert.Same(Act(110), AM.Get_ActivityConfig(0));
+    }
 
-        bool shown = false;
-        AM.onOpenPlayerListUI = () => shown = true;
-        Act(108).ApplySpecialResult();
+    // H7: the pack's ranking button opens the activity's ranking, which asks for it and shows a row per player with the reward of its group
+    [Fact]
+    public void TheRankingOfAnActivityShowsItsPlayersAndTheirRewards()
+    {
+        using var server = Listed(""", { "op": 62, "params": { "0": { "byte": 1 }, "2": { "string[]": ["Ann", "Bob", "Cid", "Dee"] } } }""");
+        Enter(108);
+        World.Click("MultiPackFrame/btn_Rank");
         var rank = World.Request(server, NetOpCode.COMMON_GET_UI_INFO);
         Assert.Equal((byte)1, rank.Get(0));
         Assert.Equal(108, rank.Get(1));
         Assert.Equal(new[] { 1, 3, 4, 10 }, AM.RankList);
-        Assert.True(Driver.TickUntil(() => shown, 200, 5));
-        Assert.Equal(new[] { "Ann", "Bob", "" }, AM.playerName.Take(3));
-        AM.onOpenPlayerListUI = null;
+        var frame = World.Frame<ActivityRankFrame>(ID_FRAME.ID_ACTIVITY_RANK_FRAME);
+        Assert.Equal(Localization.Localize("Act108Name"), frame.lb_Name.text);
+        string[] rows = null;
+        Assert.True(Driver.TickUntil(() => (rows = frame.GetComponentsInChildren<UILabel>().Skip(1).Select(l => l.text).ToArray()).Length == 4, 200, 5));
+        Assert.Equal(new[] { "1 Ann " + Text("Gift202Name"), "4 Dee " + Text("Gift203Name") }, new[] { rows[0], rows[3] });
+        World.Click(frame.btn_close);
+        Assert.Equal(ID_FRAME.ID_MULTI_PACKS_FRAME, Shown.Last());
     }
 
     // H11 H12 H13 H14 H15
@@ -125,22 +155,35 @@ public class ActivityTests
         Assert.Empty(Shown);
     }
 
-    // H8 H9
+    // H8 H9: a row of each kind enters its screen (ID_NONE: an assist type without a screen; sign-in asks the server)
     [Fact]
     public void EnteringAnActivityOpensTheScreenOfItsKind()
     {
-        using var server = Listed();
-        var cases = new[] { (101, ID_FRAME.ID_SINGLE_PACKS_FRAME), (102, ID_FRAME.ID_MULTI_PACKS_FRAME), (103, ID_FRAME.ID_WISHING_TREE_FRAME),
-            (104, ID_FRAME.ID_WordEXCHANGE_FRAME), (107, ID_FRAME.ID_SINGLE_PACKS_FRAME), (109, ID_FRAME.ID_TORTCHHOTCH_FRAME) };
+        var cases = new Dictionary<int, ID_FRAME> { { 101, ID_FRAME.ID_SINGLE_PACKS_FRAME }, { 102, ID_FRAME.ID_MULTI_PACKS_FRAME },
+            { 103, ID_FRAME.ID_WISHING_TREE_FRAME }, { 104, ID_FRAME.ID_WordEXCHANGE_FRAME }, { 1, ID_FRAME.ID_LOGIN_PET_FRAME },
+            { 112, ID_FRAME.ID_MAKE_RICE_DUMPLING_FRAME }, { 113, ID_FRAME.ID_GEM_BAG_FRAME }, { 114, ID_FRAME.ID_NONE },
+            { 115, ID_FRAME.ID_EXCHANGE_CODE_FRAME }, { 109, ID_FRAME.ID_TORTCHHOTCH_FRAME }, { 116, ID_FRAME.ID_NONE },
+            { 117, ID_FRAME.ID_NONE }, { 118, ID_FRAME.ID_SOUL_STONE_BAG_FRAME }, { 119, ID_FRAME.ID_CATCH_SOUL_FRAME },
+            { 120, ID_FRAME.ID_REFRESH_EQ_FRAME }, { 121, ID_FRAME.ID_NONE }, { 122, ID_FRAME.ID_HERO_LIST_FRAME },
+            { 123, ID_FRAME.ID_MINE_DES_FRAME }, { 124, ID_FRAME.ID_CHALLENGE_FRAME }, { 125, ID_FRAME.ID_FUBEN_FRAME },
+            { 126, ID_FRAME.ID_PAYMENT_FRAME }, { 127, ID_FRAME.ID_MALL_FRAME }, { 128, ID_FRAME.ID_FUBEN_FRAME },
+            { 129, ID_FRAME.ID_NONE }, { 130, ID_FRAME.ID_ACTION_FRAME }, { 131, ID_FRAME.ID_HELP_FRAME },
+            { 132, ID_FRAME.ID_NEW_FUBEN_FRAME }, { 133, ID_FRAME.ID_WORLD_BOSS_DESC_FRAME }, { 134, ID_FRAME.ID_NONE },
+            { 135, ID_FRAME.ID_EXCHAGE_FRAME }, { 136, ID_FRAME.ID_LOTTERY_FRAME }, { 137, ID_FRAME.ID_ROB_TREASURE_BOX_FRAME },
+            { 138, ID_FRAME.ID_TOTAL_RANK_FRAME }, { 139, ID_FRAME.ID_WING_STRENGTH_FRAME } };
+        using var server = Listed(list: ListOf(cases.Keys.ToArray()));
         foreach (var (id, screen) in cases)
         {
-            AM.ClickEnterActivity(Act(id));
-            World.Tick();
-            Assert.Equal(screen, Shown.Last());
-            Assert.Same(Act(id), AM.m_SelectAc);
+            Enter(id);
+            Assert.True(Act(id) == AM.m_SelectAc, "row " + id);
+            Assert.Equal(screen == ID_FRAME.ID_NONE ? ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME : screen, Shown.Last());
+            if (id == 114)
+            {
+                World.Request(server, NetOpCode.GET_DAILY_REGISTER_INFO);
+            }
+            CommonUIManager.Instance.HideAll(false);
+            Centre(server);
         }
-        AM.ClickEnterActivity(new SingleActivity { m_nID = 1 });
-        Assert.Equal(ID_FRAME.ID_LOGIN_PET_FRAME, Shown.Last());
         Assert.Empty(Driver.Exceptions);
     }
 
@@ -151,7 +194,7 @@ public class ActivityTests
         using var server = Listed(""", { "op": 61, "params": { "0": 101, "1": 0, "3": 2 } }""");
         Pack();
         Hero.MyHero.Gem = 1000;
-        AM.ClickEnterActivity(Act(101));
+        Enter(101);
         var pack = World.Frame<SinglePackFrame>(ID_FRAME.ID_SINGLE_PACKS_FRAME);
         World.Tick();
         Assert.Equal(Localization.Localize("Gift201Desc"), pack.lb_GiftTitle.text);
@@ -186,7 +229,7 @@ public class ActivityTests
     public void TheMonthCardOfferChecksGemsCountAndGiftThenBuysOnConfirm()
     {
         using var server = Listed();
-        AM.ClickEnterActivity(Act(107));
+        Enter(107);
         var pack = World.Frame<SinglePackFrame>(ID_FRAME.ID_SINGLE_PACKS_FRAME);
         World.Tick();
         Hero.MyHero.Gem = 299;
@@ -268,7 +311,7 @@ public class ActivityTests
     public void TheMultiPackShowsATilePerGiftAndTheItemsOfTheChosenTile()
     {
         using var server = Listed();
-        AM.ClickEnterActivity(Act(102));
+        Enter(102);
         var pack = World.Frame<MultiPackFrame>(ID_FRAME.ID_MULTI_PACKS_FRAME);
         World.Tick();
         var tiles = pack.GetComponentsInChildren<ActivityGiftItem>(true).Where(t => t != pack.m_ActivityGiftItem).ToList();
@@ -296,7 +339,7 @@ public class ActivityTests
         World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_LIST);
     }
 
-    // H25 H26 H27 H28 (fault WishingTreeFrame.cs:433)
+    // H25 H26 H27 (fault WishingTreeFrame.cs:433)
     [Fact]
     public void TheWishingTreeShowsItsStateDrawsAndShowsTheReplies()
     {
@@ -306,7 +349,7 @@ public class ActivityTests
             """);
         Hero.MyHero.Gold = 999;
         Hero.MyHero.Gem = 449;
-        AM.ClickEnterActivity(Act(103));
+        Enter(103);
         var tree = World.Frame<WishingTreeFrame>(ID_FRAME.ID_WISHING_TREE_FRAME);
         World.Tick(2);
         Assert.Equal("EVENT TIME:Jan-1 UNTIL Dec-31", tree.lb_date.text);
@@ -314,9 +357,6 @@ public class ActivityTests
         Assert.Equal(Text("WishingLotteryTime", 3, 5), tree.lb_count.text);
         Assert.Equal(new[] { 5, 6, 7, 8 }, tree.items.Take(4).Select(i => i.m_LuckTree.id));
         Assert.Matches(@"^\d{2,}:\d\d:\d\d$", tree.lb_time.text);
-        World.Click(tree.btn_change);
-        Assert.Equal(ID_FRAME.ID_WISHING_SCORE_STORE_FRAME, Shown.Last());
-        CommonUIManager.Instance.HideTop();
         World.Click(tree.btn_help);
         Assert.Equal(Localization.Localize("Act103Desc"), World.Frame<ActivityRuleFrame>(ID_FRAME.ID_ACTIVITY_RULE_FRAME).lb_Rule.text);
         CommonUIManager.Instance.HideTop();
@@ -324,8 +364,6 @@ public class ActivityTests
         World.Click(tree.btn_GemTen);
         Assert.Equal(1, Tipped("NotEnoughMoney"));
         Assert.Equal(1, Tipped("NotEnoughGem"));
-        WishingScoreManager.Instance.BuyItem(1007);
-        Assert.Equal(1, Tipped("NotEnoughLotteryScore"));
 
         Hero.MyHero.Gold = 1000;
         Hero.MyHero.Gem = 450;
@@ -335,9 +373,6 @@ public class ActivityTests
         Assert.Equal(103, draw.Get(1));
         Assert.True(Driver.TickUntil(() => tree.lb_count.text == Text("WishingLotteryTime", 4, 5), 200, 5));
         Assert.Equal(Text("WishingScore", 45), tree.lb_score.text);
-        WishingScoreManager.Instance.BuyItem(1007);
-        Assert.Equal(7, BuyItemFrame.BuyItemID);
-        Assert.Contains(ID_FRAME.ID_BUY_ITEM_FRAME, Shown);
 
         server.ClearRequests();
         World.Click(tree.btn_GemTen);
@@ -354,6 +389,28 @@ public class ActivityTests
         World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_LIST);
     }
 
+    // H27 H28: the tree's score store shows its goods and the score, buys a good with the score and shows what is left
+    [Fact]
+    public void TheScoreStoreBuysAGoodWithTheWishingScore()
+    {
+        using var server = Listed(""", { "event": 138, "events": [{ "code": 60, "params": { "0": 103, "1": { "byte[]": [] }, "2": 5 } }] }""");
+        Enter(103);
+        World.Click(World.Frame<WishingTreeFrame>(ID_FRAME.ID_WISHING_TREE_FRAME).btn_change);
+        var store = World.Frame<WishingScoreStoreFrame>(ID_FRAME.ID_WISHING_SCORE_STORE_FRAME);
+        Assert.Equal(Text("WishingScore", 20), store.lb_Score.text);
+        Assert.Equal("1/1", store.lb_Page.text);
+        var row = store.GetComponentsInChildren<UILabel>().Single(l => l.text == Localization.Localize("Item1007") + " 30");
+        World.Click(row);
+        Assert.Equal(1, Tipped("NotEnoughLotteryScore"));
+        Act(103).m_TempValue[0] = 35;
+        Hero.MyHero.Gem = 0;
+        World.Click(row);
+        Assert.Equal(7, BuyItemFrame.BuyItemID);
+        World.Click(World.Frame<BuyItemFrame>(ID_FRAME.ID_BUY_ITEM_FRAME).btn_buy);
+        Assert.Equal(1007, World.Raised(server, NetEventCode.COST_MONEY_AND_OTHER).Get(4));
+        Assert.True(Driver.TickUntil(() => store.lb_Score.text == Text("WishingScore", 5), 200, 5));
+    }
+
     // H29 H30 (fault WordExchangeFrame.cs:122)
     [Fact]
     public void TheWordExchangeOffersAPrizeOnlyForAFullSetOfWords()
@@ -362,7 +419,7 @@ public class ActivityTests
         var glass = new List<bool>();
         GlobalTools.Instance.onShaLou = glass.Add;
         Pack(1003, 1004);
-        AM.ClickEnterActivity(Act(104));
+        Enter(104);
         var words = World.Frame<WordExchangeFrame>(ID_FRAME.ID_WordEXCHANGE_FRAME);
         World.Tick();
         Assert.Equal(Localization.Localize("Act104Name"), words._lbtitle.text);
@@ -384,41 +441,49 @@ public class ActivityTests
         GlobalTools.Instance.onShaLou = null;
     }
 
-    // H16
+    // H16: the centre shows a row per notice in its announcements; a row opens its text and its web page
     [Fact]
     public void AnAnnouncementRowOpensItsTextAndItsWebPage()
     {
-        World.Boot();
-        var row = Prefab<UINewAnounceActivityCenterElement>();
-        row.m_SingleActivity = Act(105);
-        row.RefreshSelf();
-        World.Tick();
+        using var server = Listed();
+        var centre = World.Frame<NewActivityCenterFrame>(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
+        var row = centre.GetComponentsInChildren<UINewAnounceActivityCenterElement>().Single();
         Assert.Equal(Localization.Localize("Act105Name"), row.lb_name.text);
         Assert.Equal(Localization.Localize("Act105Sum"), row.lb_summary.text);
         World.Click(row.btn_openContent);
-        Assert.True(row.announcementContent.activeSelf);
-        Assert.False(row.parentPanel.activeSelf);
+        Assert.True(centre.announcementContentPanel.activeSelf);
+        Assert.False(row.gameObject.activeInHierarchy);
         Assert.Equal(Localization.Localize("Act105Desc"), row.lb_spread_content.text);
         Assert.False(row.scrollVor.activeSelf);
         World.Click(row.btn_spread_go);
+        World.Click(row.btn_back);
+        Assert.True(row.gameObject.activeInHierarchy);
+        Assert.False(centre.announcementContentPanel.activeSelf);
         World.Click(row.btn_go);
         Assert.Equal(new[] { "http://game.example/newslist", "http://game.example/newslist" }, Driver.OpenedUrls);
-        World.Click(row.btn_back);
-        Assert.True(row.parentPanel.activeSelf);
-        Assert.False(row.announcementContent.activeSelf);
     }
 
-    // H19
+    /// <summary>Opens the calendar from its row in the centre, at its first page, at 12:30 on a Wednesday.</summary>
+    static TortchHotchFrame Calendar()
+    {
+        Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 12, 30, 0));
+        Enter(109);
+        var calendar = World.Frame<TortchHotchFrame>(ID_FRAME.ID_TORTCHHOTCH_FRAME);
+        World.Click(calendar.btn_Pages[0]);
+        World.Tick(2);
+        return calendar;
+    }
+
+    // H19; the calendar lays its tiles out by sort state: a reward, open, closed
     [Fact]
     public void ACalendarTileShowsItsEventByLevelAndHourAndClaimsTheBossReward()
     {
-        using var server = World.Online();
-        Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 12, 30, 0));
-        HotchpotchManager.MyHotchpotchManager.m_nCurPage = 0;
+        using var server = Listed();
         WorldBossManager.MyWorldBossManager.m_bIsCanGetReward = true;
-        var tile = Prefab<UINewTortchHotchElement>();
-        tile.Index = 0;
-        World.Tick();
+        var calendar = Calendar();
+        var tiles = calendar.GetComponentsInChildren<UINewTortchHotchElement>().OrderBy(t => t.transform.localPosition.x).ToList();
+        Assert.Equal(new[] { 0, 2, 1 }, tiles.Select(t => t.Index));
+        var tile = tiles[0];
         Assert.Equal("icon_hotch1", tile.sp_Icon.spriteName);
         Assert.Equal("Hotch1Name", tile.loc_Name.Key);
         Assert.Equal("12:00-13:00", tile.lb_Time.text);
@@ -431,28 +496,24 @@ public class ActivityTests
 
         WorldBossManager.MyWorldBossManager.m_bIsCanGetReward = false;
         Hero.MyHero.Level = 20;
-        tile.Index = 0;
+        World.Click(calendar.btn_Pages[0]);
         World.Tick();
         Assert.Equal(TortchHotchEleSortType.Enable, tile.SortState);
         Assert.False(tile.lb_Level.gameObject.activeSelf);
         Assert.Equal(70f, tile.lb_Time.transform.localPosition.y);
         Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 14, 0, 0));
-        tile.Index = 0;
+        World.Click(calendar.btn_Pages[0]);
         World.Tick();
         Assert.Equal(TortchHotchEleSortType.HalfEnable, tile.SortState);
     }
 
-    // H17 H18
+    // H17 H18; the chosen tile's strip, Join to the event's screen (a trading event's: the store)
     [Fact]
     public void TheCalendarDetailShowsTheEventAndItsJoinHelpAndAidButtons()
     {
-        World.Boot();
-        Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 12, 30, 0));
-        Hero.MyHero.Level = 10;
-        HotchpotchManager.MyHotchpotchManager.m_nCurPage = 0;
-        var detail = Prefab<UINewTortchHotchBottomDetail>();
-        detail.Index = 0;
-        World.Tick();
+        using var server = Listed();
+        var calendar = Calendar();
+        var detail = calendar.bottomDetail;
         Assert.Equal(new[] { "icon_gift201", "icon_gift202", "icon_gift203", "icon_gift204" }, detail.sp_Items.Take(4).Select(s => s.spriteName));
         Assert.Equal("Hotch1Name", detail.loc_Name.Key);
         Assert.Equal("Hotch1Desc", detail.loc_Des.Key);
@@ -461,17 +522,23 @@ public class ActivityTests
         World.Click(detail.btn_Parti);
         Assert.Equal(1, Tipped("LevelLow"));
         Hero.MyHero.Level = 20;
-        detail.Index = 0;
+        World.Click(calendar.btn_Pages[0]);
         World.Tick();
         Assert.Equal(1f, detail.ws_btn.color.r);
         World.Click(detail.btn_Parti);
         Assert.Equal(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME, Shown.Last());
         Assert.Equal(ID_FRAME.ID_TORTCHHOTCH_FRAME, AssistantManager.MyAssistantManager.m_BackFrame);
         Assert.False(detail.btn_Intervence.gameObject.activeSelf);
+        CommonUIManager.Instance.HideTop();
+        World.Click(calendar.GetComponentsInChildren<UINewTortchHotchElement>().Single(t => t.Index == 2));
+        Assert.Equal("Hotch3Name", detail.loc_Name.Key);
+        World.Click(detail.btn_Parti);
+        Assert.Equal(ID_FRAME.ID_STORE_FRAME, Shown.Last());
+        CommonUIManager.Instance.HideTop();
 
-        HotchpotchManager.MyHotchpotchManager.m_nCurPage = 1;
-        detail.Index = 0;
+        World.Click(calendar.btn_Pages[1]);
         World.Tick();
+        Assert.Equal("Hotch4Name", detail.loc_Name.Key);
         World.Click(detail.btn_Intervence);
         Assert.Contains(ID_FRAME.ID_AID_INSTRUCTION_FRAME, Shown);
         World.Click(detail.btn_Help);
@@ -483,13 +550,13 @@ public class ActivityTests
     [Fact]
     public void TheAssistantAsksForItsTasksShowsThemAndClaimsATier()
     {
-        using var server = World.Online("""
-            { "op": 65, "params": { "0": { "int[]": [1, 10, 11] }, "1": { "int[]": [1, 2, 3] }, "2": { "byte[]": [2, 1, 0, 0, 0] }, "3": 30 } }
+        using var server = Listed(list: ListOf(131), more: """
+            , { "op": 65, "params": { "0": { "int[]": [1, 10, 11] }, "1": { "int[]": [1, 2, 3] }, "2": { "byte[]": [2, 1, 0, 0, 0] }, "3": 30 } }
             , { "op": 104, "params": { "0": 30 } }
             , { "op": 66, "params": { "0": { "byte": 1 } } }
             """);
-        var help = (HelpFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_HELP_FRAME);
-        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_HELP_FRAME);
+        Enter(131);
+        var help = World.Frame<HelpFrame>(ID_FRAME.ID_HELP_FRAME);
         Assert.False(help.gameObject.activeSelf);
         World.Request(server, NetOpCode.GET_ASSISTANT_INFO);
         World.Request(server, NetOpCode.GET_ACTIVE_COUNT);

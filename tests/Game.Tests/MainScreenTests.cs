@@ -238,7 +238,7 @@ public class MainScreenTests : IDisposable
     public void ActionStaminaDayMonthCardAndTeamButtonsReachTheServerAndScreens()
     {
         using GameServerStandIn server = World.Online(
-            "{\"op\":19,\"params\":{\"0\":0,\"1\":2}},{\"op\":103,\"params\":{\"0\":80}},{\"op\":18,\"params\":{\"0\":60,\"1\":90}},{\"op\":14}");
+            "{\"op\":19,\"params\":{\"0\":0,\"1\":2}},{\"op\":103,\"params\":{\"0\":80}},{\"op\":18,\"params\":{\"0\":60,\"1\":90}},{\"op\":14},{\"op\":60}");
         MainFrame main = Main;
         World.Click(main.btn_Action);
         Until(() => Shown(ID_FRAME.ID_ACTION_FRAME), "branch missions not opened");
