@@ -466,6 +466,7 @@ public class ActivityTests
     /// <summary>Opens the calendar from its row in the centre, at its first page, at 12:30 on a Wednesday.</summary>
     static TortchHotchFrame Calendar()
     {
+        Driver.TickUntil(() => false, 350, 1); // the main screen asks the server's time for its first 6 s
         Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 12, 30, 0));
         Enter(109);
         var calendar = World.Frame<TortchHotchFrame>(ID_FRAME.ID_TORTCHHOTCH_FRAME);
