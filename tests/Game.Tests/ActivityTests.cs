@@ -28,6 +28,14 @@ public class ActivityTests
     static string Text(string key, params object[] args) { return string.Format(Localization.Localize(key), args); }
     static int[] Uids(IEnumerable<UIBagContentSlot> slots) { return slots.TakeWhile(s => s.contentItem != null).Select(s => s.contentItem.baseItem.uid).ToArray(); }
 
+    /// <summary>A reply's gains (GainKey): one piece of an item, and the hero's gold and gems after it.</summary>
+    static string Gains(int item, int gold, int gems)
+    {
+        return "\"200\": { \"object[]\": [{ \"hashtable\": [[{ \"byte\": 3 }, { \"int\": " + item + " }]] }] }, \"201\": " + gold + ", \"202\": " + gems;
+    }
+
+    static bool InBag(int item) { return Hero.MyHero.HeroBackpack.Items.Any(i => i != null && i.baseItem.uid == item); }
+
     static T Prefab<T>() where T : Component
     {
         return (T)UnityEngine.Object.Instantiate(Resources.Load("UI/" + typeof(T).Name, typeof(T)));
@@ -191,7 +199,7 @@ public class ActivityTests
     [Fact]
     public void TheSinglePackShowsItsGiftClaimsItAndGoesToPayment()
     {
-        using var server = Listed(""", { "op": 61, "params": { "0": 101, "1": 0, "3": 2 } }""");
+        using var server = Listed(""", { "op": 61, "params": { "0": 101, "1": 0, "3": 2, """ + Gains(1001, 500, 900) + " } }");
         Pack();
         Hero.MyHero.Gem = 1000;
         Enter(101);
@@ -210,6 +218,7 @@ public class ActivityTests
         Assert.Equal(0, claim.Get(1));
         Assert.True(Driver.TickUntil(() => pack.loc_btn.Key == "Obtained", 200, 5));
         Assert.Equal(Localization.Localize("ActivityStr1") + ":2", pack.lb_change.text);
+        Assert.True(InBag(1001) && Hero.MyHero.Gold == 500 && Hero.MyHero.Gem == 900);
         World.Click(pack.btn_Help);
         Assert.Equal(Localization.Localize("Act101Desc"), World.Frame<ActivityRuleFrame>(ID_FRAME.ID_ACTIVITY_RULE_FRAME).lb_Rule.text);
         Hero.MyHero.Level = 0;
@@ -344,7 +353,7 @@ public class ActivityTests
     public void TheWishingTreeShowsItsStateDrawsAndShowsTheReplies()
     {
         using var server = Listed("""
-            , { "op": 63, "match": { "key": 0, "value": { "byte": 2 } }, "params": { "0": { "byte": 2 }, "1": 45, "2": 4 } }
+            , { "op": 63, "match": { "key": 0, "value": { "byte": 2 } }, "params": { "0": { "byte": 2 }, "1": 45, "2": 4, "201": 0 } }
             , { "op": 63, "params": { "0": { "byte": 1 }, "1": 90, "3": { "int[]": [1, 2, 99] } } }
             """);
         Hero.MyHero.Gold = 999;
@@ -373,6 +382,7 @@ public class ActivityTests
         Assert.Equal(103, draw.Get(1));
         Assert.True(Driver.TickUntil(() => tree.lb_count.text == Text("WishingLotteryTime", 4, 5), 200, 5));
         Assert.Equal(Text("WishingScore", 45), tree.lb_score.text);
+        Assert.Equal(0, Hero.MyHero.Gold);
 
         server.ClearRequests();
         World.Click(tree.btn_GemTen);
@@ -393,7 +403,7 @@ public class ActivityTests
     [Fact]
     public void TheScoreStoreBuysAGoodWithTheWishingScore()
     {
-        using var server = Listed(""", { "event": 138, "events": [{ "code": 60, "params": { "0": 103, "1": { "byte[]": [] }, "2": 5 } }] }""");
+        using var server = Listed(""", { "event": 138, "events": [{ "code": 60, "params": { "0": 103, "1": { "byte[]": [] }, "2": 5, """ + Gains(1007, 0, 0) + " } }] }");
         Enter(103);
         World.Click(World.Frame<WishingTreeFrame>(ID_FRAME.ID_WISHING_TREE_FRAME).btn_change);
         var store = World.Frame<WishingScoreStoreFrame>(ID_FRAME.ID_WISHING_SCORE_STORE_FRAME);
@@ -409,13 +419,14 @@ public class ActivityTests
         World.Click(World.Frame<BuyItemFrame>(ID_FRAME.ID_BUY_ITEM_FRAME).btn_buy);
         Assert.Equal(1007, World.Raised(server, NetEventCode.COST_MONEY_AND_OTHER).Get(4));
         Assert.True(Driver.TickUntil(() => store.lb_Score.text == Text("WishingScore", 5), 200, 5));
+        Assert.True(InBag(1007));
     }
 
     // H29 H30 (fault WordExchangeFrame.cs:122)
     [Fact]
     public void TheWordExchangeOffersAPrizeOnlyForAFullSetOfWords()
     {
-        using var server = Listed(""", { "op": 64 }""");
+        using var server = Listed(", { \"op\": 64, \"params\": { " + Gains(1005, 0, 0) + " } }");
         var glass = new List<bool>();
         GlobalTools.Instance.onShaLou = glass.Add;
         Pack(1003, 1004);
@@ -431,8 +442,9 @@ public class ActivityTests
         var exchange = World.Request(server, NetOpCode.ZIMU_COLLECT_ACTIVE);
         Assert.Equal((byte)1, exchange.Get(0));
         Assert.Equal(104, exchange.Get(1));
-        Pack(1004);
         Assert.True(Driver.TickUntil(() => glass.Contains(false), 200, 5));
+        Assert.True(InBag(1005));
+        Pack(1004);
         World.Tick(20);
         World.Click(words._btniphone);
         Assert.Equal(2, Tipped("NotEnoughItem"));
