@@ -38,9 +38,7 @@ public static class GameStart
         UnityEngine.Object.DontDestroyOnLoad(cam);
         UnityEngine.Object.DontDestroyOnLoad(tuning);
 
-        ActivityManager.MyActivityManager.Init();
         ConfigTables.LoadAll();
-        ActivityManager.MyActivityManager.onOpenUI = delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME); };
         Driver.Tick();
 
         if (launch)
