@@ -78,7 +78,18 @@ public class BuyItemFrame : IFrame
         {
             return;
         }
-        if (Price * m_nBuyNum > Hero.MyHero.Gem)
+        if (GuildStoreManage.Instance.BuyGuildStoreItemID == store.ItemId)
+        {
+            // The item the guild store is buying: the guild's store sells it (BuyShop).
+            if (Game.Instance.NetWorkOk())
+            {
+                NetLogic.Instance.BuyGuildShopItem(store.ItemId);
+            }
+            CommonUIManager.Instance.HideTop();
+            return;
+        }
+        // The wishing score store's goods cost score, which that store checks (StoreType 11).
+        if (store.StoreType != 11 && Price * m_nBuyNum > Hero.MyHero.Gem)
         {
             UIFontEffectManager.AddFontEffect("NotEnoughGem");
             return;
