@@ -20,6 +20,7 @@ public class ItemFuwenOpenFrame : IFrame
     public bool StartLogic;
 
     /// <summary>The rows whose lock the player ticked, in order.</summary>
+    [System.NonSerialized]
     public List<UIFuwenRefreshElement> m_History = new List<UIFuwenRefreshElement>();
 
     protected override void OnActive(bool active)

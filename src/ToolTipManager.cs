@@ -54,8 +54,8 @@ public class ToolTipManager : MonoBehaviour
 
     /// <summary>
     /// An item's tip: its name in its quality colour, its description and its attributes; then, as
-    /// asked, what it changes against the item worn in its slot (equipment), its store price and
-    /// what it sells for.
+    /// asked, what it changes against the item worn in its slot (equipment), its store price (when a
+    /// store sells it) and what it sells for.
     /// </summary>
     private static string ItemText(InvGameItem item, bool compare, bool showPrice, bool showSell)
     {
@@ -82,7 +82,7 @@ public class ToolTipManager : MonoBehaviour
                 }
             }
         }
-        if (showPrice)
+        if (showPrice && item.BuyItemId >= 0)
         {
             text.Append("\n" + Localization.Localize("Price") + " " + item.BuyCostNum);
         }

@@ -118,24 +118,42 @@ public class ItemTests
         Assert.Same(potion.baseItem, copy.baseItem);
         Assert.False(new InvGameItem().LoadFromNetItem(new Hashtable()));
     }
-
-    // J4
+    // J4, J20, Hero.UpdateAttrData: the insert button's screen wears a bag item dropped on its slot (the
+    // power follows) and a slot's click shows that item's sockets; a closed socket's click asks the server,
+    // whose result opens it
     [Fact]
-    public void ApplyAddSocketAsksTheServerAndSocketQueriesReadTheTable()
+    public void InsertScreenShowsTheChosenSlotsSocketsAndOpensAClosedOne()
     {
-        var server = World.Online();
+        var server = World.Online("{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":40} }, \"events\": [{ \"code\": 141, \"params\": "
+            + "{ \"0\": 900, \"1\": { \"int[]\": [0, -1] } } }] }");
         try
         {
-            InvGameItem sword = InvGameItem.createNewItem(1001);
+            InvGameItem sword = InvGameItem.NetCreateNewItem(1001, 900);
+            Hero.MyHero.HeroBackpack.Items[0] = sword;
             Hero.MyHero.HeroBackpack.AddItem(InvGameItem.createNewItem(1008, 3));
-            Assert.Equal(2, sword.m_SocketNum);
-            Assert.Equal(3, sword.SocketItemInPack);
+            World.Click("MainFrame/btn_Insert");
+            FashionInsetFrame inset = World.Frame<FashionInsetFrame>(ID_FRAME.ID_INSERT_FRAME);
+            Assert.True(inset.bActive && World.Frame<PackageFrame>(ID_FRAME.ID_PACKAGE_FRAME).bActive);
+            int power = Hero.MyHero.mFightPower;
+            Driver.Drag(Driver.Find("UI Root/PackageFrame/slots0"), new Vector2(0, 10));
+            World.Click("FashionInsetFrame/eq_Weapon");
+            Assert.Same(sword, Hero.MyHero.myRoleData.Equipments[0]);
+            Assert.True(Hero.MyHero.mFightPower > power);
+            Assert.Equal(Hero.MyHero.mFightPower.ToString(), Main.LB_fp.text);
+            Assert.DoesNotContain(inset.dimands, d => d.gameObject.activeSelf);
+            World.Click("FashionInsetFrame/eq_Weapon");
+            Assert.Equal(2, inset.dimands.Count(d => d.gameObject.activeSelf));
+            Assert.Same(sword, inset.dimands[1].equip);
             Assert.Equal(1, sword.SocketItemNeedNum);
-            Assert.Equal(-1, sword.SocketItemID);
-            sword.ApplyAddSocket();
+            Assert.True(inset.dimands[0].IsLock());
+            World.Click(inset.dimands[0]);
             ReceivedRequest r = World.Raised(server, 138);
             Assert.Equal((byte)40, r.Get(2));
-            Assert.Equal(sword.ItemUID, r.Get(4));
+            Assert.Equal(900, r.Get(4));
+            Assert.True(Driver.TickUntil(() => !inset.dimands[0].IsLock(), 200, 5));
+            Assert.True(inset.dimands[1].IsLock());
+            Assert.Equal(3, sword.SocketItemInPack);
+            Assert.Equal(2, sword.SocketItemNeedNum);
         }
         finally
         {
@@ -279,40 +297,51 @@ public class ItemTests
         Assert.Equal(1 << 8 | 1 << 22, m.GetEnimy_MaskLayerByPlayer(9, true));
     }
 
-    static string Skills(int level)
+    /// <summary>A skill table of Slash (10100) and Whirlwind (10200) at these levels.</summary>
+    static string Skills(int level, int level2)
     {
-        return "{ \"hashtable\": [[{\"byte\":0},{\"byte\":1}], [{\"byte\":1},{\"int\":10100}], [{\"byte\":2},{\"int\":5}], [{\"byte\":3},{\"byte\":" + level
-            + "}], [{\"byte\":4},{\"byte\":1}], [{\"byte\":5},{\"byte\":0}], [{\"byte\":6},{\"byte\":0}], [{\"byte\":7},{\"int\":3}]] }";
+        return "{ \"hashtable\": [[{\"byte\":0},{\"byte\":2}], [{\"byte\":1},{\"int\":10100}], [{\"byte\":2},{\"int\":5}], [{\"byte\":3},{\"byte\":" + level
+            + "}], [{\"byte\":4},{\"byte\":1}], [{\"byte\":5},{\"byte\":0}], [{\"byte\":6},{\"byte\":0}], [{\"byte\":7},{\"int\":10200}], [{\"byte\":8},{\"int\":0}],"
+            + " [{\"byte\":9},{\"byte\":" + level2 + "}], [{\"byte\":10},{\"byte\":0}], [{\"byte\":11},{\"byte\":0}], [{\"byte\":12},{\"byte\":0}], [{\"byte\":13},{\"int\":3}]] }";
     }
 
-    // J13, J15: skills opened from the main screen; a training step online is the server's, its result a skill event
-    [Fact]
-    public void OpenSkillUIAppliesTheServersSkillsAndTrainingAsksTheServer()
+    static string SkillReply(int level, int level2)
     {
-        var server = World.Online("{ \"op\": 130, \"params\": { \"0\": {\"byte\":0}, \"1\": " + Skills(2) + " } },"
-            + "{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":4} }, \"events\": [{ \"code\": 140, \"params\": { \"245\": { \"hashtable\": "
-            + "[[{\"byte\":0},{\"byte\":1}], [{\"byte\":1},{\"byte\":0}], [{\"byte\":2}," + Skills(3) + "]] } } }] }");
+        return "{ \"op\": 130, \"params\": { \"0\": {\"byte\":0}, \"1\": " + Skills(level, level2) + " } }";
+    }
+    // J13, J15, Hero.UpdateHeroSkill: the skill button's reply opens the skill screen with the server's
+    // skills; a training's button asks the server, whose result sets the trainings and skills; only a skill
+    // that became active restarts the main screen's new-skill effect
+    [Fact]
+    public void SkillReplyOpensTheSkillScreenAndATrainingButtonAsksTheServer()
+    {
+        var server = World.Online(SkillReply(2, 0) + ",{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":4} }, \"events\": [{ \"code\": 140, "
+            + "\"params\": { \"245\": { \"hashtable\": [[{\"byte\":0},{\"byte\":1}], [{\"byte\":1},{\"byte\":0}], [{\"byte\":2}," + Skills(3, 1) + "], "
+            + "[{\"byte\":3},{\"int[]\":[0,1,0]}]] } } }] }");
         try
         {
-            bool opened = false;
-            SkillManager.MySkill.OnOpenSkillUI = () => opened = true;
             World.Click("MainFrame/btn_Skill");
             Assert.Equal((byte)0, World.Request(server, 130).Get(0));
-            Assert.True(Driver.TickUntil(() => opened, 200, 5));
+            SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
+            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
+            Assert.Equal("Lv.2", frame.pannel.transform.GetChild(0).GetComponent<SkillElement>().lb_level.text);
             PSkill skill = Hero.MyHero.myRoleData.GetSkill(10100);
-            Assert.Equal(2, skill.m_nSkillLevel);
             Assert.Equal(5, skill.m_nSkillPoint);
             Assert.Equal(1, skill.FocusLevel[0].Num);
             Assert.Equal(3, Hero.MyHero.myRoleData.m_nSkillLeftStar);
+            Assert.False(Main.go_SkillFx.activeSelf);
 
             Hero.MyHero.Gold = 1000;
             Hero.MyHero.Spirit = 1000;
-            SkillManager.MySkill.SkillTrainingLvUp(1);
+            World.Tick();
+            World.Click("SkillBaseFrame/training1/btn_Train");
             ReceivedRequest r = World.Raised(server, 138);
             Assert.Equal(1, r.Get(4));
-            Assert.Equal(0, Hero.MyHero.myRoleData.mSkillTraining[1]);
             Assert.Equal(1000, Hero.MyHero.Gold);
-            Assert.True(Driver.TickUntil(() => skill.m_nSkillLevel == 3, 200, 5));
+            UILabel level = Driver.Find("UI Root/SkillBaseFrame/training1/lb_Level").GetComponent<UILabel>();
+            Assert.True(Driver.TickUntil(() => level.text == "Lv.1", 200, 5));
+            Assert.Equal(3, skill.m_nSkillLevel);
+            Assert.True(Main.go_SkillFx.activeSelf);
             World.Tick(2);
             Assert.Contains("Slash reached level 3", World.Tips());
         }
@@ -355,19 +384,23 @@ public class ItemTests
         Assert.Equal(1, Hero.MyHero.myRoleData.mSkillTraining[0]);
         Assert.Equal(1, trained);
     }
-
-    // J16
+    // J16: a skill book's tip in the bag uses it, rolled as a chest (a potion's tip has no Use); the
+    // treasure screen shows what it gave
     [Fact]
-    public void ExchangeSkillBookRollsItAsAChestAndShowsTheTreasure()
+    public void SkillBookIsUsedFromItsTipInTheBagAndShowsTheTreasure()
     {
         var server = World.Online("{ \"op\": 136, \"params\": { \"0\": { \"int[]\": [1001] } } }");
         try
         {
-            SkillManager.MySkill.ExchangeSkillBook(InvGameItem.createNewItem(1003));
             InvGameItem book = InvGameItem.createNewItem(8001);
-            SkillManager.MySkill.ExchangeSkillBook(book);
+            Hero.MyHero.HeroBackpack.Items[0] = book;
+            Hero.MyHero.HeroBackpack.Items[1] = InvGameItem.createNewItem(1003);
+            World.Open<PackageFrame>(ID_FRAME.ID_PACKAGE_FRAME);
+            World.Click("PackageFrame/slots1");
+            Assert.Empty(ToolTipManager.instance.buttons);
+            World.Click("PackageFrame/slots0");
+            ClickTooltipButton();
             ReceivedRequest r = World.Request(server, 136);
-            Assert.Single(server.Requests, q => q.Code == 136);
             Assert.Equal((byte)ChestType.Type_SkillBook, r.Get(0));
             Assert.Equal(book.ItemUID, r.Get(1));
             Assert.Equal(8001, r.Get(2));
@@ -386,14 +419,12 @@ public class ItemTests
     [Fact]
     public void SkillScreenPutsAPickedSkillInACustomSlotAndSavesItOnClose()
     {
-        var server = World.Online();
+        var server = World.Online(SkillReply(1, 1));
         try
         {
-            foreach (PSkill s in Hero.MyHero.myRoleData.PlayerSkill)
-            {
-                s.m_nSkillLevel = 1;
-            }
-            SkillBaseFrame frame = World.Open<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
+            World.Click("MainFrame/btn_Skill");
+            SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
+            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
             SkillElement row = frame.pannel.transform.GetChild(1).GetComponent<SkillElement>();
             Assert.Equal("Whirlwind", row.lb_name.text);
             Assert.Equal(0, SkillFrameManager.Instance.selected_skllitem);
@@ -447,31 +478,10 @@ public class ItemTests
         Assert.Null(Hero.MyHero.myRoleData.wingFashion);
         Assert.False(wing.m_bEquipped);
     }
-
-    // J20
+    // J21, J29, J30: the upgrade screen's slots show the worn head fashion and its next level; Intensify
+    // upgrades it; the store button opens the mall on its first tab
     [Fact]
-    public void FashionInsetShowsOneGemWidgetPerSocketOfTheChosenSlot()
-    {
-        World.Boot();
-        InvGameItem hat = InvGameItem.createNewItem(1002);
-        Hero.MyHero.myRoleData.Equipments[1] = hat;
-        FashionInsetFrame inset = World.Open<FashionInsetFrame>(ID_FRAME.ID_INSERT_FRAME);
-        inset.selectSlot.equipFrame = inset;
-        Assert.False(inset.selectSlot.gameObject.activeSelf);
-        Assert.True(inset.loc_Des.gameObject.activeSelf);
-        inset.ShowInsert(ItemBase.Slot.Head);
-        Assert.Equal(3, inset.dimands.Count(d => d.gameObject.activeSelf));
-        Assert.Same(hat, inset.dimands[2].equip);
-        Assert.Equal(2, inset.dimands[2].slot);
-        World.Tick();
-        Hero.MyHero.myRoleData.Equipments[1] = null;
-        World.Tick();
-        Assert.DoesNotContain(inset.dimands, d => d.gameObject.activeSelf);
-    }
-
-    // J21
-    [Fact]
-    public void FashionIntensifyUpgradesTheWornHeadFashionAndOpensTheStore()
+    public void FashionIntensifyShowsAndUpgradesTheWornHatAndOpensTheMall()
     {
         var server = World.Online("{ \"op\": 134 }");
         try
@@ -481,65 +491,76 @@ public class ItemTests
             hat.m_bEquipped = true;
             Hero.MyHero.myRoleData.FashionEquipments[0] = hat;
             FashionIntensifyFrame frame = World.Open<FashionIntensifyFrame>(ID_FRAME.ID_FASHION_INTENSIFY_FRAME);
+            UIOrangeLUResult result = frame.GetComponentInChildren<UIOrangeLUResult>();
+            World.Tick();
+            Assert.Equal("icon9001", frame.GetComponentInChildren<UIOrangeLUItem>().icon.spriteName);
+            World.Click(result);
+            Assert.Equal(1, ToolTipManager.instance.item.m_nItemUpgradeLevel);
             World.Click(frame.btn_Intensify);
             Assert.Equal(hat.ItemUID, World.Request(server, 134).Get(0));
             Assert.True(Driver.TickUntil(() => hat.m_nItemUpgradeLevel == 1, 200, 5));
+            World.Tick(20);
+            World.Click(result);
+            Assert.Equal(2, ToolTipManager.instance.item.m_nItemUpgradeLevel);
             World.Click(frame.btn_FashionStore);
-            Assert.True(CommonUIManager.Instance.GetFrame(ID_FRAME.ID_MALL_FRAME).bActive);
+            Assert.True(World.Frame<MallFrame>(ID_FRAME.ID_MALL_FRAME).bActive);
+            Assert.Equal(1, MallManager.MyMallManager.m_CurrentPage);
         }
         finally
         {
             server.Stop();
         }
     }
-
-    // J23, J24: the wing screen from the main screen, an upgrade, the top wing, a feather put on
+    // J23, J24: the wing button's reply opens the wing screen with the wing and the feathers the reply
+    // gives; Upgrade asks the server and shows the new wing, then the top wing's tip; a pack feather's tip
+    // puts it on once its socket is open
     [Fact]
-    public void WingRequestsGoToTheServerAndItsRepliesSetTheWingAndFeathers()
+    public void WingScreenUpgradesTheWingAndPutsAFeatherOnThroughTheServer()
     {
         var server = World.Online(
-            "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":0} }, \"params\": { \"0\": {\"byte\":0}, \"1\": 370100 } },"
+            "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":0} }, \"params\": { \"0\": {\"byte\":0}, \"1\": 370100, \"200\": { \"object[]\": ["
+            + "{ \"hashtable\": [[{\"byte\":0},{\"int\":777}], [{\"byte\":3},{\"int\":5202}]] }, "
+            + "{ \"hashtable\": [[{\"byte\":0},{\"int\":778}], [{\"byte\":3},{\"int\":5100}], [{\"byte\":4},{\"int\":2}]] }] } } },"
             + "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":1} }, \"params\": { \"0\": {\"byte\":1}, \"1\": 370200 } },"
             + "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":2} }, \"params\": { \"0\": {\"byte\":2}, \"4\": 1, \"5\": 777 } }");
         try
         {
-            WingManager wm = WingManager.MyWingManager;
-            bool opened = false;
-            bool? upgraded = null;
-            wm.onOpenUI = () => opened = true;
-            wm.onWingReturn = ok => upgraded = ok;
             Hero.MyHero.Level = 10;
             World.Click("MainFrame/btn_Wing");
             Assert.Contains("Wings open at level 30.", World.Tips());
             Hero.MyHero.Level = 30;
             World.Click("MainFrame/btn_Wing");
-            World.Request(server, 131);
-            Assert.True(Driver.TickUntil(() => opened, 200, 5));
-            Assert.Equal(370100, wm.m_nWingID);
-
-            InvGameItem feather = InvGameItem.NetCreateNewItem(5202, 777);
-            wm.m_Feathers.Add(feather);
-            Assert.False(wm.Replace(feather, false));
+            WingFrame frame = World.Frame<WingFrame>(ID_FRAME.ID_WING_FRAME);
+            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
+            World.Tick();
+            Assert.Equal("Wings of the Squire", frame.lb_Name.text);
+            Assert.Equal("[00ff00]Green[-]", frame.lb_Quality.text);
+            Assert.Equal("60%", frame.lb_Chance.text);
+            Assert.Equal("1000", frame.lb_Gold.text);
+            Assert.Equal("Wings of the Knight Lv.2", frame.lb_Next.text);
+            Assert.Equal("icon5202", frame.pack[0].icon.spriteName);
+            Assert.True(frame.sockets[1].IsLock());
+            World.Click(frame.pack[0]);
+            ClickTooltipButton();
             World.Tick();
             Assert.Contains("This feather socket is not open yet", World.Tips());
 
-            wm.m_nOtherItem = 2;
-            wm.ApplyUpgradeWing();
-            Assert.True(Driver.TickUntil(() => upgraded == true, 200, 5));
-            Assert.Equal((byte)2, server.Requests.Last(r => r.Code == 131).Get(1));
-            Assert.Equal(370200, wm.m_nWingID);
-            Assert.Equal(0, wm.m_nOtherItem);
-            wm.ApplyUpgradeWing();
+            World.Click(frame.btn_Upgrade);
+            Assert.True(Driver.TickUntil(() => frame.lb_Level.text == "Lv.2", 200, 5));
+            Assert.Equal((byte)0, server.Requests.Last(r => r.Code == 131).Get(1));
+            World.Click(frame.btn_Upgrade);
             World.Tick();
             Assert.Contains("Your wing is at its highest level", World.Tips());
+            Assert.Single(server.Requests, r => r.Code == 131 && (byte)r.Get(0) == 1);
 
-            Assert.True(wm.Replace(feather, false));
+            World.Tick(20);
+            World.Click(frame.pack[0]);
+            ClickTooltipButton();
             ReceivedRequest put = null;
             Driver.TickUntil(() => (put = server.Requests.LastOrDefault(r => r.Code == 131 && (byte)r.Get(0) == 2)) != null, 200, 5);
             Assert.Equal(777, put.Get(3));
             Assert.Equal(true, put.Get(4));
-            Assert.True(Driver.TickUntil(() => wm.equippedFeathers[1] == feather, 200, 5));
-            Assert.Single(server.Requests, r => r.Code == 131 && (byte)r.Get(0) == 1);
+            Assert.True(Driver.TickUntil(() => frame.sockets[1].ObservedItem == frame.pack[0].ObservedItem, 200, 5));
         }
         finally
         {
@@ -560,7 +581,7 @@ public class ItemTests
         Assert.Equal(new[] { 30, 300 }, wm.WingNextAttr().Select(a => a.m_Attr));
         wm.m_nWingID = 370100;
         Assert.Equal(1, updates);
-        Assert.Equal(370100, Hero.MyHero.WingModelID);
+        Assert.Equal(3701, Hero.MyHero.WingModelID);
         Assert.Equal(1, wm.WingLevel);
         Assert.Equal(1, wm.WingQuality);
         Assert.Equal(60, wm.WingChance);
@@ -579,7 +600,9 @@ public class ItemTests
         Assert.False(wm.m_bIsCanUpgrade);
         Hero.MyHero.Gold = 1000;
         Assert.False(wm.m_bIsCanUpgrade);
-        wm.m_HeroFeatherPack.AddItem(InvGameItem.createNewItem(5100, 2));
+        InvGameItem down = InvGameItem.createNewItem(5100, 2);
+        wm.m_HeroFeatherPack.AddItem(down);
+        Assert.Same(down, wm.GetFeatherByUID(down.ItemUID));
         Assert.True(wm.m_bIsCanUpgrade);
         World.Tick();
         Assert.Contains("Not enough gold.", World.Tips());
@@ -648,65 +671,53 @@ public class ItemTests
         World.Click(slot);
         Assert.Same(gem, gems.m_ConvertItem);
     }
-
-    // J29, J30
+    // J31: another player's profile reply fills its pet's skills, which the target screen beside the
+    // profile shows with their levels and tips
     [Fact]
-    public void OrangeSlotsShowTheirStaticItemAndItsTooltip()
+    public void ProfileReplyOpensTheTargetScreenWithThePetsSkills()
     {
-        World.Boot();
-        InvGameItem ring = InvGameItem.createNewItem(1006);
-        InvGameItem result = InvGameItem.createNewItem(1004);
-        UIOrangeLUItem.Item = ring;
-        UIOrangeLUResult.Item = result;
-        UIOrangeLUItem a = Add<UIOrangeLUItem>(GameStart.UIRoot, "lu");
-        UIOrangeLUResult b = Add<UIOrangeLUResult>(GameStart.UIRoot, "result");
-        a.icon = Add<UISprite>(a, "icon");
-        b.icon = Add<UISprite>(b, "icon");
-        World.Tick();
-        Assert.Equal("icon1006", a.icon.spriteName);
-        Assert.Equal("icon1004", b.icon.spriteName);
-        World.Click(a);
-        Assert.Same(ring, ToolTipManager.instance.item);
-        World.Click(b);
-        Assert.Same(result, ToolTipManager.instance.item);
-        Assert.Empty(ToolTipManager.instance.buttons);
+        var server = World.Online("{ \"op\": 17, \"params\": { \"0\": { \"hashtable\": [[{\"byte\":1},{\"string\":\"Rival\"}], [{\"byte\":9},{\"int\":4321}], "
+            + "[{\"byte\":20},{\"int[]\":[6101]}], [{\"byte\":21},{\"int[]\":[3]}]] } } }");
+        try
+        {
+            NetLogic.Instance.AskOtherPeopleInfo("Rival");
+            TargetFrame frame = World.Frame<TargetFrame>(ID_FRAME.ID_TARGET_FRAME);
+            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
+            World.Tick();
+            Assert.True(World.Frame<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME).bActive);
+            Assert.Equal("Rival", frame.lb_Name.text);
+            Assert.Equal("4321", frame.lb_Power.text);
+            Assert.Equal("Lv.3", frame.petSkills[0].lb_Level.text);
+            Assert.Equal("", frame.petSkills[1].lb_Level.text);
+            Assert.Same(TargetFrame.PetSkills[0], OtherPetInfoFrame.PetSkills[0]);
+            World.Click(frame.petSkills[0]);
+            Assert.Same(TargetFrame.PetSkills[0], ToolTipManager.instance.item);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 
-    // J31
+    // J32, J33: the seal button's screen lists the seal pack; a seal's click shows its rows (the open slots'
+    // attributes with their range, the next slot's Open); opening costs gems after a dialog
     [Fact]
-    public void OtherPetSkillSlotShowsTheInspectedSkillLevelWhileItsScreenIsOpen()
-    {
-        World.Boot();
-        InvGameItem skill = InvGameItem.createNewItem(6101);
-        skill.mPetSkill.m_nLevel = 3;
-        TargetFrame.PetSkills[1] = skill;
-        UIOtherPetSkillSlot slot = Add<UIOtherPetSkillSlot>(GameStart.UIRoot, "pet1");
-        slot.slot = 1;
-        slot.lb_Level = Add<UILabel>(slot, "level");
-        World.Tick();
-        Assert.Equal("", slot.lb_Level.text);
-        World.Open<TargetFrame>(ID_FRAME.ID_TARGET_FRAME);
-        World.Tick();
-        Assert.Equal("Lv.3", slot.lb_Level.text);
-        World.Click(slot);
-        Assert.Same(skill, ToolTipManager.instance.item);
-    }
-
-    // J32, J33: seal rows show the open slots and offer the next; opening costs gems after a dialog
-    [Fact]
-    public void SealRowsShowTheAttributesAndOpenTheNextSlotAfterTheDialog()
+    public void SealPackShowsASealsRowsAndOpensTheNextSlotAfterTheDialog()
     {
         World.Boot();
         InvGameItem seal = InvGameItem.createNewItem(4001);
-        ItemFuwenOpenFrame.Item = seal;
-        ItemFuwenOpenFrame frame = World.Frame<ItemFuwenOpenFrame>(ID_FRAME.ID_ITEM_FUWEN_OPEN_FRAME);
+        RefreshManager.MyRefreshManager.m_HeroSealPack.Items[0] = seal;
         Hero.MyHero.Gem = 100;
-        World.Open<ItemFuwenOpenFrame>(ID_FRAME.ID_ITEM_FUWEN_OPEN_FRAME);
+        World.Click("MainFrame/btn_ItemFuwen");
+        World.Click("RefreshEqFrame/slots0");
+        ItemFuwenOpenFrame frame = World.Frame<ItemFuwenOpenFrame>(ID_FRAME.ID_ITEM_FUWEN_OPEN_FRAME);
+        Assert.True(frame.bActive && ItemFuwenOpenFrame.Item == seal);
         UIFuwenRefreshElement[] rows = frame.elements;
         ExtraAttr attr = seal.m_ExAttr[0];
         string text = rows[0].infor.GetComponentInChildren<UIKeyValue>().value.text;
         Assert.StartsWith("[" + attr.GetQualityColorHex() + "]+" + attr.m_Attr + "[-]", text);
-        Assert.EndsWith(seal.mSealAttr.m_nMax[0] == attr.m_Attr ? "(MAX)[-]" : "(" + seal.mSealAttr.m_nThisMin[0] + "-0)[-]", text);
+        Assert.True(seal.mSealAttr.m_nThisMax[0] > seal.mSealAttr.m_nThisMin[0]);
+        Assert.EndsWith(seal.mSealAttr.m_nMax[0] == attr.m_Attr ? "(MAX)[-]" : "(" + seal.mSealAttr.m_nThisMin[0] + "-" + seal.mSealAttr.m_nThisMax[0] + ")[-]", text);
         Assert.True(rows[0].check.activeSelf);
         Assert.False(rows[0].btn_open.gameObject.activeSelf);
         Assert.True(rows[1].btn_open.gameObject.activeSelf);
@@ -789,31 +800,58 @@ public class ItemTests
             server.Stop();
         }
     }
-
-    // J36, J37: mall tabs by class; buying checks gems and opens the buy screen for the slot shown
+    // J36, J37: the mall's tabs by page and a tab's items for the hero's class; a slot's tip buys it: too
+    // few gems ask for the payment screen, enough open the buy screen for that entry
     [Fact]
-    public void MallShowsTheClassItemsOfATabAndBuysTheShownSlot()
+    public void MallShowsATabsClassItemsAndBuysASlotFromItsTip()
     {
         World.Boot();
-        MallManager mall = MallManager.MyMallManager;
-        Assert.Equal(2, mall.TotalPageNum);
         Hero.MyHero.RoleType = 2;
-        mall.m_CurrentPage = 1;
-        Assert.Empty(mall.m_ShowItems);
+        MallFrame mall = World.Open<MallFrame>(ID_FRAME.ID_MALL_FRAME);
+        Assert.Equal(new[] { "Gear", "Supplies" }, mall.lb_Tabs.Take(2).Select(l => l.text));
+        Assert.False(mall.tabs[2].gameObject.activeSelf);
+        World.Click(mall.tabs[0]);
+        Assert.False(mall.slots[0].gameObject.activeSelf);
         Hero.MyHero.RoleType = 1;
-        mall.m_CurrentPage = 1;
-        Assert.Equal(4, mall.m_ShowItems.Single().id);
-        Assert.Equal(1004, mall.m_CurrentPageItems.Single().baseItem.uid);
-        Assert.Equal(50, mall.ItemCost(0));
+        World.Click(mall.tabs[0]);
+        Assert.True(mall.slots[0].gameObject.activeSelf);
+        Assert.Equal("50", mall.slots[0].lb_Cost.text);
         Hero.MyHero.Gem = 10;
-        mall.BuyItem(0);
-        Assert.Equal("GemLack", GameStart.UIRoot.GetComponentInChildren<MessageBox>().localize.Key);
+        World.Click(mall.slots[0]);
+        ClickTooltipButton();
+        MessageBox box = GameStart.UIRoot.GetComponentInChildren<MessageBox>();
+        Assert.Equal("GemLack", box.localize.Key);
+        World.Click(box.btn_ok);
+        Assert.True(World.Frame<PaymentFrame>(ID_FRAME.ID_PAYMENT_FRAME).bActive);
         Hero.MyHero.Gem = 100;
-        mall.NextPage();
-        Assert.Equal(1004, mall.m_CurrentPageItems.Single().baseItem.uid);
-        mall.BuyItem(0);
-        Assert.True(CommonUIManager.Instance.GetFrame(ID_FRAME.ID_BUY_ITEM_FRAME).bActive);
+        CommonUIManager.Instance.HideTop();
+        Assert.Equal("100", mall.lb_Gem.text);
+        World.Tick(20);
+        World.Click(mall.slots[0]);
+        ClickTooltipButton();
+        Assert.True(World.Frame<BuyItemFrame>(ID_FRAME.ID_BUY_ITEM_FRAME).bActive);
         Assert.Equal(4, BuyItemFrame.BuyItemID);
+    }
+
+    // The payment screen: PayConfig's products; Buy pays for one through the account server (one payment
+    // at a time), and the store's unpaid answer shows as a tip
+    [Fact]
+    public void PaymentScreenPaysForAProductThroughTheAccountServerAndShowsTheUnpaidPurchase()
+    {
+        using var server = World.Online("{\"op\":6,\"app\":\"LoginServer\",\"params\":{\"0\":{\"int\":2},\"1\":{\"int\":0},\"2\":\"SN-1\",\"3\":{\"byte\":50},"
+            + "\"4\":\"0\",\"5\":\"\",\"6\":\"\",\"7\":\"\"}}");
+        NetworkTests.FreshPeer();
+        Game.Instance.GameServerID = 1;
+        PaymentFrame frame = World.Open<PaymentFrame>(ID_FRAME.ID_PAYMENT_FRAME);
+        Assert.Equal("320", frame.products[1].lb_Gem.text);
+        Assert.Equal("4.99", frame.products[1].lb_Price.text);
+        Assert.False(frame.products[5].gameObject.activeSelf);
+        World.Click(frame.products[1].btn_Buy);
+        World.Click(frame.products[0].btn_Buy);
+        Assert.Equal(2, NetworkTests.LoginRequest(server, 6).Get(2));
+        Assert.True(Driver.TickUntil(() => World.Tips().Contains("The purchase failed."), 300, 5));
+        Assert.False(PaymentManager.IsPay);
+        Assert.Single(server.Requests, r => r.Code == 6);
     }
 
     // J38

@@ -269,16 +269,20 @@ public class PlatformTests
         Assert.False(f.gameObject.activeSelf);
     }
 
-    // D34: OK with enough gems signs each day; without, a dialog leads to payment (the account server for SELTENOR_ANDROID).
+    // D34: the sign-in state opens the renewal with the missed days as its most; OK with enough gems signs
+    // each day; without, a dialog leads to payment (the account server for SELTENOR_ANDROID).
     [Fact]
     public void RenewalSignsEachDayOrLeadsToPayment()
     {
-        using var server = World.Online("{\"op\":70},{\"op\":6,\"app\":\"LoginServer\",\"params\":{\"0\":{\"int\":1},\"1\":{\"int\":0},\"2\":\"\",\"3\":{\"byte\":40},\"4\":\"\",\"5\":\"\",\"6\":\"\",\"7\":\"\"}}");
+        using var server = World.Online("{\"op\":69,\"params\":{\"0\":0,\"1\":0}},{\"op\":70},{\"op\":6,\"app\":\"LoginServer\",\"params\":{\"0\":{\"int\":1},\"1\":{\"int\":0},\"2\":\"\",\"3\":{\"byte\":40},\"4\":\"\",\"5\":\"\",\"6\":\"\",\"7\":\"\"}}");
         NetworkTests.FreshPeer();
         Game.Instance.GameServerID = 1;
         Hero.MyHero.Gem = 30;
-        var f = World.Open<SetCountFrame>(ID_FRAME.ID_SET_COUNT_FRAME);
-        f.setMaxCount(5);
+        DailyRegisterManager.MyManager.ApplyOpenDailyRegisterUI();
+        var f = World.Frame<SetCountFrame>(ID_FRAME.ID_SET_COUNT_FRAME);
+        Assert.True(Driver.TickUntil(() => f.bActive, 300, 5));
+        World.Click(f.btn_Max);
+        Assert.Equal(LocalTimeAdjustment.Localtimeadjustment.Now.Day.ToString(), f.ip_Num.text);
         f.ip_Num.text = "3";
         World.Click(f.btn_OK);
         Assert.True(Driver.TickUntil(() => server.Requests.Count(r => r.Code == 70) == 3, 300, 5));
