@@ -248,6 +248,11 @@ public class AssistantManager
             UTools.__LogWarning("AssistGoTo: no screen for " + type);
             return;
         }
+        if (target == ID_FRAME.ID_WORLD_BOSS_DESC_FRAME)
+        {
+            // The world boss screen asks for the last fight's rank and reward state and shows them as they come.
+            WorldBossManager.MyWorldBossManager.ApplyOpenUI();
+        }
         CommonUIManager.Instance.ShowUI(target);
     }
 
@@ -259,7 +264,7 @@ public class AssistantManager
             case AssistUIType.AssistUI_CatchSoul: return ID_FRAME.ID_CATCH_SOUL_FRAME;
             case AssistUIType.AssistUI_RefreshEQ: return ID_FRAME.ID_REFRESH_EQ_FRAME;
             case AssistUIType.AssistUI_Arena: return ID_FRAME.ID_HERO_LIST_FRAME;
-            case AssistUIType.AssistUI_Mine: return ID_FRAME.ID_MINE_DES_FRAME;
+            case AssistUIType.AssistUI_Mine: return ID_FRAME.ID_MINE_FRAME;
             case AssistUIType.AssistUI_Challenge: return ID_FRAME.ID_CHALLENGE_FRAME;
             case AssistUIType.AssistUI_MultiCopy:
             case AssistUIType.AssistUI_MutiManPlay: return ID_FRAME.ID_FUBEN_FRAME;

@@ -348,6 +348,12 @@ public class CopyManager
                 CommonUIManager.Instance.HideAll(false);
                 EnterCopy(m_nMultiGameCopyID);
                 break;
+            case GameETypes.WorldBoss_EnterRoom:
+                // The world boss's room: the boss's copy, with the fight's screen over it.
+                CommonUIManager.Instance.HideAll(false);
+                EnterCopy(m_nCurrentCopyID);
+                CommonUIManager.Instance.ShowUI(ID_FRAME.ID_WORLD_BOSS_FRAME);
+                break;
             case GameETypes.Copy_Leave:
                 BackToCity();
                 break;

@@ -88,4 +88,6 @@ public enum GameETypes
     Exchange_Invite,
     Exchange_Phone,
     DailyRegister_Refresh,
+    /// <summary>The world boss's room is entered (NetLogic.Challenge.cs).</summary>
+    WorldBoss_EnterRoom,
 }

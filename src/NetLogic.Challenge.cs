@@ -87,6 +87,7 @@ public partial class NetLogic
         && Register(NetOpCode.WORLD_BOSS_LAST_RANK, OnLastBossRankReply)
         && Register(NetOpCode.WORLD_BOSS_RANK_WARD, OnBossRankWardReply)
         && Register(NetOpCode.WORLD_COPY_INFO, OnWorldCopyInfoReply)
+        && Register(NetOpCode.ENTER_BOSS_ROOM, OnEnterBossRoomReply)
         && Register(NetOpCode.SIDEKICK_LIST, OnSidekickListReply)
         && RegisterEvent(NetEventCode.CHALLENGE_ROUND_WIN, OnChallengeRoundWinEvent)
         && RegisterEvent(NetEventCode.MULTI_COPY_READY_CHECK, OnMultiCopyReadyCheckEvent)
@@ -950,6 +951,17 @@ public partial class NetLogic
         {
             wbm.onGetMyInfo();
         }
+    }
+
+    /// <summary>The world boss's room is entered: the boss's copy (0).</summary>
+    private static void OnEnterBossRoomReply(OperationResponse response)
+    {
+        if (!ReplyOk(response))
+        {
+            return;
+        }
+        CopyManager.MyCopyManager.m_nCurrentCopyID = GetInt(response.Parameters, 0, CopyManager.MyCopyManager.m_nCurrentCopyID);
+        Game.Instance.AddNewEvent(GameETypes.WorldBoss_EnterRoom, null);
     }
 
     /// <summary>A buff bought: buffs bought now (0).</summary>

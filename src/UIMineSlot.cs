@@ -144,6 +144,7 @@ public class UIMineSlot : MonoBehaviour
 			return;
 		}
 
+		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_MINE_DES_FRAME, OnClickCallBack);
 		switch (m_Mine.m_State)
 		{
             case MineState.Mine_None:

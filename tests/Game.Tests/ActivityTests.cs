@@ -495,7 +495,7 @@ public class ActivityTests
         World.Request(server, NetOpCode.GET_ACTIVE_COUNT);
         Assert.True(Driver.TickUntil(() => help.gameObject.activeSelf, 200, 5));
         var rows = help.HelpElmentPannel.Childs.Select(c => c.GetComponent<UIHelpElement>()).ToList();
-        Assert.Equal(new[] { "Assist1Name", "Assist10Name", "Assist11Name", "Assist14Name", "Assist29Name" }, rows.Select(r => r.loc_Cols.Key));
+        Assert.Equal(new[] { "Assist1Name", "Assist10Name", "Assist11Name", "Assist12Name", "Assist13Name", "Assist14Name", "Assist29Name" }, rows.Select(r => r.loc_Cols.Key));
         Assert.Equal("2/5", rows[1].lb_col2.text);
         Assert.Equal(0.4f, rows[1].sd_col2.sliderValue, 3);
         Assert.Equal("+20", rows[1].lb_num.text);

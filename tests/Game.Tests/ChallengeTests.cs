@@ -37,9 +37,10 @@ public class ChallengeTests
         Assert.Contains(Localization.Localize(key), World.Tips());
     }
 
+    /// <summary>Opens the challenge screen as the calendar's and the assistant's Go do.</summary>
     static ChallengeFrame OpenChallenge(GameServerStandIn server)
     {
-        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_CHALLENGE_FRAME);
+        AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_Challenge, ID_FRAME.ID_NONE);
         var f = World.Frame<ChallengeFrame>(ID_FRAME.ID_CHALLENGE_FRAME);
         Assert.False(f.gameObject.activeSelf);
         World.Request(server, 80);
@@ -442,234 +443,187 @@ public class ChallengeTests
         return Localtimeadjustment.Now.AddMinutes(minutes).ToString("yyyy-MM-dd HH:mm:ss");
     }
 
-    // Mine page 3: an empty gem mine, the hero's medium gold mine (dug 100 min ago), another's high spirit mine (protected 1 h).
-    static GameServerStandIn MineServer(string more)
+    // Mine page 3: an empty gem mine, a medium gold mine (the hero's, dug 100 min ago, or Cid's), another's high spirit
+    // mine (protected 1 h, with a sidekick, of guild 9). The mine screen opens as the assistant's Go does.
+    static MineFrame MineScreen(GameServerStandIn server, bool held, string more = "")
     {
-        var server = World.Online();
         server.SetReplies(World.LoginReplies($$"""
-            { "op": 95, "params": { "0": 3, "1": {"int[]":[2563,2563,2563]}, "2": {"long[]":[-1,4294967297,77]},
-              "3": {"string[]":["","Hero","Other"]}, "4": {"int[]":[0,1,2]}, "5": {"int[]":[2,1,3]},
+            { "op": 95, "params": { "0": 3, "1": {"int[]":[2563,2563,2563]}, "2": {"long[]":[-1,{{(held ? 4294967297 : 79)}},77]},
+              "3": {"string[]":["","{{(held ? "Hero" : "Cid")}}","Other"]}, "4": {"int[]":[0,1,2]}, "5": {"int[]":[2,1,3]},
               "7": {"string[]":["","{{T(-120)}}","{{T(-60)}}"]}, "8": {"string[]":["","","{{T(60)}}"]}, "11": {"int[]":[5,6,7]},
+              "9": {"long[]":[-1,-1,501]}, "10": {"int[]":[-1,-1,9]},
               "12": {"string[]":["","{{T(-180)}}",""]}, "13": {"string[]":["","{{T(-100)}}",""]}, "14": 1, "15": 0 } }
             """ + more));
         MineManager.MyMineManager.Clean();
-        MineManager.MyMineManager.ApplyAll();
+        AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_Mine, ID_FRAME.ID_NONE);
         World.Request(server, 95);
-        Until(() => MineManager.MyMineManager.MyMine != null);
-        return server;
+        Until(() => MineManager.MyMineManager.m_MineArea[0] != null);
+        World.Tick();
+        return World.Frame<MineFrame>(ID_FRAME.ID_MINE_FRAME);
     }
 
-    // I18, I21: mine page -> states, time left, protection, yield; buy a rob, refresh, observe, left yield; callbacks
+    // I18, I21, I24: mine screen -> page request, a slot per mine by state, counters, yield, protection countdown;
+    // another slot while holding one -> tip; buy a rob, another page, observe, the left yield
     [Fact]
-    public void MinePageStatesAndManagerRequests()
+    public void MineScreenShowsThePageAndItsButtonsAsk()
     {
-        var mm = MineManager.MyMineManager;
-        int pages = 0;
-        mm.onRefreshPage = () => pages++;
-        var server = MineServer("""
-            ,{ "op": 96 }, { "op": 97 }, { "op": 208 },
+        var server = World.Online();
+        var f = MineScreen(server, true, """
+            ,{ "op": 96, "params": { "16": 40 } }, { "op": 97 }, { "op": 208 },
             { "event": 138, "match": { "key": 2, "value": {"byte":25} }, "events": [{ "code": 82, "params": { "15": 1 } }] }
             """);
-        Assert.Equal(1, pages);
+        var mm = MineManager.MyMineManager;
         var m = mm.m_MineArea;
         Assert.Equal(new[] { MineState.Mine_None, MineState.Mine_Mine_Digging, MineState.Mine_Other }, m.Take(3).Select(x => x.m_State));
         Assert.Same(m[1], mm.MyMine);
+        Assert.Equal(new[] { true, true, true, false }, f.slots.Take(4).Select(s => s.gameObject.activeSelf));
+        Assert.Equal(new[] { "CaptureIng", "Digging", "RobOtherMine" }, f.slots.Take(3).Select(s => s.loc_btn.Key));
+        Assert.Equal(new[] { false, true, false }, f.slots.Take(3).Select(s => s.btn.gameObject.activeSelf));
+        Assert.Equal(new[] { "2/3", "1", "1-20", "0" }, new[] { f.lb_RobTime.text, f.lb_BuyTime.text, f.lb_Level.text, f.lb_LeftGold.text });
+        Assert.True(f.btn_Collect.gameObject.activeSelf && !f.btn_LeftAward.gameObject.activeSelf);
         Assert.InRange(m[1].LeftTime().TotalMinutes, 359, 360);
-        Assert.InRange(m[2].ProtectdTimeLeft().TotalMinutes, 59, 60);
         Assert.Equal(500, m[1].GetAward());
         Assert.Equal(250, mm.GetResultAward("Hero"));
         Assert.Equal(480, m[2].GetAwardEachHour());
         Assert.Equal(0, m[2].GetAward());
-        Assert.Equal(2, mm.GetCanRobTime());
+        var other = f.slots[2];
+        Assert.Equal(new[] { "Other", "7", "mine_01", "lingqizhi" }, new[] { other.lb_Name.text, other.lb_Obtain.text, other.sp_Mine.spriteName, other.sp_MoneyType.spriteName });
+        Assert.True(other.go_Sidekick.activeSelf && other.go_Gold.activeSelf && !f.slots[0].go_Name.activeSelf);
+        Assert.Matches(@"^(01:00:00|00:59:\d\d)$", other.lb_Fp.text);
+        World.Click(other);
+        HasTip("MineHavedTip");
+        Assert.False(Shown(ID_FRAME.ID_MINE_DES_FRAME));
+
         Hero.MyHero.Gem = 60;
-        mm.ApplyBuyRobTime();
+        World.Click(f.btn_Buy);
         Assert.Equal((byte)25, World.Raised(server, 138).Get(2));
-        Until(() => mm.BuyRobTime == 1 && pages == 2);
-        mm.ApplyBuyRobTime();
+        Until(() => f.lb_BuyTime.text == "0");
+        World.Click(f.btn_Buy);
         HasTip("NotEnoughBuyRobTime");
-        mm.ApplyRefreshPage();
+        Hero.MyHero.RoleLoginData.guildID = 9;
+        World.Click(f.btn_Refresh);
         World.Request(server, 96);
-        mm.ApplyObserv();
+        Until(() => f.btn_LeftAward.gameObject.activeSelf);
+        Assert.Equal("40", f.lb_LeftGold.text);
+        Assert.Equal(Color.green, other.lb_Name.color);
+        World.Click(f.btn_Observe);
         var observe = World.Request(server, 97);
         Assert.Equal(new object[] { 2563, 3 }, new[] { observe.Get(0), observe.Get(1) });
-        mm.m_nMyGold = 40;
-        mm.ApplyGetLeftAward();
+        World.Click(f.btn_LeftAward);
         Assert.Equal((byte)1, World.Request(server, 208).Get(0));
-        Assert.Equal(0, mm.m_nMyGold);
-        server.Stop();
-    }
-
-    // I19: rob or occupy -> rob and gem checks, sidekick picker; enter -> take request; a holder to beat -> fight asked
-    [Fact]
-    public void RobAMineThroughTheSidekickPicker()
-    {
-        var server = MineServer("""
-            ,{ "op": 212, "params": { "0": {"long[]":[501]}, "1": {"string[]":["Pet"]} } },
-            { "op": 98, "params": { "18": {"long":77} } }
-            """);
-        var mm = MineManager.MyMineManager;
-        var other = mm.m_MineArea[2];
-        mm.RobTime = 3;
-        other.ApplyRob();
-        HasTip("NotEnoughRobTime");
-        Hero.MyHero.Gem = 0;
-        mm.m_MineArea[0].ApplyOccupy();
-        HasTip("NotEnoughGem");
-        mm.RobTime = 1;
-        mm.MyMine.ApplyRob();
-        other.ApplyRob();
-        World.Request(server, 212);
-        Until(() => Shown(ID_FRAME.ID_SIDEKICK_FRAME));
-        Assert.Equal(1, Count(server, 212));
-        Assert.Equal("Pet", SidekickManager.MyManager.m_Sidekicks[0].RoleName);
-        SidekickManager.MyManager.ClickEnter(501);
-        var take = World.Request(server, 98);
-        Assert.Equal(new object[] { 3, 2, 501L }, new[] { take.Get(0), take.Get(1), take.Get(2) });
-        var fight = World.Request(server, 90);
-        Assert.Equal((byte)PKType.PK_Mine, fight.Get(0));
-        Assert.Equal(new long[] { 77 }, fight.Get(1));
-        server.Stop();
-    }
-
-    // I20: dig -> yield collected, refused again within 120 min; give up -> request, the mine is free again
-    [Fact]
-    public void DigThenGiveUpTheHerosMine()
-    {
-        var server = MineServer(""",{ "op": 208 }, { "op": 99 }""");
-        var mm = MineManager.MyMineManager;
-        var mine = mm.MyMine;
-        mm.ApplyGetMyAward();
-        Assert.Equal((byte)0, World.Request(server, 208).Get(0));
-        Assert.Equal(0, mine.GetAward());
-        mm.ApplyGetMyAward();
-        HasTip("NotEnoughOccupyTime");
-        Assert.Equal(1, Count(server, 208));
-        mine.ApplyRecoverMine();
-        World.Request(server, 99);
-        Assert.Equal(MineState.Mine_None, mine.m_State);
-        server.Stop();
-    }
-
-    // I22, I23: mine detail -> speed, holder, title, buttons; yield and time left; Rob / Dig / GiveUp -> request, close
-    [Fact]
-    public void MineDetailShowsAMineAndActsOnIt()
-    {
-        var server = MineServer(""",{ "op": 212 }, { "op": 208 }, { "op": 99 }""");
-        var m = MineManager.MyMineManager.m_MineArea;
-        var f = World.Open<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME);
-        f.Mine = m[2];
-        Assert.Equal(new[] { "480" }, f.loc_Speed.RepacleText);
-        Assert.Equal(new[] { "Other", "SuperMine", "robMine" }, new[] { f.lb_PlayerName.text, f.loc_Title.Key, f.loc_OneBtn.Key });
-        Assert.True(f.btn_Rob.gameObject.activeSelf && !f.btn_Dig.gameObject.activeSelf && !f.btn_GiveUp.gameObject.activeSelf);
-        World.Tick();
-        Assert.Equal(Localization.Localize("NoHave"), f.lb_Amout.text);
-        Assert.Matches(@"^(07:00:00|06:59:\d\d)$", f.lb_time.text);
-        World.Click(f.btn_Rob);
-        World.Request(server, 212);
-        Assert.False(f.gameObject.activeSelf);
-        Until(() => Shown(ID_FRAME.ID_SIDEKICK_FRAME));
-        World.Open<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME).Mine = m[1];
-        Assert.Equal(new[] { "Hero", "NormalMine" }, new[] { f.lb_PlayerName.text, f.loc_Title.Key });
-        Assert.True(!f.btn_Rob.gameObject.activeSelf && f.btn_Dig.gameObject.activeSelf && f.btn_GiveUp.gameObject.activeSelf);
-        World.Tick();
-        Assert.Equal("500", f.lb_Amout.text);
-        World.Click(f.btn_Dig);
-        World.Request(server, 208);
-        Assert.False(f.gameObject.activeSelf);
-        World.Open<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME).Mine = m[1];
-        World.Click(f.btn_GiveUp);
-        World.Request(server, 99);
-        Assert.False(f.gameObject.activeSelf);
-        World.Open<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME).Mine = m[0];
-        Assert.Equal(new[] { Localization.Localize("NoHave"), "SmallMine", "CaptureIng" }, new[] { f.lb_PlayerName.text, f.loc_Title.Key, f.loc_OneBtn.Key });
-        World.Key(KeyCode.Escape);
-        Assert.False(f.gameObject.activeSelf);
-        server.Stop();
-    }
-
-    // I24, I25: mine slot -> marks, holder colour, sprites, button by state; protection countdown; the buttons act
-    [Fact]
-    public void MineSlotShowsAMineAndItsButtonActs()
-    {
-        var server = MineServer(""",{ "op": 212 }, { "op": 208 }""");
-        var mm = MineManager.MyMineManager;
-        var m = mm.m_MineArea;
-        var slot = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/UIMineSlot"))).GetComponent<UIMineSlot>();
-        World.Tick();
-        var hold = mm.MyMine;
-        mm.MyMine = null;
-        m[2].m_nGuildID = 9;
-        m[2].m_SidekickID = 501;
-        Hero.MyHero.RoleLoginData.guildID = 9;
-        slot.Mine = m[2];
-        Assert.True(slot.go_Sidekick.activeSelf && slot.go_Name.activeSelf && slot.go_Gold.activeSelf);
-        Assert.Equal(Color.green, slot.lb_Name.color);
-        Assert.Equal(new[] { "Other", "7", "RobOtherMine", "mine_01", "lingqizhi" }, new[] { slot.lb_Name.text, slot.lb_Obtain.text, slot.loc_btn.Key, slot.sp_Mine.spriteName, slot.sp_MoneyType.spriteName });
-        Assert.True(slot.btn.gameObject.activeSelf);
-        Assert.True(slot.go_FP.activeSelf);
-        Assert.Matches(@"^(01:00:00|00:59:\d\d)$", slot.lb_Fp.text);
-        World.Click(slot.btn);
-        HasTip("StillInProtectedTime");
+        Until(() => !f.btn_LeftAward.gameObject.activeSelf && f.lb_LeftGold.text == "0");
         Localtimeadjustment.AddSeconds(3601);
         World.Tick();
-        Assert.False(slot.go_FP.activeSelf);
-        Assert.Equal("00:00:00", slot.lb_Fp.text);
-        m[2].leftProtectedTimeInSeconds = 0;
-        World.Click(slot.btn);
-        World.Request(server, 212);
-        mm.MyMine = hold;
-        slot.Mine = m[0];
-        Assert.Equal(new[] { "CaptureIng", "P2boxbutton12", "mine_02", "Diamond" }, new[] { slot.loc_btn.Key, slot.sp_btn.spriteName, slot.sp_Mine.spriteName, slot.sp_MoneyType.spriteName });
-        Assert.False(slot.go_Gold.activeSelf || slot.go_Name.activeSelf || slot.go_FP.activeSelf || slot.go_Sidekick.activeSelf);
-        Assert.False(slot.btn.gameObject.activeSelf);
-        slot.slot = 1;
-        slot.Mine = hold;
-        Assert.Equal(new[] { "Digging", "button08", "mine_04", "Gold", "6" }, new[] { slot.loc_btn.Key, slot.sp_btn.spriteName, slot.sp_Mine.spriteName, slot.sp_MoneyType.spriteName, slot.lb_Obtain.text });
-        Assert.Equal(Color.white, slot.lb_Name.color);
-        Assert.True(slot.btn.gameObject.activeSelf);
-        World.Click(slot.btn);
-        Assert.Equal((byte)0, World.Request(server, 208).Get(0));
-        World.Click(slot.transform.Find("btn_Detail").gameObject);
-        Assert.Equal("Hero", World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME).lb_PlayerName.text);
+        Assert.False(other.go_FP.activeSelf);
         server.Stop();
     }
 
-    // I26, I27: last rank, fight info, buff by spirit, guard, reward; damage tiers, buff percent and costs, limits
+    // I19, I22, I23, I25: a slot's button -> rob-count, gem and protection checks, then the sidekick picker; a row and
+    // Enter -> take request with it; a free mine's detail, back key; another's mine -> its detail, Rob -> picker, Enter ->
+    // take; a holder to beat -> fight
     [Fact]
-    public void WorldBossRequestsAndDerivedValues()
+    public void OccupyAndRobThroughTheSidekickPicker()
     {
-        var server = World.Online("""
-            { "op": 209, "params": { "0": 4, "1": true } }, { "op": 211, "params": { "0": 2, "1": 6000, "2": 1, "3": "Killer" } },
-            { "op": 210 }, { "op": 107 },
-            { "event": 138, "match": { "key": 2, "value": {"byte":30} }, "events": [{ "code": 83, "params": { "0": 2 } }] }
+        var server = World.Online();
+        var f = MineScreen(server, false, """
+            ,{ "op": 212, "params": { "0": {"long[]":[501,502]}, "1": {"string[]":["Pet","Ally"]}, "2": {"int[]":[9,12]} } },
+            { "op": 98, "match": { "key": 1, "value": 1 }, "params": { "18": {"long":79} } }, { "op": 98 }
             """);
+        var mm = MineManager.MyMineManager;
+        mm.RobTime = 3;
+        Hero.MyHero.Gem = 0;
+        World.Click(f.slots[0].btn);
+        HasTip("NotEnoughGem");
+        Hero.MyHero.Gem = 60;
+        World.Click(f.slots[0].btn);
+        HasTip("NotEnoughRobTime");
+        mm.RobTime = 1;
+        World.Click(f.slots[2].btn);
+        HasTip("StillInProtectedTime");
+        Assert.Equal(0, Count(server, 212));
+        World.Click(f.slots[0].btn);
+        World.Request(server, 212);
+        Until(() => Shown(ID_FRAME.ID_SIDEKICK_FRAME));
+        var picker = World.Frame<SidekickFrame>(ID_FRAME.ID_SIDEKICK_FRAME);
+        Assert.Equal(new[] { "Ally", "12" }, picker.slots[1].lb_cols.Take(2).Select(l => l.text));
+        Assert.False(picker.slots[2].gameObject.activeSelf);
+        World.Click(picker.slots[1]);
+        Assert.Equal("Ally", picker.lb_Choosed.text);
+        World.Click(picker.btn_Enter);
+        var take = World.Request(server, 98);
+        Assert.Equal(new object[] { 3, 0, 502L }, new[] { take.Get(0), take.Get(1), take.Get(2) });
+        Assert.True(Shown(ID_FRAME.ID_MINE_FRAME) && !Shown(ID_FRAME.ID_SIDEKICK_FRAME));
+
+        World.Click(f.slots[0]);
+        var des = World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME);
+        Assert.Equal(new[] { Localization.Localize("NoHave"), "SmallMine", "CaptureIng" }, new[] { des.lb_PlayerName.text, des.loc_Title.Key, des.loc_OneBtn.Key });
+        World.Key(KeyCode.Escape);
+        Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, CommonUIManager.Instance.ShownFrames);
+        World.Click(f.slots[1]);
+        Assert.Equal(new[] { ID_FRAME.ID_MINE_DES_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { "300" }, des.loc_Speed.RepacleText);
+        Assert.Equal(new[] { "Cid", "NormalMine", "robMine" }, new[] { des.lb_PlayerName.text, des.loc_Title.Key, des.loc_OneBtn.Key });
+        Assert.True(des.btn_Rob.gameObject.activeSelf && !des.btn_Dig.gameObject.activeSelf && !des.btn_GiveUp.gameObject.activeSelf);
+        World.Tick();
+        Assert.Matches(@"^(06:00:00|05:59:\d\d)$", des.lb_time.text);
+        World.Click(des.btn_Rob);
+        Until(() => Shown(ID_FRAME.ID_SIDEKICK_FRAME));
+        Assert.Equal(2, Count(server, 212));
+        Assert.Equal(string.Empty, picker.lb_Choosed.text);
+        World.Click(picker.btn_Enter);
+        Until(() => Count(server, 98) == 2);
+        take = World.Request(server, 98);
+        Assert.Equal(new object[] { 3, 1, -1L }, new[] { take.Get(0), take.Get(1), take.Get(2) });
+        var fight = World.Request(server, 90);
+        Assert.Equal((byte)PKType.PK_Mine, fight.Get(0));
+        Assert.Equal(new long[] { 79 }, fight.Get(1));
+        server.Stop();
+    }
+
+    // I20, I22, I23: Collect -> yield collected, refused again within 120 min; the hero's mine's detail -> yield, Dig and
+    // Give up; Give up -> request, the mine is free again; back key closes
+    [Fact]
+    public void CollectThenGiveUpTheHerosMine()
+    {
+        var server = World.Online();
+        var f = MineScreen(server, true, """,{ "op": 208 }, { "op": 99 }""");
+        var mine = MineManager.MyMineManager.MyMine;
+        World.Click(f.btn_Collect);
+        Assert.Equal((byte)0, World.Request(server, 208).Get(0));
+        Assert.Equal(0, mine.GetAward());
+        World.Click(f.btn_Collect);
+        HasTip("NotEnoughOccupyTime");
+        Assert.Equal(1, Count(server, 208));
+        World.Click(f.slots[1]);
+        var des = World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME);
+        Assert.Equal(new[] { "Hero", "NormalMine" }, new[] { des.lb_PlayerName.text, des.loc_Title.Key });
+        Assert.True(!des.btn_Rob.gameObject.activeSelf && des.btn_Dig.gameObject.activeSelf && des.btn_GiveUp.gameObject.activeSelf);
+        World.Tick();
+        Assert.Equal(Localization.Localize("NoHave"), des.lb_Amout.text);
+        World.Click(des.btn_GiveUp);
+        World.Request(server, 99);
+        Assert.Equal(MineState.Mine_None, mine.m_State);
+        Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, CommonUIManager.Instance.ShownFrames);
+        World.Key(KeyCode.Escape);
+        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        server.Stop();
+    }
+
+    // I26, I27: reward only when claimable; buff by spirit short, buffs maxed; guard room; damage tiers, buff percent and costs
+    [Fact]
+    public void WorldBossRulesAndDerivedValues()
+    {
+        var server = World.Online("""{ "op": 107 }""");
         var wb = WorldBossManager.MyWorldBossManager;
-        int opened = 0, info = 0, buff = 0;
-        wb.onOpenUI = () => opened++;
-        wb.onGetMyInfo = () => info++;
-        wb.onGetBuff = () => buff++;
         wb.m_bIsCanGetReward = false;
         wb.ApplyGetMyWorldBossAward();
-        wb.ApplyOpenUI();
-        World.Request(server, 209);
-        Until(() => opened == 1);
-        Assert.Equal(4, wb.m_nMyLastRank);
-        Assert.True(wb.m_bIsCanGetReward);
-        wb.ApplyMyWorldBossInfo();
-        World.Request(server, 211);
-        Until(() => info == 1);
-        Assert.Equal(new object[] { 2, 6000, 1, "Killer" }, new object[] { wb.m_nMyRank, wb.m_nMyDamage, wb.m_nMyBuff, wb.m_KillPlayer });
+        wb.m_nMyDamage = 6000;
+        wb.m_nMyBuff = 1;
         Assert.Equal(30, wb.m_nMyAward);
         Assert.Equal(new[] { 10, 20, 200, 20 }, new[] { wb.m_CurrentUpPercent, wb.m_NextUpPercent, wb.m_BuffCostNormal, wb.m_BuffCostGem });
         Hero.MyHero.Spirit = 199;
         wb.ApplyGetBuff(false);
         HasTip("NotEnoughEnergy");
-        Hero.MyHero.Spirit = 200;
-        wb.ApplyGetBuff(false);
-        var raised = World.Raised(server, 138);
-        Assert.Equal(new object[] { (byte)30, 0 }, new[] { raised.Get(2), raised.Get(4) });
-        Until(() => buff == 1);
-        Assert.Equal(2, wb.m_nMyBuff);
         wb.m_nMyBuff = 3;
         Assert.Equal(new[] { -1, -1, -1 }, new[] { wb.m_NextUpPercent, wb.m_BuffCostNormal, wb.m_BuffCostGem });
         wb.ApplyGetBuff(true);
@@ -678,46 +632,81 @@ public class ChallengeTests
         Assert.Equal(10, wb.m_nMyAward);
         wb.ApplyEnterGuildGuardRoom();
         World.Request(server, 107);
-        wb.ApplyGetMyWorldBossAward();
-        World.Request(server, 210);
-        Until(() => !wb.m_bIsCanGetReward);
-        Assert.Equal(1, Count(server, 210));
+        Assert.Equal(0, Count(server, 210));
+        wb.m_nMyBuff = 0;
         server.Stop();
     }
 
-    // I28: entry screen -> last rank, reward state; Rank / Obtain / Challenge -> list, reward, boss room; network box; close -> all closed
+    // I26, I28: the assistant's Go -> last rank request, then the entry screen with rank and reward state; Rank -> its rows;
+    // Obtain -> claimed; Challenge -> the boss's room: the copy, the room screen with the hero's info and buffs; a buff
+    // bought by spirit; the room's ranking; leaving -> city. Network box; close and back key close all.
     [Fact]
-    public void WorldBossEntryScreen()
+    public void WorldBossEntryAndRoom()
     {
-        var server = World.Online("""{ "op": 209, "params": { "0": -1, "1": true } }, { "op": 210 }, { "op": 106 }""");
+        var server = World.Online("""
+            { "op": 209, "params": { "0": -1, "1": true } }, { "op": 210 }, { "op": 106, "params": { "0": 4001 } },
+            { "op": 89, "params": { "0": {"byte":6}, "3": {"string[]":["Ann","Hero"]}, "5": {"int[]":[1,1]}, "6": {"int[]":[9000,6000]} } },
+            { "op": 211, "params": { "0": 2, "1": 6000, "2": 1, "3": "Killer" } },
+            { "event": 138, "match": { "key": 2, "value": {"byte":30} }, "events": [{ "code": 83, "params": { "0": 2 } }] }
+            """);
         var wb = WorldBossManager.MyWorldBossManager;
-        wb.m_nMyLastRank = 7;
-        wb.m_bIsCanGetReward = false;
+        Game.Instance.bIsChallenge = false;
+        wb.m_PlayerInfo.Clear();
+        wb.m_nMyBuff = 0;
         var f = World.Frame<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         var mark = f.obtainGiftObj.GetComponent<UISprite>();
-        World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
+        wb.m_nMyLastRank = 7;
+        wb.m_bIsCanGetReward = false;
+        AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_WorldBoss, ID_FRAME.ID_HELP_FRAME);
+        Assert.True(Shown(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME));
         Assert.Equal(new[] { "7" }, f.loc_LastRank.RepacleText);
-        Assert.Equal("LastRank", f.loc_LastRank.Key);
         Assert.NotEqual(Color.white, mark.color);
-        wb.ApplyOpenUI();
+        World.Request(server, 209);
         Until(() => wb.m_bIsCanGetReward);
         Assert.Equal(new[] { Localization.Localize("none") }, f.loc_LastRank.RepacleText);
+        Assert.Equal("LastRank", f.loc_LastRank.Key);
         Assert.Equal(Color.white, mark.color);
+        var rows = f.GetComponentInChildren<UIWorldBossRank>().slots;
+        Assert.False(rows[0].gameObject.activeSelf);
         World.Click(f.btn_Rank);
         Assert.Equal((byte)ListType.List_WorldBoss, World.Request(server, 89).Get(0));
+        Until(() => rows[1].gameObject.activeSelf);
+        Assert.Equal(new[] { "2", "Hero", "6000" }, rows[1].lb_cols.Select(l => l.text));
         World.Click(f.btn_ObtainGift);
         World.Request(server, 210);
-        World.Click(f.btn_Challenge);
-        Assert.Equal(true, World.Request(server, 106).Get(0));
+        Until(() => mark.color != Color.white);
         World.Click(f.cb_NetOptimize);
         Assert.False(wb.m_bShowOtherPlayer);
         World.Click(f.cb_NetOptimize);
-        Assert.True(wb.m_bShowOtherPlayer);
+        World.Click(f.btn_Challenge);
+        Assert.Equal(true, World.Request(server, 106).Get(0));
+        Until(() => Shown(ID_FRAME.ID_WORLD_BOSS_FRAME));
+        Assert.Equal("Boss01", Application.loadedLevelName);
+        Assert.Equal(new[] { ID_FRAME.ID_WORLD_BOSS_FRAME }, CommonUIManager.Instance.ShownFrames);
+        var room = World.Frame<WorldBossFrame>(ID_FRAME.ID_WORLD_BOSS_FRAME);
+        World.Request(server, 211);
+        Until(() => room.lb_Damage.text == "6000");
+        Assert.Equal(new[] { "2", "30", "Killer", "10%", "20%", "200", "20" },
+            new[] { room.lb_MyRank.text, room.lb_Award.text, room.lb_Killer.text, room.lb_Buff.text, room.lb_NextBuff.text, room.lb_Cost.text, room.lb_CostGem.text });
+        Hero.MyHero.Spirit = 200;
+        World.Click(room.btn_Buff);
+        var raised = World.Raised(server, 138);
+        Assert.Equal(new object[] { (byte)30, 0 }, new[] { raised.Get(2), raised.Get(4) });
+        Until(() => room.lb_Buff.text == "20%");
+        Assert.Equal(new[] { "30%", "300" }, new[] { room.lb_NextBuff.text, room.lb_Cost.text });
+        World.Click(room.btn_Rank);
+        Until(() => Count(server, 89) == 2);
+        Assert.Equal("Ann", room.rank.slots[0].lb_cols[1].text);
+        World.Click(room.btn_Leave);
+        Until(() => Application.loadedLevelName == CopyManager.CityScene);
+        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         World.Click(f.btn_Close);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
         World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         World.Key(KeyCode.Escape);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        wb.m_nMyBuff = 0;
         server.Stop();
     }
 
