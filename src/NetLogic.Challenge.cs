@@ -3,8 +3,9 @@
  * mines, world boss, sidekicks) and the handlers of their replies and server events. A handler
  * fills its manager's state and queues the manager's game event; the mine handlers queue
  * UI_MineInfo, which MineManager handles, and the world boss handlers call WorldBossManager's
- * callbacks, as the first commit gives it no event. A reply with a return code other than 0
- * shows its debug message as a tip (a localization key) and changes nothing.
+ * callbacks, as the first commit gives it no event (entering the boss's room is CopyManager's
+ * WorldBoss_EnterRoom). A reply with a return code other than 0 shows its debug message as a tip
+ * (a localization key) and changes nothing.
  *
  * Parameter layouts (keys) are given on each request and handler. Rows come as parallel arrays;
  * numbers are read with Convert, so any numeric type is taken.
