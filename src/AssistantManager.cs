@@ -248,11 +248,6 @@ public class AssistantManager
             UTools.__LogWarning("AssistGoTo: no screen for " + type);
             return;
         }
-        if (target == ID_FRAME.ID_WORLD_BOSS_DESC_FRAME)
-        {
-            // The world boss screen asks for the last fight's rank and reward state and shows them as they come.
-            WorldBossManager.MyWorldBossManager.ApplyOpenUI();
-        }
         CommonUIManager.Instance.ShowUI(target);
     }
 

@@ -1,8 +1,9 @@
 /*
  * Shows the world boss entry screen: the player's last rank, whether the reward can be claimed,
  * and buttons that open the rankings, claim the reward or enter the boss room through
- * WorldBossManager. UpdateUI runs on activation and whenever the manager raises onRefreshOutUI.
- * The subscription is made in OnLoad and removed in OnDestroy.
+ * WorldBossManager. UpdateUI runs on activation, which also asks for the last rank and reward
+ * state, and whenever the manager raises onRefreshOutUI (as their reply comes). The subscription
+ * is made in OnLoad and removed in OnDestroy.
  */
 using UnityEngine;
 
@@ -58,6 +59,7 @@ public class WorldBossDescFrame : IFrame
 
         if (active)
         {
+            WorldBossManager.MyWorldBossManager.ApplyOpenUI();
             UpdateUI();
         }
     }

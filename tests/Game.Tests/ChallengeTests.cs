@@ -640,7 +640,7 @@ public class ChallengeTests
         server.Stop();
     }
 
-    // I26, I28: the assistant's Go -> last rank request, then the entry screen with rank and reward state; Rank -> its rows;
+    // I26, I28: the assistant's Go -> the entry screen, which asks for the last rank and reward state; Rank -> its rows;
     // Obtain -> claimed; Challenge -> the boss's room: the copy, the room screen with the hero's info and buffs; a buff
     // bought by spirit; the room's ranking; leaving -> city. Network box; close and back key close all.
     [Fact]
