@@ -37,10 +37,14 @@ public class ChallengeTests
         Assert.Contains(Localization.Localize(key), World.Tips());
     }
 
-    /// <summary>Opens the challenge screen as the calendar's and the assistant's Go do.</summary>
+    /// <summary>Opens the challenge screen as the player does: the calendar's second page, its Challenge event, Join.</summary>
     static ChallengeFrame OpenChallenge(GameServerStandIn server)
     {
-        AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_Challenge, ID_FRAME.ID_NONE);
+        var calendar = World.Open<TortchHotchFrame>(ID_FRAME.ID_TORTCHHOTCH_FRAME);
+        World.Click(calendar.btn_Pages[1]);
+        World.Click(calendar.GetComponentsInChildren<UINewTortchHotchElement>().Single(t => t.Index == 1));
+        World.Click(calendar.bottomDetail.btn_Parti);
+        HotchpotchManager.MyHotchpotchManager.m_nCurPage = 0;
         var f = World.Frame<ChallengeFrame>(ID_FRAME.ID_CHALLENGE_FRAME);
         Assert.False(f.gameObject.activeSelf);
         World.Request(server, 80);
