@@ -3,8 +3,9 @@
  * mines, world boss, sidekicks) and the handlers of their replies and server events. A handler
  * fills its manager's state and queues the manager's game event; the mine handlers queue
  * UI_MineInfo, which MineManager handles, and the world boss handlers call WorldBossManager's
- * callbacks, as the first commit gives it no event. A reply with a return code other than 0
- * shows its debug message as a tip (a localization key) and changes nothing.
+ * callbacks, as the first commit gives it no event (entering the boss's room is CopyManager's
+ * WorldBoss_EnterRoom). A reply with a return code other than 0 shows its debug message as a tip
+ * (a localization key) and changes nothing.
  *
  * Parameter layouts (keys) are given on each request and handler. Rows come as parallel arrays;
  * numbers are read with Convert, so any numeric type is taken.
@@ -87,6 +88,7 @@ public partial class NetLogic
         && Register(NetOpCode.WORLD_BOSS_LAST_RANK, OnLastBossRankReply)
         && Register(NetOpCode.WORLD_BOSS_RANK_WARD, OnBossRankWardReply)
         && Register(NetOpCode.WORLD_COPY_INFO, OnWorldCopyInfoReply)
+        && Register(NetOpCode.ENTER_BOSS_ROOM, OnEnterBossRoomReply)
         && Register(NetOpCode.SIDEKICK_LIST, OnSidekickListReply)
         && RegisterEvent(NetEventCode.CHALLENGE_ROUND_WIN, OnChallengeRoundWinEvent)
         && RegisterEvent(NetEventCode.MULTI_COPY_READY_CHECK, OnMultiCopyReadyCheckEvent)
@@ -950,6 +952,17 @@ public partial class NetLogic
         {
             wbm.onGetMyInfo();
         }
+    }
+
+    /// <summary>The world boss's room is entered: the boss's copy (0).</summary>
+    private static void OnEnterBossRoomReply(OperationResponse response)
+    {
+        if (!ReplyOk(response))
+        {
+            return;
+        }
+        CopyManager.MyCopyManager.m_nCurrentCopyID = GetInt(response.Parameters, 0, CopyManager.MyCopyManager.m_nCurrentCopyID);
+        Game.Instance.AddNewEvent(GameETypes.WorldBoss_EnterRoom, null);
     }
 
     /// <summary>A buff bought: buffs bought now (0).</summary>

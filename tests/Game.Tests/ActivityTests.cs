@@ -173,7 +173,7 @@ public class ActivityTests
             { 115, ID_FRAME.ID_EXCHANGE_CODE_FRAME }, { 109, ID_FRAME.ID_TORTCHHOTCH_FRAME }, { 116, ID_FRAME.ID_NONE },
             { 117, ID_FRAME.ID_NONE }, { 118, ID_FRAME.ID_SOUL_STONE_BAG_FRAME }, { 119, ID_FRAME.ID_CATCH_SOUL_FRAME },
             { 120, ID_FRAME.ID_REFRESH_EQ_FRAME }, { 121, ID_FRAME.ID_NONE }, { 122, ID_FRAME.ID_HERO_LIST_FRAME },
-            { 123, ID_FRAME.ID_MINE_DES_FRAME }, { 124, ID_FRAME.ID_CHALLENGE_FRAME }, { 125, ID_FRAME.ID_FUBEN_FRAME },
+            { 123, ID_FRAME.ID_MINE_FRAME }, { 124, ID_FRAME.ID_CHALLENGE_FRAME }, { 125, ID_FRAME.ID_FUBEN_FRAME },
             { 126, ID_FRAME.ID_PAYMENT_FRAME }, { 127, ID_FRAME.ID_MALL_FRAME }, { 128, ID_FRAME.ID_FUBEN_FRAME },
             { 129, ID_FRAME.ID_NONE }, { 130, ID_FRAME.ID_ACTION_FRAME }, { 131, ID_FRAME.ID_HELP_FRAME },
             { 132, ID_FRAME.ID_NEW_FUBEN_FRAME }, { 133, ID_FRAME.ID_WORLD_BOSS_DESC_FRAME }, { 134, ID_FRAME.ID_NONE },
@@ -575,7 +575,7 @@ public class ActivityTests
         World.Request(server, NetOpCode.GET_ACTIVE_COUNT);
         Assert.True(Driver.TickUntil(() => help.gameObject.activeSelf, 200, 5));
         var rows = help.HelpElmentPannel.Childs.Select(c => c.GetComponent<UIHelpElement>()).ToList();
-        Assert.Equal(new[] { "Assist1Name", "Assist10Name", "Assist11Name", "Assist14Name", "Assist29Name" }, rows.Select(r => r.loc_Cols.Key));
+        Assert.Equal(new[] { "Assist1Name", "Assist10Name", "Assist11Name", "Assist12Name", "Assist13Name", "Assist14Name", "Assist29Name" }, rows.Select(r => r.loc_Cols.Key));
         Assert.Equal("2/5", rows[1].lb_col2.text);
         Assert.Equal(0.4f, rows[1].sd_col2.sliderValue, 3);
         Assert.Equal("+20", rows[1].lb_num.text);
