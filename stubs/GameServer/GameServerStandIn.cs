@@ -33,8 +33,6 @@ namespace GameServer
         public Dictionary<byte, object> Parameters { get; set; }
         public Hashtable Data { get; set; }
         public byte Receivers { get; set; }
-        /// <summary>False when no rule fitted it.</summary>
-        public bool Matched { get; set; }
 
         /// <summary>An operation's parameter, or a byte key of a raised event's data; null if absent.</summary>
         public object Get(byte key)
@@ -157,33 +155,6 @@ namespace GameServer
             }
         }
 
-        /// <summary>
-        /// The first request, received before or during the wait, that fits; null after the
-        /// timeout.
-        /// </summary>
-        public ReceivedRequest WaitFor(Func<ReceivedRequest, bool> fits, int timeoutMilliseconds = 5000)
-        {
-            DateTime end = DateTime.UtcNow.AddMilliseconds(timeoutMilliseconds);
-            lock (gate)
-            {
-                while (true)
-                {
-                    ReceivedRequest found = requests.FirstOrDefault(fits);
-                    TimeSpan left = end - DateTime.UtcNow;
-                    if (found != null || left <= TimeSpan.Zero)
-                    {
-                        return found;
-                    }
-                    Monitor.Wait(gate, left);
-                }
-            }
-        }
-
-        public ReceivedRequest WaitForOperation(byte code, int timeoutMilliseconds = 5000)
-        {
-            return WaitFor(r => r.Kind == RequestKind.Operation && r.Code == code, timeoutMilliseconds);
-        }
-
         /// <summary>Sends one event to every connected client.</summary>
         public void PushEvent(byte code, Dictionary<byte, object> parameters)
         {
@@ -280,9 +251,7 @@ namespace GameServer
             lock (gate)
             {
                 rule = rules.FirstOrDefault(r => r.Fits(request));
-                request.Matched = rule != null;
                 requests.Add(request);
-                Monitor.PulseAll(gate);
             }
             Write(request.ToString());
             List<WireMessage> messages = new List<WireMessage>();

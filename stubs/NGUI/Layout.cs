@@ -7,10 +7,7 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-
-    public Arrangement arrangement = Arrangement.Horizontal;
-    /// <summary>Children per row (Horizontal) or per column (Vertical); 0 means one line.</summary>
+    /// <summary>Children per row; 0 means one line.</summary>
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
@@ -35,9 +32,7 @@ public class UIGrid : MonoBehaviour
         foreach (Transform t in list)
         {
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z)
-                : new Vector3(cellWidth * y, -cellHeight * x, z);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
             if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
         }
         UIDraggablePanel drag = NGUITools.FindInParents<UIDraggablePanel>(gameObject);
@@ -47,11 +42,8 @@ public class UIGrid : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    public enum Direction { Down, Up }
-
     /// <summary>Children per row; 0 means a single row.</summary>
     public int columns;
-    public Direction direction = Direction.Down;
     /// <summary>Space on each side of every cell.</summary>
     public Vector2 padding = Vector2.zero;
     public bool sorted;
@@ -118,9 +110,7 @@ public class UITable : MonoBehaviour
                 Transform t = children[i];
                 Vector3 pos = t.localPosition;
                 pos.x = x + padding.x - bounds[i].min.x;
-                pos.y = direction == Direction.Down
-                    ? -(y + padding.y) - bounds[i].max.y
-                    : y + padding.y - bounds[i].min.y;
+                pos.y = -(y + padding.y) - bounds[i].max.y;
                 t.localPosition = pos;
                 x += widths[c] + padding.x * 2f;
             }

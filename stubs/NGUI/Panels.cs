@@ -146,8 +146,7 @@ public class UIDraggablePanel : MonoBehaviour
 
     static void Apply(UIScrollBar sb, float content, float view, float scrolled)
     {
-        if (content <= view || content <= 0f) { sb.barSize = 1f; sb.scrollValue = 0f; return; }
-        sb.barSize = view / content;
+        if (content <= view || content <= 0f) { sb.scrollValue = 0f; return; }
         sb.scrollValue = scrolled / (content - view);
     }
 
@@ -157,8 +156,7 @@ public class UIDraggablePanel : MonoBehaviour
         curGridIndex += step;
         UIGrid grid = GetComponentInChildren<UIGrid>();
         if (grid == null) return;
-        Vector3 delta = grid.arrangement == UIGrid.Arrangement.Horizontal
-            ? new Vector3(-step * grid.cellWidth, 0f, 0f) : new Vector3(0f, step * grid.cellHeight, 0f);
+        Vector3 delta = new Vector3(-step * grid.cellWidth, 0f, 0f);
         SpringPanel sp = GetComponent<SpringPanel>();
         Vector3 from = sp != null && sp.enabled ? sp.target : transform.localPosition;
         SpringPanel.Begin(gameObject, from + delta, 13f);
@@ -196,7 +194,6 @@ public class UIScrollBar : MonoBehaviour
     public delegate void OnScrollBarChange(UIScrollBar sb);
 
     [SerializeField] float mScroll;
-    [SerializeField] float mSize = 1f;
     public OnScrollBarChange onChange;
 
     public float scrollValue
@@ -210,8 +207,6 @@ public class UIScrollBar : MonoBehaviour
             if (onChange != null) onChange(this);
         }
     }
-
-    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
 }
 
 /// <summary>Moves a panel's content to a target position with a spring, keeping its clip window.</summary>

@@ -9,8 +9,6 @@ public static class NGUITools
 {
     public static bool GetActive(GameObject go) { return go && go.activeInHierarchy; }
 
-    public static void SetActive(GameObject go, bool state) { if (go) go.SetActive(state); }
-
     /// <summary>The first component of the type on the object or one of its parents.</summary>
     public static T FindInParents<T>(GameObject go) where T : Component
     {
@@ -147,8 +145,6 @@ public class BetterList<T> : IEnumerable<T>
     public T[] buffer = new T[0];
     public int size;
 
-    public T this[int i] { get { return buffer[i]; } set { buffer[i] = value; } }
-
     public void Add(T item)
     {
         if (size == buffer.Length) System.Array.Resize(ref buffer, size == 0 ? 8 : size * 2);
@@ -178,10 +174,6 @@ public class BetterList<T> : IEnumerable<T>
         System.Array.Copy(buffer, index + 1, buffer, index, size - index);
         buffer[size] = default(T);
     }
-
-    public void Clear() { size = 0; System.Array.Clear(buffer, 0, buffer.Length); }
-
-    public T[] ToArray() { var a = new T[size]; System.Array.Copy(buffer, a, size); return a; }
 
     public IEnumerator<T> GetEnumerator() { for (int i = 0; i < size; i++) yield return buffer[i]; }
     IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }

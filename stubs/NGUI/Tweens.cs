@@ -26,9 +26,6 @@ public abstract class UITweener : MonoBehaviour
     float mStartTime;
     bool mStarted;
 
-    /// <summary>How far the tween has run, from 0 to 1.</summary>
-    public float tweenFactor { get { return mFactor; } }
-
     void Update()
     {
         if (!mStarted)
@@ -75,30 +72,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     protected abstract void OnUpdate(float factor, bool isFinished);
-
-    /// <summary>Runs the tween toward its end (forward) or back toward its start.</summary>
-    public void Play(bool forward)
-    {
-        mDirection = forward ? 1f : -1f;
-        mStarted = false;
-        enabled = true;
-    }
-
-    /// <summary>Goes back to the start of the current direction.</summary>
-    public void Reset()
-    {
-        mStarted = false;
-        mFactor = mDirection < 0f ? 1f : 0f;
-        Sample(mFactor, false);
-    }
-
-    /// <summary>Runs the tween the other way from where it is.</summary>
-    public void Toggle()
-    {
-        mDirection = -mDirection;
-        mStarted = false;
-        enabled = true;
-    }
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {

@@ -13,20 +13,16 @@ public class UIWidget : MonoBehaviour
 
     [SerializeField] Color mColor = Color.white;
     [SerializeField] Pivot mPivot = Pivot.Center;
-    [SerializeField] int mDepth;
     [NonSerialized] internal Color? mUngrayed;
-    [NonSerialized] internal bool mChanged = true;
 
     public Color color { get { return mColor; } set { if (mColor != value) { mColor = value; MarkAsChanged(); } } }
     public float alpha { get { return mColor.a; } set { Color c = mColor; c.a = value; color = c; } }
-    public int depth { get { return mDepth; } set { mDepth = value; MarkAsChanged(); } }
     public Pivot pivot { get { return mPivot; } set { if (mPivot != value) { mPivot = value; MarkAsChanged(); } } }
 
     /// <summary>The size before the transform's scale: 1 x 1 unless the widget measures itself.</summary>
     public virtual Vector2 relativeSize { get { return Vector2.one; } }
-    public Vector2 localSize { get { return Vector2.Scale(relativeSize, transform.localScale); } }
 
-    public virtual void MarkAsChanged() { mChanged = true; }
+    public virtual void MarkAsChanged() { }
 
     public virtual void MakePixelPerfect()
     {
@@ -47,7 +43,7 @@ public class UIWidget : MonoBehaviour
 
 public class UISprite : UIWidget
 {
-    public enum Type { Simple, Sliced, Tiled, Filled }
+    public enum Type { Simple, Sliced, Tiled }
 
     [SerializeField] UIAtlas mAtlas;
     [SerializeField] string mSpriteName = "";
@@ -69,7 +65,7 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget
 {
-    public enum Effect { None, Shadow, Outline }
+    public enum Effect { None, Outline }
 
     [SerializeField] string mText = "";
     [SerializeField] UIFont mFont;
@@ -82,8 +78,6 @@ public class UILabel : UIWidget
     /// <summary>The label's font. The fonts are art the project does not hold: a label that was
     /// given none draws with the kit's blank default font.</summary>
     public UIFont font { get { if (mFont == null) mFont = Resources.Load<UIFont>("Fonts/Default"); return mFont; } set { mFont = value; MarkAsChanged(); } }
-    /// <summary>Wrapping width in pixels (the label's scale units); 0 means no wrapping.</summary>
-    public int lineWidth { get { return mLineWidth; } set { mLineWidth = value; MarkAsChanged(); } }
     public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; MarkAsChanged(); } }
     public Color effectColor { get { return mEffectColor; } set { mEffectColor = value; MarkAsChanged(); } }
     public Vector2 effectDistance { get { return mEffectDistance; } set { mEffectDistance = value; MarkAsChanged(); } }
@@ -109,12 +103,9 @@ public class UIAtlas : MonoBehaviour
     {
         public string name = "";
         public Rect outer = new Rect(0f, 0f, 1f, 1f);
-        public Rect inner = new Rect(0f, 0f, 1f, 1f);
     }
 
     [SerializeField] List<Sprite> sprites = new List<Sprite>();
-
-    public List<Sprite> spriteList { get { return sprites; } set { sprites = value ?? new List<Sprite>(); } }
 
     public Sprite GetSprite(string name)
     {
@@ -129,14 +120,13 @@ public class UIAtlas : MonoBehaviour
 public class BMSymbol
 {
     public string sequence = "";
-    public string spriteName = "";
 }
 
 /// <summary>A bitmap font. Sizes are in units of the font's size: a narrow character is half a
 /// unit wide, a wide (CJK) character one unit, and each line one unit high.</summary>
 public class UIFont : MonoBehaviour
 {
-    public enum SymbolStyle { None, Uncolored, Colored }
+    public enum SymbolStyle { Uncolored }
 
     [SerializeField] List<BMSymbol> mSymbols = new List<BMSymbol>();
 

@@ -39,10 +39,5 @@ namespace ExitGames.Client.Photon.Lite
 namespace ExitGames.Client.Photon.LoadBalancing
 {
     /// <summary>Present because a file imports this namespace; nothing in the code uses it.</summary>
-    public class LoadBalancingPeer : Lite.LitePeer
-    {
-        public LoadBalancingPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType) : base(listener, protocolType)
-        {
-        }
-    }
+    internal static class LoadBalancingStandIn { }
 }

@@ -30,13 +30,9 @@ namespace ExitGames.Client.Photon
         public PhotonPeer(IPhotonPeerListener listener, ConnectionProtocol protocolType)
         {
             Listener = listener;
-            UsedProtocol = protocolType;
         }
 
         public IPhotonPeerListener Listener { get; private set; }
-
-        /// <summary>Kept as given; the transport is TCP in any case.</summary>
-        public ConnectionProtocol UsedProtocol { get; private set; }
 
         /// <summary>Failures are reported to DebugReturn when this is ERROR or above.</summary>
         public DebugLevel DebugOut { get; set; }

@@ -33,16 +33,12 @@ namespace ExitGames.Client.Photon
     {
         OFF,
         ERROR,
-        WARNING,
-        INFO,
-        ALL,
     }
 
     /// <summary>Accepted for the callers' sake; the replacement always uses loopback TCP.</summary>
     public enum ConnectionProtocol
     {
         Udp,
-        Tcp,
     }
 
     /// <summary>
@@ -52,10 +48,6 @@ namespace ExitGames.Client.Photon
     public class Hashtable : System.Collections.Hashtable
     {
         public Hashtable()
-        {
-        }
-
-        public Hashtable(int capacity) : base(capacity)
         {
         }
 

@@ -111,20 +111,6 @@ namespace ExitGames.Client.Photon
             return message;
         }
 
-        public static byte[] Serialize(object value)
-        {
-            MemoryStream body = new MemoryStream();
-            BinaryWriter w = new BinaryWriter(body, Encoding.UTF8);
-            WriteValue(w, value);
-            w.Flush();
-            return body.ToArray();
-        }
-
-        public static object Deserialize(byte[] data)
-        {
-            return ReadValue(new BinaryReader(new MemoryStream(data), Encoding.UTF8));
-        }
-
         public static void WriteValue(BinaryWriter w, object value)
         {
             if (value != null && value.GetType().IsEnum)

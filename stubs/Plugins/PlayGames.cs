@@ -1,7 +1,7 @@
 // Stand-in for the Google Play Games plug-in (GooglePlayGames.PlayGamesPlatform) and for the
 // engine's Social API that it plugs into (UnityEngine.Social, UnityEngine.SocialPlatforms): a
 // plain stand-in written from the callers in src/. Nobody is signed in: progress reports answer
-// false, unless a test calls PlayGamesPlatform.TestOnlySetSignedIn(true).
+// false.
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
@@ -38,7 +38,6 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : ISocialPlatform
     {
         static readonly PlayGamesPlatform instance = new PlayGamesPlatform();
-        static bool signedIn;
 
         /// <summary>Makes Play Games the active social platform.</summary>
         public static void Activate() { Social.Active = instance; }
@@ -46,10 +45,7 @@ namespace GooglePlayGames
         /// <summary>No achievement screen exists here; does nothing.</summary>
         public void ShowAchievementsUI() { }
 
-        /// <summary>Answers false (not signed in) unless a test has signed in.</summary>
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback?.Invoke(signedIn); }
-
-        /// <summary>TEST ONLY: sets whether the player counts as signed in.</summary>
-        public static void TestOnlySetSignedIn(bool value) { signedIn = value; }
+        /// <summary>Answers false (not signed in).</summary>
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback?.Invoke(false); }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for the Prime31 Google Play billing plug-in (namespace Prime31): a plain stand-in
 // written from the callers in src/. Billing stays UNPAID: init does nothing, queryInventory and
 // purchaseProduct end in failure events raised on a later frame by GoogleIABEventListener, and
-// consumeProduct consumes nothing. Only the test-only TestOnlyCompletePurchase raises a success.
+// consumeProduct consumes nothing. Nothing raises a success.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -25,7 +25,6 @@ namespace Prime31
 
         internal static void RaiseQueryInventoryFailed(string error) { queryInventoryFailedEvent?.Invoke(error); }
         internal static void RaisePurchaseFailed(string error) { purchaseFailedEvent?.Invoke(error); }
-        internal static void RaisePurchaseSucceeded(GooglePurchase purchase) { purchaseSucceededEvent?.Invoke(purchase); }
     }
 
     public static class GoogleIAB
@@ -42,10 +41,6 @@ namespace Prime31
         public static void purchaseProduct(string sku, string developerPayload) { Later(() => GoogleIABManager.RaisePurchaseFailed(Unavailable)); }
 
         public static void consumeProduct(string sku) { }
-
-        /// <summary>TEST ONLY: raises purchaseSucceededEvent with the given purchase at once. No game
-        /// code calls this; a purchase succeeds only when a test asks for it.</summary>
-        public static void TestOnlyCompletePurchase(GooglePurchase purchase) { GoogleIABManager.RaisePurchaseSucceeded(purchase); }
 
         static void Later(Action a) { lock (pending) pending.Enqueue(a); }
 

@@ -21,13 +21,11 @@ public class UniWebView : MonoBehaviour
 /// <summary>The plug-in's demo scene script; it keeps the last alert asked for.</summary>
 public class UniWebDemo : MonoBehaviour
 {
-    public float lastAlertTime;
     public bool lastAlertFirst;
     public int alertCount;
 
     public void ShowAlertInWebview(float time, bool first)
     {
-        lastAlertTime = time;
         lastAlertFirst = first;
         alertCount++;
     }

@@ -14,39 +14,23 @@ namespace UnityEngine
         public GameObject gameObject { get { return m_GameObject; } }
         public Transform transform { get { return m_GameObject?.transform; } }
         public override string name { get { return m_GameObject?.name ?? base.name; } set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; } }
-        public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public bool CompareTag(string t) { return m_GameObject.CompareTag(t); }
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
-        public Component GetComponentInParent(Type type) { return m_GameObject.GetComponentInParent(type); }
-        public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
         public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
         public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
 
         public Renderer renderer { get { return m_GameObject.renderer; } }
         public Collider collider { get { return m_GameObject.collider; } }
-        public Animation animation { get { return m_GameObject.animation; } }
         public Camera camera { get { return m_GameObject.camera; } }
-        public Rigidbody rigidbody { get { return m_GameObject.rigidbody; } }
-        public ParticleSystem particleSystem { get { return m_GameObject.particleSystem; } }
-        public AudioSource audio { get { return m_GameObject.audio; } }
         public BoxCollider2D collider2D { get { return m_GameObject.GetComponent<BoxCollider2D>(); } }
         public bool active { get { return m_GameObject.active; } set { m_GameObject.active = value; } }
     }
@@ -66,7 +50,6 @@ namespace UnityEngine
                 Scene.OnEnabledChanged(this);
             }
         }
-        public bool isActiveAndEnabled { get { return m_Live; } }
     }
 
     public class YieldInstruction { }
@@ -77,7 +60,6 @@ namespace UnityEngine
         internal int m_Frame;
         internal bool m_Done;
         internal MonoBehaviour m_Owner;
-        internal string m_Name;
     }
     public sealed class WaitForSeconds : YieldInstruction
     {
@@ -85,7 +67,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -98,8 +79,6 @@ namespace UnityEngine
             public float Due;
             public float Repeat = -1f;
         }
-
-        public bool useGUILayout { get; set; } = true;
 
         public static void print(object message) { Debug.Log(message); }
 
@@ -116,17 +95,7 @@ namespace UnityEngine
         public bool IsInvoking() { return m_Invokes.Count > 0; }
         public bool IsInvoking(string methodName) { return m_Invokes.Any(e => e.Method == methodName); }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            object r = Messages.Call(this, methodName, value);
-            return r is IEnumerator e ? Scene.StartCoroutine(this, e, methodName) : null;
-        }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in m_Coroutines.Where(c => c.m_Name == methodName).ToList()) c.m_Done = true; m_Coroutines.RemoveAll(c => c.m_Done); }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in m_Coroutines.Where(c => c.m_Stack.Contains(routine)).ToList()) c.m_Done = true; m_Coroutines.RemoveAll(c => c.m_Done); }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.m_Done = true; m_Coroutines.Remove(routine); } }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines) c.m_Done = true; m_Coroutines.Clear(); }
     }
 }

@@ -14,69 +14,38 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get { return Driver.FrameTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time - Application.s_LevelLoadTime; } }
         public static int frameCount { get; internal set; }
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         static void Write(string kind, object message) { Driver.Log.WriteLine("[" + kind + "] " + message); }
         public static void Log(object message) { Write("Log", message); }
-        public static void Log(object message, Object context) { Write("Log", message); }
         public static void LogWarning(object message) { Write("Warning", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning", message); }
         public static void LogError(object message) { Write("Error", message); }
-        public static void LogError(object message, Object context) { Write("Error", message); }
         public static void LogException(Exception exception)
         {
             Driver.Exceptions.Add(exception);
             Write("Exception", exception);
         }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void Break() { }
     }
-
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { Chinese = 6, English = 10, Korean = 23, Portuguese = 28, Spanish = 34, Unknown = 42 }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; } = true;
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public static class Application
     {
-        internal static float s_LevelLoadTime;
         static string s_DataPath;
 
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static bool isLoadingLevel { get; internal set; }
-        public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; } = -1;
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static string version { get { return "1.0"; } }
-        public static string bundleIdentifier { get { return "game"; } }
         public static string loadedLevelName { get; internal set; } = "";
         public static int loadedLevel { get; internal set; }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return persistentDataPath; } }
         public static string persistentDataPath
         {
             get
@@ -96,8 +65,6 @@ namespace UnityEngine
             Driver.QuitRequested = true;
         }
         public static void OpenURL(string url) { Driver.OpenedUrls.Add(url); }
-        public static void ExternalCall(string functionName, params object[] args) { }
-        public static void CaptureScreenshot(string filename) { }
 
         /// <summary>Loads a level: the objects not kept by DontDestroyOnLoad are destroyed and
         /// the remaining ones get OnLevelWasLoaded. The scenes are not in the project: a level
@@ -107,68 +74,40 @@ namespace UnityEngine
             Scene.DestroyAll(true);
             loadedLevelName = name;
             loadedLevel++;
-            s_LevelLoadTime = Time.time;
             Type script = Scene.FindType(name);
             if (script != null) new GameObject(name, script);
             Scene.Broadcast("OnLevelWasLoaded", loadedLevel);
         }
-        public static void LoadLevel(int index) { LoadLevel("Level" + index); }
-        public static AsyncOperation LoadLevelAsync(string name) { LoadLevel(name); return new AsyncOperation(); }
-        public static AsyncOperation LoadLevelAsync(int index) { LoadLevel(index); return new AsyncOperation(); }
-        public static void LoadLevelAdditive(string name) { }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 960;
         public static int height { get; set; } = 640;
-        public static float dpi { get { return 160f; } }
-        public static bool fullScreen { get; set; }
-        public static int sleepTimeout { get; set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return "device-0001"; } }
         public static string deviceModel { get { return "stand-in"; } }
-        public static string deviceName { get { return "stand-in"; } }
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static int systemMemorySize { get { return 2048; } }
-        public static string graphicsDeviceName { get { return "stand-in"; } }
-        public static bool supportsImageEffects { get { return true; } }
-        public static bool supportsRenderTextures { get { return true; } }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, Home = 278, End = 279, Menu = 319,
-        Mouse0 = 323, Mouse1 = 324
+        Escape = 27, Space = 32,
+        Alpha1 = 49,
+        Home = 278
     }
 
     public static class Input
     {
         internal static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        internal static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKeyDown(string name) { KeyCode k; return Enum.TryParse(name, true, out k) && GetKeyDown(k); }
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key) || s_Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetButtonDown(string name) { return false; }
-        public static bool anyKeyDown { get { return s_Down.Count > 0; } }
-        public static bool anyKey { get { return s_Down.Count > 0 || s_Held.Count > 0; } }
         public static float GetAxis(string axisName) { float v; return s_Axes.TryGetValue(axisName, out v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static Vector3 mousePosition { get; set; }
-        public static int touchCount { get { return 0; } }
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public static class PlayerPrefs
@@ -200,13 +139,9 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, "s", value); }
         public static void SetInt(string key, int value) { Set(key, "i", value.ToString()); }
-        public static void SetFloat(string key, float value) { Set(key, "f", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, "s") ?? defaultValue; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { string v = Get(key, "i"); return v == null ? defaultValue : int.Parse(v); }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { string v = Get(key, "f"); return v == null ? defaultValue : float.Parse(v, System.Globalization.CultureInfo.InvariantCulture); }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
         public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
@@ -282,10 +217,6 @@ namespace UnityEngine
         }
         public static void SetAxis(string axis, float value) { Input.s_Axes[axis] = value; }
         public static void ApplicationPause(bool paused) { Scene.Broadcast("OnApplicationPause", paused); }
-        public static void ApplicationFocus(bool focused) { Scene.Broadcast("OnApplicationFocus", focused); }
-
-        /// <summary>All the objects of the scene, active or not.</summary>
-        public static IEnumerable<GameObject> SceneObjects { get { return Scene.Objects(); } }
 
         /// <summary>An object by its path from a root ("UI Root/Frame/Button"), inactive ones too.
         /// "Name#N" is the Nth (from 1) of the same-named siblings; a bare name is the first one
@@ -321,7 +252,7 @@ namespace UnityEngine
             Time.time = Time.realtimeSinceStartup = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
-            Input.s_Down.Clear(); Input.s_Held.Clear(); Input.s_Axes.Clear();
+            Input.s_Down.Clear(); Input.s_Axes.Clear();
             Exceptions.Clear(); OpenedUrls.Clear(); WebPosts.Clear();
             QuitRequested = false;
         }

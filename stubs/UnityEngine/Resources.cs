@@ -43,12 +43,6 @@ namespace UnityEngine
         public TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
-        public byte[] bytes { get { return m_Bytes; } }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        public Object asset { get; internal set; }
     }
 
     public static class Resources
@@ -71,10 +65,6 @@ namespace UnityEngine
             if (asset != null) s_Loaded[key] = asset;
             return asset;
         }
-        public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type) }; }
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
 
         static Object LoadFile(string path, Type type)
         {
@@ -115,8 +105,7 @@ namespace UnityEngine
             Cloner.InitDefaults(c);
             go.Attach(c);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type r in new[] { req.m_Type0, req.m_Type1 })
-                    if (r != null && go.GetComponent(r) == null) AddDetached(go, r);
+                if (req.m_Type0 != null && go.GetComponent(req.m_Type0) == null) AddDetached(go, req.m_Type0);
             return c;
         }
 
