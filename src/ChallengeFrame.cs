@@ -92,7 +92,7 @@ public class ChallengeFrame : IFrame
                 }
                 // The confirm box shows the target turn, and OnSkipOk sends the skip for the
                 // selected mode.
-                MessageBox.Show("tip", "SkipTip", new string[] { CopyManager.MyCopyManager.MyChallengeJump[index].ToString() }, null, OnSkipOk, null, false);
+                MessageBox.Show("tip", "SkipTip", new string[] { CopyManager.MyCopyManager.MyChallengeJump[index].ToString() }, null, OnSkipOk, null, true);
             }
         };
         btn_Cancel.onClick += (GameObject a) =>

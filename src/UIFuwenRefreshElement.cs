@@ -129,7 +129,7 @@ public class UIFuwenRefreshElement : MonoBehaviour
         // The gem cost is the single format argument of the OpenSealSlot message; OnOkOpenSlot
         // runs only when the player confirms.
         int nGemNum = RefreshManager.MyRefreshManager.GetOpenSealSlotNeedGem(item);
-        MessageBox.Show("tip", "OpenSealSlot", new string[] { nGemNum.ToString() }, null, OnOkOpenSlot, null, false);
+        MessageBox.Show("tip", "OpenSealSlot", new string[] { nGemNum.ToString() }, null, OnOkOpenSlot, null, true);
     }
 
     /// <summary>

@@ -23,7 +23,6 @@ public class ActivityTests
     static ActivityManager AM { get { return ActivityManager.MyActivityManager; } }
     static SingleActivity Act(int id) { return AM.m_ActivitiesAll[id]; }
     static List<ID_FRAME> Shown { get { return CommonUIManager.Instance.ShownFrames; } }
-    static MessageBox Box { get { return GameStart.UIRoot.GetComponentsInChildren<MessageBox>(true)[0]; } }
     static int Tipped(string key) { return World.Tips().Count(t => t == Localization.Localize(key)); }
     static string Text(string key, params object[] args) { return string.Format(Localization.Localize(key), args); }
     static int[] Uids(IEnumerable<UIBagContentSlot> slots) { return slots.TakeWhile(s => s.contentItem != null).Select(s => s.contentItem.baseItem.uid).ToArray(); }
@@ -35,11 +34,6 @@ public class ActivityTests
     }
 
     static bool InBag(int item) { return Hero.MyHero.HeroBackpack.Items.Any(i => i != null && i.baseItem.uid == item); }
-
-    static T Prefab<T>() where T : Component
-    {
-        return (T)UnityEngine.Object.Instantiate(Resources.Load("UI/" + typeof(T).Name, typeof(T)));
-    }
 
     static void Pack(params int[] items)
     {
@@ -63,7 +57,7 @@ public class ActivityTests
     {
         World.Click("MainFrame/btn_day12");
         World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_LIST);
-        Assert.True(Driver.TickUntil(() => Shown.Contains(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME), 200, 5), "the centre did not open");
+        World.Until(() => Shown.Contains(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME), "the centre did not open");
         World.Tick();
         server.ClearRequests();
         return World.Frame<NewActivityCenterFrame>(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
@@ -113,7 +107,7 @@ public class ActivityTests
         var frame = World.Frame<ActivityRankFrame>(ID_FRAME.ID_ACTIVITY_RANK_FRAME);
         Assert.Equal(Localization.Localize("Act108Name"), frame.lb_Name.text);
         string[] rows = null;
-        Assert.True(Driver.TickUntil(() => (rows = frame.GetComponentsInChildren<UILabel>().Skip(1).Select(l => l.text).ToArray()).Length == 4, 200, 5));
+        World.Until(() => (rows = frame.GetComponentsInChildren<UILabel>().Skip(1).Select(l => l.text).ToArray()).Length == 4);
         Assert.Equal(new[] { "1 Ann " + Text("Gift202Name"), "4 Dee " + Text("Gift203Name") }, new[] { rows[0], rows[3] });
         World.Click(frame.btn_close);
         Assert.Equal(ID_FRAME.ID_MULTI_PACKS_FRAME, Shown.Last());
@@ -157,7 +151,7 @@ public class ActivityTests
         Assert.Equal(ID_FRAME.ID_MULTI_PACKS_FRAME, Shown.Last());
         World.Click(World.Frame<MultiPackFrame>(ID_FRAME.ID_MULTI_PACKS_FRAME).btn_close);
         World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_LIST);
-        Assert.True(Driver.TickUntil(() => centre.bActive, 200, 5));
+        World.Until(() => centre.bActive);
         Assert.Equal("Act102Name", detail.loc_Name.Key);
         World.Key(KeyCode.Escape);
         Assert.Empty(Shown);
@@ -216,7 +210,7 @@ public class ActivityTests
         var claim = World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_REWARD);
         Assert.Equal(101, claim.Get(0));
         Assert.Equal(0, claim.Get(1));
-        Assert.True(Driver.TickUntil(() => pack.loc_btn.Key == "Obtained", 200, 5));
+        World.Until(() => pack.loc_btn.Key == "Obtained");
         Assert.Equal(Localization.Localize("ActivityStr1") + ":2", pack.lb_change.text);
         Assert.True(InBag(1001) && Hero.MyHero.Gold == 500 && Hero.MyHero.Gem == 900);
         World.Click(pack.btn_Help);
@@ -254,9 +248,9 @@ public class ActivityTests
         Assert.Equal(1, Tipped("FirstGainGift"));
         Act(107).m_GetGift[0] = GiftStatus.Gift_None;
         World.Click(pack.btn_Go);
-        Assert.Equal("BuyMonthActivity", Box.localize.Key);
-        Assert.Equal(new[] { "300" }, Box.localize.RepacleText);
-        World.Click(Box.btn_ok);
+        Assert.Equal("BuyMonthActivity", World.Box().localize.Key);
+        Assert.Equal(new[] { "300" }, World.Box().localize.RepacleText);
+        World.Click(World.Box().btn_ok);
         var buy = World.Raised(server, 138);
         Assert.Equal((byte)MobaMessage.MsgID.MONEY2234321, buy.Get(2));
         Assert.Equal(107, buy.Get(4));
@@ -283,7 +277,7 @@ public class ActivityTests
         Assert.Equal(1, Tipped("ActivityBuyNumZero"));
         Act(101).m_TempValue[0] = 0;
         Act(101).ApplyGetGift(0);
-        Assert.Equal("GemLack", Box.localize.Key);
+        Assert.Equal("GemLack", World.Box().localize.Key);
         World.Tick(5);
         Assert.DoesNotContain(server.Requests, r => r.Code == NetOpCode.GET_DYNAMIC_ACTIVE_REWARD);
     }
@@ -294,7 +288,7 @@ public class ActivityTests
     {
         using var server = Listed();
         Pack();
-        var tier = Prefab<UIServiceActionElement>();
+        var tier = World.Placed<UIServiceActionElement>();
         World.Tick();
         tier.Set(Act(102), 2);
         Assert.Equal("Gift204Desc", tier.loc_des.Key);
@@ -380,14 +374,14 @@ public class ActivityTests
         var draw = World.Request(server, NetOpCode.WISHING_TREE_ACTIVE);
         Assert.Equal((byte)2, draw.Get(0));
         Assert.Equal(103, draw.Get(1));
-        Assert.True(Driver.TickUntil(() => tree.lb_count.text == Text("WishingLotteryTime", 4, 5), 200, 5));
+        World.Until(() => tree.lb_count.text == Text("WishingLotteryTime", 4, 5));
         Assert.Equal(Text("WishingScore", 45), tree.lb_score.text);
         Assert.Equal(0, Hero.MyHero.Gold);
 
         server.ClearRequests();
         World.Click(tree.btn_GemTen);
         Assert.Equal((byte)1, World.Request(server, NetOpCode.WISHING_TREE_ACTIVE).Get(0));
-        Assert.True(Driver.TickUntil(() => tree.lb_score.text == Text("WishingScore", 90), 200, 5));
+        World.Until(() => tree.lb_score.text == Text("WishingScore", 90));
         Assert.False(Shown.Contains(ID_FRAME.ID_BAG_CONTENT_FRAME));
         Assert.True(Driver.TickUntil(() => Shown.Contains(ID_FRAME.ID_BAG_CONTENT_FRAME), 250, 0));
         var bag = World.Frame<BagContentFrame>(ID_FRAME.ID_BAG_CONTENT_FRAME);
@@ -418,7 +412,7 @@ public class ActivityTests
         Assert.Equal(7, BuyItemFrame.BuyItemID);
         World.Click(World.Frame<BuyItemFrame>(ID_FRAME.ID_BUY_ITEM_FRAME).btn_buy);
         Assert.Equal(1007, World.Raised(server, NetEventCode.COST_MONEY_AND_OTHER).Get(4));
-        Assert.True(Driver.TickUntil(() => store.lb_Score.text == Text("WishingScore", 5), 200, 5));
+        World.Until(() => store.lb_Score.text == Text("WishingScore", 5));
         Assert.True(InBag(1007));
     }
 
@@ -442,7 +436,7 @@ public class ActivityTests
         var exchange = World.Request(server, NetOpCode.ZIMU_COLLECT_ACTIVE);
         Assert.Equal((byte)1, exchange.Get(0));
         Assert.Equal(104, exchange.Get(1));
-        Assert.True(Driver.TickUntil(() => glass.Contains(false), 200, 5));
+        World.Until(() => glass.Contains(false));
         Assert.True(InBag(1005));
         Pack(1004);
         World.Tick(20);
@@ -478,7 +472,7 @@ public class ActivityTests
     /// <summary>Opens the calendar from its row in the centre, at its first page, at 12:30 on a Wednesday.</summary>
     static TortchHotchFrame Calendar()
     {
-        Driver.TickUntil(() => false, 350, 1); // the main screen asks the server's time for its first 6 s
+        World.PastTheTimeRequests();
         Localtimeadjustment.SetServerTime(new DateTime(2024, 6, 5, 12, 30, 0));
         Enter(109);
         var calendar = World.Frame<TortchHotchFrame>(ID_FRAME.ID_TORTCHHOTCH_FRAME);
@@ -573,7 +567,7 @@ public class ActivityTests
         Assert.False(help.gameObject.activeSelf);
         World.Request(server, NetOpCode.GET_ASSISTANT_INFO);
         World.Request(server, NetOpCode.GET_ACTIVE_COUNT);
-        Assert.True(Driver.TickUntil(() => help.gameObject.activeSelf, 200, 5));
+        World.Until(() => help.gameObject.activeSelf);
         var rows = help.HelpElmentPannel.Childs.Select(c => c.GetComponent<UIHelpElement>()).ToList();
         Assert.Equal(new[] { "Assist1Name", "Assist10Name", "Assist11Name", "Assist12Name", "Assist13Name", "Assist14Name", "Assist29Name" }, rows.Select(r => r.loc_Cols.Key));
         Assert.Equal("2/5", rows[1].lb_col2.text);
@@ -595,7 +589,7 @@ public class ActivityTests
         World.Click(help.btn_Obtain[2]);
         World.Click(help.btn_Obtain[1]);
         Assert.Equal((byte)1, World.Request(server, NetOpCode.GET_ASSISTANT_AWARD).Get(0));
-        Assert.True(Driver.TickUntil(() => help.fs_tags[1].activeSelf, 200, 5));
+        World.Until(() => help.fs_tags[1].activeSelf);
         Assert.Single(server.Requests, r => r.Code == NetOpCode.GET_ASSISTANT_AWARD);
         World.Click(help.btn_Action);
         Assert.Equal(ID_FRAME.ID_ACTION_FRAME, Shown.Last());
@@ -606,8 +600,8 @@ public class ActivityTests
     public void TheMonthCardShowsTheDaysLeftAndClaimsTodaysReward()
     {
         using var server = World.Online();
-        server.PushEvent(NetEventCode.MONTH_CARD_STATE, new Dictionary<byte, object> { { 0, true }, { 1, true }, { 2, 12 } });
-        Assert.True(Driver.TickUntil(() => MonthCardManager.Instance.leftcards == 12, 200, 5));
+        server.PushEvent(NetEventCode.MONTH_CARD_STATE, World.D(0, true, 1, true, 2, 12));
+        World.Until(() => MonthCardManager.Instance.leftcards == 12);
         var card = World.Open<MonthCardFrame>(ID_FRAME.ID_MONTH_CARD_FRAME);
         Assert.Equal("￥ 50", card.lb_costRMB.text);
         Assert.True(card.slid_cards.gameObject.activeSelf);
@@ -623,8 +617,8 @@ public class ActivityTests
 
     static FriendsAwardFrame Invites(GameServerStandIn server)
     {
-        server.PushEvent(NetEventCode.INVITE_INFO, new Dictionary<byte, object> { { 0, "ABC12" }, { 1, 0 }, { 2, 0 }, { 3, "" }, { 4, "" }, { 5, new[] { 0, 2, 0 } } });
-        Assert.True(Driver.TickUntil(() => ExchangeManager.MyExchangeManager.InviteCode == "ABC12", 200, 5));
+        server.PushEvent(NetEventCode.INVITE_INFO, World.D(0, "ABC12", 1, 0, 2, 0, 3, "", 4, "", 5, new[] { 0, 2, 0 }));
+        World.Until(() => ExchangeManager.MyExchangeManager.InviteCode == "ABC12");
         var invite = (FriendsAwardFrame)CommonUIManager.Instance.GetFrame(ID_FRAME.ID_FRIENDS_AWARD_FRAME);
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_FRIENDS_AWARD_FRAME);
         World.Tick();
@@ -655,26 +649,26 @@ public class ActivityTests
         invite.ip_TypeTip.text = "xyz9";
         World.Click(invite.btn_Comfirm);
         Assert.Equal("XYZ9", World.Request(server, NetOpCode.USE_INVITE_KEY).Get(0));
-        Assert.True(Driver.TickUntil(() => invite.m_inivtecode.gameObject.activeSelf, 200, 5));
+        World.Until(() => invite.m_inivtecode.gameObject.activeSelf);
         Assert.Equal(Text("inivteCode", "XYZ9"), invite.m_inivtecode.text);
         Assert.False(invite.btn_Comfirm.gameObject.activeSelf);
         server.ClearRequests();
         World.Click(invite.btn_Obtain);
         Assert.Equal("", World.Request(server, NetOpCode.USE_INVITE_KEY).Get(0));
-        Assert.True(Driver.TickUntil(() => invite.loc_Obtain.Key == "Obtained", 200, 5));
+        World.Until(() => invite.loc_Obtain.Key == "Obtained");
 
         PlayerPrefs.DeleteKey("PublishTime");
         World.Click(invite.btn_Publish);
-        Assert.Equal("ReleaseNotes_can", Box.localize.Key);
-        World.Click(Box.btn_ok);
+        Assert.Equal("ReleaseNotes_can", World.Box().localize.Key);
+        World.Click(World.Box().btn_ok);
         World.Request(server, NetOpCode.PUBLISH_INVITE);
-        Assert.True(Driver.TickUntil(() => PlayerPrefs.HasKey("PublishTime"), 200, 5));
+        World.Until(() => PlayerPrefs.HasKey("PublishTime"));
         var now = new DateTime(2024, 6, 5, 12, 0, 0);
         Localtimeadjustment.SetServerTime(now);
         PlayerPrefs.SetString("PublishTime", now.AddMinutes(-50).ToString());
         World.Click(invite.btn_Publish);
-        Assert.Equal("ReleaseNotes_nocan", Box.localize.Key);
-        Assert.Equal(new[] { "10:00" }, Box.localize.RepacleText);
+        Assert.Equal("ReleaseNotes_nocan", World.Box().localize.Key);
+        Assert.Equal(new[] { "10:00" }, World.Box().localize.RepacleText);
     }
 
     // H38 H39
@@ -700,7 +694,7 @@ public class ActivityTests
         phone.ip_Input.text = "13800000000";
         World.Click(phone.btn_comfirm);
         Assert.Equal("13800000000", World.Request(server, NetOpCode.BIND_PHONE).Get(0));
-        Assert.True(Driver.TickUntil(() => phone.phonenum.gameObject.activeSelf, 200, 5));
+        World.Until(() => phone.phonenum.gameObject.activeSelf);
         Assert.Equal(Text("telephonenum", "13800000000"), phone.phonenum.text);
         Assert.False(phone.btn_ok.activeSelf);
         World.Key(KeyCode.Escape);
@@ -727,8 +721,8 @@ public class ActivityTests
         NorthernAmericaFriendInviteFrame.alreadySentGiftFaceBookIDList.Clear();
         NorthernAmericaFriendInviteFrame.alreadySentGiftFaceBookIDList.Add("f1");
         NorthernAmericaFriendInviteFrame.s_RequestListToDel.Clear();
-        var ann = Prefab<UINorthernAmericaFriendInviteElement>();
-        var bob = Prefab<UINorthernAmericaFriendInviteElement>();
+        var ann = World.Placed<UINorthernAmericaFriendInviteElement>();
+        var bob = World.Placed<UINorthernAmericaFriendInviteElement>();
         ann.m_nIndex = 0;
         bob.m_nIndex = 1;
         World.Tick();
@@ -742,7 +736,7 @@ public class ActivityTests
         Assert.False(bob.btn_SendGift.gameObject.activeSelf);
         World.Click(bob.btn_AcceptGift);
         Assert.Equal(new[] { "r1" }, World.Request(server, NetOpCode.FACEBOOK_STAMINA_GIFT).Get(0));
-        Assert.True(Driver.TickUntil(() => fb.requestList.Count == 0, 200, 5));
+        World.Until(() => fb.requestList.Count == 0);
         Assert.Contains("f2", NorthernAmericaFriendInviteFrame.alreadySentGiftFaceBookIDList);
         Assert.False(UINorthernAmericaFriendInviteElement.IsAccepting);
     }

@@ -11,26 +11,6 @@ public class ChallengeTests
 {
     const string Info = """{ "op": 80, "params": { "0": 4, "1": 7, "2": {"int[]":[-1,3,0]}, "3": {"int[]":[12,20,0]}, "4": {"int[]":[5,-1,-1]}, "5": {"int[]":[40,0,0]}, "6": true } }""";
 
-    static int Count(GameServerStandIn s, byte op)
-    {
-        return s.Requests.Count(r => r.Kind == RequestKind.Operation && r.Code == op);
-    }
-
-    static void Until(Func<bool> done)
-    {
-        Assert.True(Driver.TickUntil(done, 500, 5));
-    }
-
-    static MessageBox Box()
-    {
-        return UnityEngine.Object.FindObjectOfType<MessageBox>();
-    }
-
-    static bool Shown(ID_FRAME id)
-    {
-        return CommonUIManager.Instance.ShownFrames.Contains(id);
-    }
-
     static void HasTip(string key)
     {
         World.Tick(2);
@@ -48,7 +28,7 @@ public class ChallengeTests
         var f = World.Frame<ChallengeFrame>(ID_FRAME.ID_CHALLENGE_FRAME);
         Assert.False(f.gameObject.activeSelf);
         World.Request(server, 80);
-        Until(() => f.gameObject.activeSelf);
+        World.Until(() => f.gameObject.activeSelf);
         return f;
     }
 
@@ -56,7 +36,7 @@ public class ChallengeTests
     [Fact]
     public void ChallengeScreenShowsTheModesTheReplyGives()
     {
-        var server = World.Online(Info);
+        using var server = World.Online(Info);
         Hero.MyHero.Level = 30;
         var f = OpenChallenge(server);
         Assert.True(f.btn_Menus[1].gameObject.activeSelf);
@@ -73,26 +53,24 @@ public class ChallengeTests
         Assert.Equal("3", f.lb_MyRank.text);
         Assert.Equal(new[] { "20" }, f.loc_HistoryRecord.RepacleText);
         Assert.True(f.sp_RedSprites[1].enabled && !f.sp_RedSprites[0].enabled);
-        server.Stop();
     }
 
     // I1: a mode in progress keeps only its own tab
     [Fact]
     public void ChallengeInProgressShowsOnlyItsTab()
     {
-        var server = World.Online(Info.Replace("\"6\": true", "\"6\": true, \"8\": 2"));
+        using var server = World.Online(Info.Replace("\"6\": true", "\"6\": true, \"8\": 2"));
         var f = OpenChallenge(server);
         Assert.True(f.btn_Menus[2].gameObject.activeSelf);
         Assert.False(f.btn_Menus[0].gameObject.activeSelf);
         Assert.Equal("Challenge_Abyss", f.loc_CurTitle.Key);
-        server.Stop();
     }
 
     // I2: Skip -> tip, dialog, jump request; skip target reached -> tip; Double once; Start -> all closed
     [Fact]
     public void ChallengeSkipDoubleAndStart()
     {
-        var server = World.Online(Info + """,{ "op": 82, "params": { "0": 5 } }, { "op": 83 }, { "op": 81, "params": { "0": 1 } }""");
+        using var server = World.Online(Info + """,{ "op": 82, "params": { "0": 5 } }, { "op": 83 }, { "op": 81, "params": { "0": 1 } }""");
         var f = OpenChallenge(server);
         World.Click(f.btn_Skip);
         Assert.True(f.go_SkipTip.activeSelf);
@@ -104,43 +82,42 @@ public class ChallengeTests
         World.Click(f.btn_Skip);
         World.Click(f.btn_OK);
         Assert.False(f.go_SkipTip.activeSelf);
-        Assert.Equal("SkipTip", Box().localize.Key);
-        World.Click(Box().btn_ok);
+        Assert.Equal("SkipTip", World.Box().localize.Key);
+        World.Click(World.Box().btn_ok);
         Assert.Equal((byte)0, World.Request(server, 82).Get(0));
-        Until(() => CopyManager.MyCopyManager.m_nCurrentTurn == 5);
+        World.Until(() => CopyManager.MyCopyManager.m_nCurrentTurn == 5);
         World.Click(f.btn_Skip);
         Assert.False(f.go_SkipTip.activeSelf);
         HasTip("ChallengeJumpNoNeed");
 
         World.Click(f.btn_DoubleAward);
         World.Request(server, 83);
-        Until(() => CopyManager.MyCopyManager.IsOpenMultiRward);
+        World.Until(() => CopyManager.MyCopyManager.IsOpenMultiRward);
         World.Click(f.btn_SkipDouble);
         World.Tick(20);
-        Assert.Equal(1, Count(server, 83));
+        Assert.Equal(1, World.Count(server, 83));
 
         World.Click(f.btn_Start);
         var start = World.Request(server, 81);
         Assert.Equal((byte)0, start.Get(0));
         Assert.Equal(false, start.Get(1));
         Assert.Equal(5001, start.Get(2));
-        Until(() => !f.gameObject.activeSelf);
+        World.Until(() => !f.gameObject.activeSelf);
         Assert.True(CopyManager.MyCopyManager.m_bIsInChallenge);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
-        server.Stop();
     }
 
     // I3, I6: List -> ranking request; reply -> list screen with a row per player; Rules -> rules screen; close
     [Fact]
     public void ChallengeListAndRules()
     {
-        var server = World.Online(Info + """,{ "op": 89, "params": { "2": {"long[]":[7,8]}, "3": {"string[]":["Ann","Bob"]}, "4": {"int[]":[30,25]}, "6": {"int[]":[40,33]} } }""");
+        using var server = World.Online(Info + """,{ "op": 89, "params": { "2": {"long[]":[7,8]}, "3": {"string[]":["Ann","Bob"]}, "4": {"int[]":[30,25]}, "6": {"int[]":[40,33]} } }""");
         var f = OpenChallenge(server);
         var list = World.Frame<ChallengeListFrame>(ID_FRAME.ID_CHALLENG_LIST_FRAME);
         World.Click(f.btn_List);
         var req = World.Request(server, 89);
         Assert.Equal((byte)3, req.Get(0));
-        Until(() => Shown(ID_FRAME.ID_CHALLENG_LIST_FRAME));
+        World.Until(() => World.Shown(ID_FRAME.ID_CHALLENG_LIST_FRAME));
         Assert.Equal("Challenge_Trial", list.loc_Title.Key);
         Assert.Equal(2, list.dyPannel.Childs.Count);
         var row = list.dyPannel.Childs[1].GetComponent<UIChalengeListSlot>();
@@ -148,24 +125,20 @@ public class ChallengeTests
         World.Tick();
         World.Click(list.btn_Close);
         Assert.False(list.gameObject.activeSelf);
-        Assert.True(Shown(ID_FRAME.ID_CHALLENGE_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_CHALLENGE_FRAME));
         World.Request(server, 80);
-        Until(() => f.gameObject.activeSelf);
+        World.Until(() => f.gameObject.activeSelf);
         World.Click(f.btn_Ruler);
         Assert.Equal(new[] { ID_FRAME.ID_CHALLENGE_DES_FRAME }, CommonUIManager.Instance.ShownFrames);
-        server.Stop();
     }
 
-    // I5, I6: rules and list screens close by their button and by the back key
+    // I5, I6: the rules screen closes by its button (by the back key in CoreTests), the list by the back key
     [Fact]
     public void RulesAndListScreensCloseByButtonAndBackKey()
     {
         World.Boot();
         var des = World.Open<ChallengeDesFrame>(ID_FRAME.ID_CHALLENGE_DES_FRAME);
         World.Click(des.btn_Close);
-        Assert.False(des.gameObject.activeSelf);
-        World.Open<ChallengeDesFrame>(ID_FRAME.ID_CHALLENGE_DES_FRAME);
-        World.Key(KeyCode.Escape);
         Assert.False(des.gameObject.activeSelf);
         CopyManager.MyCopyManager.SetChallengePlayerList(new List<ChallengePlayerInfo>());
         var list = World.Open<ChallengeListFrame>(ID_FRAME.ID_CHALLENG_LIST_FRAME);
@@ -178,14 +151,14 @@ public class ChallengeTests
     [Fact]
     public void ChallengeExchangeMedalsAndClose()
     {
-        var server = World.Online(Info);
+        using var server = World.Online(Info);
         Hero.MyHero.CourageMedal = 0;
         var f = OpenChallenge(server);
         Hero.MyHero.CourageMedal = 66;
         Assert.Equal("66", f.lb_Courange.text);
         World.Click(f.btn_Exchange);
         var store = World.Frame<StoreFrame>(ID_FRAME.ID_STORE_FRAME);
-        Assert.True(Shown(ID_FRAME.ID_STORE_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_STORE_FRAME));
         Assert.Equal(1010, store.m_NpcId);
         Assert.Equal(new[] { 1004, 1005 }, store.m_Items.Select(i => i.ItemID));
         Assert.Equal(new[] { 200, 500 }, store.m_Items.Select(i => i.ItemCost));
@@ -195,14 +168,13 @@ public class ChallengeTests
         OpenChallenge(server);
         World.Key(KeyCode.Escape);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
-        server.Stop();
     }
 
     // I7: a won round -> sound and rewards; auto mode closes after 15 s and asks the next round
     [Fact]
     public void RoundWonShowsRewardsAndAutoModeGoesOn()
     {
-        var server = World.Online("""{ "op": 84, "params": { "0": 3 }, "events": [{ "code": 80, "params": { "0": 120, "1": 15, "2": 30, "4": 3 } }] }""");
+        using var server = World.Online("""{ "op": 84, "params": { "0": 3 }, "events": [{ "code": 80, "params": { "0": 120, "1": 15, "2": 30, "4": 3 } }] }""");
         var win = World.Frame<ChallengeWinFrame>(ID_FRAME.ID_CHALLENGE_WIN_FRAME);
         var row = win.lb_GemNum.transform.parent.gameObject;
         var cm = CopyManager.MyCopyManager;
@@ -213,18 +185,17 @@ public class ChallengeTests
         Hero.LastSoundID = 0;
         cm.ApplyStartRound();
         Assert.Equal(3, World.Request(server, 84).Get(1));
-        Until(() => Shown(ID_FRAME.ID_CHALLENGE_WIN_FRAME));
+        World.Until(() => World.Shown(ID_FRAME.ID_CHALLENGE_WIN_FRAME));
         Assert.Equal(215, Hero.LastSoundID);
         Assert.Equal(new[] { "120", "15", "30" }, new[] { win.lb_Exp.text, win.lb_Courage.text, win.lb_PoValue.text });
         Assert.False(row.activeSelf);
         Assert.True(win.lb_MultiReward.gameObject.activeSelf);
         World.Tick(700);
-        Assert.Equal(1, Count(server, 84));
-        Until(() => Count(server, 84) == 2);
+        Assert.Equal(1, World.Count(server, 84));
+        World.Until(() => World.Count(server, 84) == 2);
         Assert.Equal(4, World.Request(server, 84).Get(1));
         cm.m_bAutoChallenge = false;
         cm.IsOpenMultiRward = false;
-        server.Stop();
     }
 
     static PlayerController HeroController()
@@ -238,7 +209,7 @@ public class ChallengeTests
     [Fact]
     public void RankFightPanelResetStartAndEnd()
     {
-        var server = World.Online("""{ "op": 91, "params": { "0": 20 } }, { "op": 92 }""");
+        using var server = World.Online("""{ "op": 91, "params": { "0": 20 } }, { "op": 92 }""");
         var hero = HeroController();
         var am = ArenaManager.MyArenaManager;
         am.m_PkType = PKType.PK_Rank;
@@ -248,12 +219,12 @@ public class ChallengeTests
         Assert.Equal(Localization.Localize("Not"), f.lb_cost.text);
         World.Click(f.btn_Reset);
         World.Request(server, 91);
-        Until(() => f.lb_cost.text == "20");
-        Assert.False(Shown(ID_FRAME.ID_TOURNAMENT_STATUS));
+        World.Until(() => f.lb_cost.text == "20");
+        Assert.False(World.Shown(ID_FRAME.ID_TOURNAMENT_STATUS));
         World.Click(f.btn_start);
         Assert.False(f.go_trr.activeSelf);
         var status = World.Frame<TournamentStatusFrame>(ID_FRAME.ID_TOURNAMENT_STATUS);
-        Assert.True(Shown(ID_FRAME.ID_TOURNAMENT_STATUS) && Shown(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_TOURNAMENT_STATUS) && World.Shown(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME));
         Assert.Equal("3", status.lb_Count.text);
         World.Tick(60);
         Assert.Equal("2", status.lb_Count.text);
@@ -262,9 +233,8 @@ public class ChallengeTests
         Assert.True(hero.m_PKBegin);
         World.Click(f.btn_end);
         Assert.Equal((byte)PKType.PK_Rank, World.Request(server, 92).Get(0));
-        Until(() => !f.gameObject.activeSelf);
+        World.Until(() => !f.gameObject.activeSelf);
         Assert.Equal(PKType.PK_None, am.m_PkType);
-        server.Stop();
     }
 
     // I8, I16: the opponents' reply opens the fight's scene with the opponent placed; a guild fight skips the buffs and starts after the countdown
@@ -272,7 +242,7 @@ public class ChallengeTests
     public void GuildFightPlacesTheOpponentAndStartsAfterTheCountdown()
     {
         string g = ((int)Lite.Guild.GuildEventEnum.GuildCombatStart).ToString();
-        var server = World.Online("{ \"op\": 30, \"match\": {\"key\":1,\"value\":{\"byte\":" + g + "}}, \"params\": { \"0\": {\"byte\":0}, \"1\": {\"byte\":" + g + "}, \"2\": {\"long\":77} } },"
+        using var server = World.Online("{ \"op\": 30, \"match\": {\"key\":1,\"value\":{\"byte\":" + g + "}}, \"params\": { \"0\": {\"byte\":0}, \"1\": {\"byte\":" + g + "}, \"2\": {\"long\":77} } },"
             + """{ "op": 90, "params": { "0": {"long[]":[77]}, "1": {"string[]":["Foe"]}, "5": 100, "6": {"int[]":[300]} } }, { "op": 92 }""");
         var am = ArenaManager.MyArenaManager;
         am.applying = false;
@@ -280,26 +250,25 @@ public class ChallengeTests
         var req = World.Request(server, 90);
         Assert.Equal((byte)PKType.PK_Guild, req.Get(0));
         Assert.Equal(new long[] { 77 }, req.Get(1));
-        Until(() => Shown(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME));
+        World.Until(() => World.Shown(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME));
         Assert.Equal("GuildWar", Application.loadedLevelName);
         Health foe = am.RankOpponents.Single().GetComponent<Health>();
         Assert.Equal(new[] { 300, 300 }, new[] { foe.health, foe.maxHealth });
         Assert.Equal("Foe", foe.name);
         Assert.False(World.Frame<FightAttrAddFrame>(ID_FRAME.ID_FIGHT_ATTR_ADD_FRAME).go_trr.activeSelf);
-        Assert.True(Shown(ID_FRAME.ID_TOURNAMENT_STATUS));
+        Assert.True(World.Shown(ID_FRAME.ID_TOURNAMENT_STATUS));
         Assert.False(foe.gameObject.activeSelf);
         World.Tick(160);
         PlayerController hero = Hero.MyHero.m_Controller;
         Assert.True(hero.m_PKBegin);
         Assert.True(foe.gameObject.activeSelf);
         int hp = hero.m_MainHealth.health;
-        Until(() => hero.m_MainHealth.health < hp);
+        World.Until(() => hero.m_MainHealth.health < hp);
         foe.m_Attacker = hero.gameObject;
         foe.OnDamage(300, Vector3.forward, 0, 2, 0, 0, 0);
         Assert.Equal((byte)PKType.PK_Guild, World.Request(server, 92).Get(0));
-        Until(() => Application.loadedLevelName == CopyManager.CityScene);
+        World.Until(() => Application.loadedLevelName == CopyManager.CityScene);
         Assert.True(Hero.MyHero.InCity);
-        server.Stop();
     }
 
     // I10: fight time left; record -> dialog first, then the button toggles
@@ -319,7 +288,7 @@ public class ChallengeTests
         var sprite = f.btn_StartREC.transform.Find("sprite").GetComponent<UISprite>();
         f.btn_StartREC.gameObject.SetActive(true);
         World.Click(f.btn_StartREC);
-        var box = Box();
+        var box = World.Box();
         Assert.Equal("Do not record more than 3 minute!!!", box.localize.Key);
         World.Click(box.btn_ok);
         Assert.Equal("tingzhi", sprite.spriteName);
@@ -344,7 +313,7 @@ public class ChallengeTests
     [Fact]
     public void HeroRankingShowsItsPageAndPagesOnDrag()
     {
-        var server = World.Online("""{ "op": 94, "params": { "0": 1, "1": {"int[]":[11,12]}, "2": {"string[]":["Ann","Bob"]}, "3": {"int[]":[900,850]}, "4": 5, "5": 1200, "6": 1 } }""");
+        using var server = World.Online("""{ "op": 94, "params": { "0": 1, "1": {"int[]":[11,12]}, "2": {"string[]":["Ann","Bob"]}, "3": {"int[]":[900,850]}, "4": 5, "5": 1200, "6": 1 } }""");
         var am = ArenaManager.MyArenaManager;
         am.m_RankChallengePlayer.Clear();
         am.m_nRankPage = am.m_nMyRank = am.m_nRankScore = 0;
@@ -356,7 +325,7 @@ public class ChallengeTests
         Assert.True(f.ws_Obtain.Gray);
         Driver.Drag(f.rankPannel.gameObject, new Vector2(0, 10));
         Assert.Equal(1, World.Request(server, 94).Get(0));
-        Until(() => f.slots[1].gameObject.activeSelf);
+        World.Until(() => f.slots[1].gameObject.activeSelf);
         Assert.Equal(new[] { "12", "Bob", "850" }, f.slots[1].lb_cols.Take(3).Select(l => l.text));
         Assert.False(f.slots[2].gameObject.activeSelf);
         Assert.Equal("5", f.lb_CurRank.text);
@@ -364,16 +333,15 @@ public class ChallengeTests
         Assert.False(f.ws_Obtain.Gray);
         Assert.Equal("Obtain", f.loc_Obtain.Key);
         Driver.Drag(f.rankPannel.gameObject, new Vector2(0, -10));
-        Until(() => Count(server, 94) == 2);
+        World.Until(() => World.Count(server, 94) == 2);
         Assert.Equal(0, server.Requests.Last(r => r.Code == 94).Get(0));
-        server.Stop();
     }
 
     // I13, I15: Obtain -> gift claim, shown claimed; award list of ArenaWard rows; close and back keys
     [Fact]
     public void HeroRankingGiftAwardListAndClose()
     {
-        var server = World.Online("""{ "op": 93, "params": { "1": 2 } }""");
+        using var server = World.Online("""{ "op": 93, "params": { "1": 2 } }""");
         var am = ArenaManager.MyArenaManager;
         am.m_RankChallengePlayer.Clear();
         am.m_RankGift = GiftStatus.Gift_CanGet;
@@ -382,7 +350,7 @@ public class ChallengeTests
         var req = World.Request(server, 93);
         Assert.Equal((byte)2, req.Get(0));
         Assert.Equal(0, req.Get(1));
-        Until(() => f.loc_Obtain.Key == "Obtained");
+        World.Until(() => f.loc_Obtain.Key == "Obtained");
         Assert.True(f.ws_Obtain.Gray);
         var award = World.Frame<SimpleRankFrame>(ID_FRAME.ID_BRAVEMAN_RANK_AWARD_FRAME);
         World.Click(f.btn_CheckAward);
@@ -401,7 +369,6 @@ public class ChallengeTests
         World.Open<HeroListFrame>(ID_FRAME.ID_HERO_LIST_FRAME);
         World.Key(KeyCode.Escape);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
-        server.Stop();
     }
 
     // I16, I17: the fight bars follow the opponent's and the hero's state
@@ -424,8 +391,8 @@ public class ChallengeTests
         Hero.MyHero.MaxMP = 40;
         Hero.MyHero.MP = 30;
         Hero.MyHero.Level = 12;
-        var bar = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/UIPKEnermy"))).GetComponent<UIPKEnermy>();
-        var me = ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/UIPKHero"))).GetComponent<UIPKHero>();
+        var bar = World.Placed<UIPKEnermy>();
+        var me = World.Placed<UIPKHero>();
         World.Tick();
         Assert.Equal("Foe", bar.lb_Name.text);
         Assert.Equal("icon_foe", bar.sp_Enermy.spriteName);
@@ -452,7 +419,7 @@ public class ChallengeTests
     // mine (protected 1 h, with a sidekick, of guild 9). The mine screen opens as the assistant's Go does.
     static MineFrame MineScreen(GameServerStandIn server, bool held, string more = "")
     {
-        Driver.TickUntil(() => false, 350, 1); // the main screen asks the server's time for its first 6 s
+        World.PastTheTimeRequests();
         Hero.MyHero.myRoleData.mVIPLevel = 0;
         server.SetReplies(World.LoginReplies($$"""
             { "op": 95, "params": { "0": 3, "1": {"int[]":[2563,2563,2563]}, "2": {"long[]":[-1,{{(held ? 4294967297 : 79)}},77]},
@@ -464,7 +431,7 @@ public class ChallengeTests
         MineManager.MyMineManager.Clean();
         AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_Mine, ID_FRAME.ID_NONE);
         World.Request(server, 95);
-        Until(() => MineManager.MyMineManager.m_MineArea[0] != null);
+        World.Until(() => MineManager.MyMineManager.m_MineArea[0] != null);
         World.Tick();
         return World.Frame<MineFrame>(ID_FRAME.ID_MINE_FRAME);
     }
@@ -474,7 +441,7 @@ public class ChallengeTests
     [Fact]
     public void MineScreenShowsThePageAndItsButtonsAsk()
     {
-        var server = World.Online();
+        using var server = World.Online();
         var f = MineScreen(server, true, """
             ,{ "op": 96, "params": { "16": 40 } }, { "op": 97 }, { "op": 208 },
             { "event": 138, "match": { "key": 2, "value": {"byte":25} }, "events": [{ "code": 82, "params": { "15": 1 } }] }
@@ -499,18 +466,18 @@ public class ChallengeTests
         Assert.Matches(@"^(01:00:00|00:59:\d\d)$", other.lb_Fp.text);
         World.Click(other);
         HasTip("MineHavedTip");
-        Assert.False(Shown(ID_FRAME.ID_MINE_DES_FRAME));
+        Assert.False(World.Shown(ID_FRAME.ID_MINE_DES_FRAME));
 
         Hero.MyHero.Gem = 60;
         World.Click(f.btn_Buy);
         Assert.Equal((byte)25, World.Raised(server, 138).Get(2));
-        Until(() => f.lb_BuyTime.text == "0");
+        World.Until(() => f.lb_BuyTime.text == "0");
         World.Click(f.btn_Buy);
         HasTip("NotEnoughBuyRobTime");
         Hero.MyHero.RoleLoginData.guildID = 9;
         World.Click(f.btn_Refresh);
         World.Request(server, 96);
-        Until(() => f.btn_LeftAward.gameObject.activeSelf);
+        World.Until(() => f.btn_LeftAward.gameObject.activeSelf);
         Assert.Equal("40", f.lb_LeftGold.text);
         Assert.Equal(Color.green, other.lb_Name.color);
         World.Click(f.btn_Observe);
@@ -518,11 +485,10 @@ public class ChallengeTests
         Assert.Equal(new object[] { 2563, 3 }, new[] { observe.Get(0), observe.Get(1) });
         World.Click(f.btn_LeftAward);
         Assert.Equal((byte)1, World.Request(server, 208).Get(0));
-        Until(() => !f.btn_LeftAward.gameObject.activeSelf && f.lb_LeftGold.text == "0");
+        World.Until(() => !f.btn_LeftAward.gameObject.activeSelf && f.lb_LeftGold.text == "0");
         Localtimeadjustment.AddSeconds(3601);
         World.Tick();
         Assert.False(other.go_FP.activeSelf);
-        server.Stop();
     }
 
     // I19, I22, I23, I25: a slot's button -> rob-count, gem and protection checks, then the sidekick picker; a row and
@@ -531,7 +497,7 @@ public class ChallengeTests
     [Fact]
     public void OccupyAndRobThroughTheSidekickPicker()
     {
-        var server = World.Online();
+        using var server = World.Online();
         var f = MineScreen(server, false, """
             ,{ "op": 212, "params": { "0": {"long[]":[501,502]}, "1": {"string[]":["Pet","Ally"]}, "2": {"int[]":[9,12]} } },
             { "op": 98, "match": { "key": 1, "value": 1 }, "params": { "18": {"long":79} } }, { "op": 98 }
@@ -547,10 +513,10 @@ public class ChallengeTests
         mm.RobTime = 1;
         World.Click(f.slots[2].btn);
         HasTip("StillInProtectedTime");
-        Assert.Equal(0, Count(server, 212));
+        Assert.Equal(0, World.Count(server, 212));
         World.Click(f.slots[0].btn);
         World.Request(server, 212);
-        Until(() => Shown(ID_FRAME.ID_SIDEKICK_FRAME));
+        World.Until(() => World.Shown(ID_FRAME.ID_SIDEKICK_FRAME));
         var picker = World.Frame<SidekickFrame>(ID_FRAME.ID_SIDEKICK_FRAME);
         Assert.Equal(new[] { "Ally", "12" }, picker.slots[1].lb_cols.Take(2).Select(l => l.text));
         Assert.False(picker.slots[2].gameObject.activeSelf);
@@ -559,7 +525,7 @@ public class ChallengeTests
         World.Click(picker.btn_Enter);
         var take = World.Request(server, 98);
         Assert.Equal(new object[] { 3, 0, 502L }, new[] { take.Get(0), take.Get(1), take.Get(2) });
-        Assert.True(Shown(ID_FRAME.ID_MINE_FRAME) && !Shown(ID_FRAME.ID_SIDEKICK_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_MINE_FRAME) && !World.Shown(ID_FRAME.ID_SIDEKICK_FRAME));
 
         World.Click(f.slots[0]);
         var des = World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME);
@@ -574,17 +540,16 @@ public class ChallengeTests
         World.Tick();
         Assert.Matches(@"^(06:00:00|05:59:\d\d)$", des.lb_time.text);
         World.Click(des.btn_Rob);
-        Until(() => Shown(ID_FRAME.ID_SIDEKICK_FRAME));
-        Assert.Equal(2, Count(server, 212));
+        World.Until(() => World.Shown(ID_FRAME.ID_SIDEKICK_FRAME));
+        Assert.Equal(2, World.Count(server, 212));
         Assert.Equal(string.Empty, picker.lb_Choosed.text);
         World.Click(picker.btn_Enter);
-        Until(() => Count(server, 98) == 2);
+        World.Until(() => World.Count(server, 98) == 2);
         take = World.Request(server, 98);
         Assert.Equal(new object[] { 3, 1, -1L }, new[] { take.Get(0), take.Get(1), take.Get(2) });
         var fight = World.Request(server, 90);
         Assert.Equal((byte)PKType.PK_Mine, fight.Get(0));
         Assert.Equal(new long[] { 79 }, fight.Get(1));
-        server.Stop();
     }
 
     // I20, I22, I23: Collect -> yield collected, refused again within 120 min; the hero's mine's detail -> yield, Dig and
@@ -592,7 +557,7 @@ public class ChallengeTests
     [Fact]
     public void CollectThenGiveUpTheHerosMine()
     {
-        var server = World.Online();
+        using var server = World.Online();
         var f = MineScreen(server, true, """,{ "op": 208 }, { "op": 99 }""");
         var mine = MineManager.MyMineManager.MyMine;
         World.Click(f.btn_Collect);
@@ -600,7 +565,7 @@ public class ChallengeTests
         Assert.Equal(0, mine.GetAward());
         World.Click(f.btn_Collect);
         HasTip("NotEnoughOccupyTime");
-        Assert.Equal(1, Count(server, 208));
+        Assert.Equal(1, World.Count(server, 208));
         World.Click(f.slots[1]);
         var des = World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME);
         Assert.Equal(new[] { "Hero", "NormalMine" }, new[] { des.lb_PlayerName.text, des.loc_Title.Key });
@@ -613,21 +578,19 @@ public class ChallengeTests
         Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, CommonUIManager.Instance.ShownFrames);
         World.Key(KeyCode.Escape);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
-        server.Stop();
     }
 
-    // I26, I27: reward only when claimable; buff by spirit short, buffs maxed; guard room; damage tiers, buff percent and costs
+    // I26, I27: reward only when claimable; buff by spirit short, buffs maxed; guard room; a lower damage tier (the room's
+    // screen shows the others)
     [Fact]
     public void WorldBossRulesAndDerivedValues()
     {
-        var server = World.Online("""{ "op": 107 }""");
+        using var server = World.Online("""{ "op": 107 }""");
         var wb = WorldBossManager.MyWorldBossManager;
         wb.m_bIsCanGetReward = false;
         wb.ApplyGetMyWorldBossAward();
         wb.m_nMyDamage = 6000;
         wb.m_nMyBuff = 1;
-        Assert.Equal(30, wb.m_nMyAward);
-        Assert.Equal(new[] { 10, 20, 200, 20 }, new[] { wb.m_CurrentUpPercent, wb.m_NextUpPercent, wb.m_BuffCostNormal, wb.m_BuffCostGem });
         Hero.MyHero.Spirit = 199;
         wb.ApplyGetBuff(false);
         HasTip("NotEnoughEnergy");
@@ -639,9 +602,8 @@ public class ChallengeTests
         Assert.Equal(10, wb.m_nMyAward);
         wb.ApplyEnterGuildGuardRoom();
         World.Request(server, 107);
-        Assert.Equal(0, Count(server, 210));
+        Assert.Equal(0, World.Count(server, 210));
         wb.m_nMyBuff = 0;
-        server.Stop();
     }
 
     // I26, I28: the assistant's Go -> the entry screen, which asks for the last rank and reward state; Rank -> its rows;
@@ -650,7 +612,7 @@ public class ChallengeTests
     [Fact]
     public void WorldBossEntryAndRoom()
     {
-        var server = World.Online("""
+        using var server = World.Online("""
             { "op": 209, "params": { "0": -1, "1": true } }, { "op": 210 }, { "op": 106, "params": { "0": 4001 } },
             { "op": 89, "params": { "0": {"byte":6}, "3": {"string[]":["Ann","Hero"]}, "5": {"int[]":[1,1]}, "6": {"int[]":[9000,6000]} } },
             { "op": 211, "params": { "0": 2, "1": 6000, "2": 1, "3": "Killer" } },
@@ -665,11 +627,11 @@ public class ChallengeTests
         wb.m_nMyLastRank = 7;
         wb.m_bIsCanGetReward = false;
         AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_WorldBoss, ID_FRAME.ID_HELP_FRAME);
-        Assert.True(Shown(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME));
         Assert.Equal(new[] { "7" }, f.loc_LastRank.RepacleText);
         Assert.NotEqual(Color.white, mark.color);
         World.Request(server, 209);
-        Until(() => wb.m_bIsCanGetReward);
+        World.Until(() => wb.m_bIsCanGetReward);
         Assert.Equal(new[] { Localization.Localize("none") }, f.loc_LastRank.RepacleText);
         Assert.Equal("LastRank", f.loc_LastRank.Key);
         Assert.Equal(Color.white, mark.color);
@@ -677,35 +639,35 @@ public class ChallengeTests
         Assert.False(rows[0].gameObject.activeSelf);
         World.Click(f.btn_Rank);
         Assert.Equal((byte)ListType.List_WorldBoss, World.Request(server, 89).Get(0));
-        Until(() => rows[1].gameObject.activeSelf);
+        World.Until(() => rows[1].gameObject.activeSelf);
         Assert.Equal(new[] { "2", "Hero", "6000" }, rows[1].lb_cols.Select(l => l.text));
         World.Click(f.btn_ObtainGift);
         World.Request(server, 210);
-        Until(() => mark.color != Color.white);
+        World.Until(() => mark.color != Color.white);
         World.Click(f.cb_NetOptimize);
         Assert.False(wb.m_bShowOtherPlayer);
         World.Click(f.cb_NetOptimize);
         World.Click(f.btn_Challenge);
         Assert.Equal(true, World.Request(server, 106).Get(0));
-        Until(() => Shown(ID_FRAME.ID_WORLD_BOSS_FRAME));
+        World.Until(() => World.Shown(ID_FRAME.ID_WORLD_BOSS_FRAME));
         Assert.Equal("Boss01", Application.loadedLevelName);
         Assert.Equal(new[] { ID_FRAME.ID_WORLD_BOSS_FRAME }, CommonUIManager.Instance.ShownFrames);
         var room = World.Frame<WorldBossFrame>(ID_FRAME.ID_WORLD_BOSS_FRAME);
         World.Request(server, 211);
-        Until(() => room.lb_Damage.text == "6000");
+        World.Until(() => room.lb_Damage.text == "6000");
         Assert.Equal(new[] { "2", "30", "Killer", "10%", "20%", "200", "20" },
             new[] { room.lb_MyRank.text, room.lb_Award.text, room.lb_Killer.text, room.lb_Buff.text, room.lb_NextBuff.text, room.lb_Cost.text, room.lb_CostGem.text });
         Hero.MyHero.Spirit = 200;
         World.Click(room.btn_Buff);
         var raised = World.Raised(server, 138);
         Assert.Equal(new object[] { (byte)30, 0 }, new[] { raised.Get(2), raised.Get(4) });
-        Until(() => room.lb_Buff.text == "20%");
+        World.Until(() => room.lb_Buff.text == "20%");
         Assert.Equal(new[] { "30%", "300" }, new[] { room.lb_NextBuff.text, room.lb_Cost.text });
         World.Click(room.btn_Rank);
-        Until(() => Count(server, 89) == 2);
+        World.Until(() => World.Count(server, 89) == 2);
         Assert.Equal("Ann", room.rank.slots[0].lb_cols[1].text);
         World.Click(room.btn_Leave);
-        Until(() => Application.loadedLevelName == CopyManager.CityScene);
+        World.Until(() => Application.loadedLevelName == CopyManager.CityScene);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
         World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         World.Click(f.btn_Close);
@@ -714,19 +676,18 @@ public class ChallengeTests
         World.Key(KeyCode.Escape);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
         wb.m_nMyBuff = 0;
-        server.Stop();
     }
 
     static Dictionary<byte, object> Team(int copy, int heroState)
     {
-        return new Dictionary<byte, object> { { 0, copy }, { 2, new long[] { 4294967297, 8 } }, { 3, new[] { "Hero", "Mate" } },
-            { 4, new[] { "warrior", "mage" } }, { 5, new[] { 10, 12 } }, { 6, new[] { heroState, 1 } } };
+        return World.D(0, copy, 2, new long[] { 4294967297, 8 }, 3, new[] { "Hero", "Mate" }, 4, new[] { "warrior", "mage" }, 5, new[] { 10, 12 },
+            6, new[] { heroState, 1 });
     }
 
     static MutiPlayerFubenTipFrame ReadyCheck(GameServerStandIn server, int copy)
     {
         server.PushEvent(81, Team(copy, 0));
-        Until(() => Shown(ID_FRAME.ID_MUTI_PLAYER_FUBEN_TIP_FRAME));
+        World.Until(() => World.Shown(ID_FRAME.ID_MUTI_PLAYER_FUBEN_TIP_FRAME));
         return World.Frame<MutiPlayerFubenTipFrame>(ID_FRAME.ID_MUTI_PLAYER_FUBEN_TIP_FRAME);
     }
 
@@ -734,7 +695,7 @@ public class ChallengeTests
     [Fact]
     public void ReadyCheckShowsTheTeamAndPrepares()
     {
-        var server = World.Online("""{ "op": 86, "params": { "2": {"long[]":[4294967297,8]}, "3": {"string[]":["Hero","Mate"]}, "6": {"int[]":[1,1]} } }""");
+        using var server = World.Online("""{ "op": 86, "params": { "2": {"long[]":[4294967297,8]}, "3": {"string[]":["Hero","Mate"]}, "6": {"int[]":[1,1]} } }""");
         var f = ReadyCheck(server, 2001);
         Assert.Equal(new[] { Localization.Localize("Copy_TeamCave"), "10" }, f.loc_des.RepacleText);
         Assert.Equal("MutiPlaerStartTip", f.loc_des.Key);
@@ -749,20 +710,19 @@ public class ChallengeTests
         World.Click(f.btn_Prepare);
         var ready = World.Request(server, 86);
         Assert.Equal(new object[] { 2001, true }, new[] { ready.Get(0), ready.Get(1) });
-        Until(() => f.btn_exit[1].gameObject.activeSelf);
+        World.Until(() => f.btn_exit[1].gameObject.activeSelf);
         Assert.False(f.btn_Prepare.gameObject.activeSelf || f.btn_exit[0].gameObject.activeSelf);
         Localtimeadjustment.AddSeconds(20);
         World.Tick(5);
-        Assert.True(Shown(ID_FRAME.ID_MUTI_PLAYER_FUBEN_TIP_FRAME));
-        Assert.Equal(1, Count(server, 86));
-        server.Stop();
+        Assert.True(World.Shown(ID_FRAME.ID_MUTI_PLAYER_FUBEN_TIP_FRAME));
+        Assert.Equal(1, World.Count(server, 86));
     }
 
     // I30: exit -> not ready (level group); back key -> dismiss (temple); timeout -> not ready; each closes all
     [Fact]
     public void ReadyCheckDeclinesOnExitBackKeyOrTimeout()
     {
-        var server = World.Online("""{ "op": 86 }, { "op": 87 }""");
+        using var server = World.Online("""{ "op": 86 }, { "op": 87 }""");
         var f = ReadyCheck(server, 2001);
         World.Click(f.btn_exit[0]);
         Assert.Equal(false, World.Request(server, 86).Get(1));
@@ -776,7 +736,6 @@ public class ChallengeTests
         Localtimeadjustment.AddSeconds(15);
         World.Tick();
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
-        Until(() => Count(server, 86) == 2);
-        server.Stop();
+        World.Until(() => World.Count(server, 86) == 2);
     }
 }

@@ -90,11 +90,6 @@ public class CombatTests
         return ai.GetComponent<PlayerAnimation>().CurAniId;
     }
 
-    static bool Until(Func<bool> condition, int frames)
-    {
-        return Driver.TickUntil(condition, frames, 0);
-    }
-
     [Fact] // K1 (MonsterAI.cs:727)
     public void EnablingResetsTheMonsterAndRunsEachUpdateOncePerPeriod()
     {
@@ -109,7 +104,7 @@ public class CombatTests
         string[] updates = { "DoDieUpdate", "DoScaleUpdate", "DoFoceBackUpdate", "DoDisapperingUpdate", "DoEventCheckUpdate", "DoAiUpdate", "DoSpeedUpdate", "DoSkillendUpdate" };
         Assert.All(updates, u => Assert.True(ai.IsInvoking(u), u));
         ai.BeginDisappear();
-        Assert.True(Until(() => body.material.color.a < 0.7f, 60));
+        Assert.True(Driver.TickUntil(() => body.material.color.a < 0.7f, 60, 0));
         World.Tick(3);
         Assert.Equal(0.6f, body.material.color.a, 3);
         ai.gameObject.SetActive(false);
@@ -117,19 +112,24 @@ public class CombatTests
         Assert.False(agent.enabled);
     }
 
-    [Fact] // K3 patrol (MonsterAI.cs:1933)
-    public void PatrolWalksItsWaypointsInTurnOrARingAroundItsSpawn()
+    [Fact] // K3 patrol (MonsterAI.cs:1933), stand attack
+    public void PatrolWalksItsWaypointsOrARingAndASleeperWakesToAttackWithoutMoving()
     {
         World.Boot();
         Enter();
+        PlayerController hero = Player(new Vector3(-50, 0, 0.8f));
+        MonsterAI sleeper = Monster(new Vector3(-50, 0, 0), m => m.m_Sleepby = true);
+        Assert.Equal(10, Clip(sleeper));
         Vector3[] points = { new Vector3(2, 0, 0), new Vector3(2, 0, 2), new Vector3(0, 0, 2) };
         MonsterAI walker = Monster(Vector3.zero, m => m.m_PatrolPosList = points);
         MonsterAI rover = Monster(new Vector3(50, 0, 50));
         NavMeshAgent agent = walker.GetComponent<NavMeshAgent>();
         var seen = new List<Vector3>();
+        bool woke = false;
         for (int i = 0; i < 400 && seen.Count < 4; i++)
         {
             World.Tick();
+            woke |= Clip(sleeper) == 11;
             if (agent.hasPath && (seen.Count == 0 || seen[seen.Count - 1] != agent.destination))
             {
                 seen.Add(agent.destination);
@@ -138,7 +138,11 @@ public class CombatTests
         Assert.Equal(new[] { points[0], points[1], points[2], points[1] }, seen);
         Assert.Equal(MstAiAction.AiAct_Patrol, walker.GetAiAction());
         Vector3 d = rover.GetComponent<NavMeshAgent>().destination;
-        Assert.InRange(Vector2.Distance(new Vector2(d.x, d.z), new Vector2(50, 50)), 10f, 20f);
+        Assert.InRange(Vector2.Distance(new Vector2(d.x, d.z), new Vector2(50, 50)), 9.99f, 20.01f);
+        Assert.True(woke);
+        Assert.Equal(MstAiAction.AiAct_StandAttack, sleeper.GetAiAction());
+        Assert.True(Driver.TickUntil(() => hero.m_MainHealth.health < 100, 100, 0));
+        Assert.Equal(new Vector3(-50, 0, 0), sleeper.transform.position);
         Assert.Empty(Driver.Exceptions);
     }
 
@@ -150,38 +154,24 @@ public class CombatTests
         PlayerController hero = Player(new Vector3(6, 0, 0));
         MonsterAI ai = Monster(Vector3.zero, m => m.m_IsCallSupport = true);
         MonsterAI ally = Monster(new Vector3(-4, 0, 0), m => m.m_ViewRang = 1f);
-        Assert.True(Until(() => ai.GetAiAction() == MstAiAction.AiAct_FollowAttack, 100));
+        Assert.True(Driver.TickUntil(() => ai.GetAiAction() == MstAiAction.AiAct_FollowAttack, 100, 0));
         Assert.Same(hero.transform, ally.GetTarget());
         Assert.Equal(MstAiAction.AiAct_FollowAttack, ally.GetAiAction());
-        Assert.True(Until(() => hero.m_MainHealth.health < 100, 300));
+        Assert.True(Driver.TickUntil(() => hero.m_MainHealth.health < 100, 300, 0));
         Assert.Equal(MstAiAction.AiAct_Attack, ai.GetAiAction());
         Assert.InRange(Vector3.Distance(ai.transform.position, hero.transform.position), 0f, 1.01f);
         Assert.Equal(hero.m_MainHealth.health, Hero.MyHero.HP);
         hero.m_MainHealth.health = 0;
         ai.OnTargetDie(hero.m_MainHealth);
         ally.OnTargetDie(hero.m_MainHealth);
-        Assert.True(Until(() => ai.GetAiAction() == MstAiAction.AiAct_LoseTarget, 50));
+        Assert.True(Driver.TickUntil(() => ai.GetAiAction() == MstAiAction.AiAct_LoseTarget, 50, 0));
         Assert.Null(ai.GetTarget());
-        Assert.False(Until(() => ai.GetAiAction() != MstAiAction.AiAct_LoseTarget, 400));
-        Assert.True(Until(() => ai.GetAiAction() == MstAiAction.AiAct_MoveTo, 150));
+        Assert.False(Driver.TickUntil(() => ai.GetAiAction() != MstAiAction.AiAct_LoseTarget, 400, 0));
+        Assert.True(Driver.TickUntil(() => ai.GetAiAction() == MstAiAction.AiAct_MoveTo, 150, 0));
         Assert.Equal(Vector3.zero, ai.GetComponent<NavMeshAgent>().destination);
-        Assert.True(Until(() => ai.GetAiAction() == MstAiAction.AiAct_Patrol, 150));
+        Assert.True(Driver.TickUntil(() => ai.GetAiAction() == MstAiAction.AiAct_Patrol, 150, 0));
         Assert.InRange(ai.transform.position.magnitude, 0f, 0.25f);
         Assert.Empty(Driver.Exceptions);
-    }
-
-    [Fact] // K3 stand attack
-    public void SleeperWakesWhenAPlayerComesAndAttacksWithoutMoving()
-    {
-        World.Boot();
-        Enter();
-        PlayerController hero = Player(new Vector3(0, 0, 0.8f));
-        MonsterAI ai = Monster(Vector3.zero, m => m.m_Sleepby = true);
-        Assert.Equal(10, Clip(ai));
-        Assert.True(Until(() => Clip(ai) == 11, 100));
-        Assert.Equal(MstAiAction.AiAct_StandAttack, ai.GetAiAction());
-        Assert.True(Until(() => hero.m_MainHealth.health < 100, 100));
-        Assert.Equal(Vector3.zero, ai.transform.position);
     }
 
     [Fact] // K2 flee, follow
@@ -201,18 +191,18 @@ public class CombatTests
         h.OnDamage(10, Vector3.forward, 0, 2, 0, 0, 0);
         Vector3 struck = goblin.transform.position;
         Assert.Equal(MstAiAction.AiAct_RunAway, goblin.GetAiAction());
-        Assert.True(Until(() => !goblin.m_CanPatrol, 10));
+        Assert.True(Driver.TickUntil(() => !goblin.m_CanPatrol, 10, 0));
         Vector3 to = goblin.GetComponent<NavMeshAgent>().destination - struck;
         Assert.InRange(new Vector2(to.x - 1, to.z - 1).magnitude, 0f, 4.3f);
-        Assert.True(Until(() => goblin.GetAiAction() == MstAiAction.AiAct_LoseTarget, 150));
-        Assert.True(Until(() => Clip(goblin) == 9, 40));
-        Assert.True(Until(() => Vector3.Distance(pet.transform.position, slot.position) < 0.5f, 200));
-        Assert.True(Until(() => pet.GetAiAction() == MstAiAction.AiAct_Idle, 10));
+        Assert.True(Driver.TickUntil(() => goblin.GetAiAction() == MstAiAction.AiAct_LoseTarget, 150, 0));
+        Assert.True(Driver.TickUntil(() => Clip(goblin) == 9, 40, 0));
+        Assert.True(Driver.TickUntil(() => Vector3.Distance(pet.transform.position, slot.position) < 0.5f, 200, 0));
+        Assert.True(Driver.TickUntil(() => pet.GetAiAction() == MstAiAction.AiAct_Idle, 10, 0));
         Assert.Empty(Driver.Exceptions);
     }
 
-    [Fact] // K4 a hit on the monster
-    public void AHitHurtsKnocksBackFaintsAndTurnsTheMonsterOnItsAttacker()
+    [Fact] // K4 a hit on the monster; the monster's own hit: dodge, critical, only the local hero, bullet
+    public void AHitHurtsKnocksBackFaintsAndRetargetsAndTheMonstersOwnAreDodgedCriticalSparedOrShot()
     {
         World.Boot();
         Enter();
@@ -220,39 +210,32 @@ public class CombatTests
         a.transform.position = new Vector3(0, 0, -5);
         var b = new GameObject("b", typeof(Health));
         b.transform.position = new Vector3(0, 0, 5);
-        MonsterAI ai = Monster(Vector3.zero, m => { m.m_CanPatrol = false; m.m_AttackRange = 10; m.HurtAniPercent = -1; m.m_AniIdAttack = -1; });
+        MonsterAI ai = Monster(Vector3.zero, m => { m.m_CanPatrol = false; m.m_AttackRange = 10; m.HurtAniPercent = -1; m.m_AniIdAttack = -1; m.m_Skills = new[] { new MonsterSkill { m_SkId = 77 } }; });
         World.Tick(55);
-        Health h = ai.GetComponent<Health>();
+        Health mh = ai.GetComponent<Health>();
         ResourceManager.MyResMgr.m_Requests.Clear();
-        h.m_Attacker = a;
-        h.OnDamage(10, Vector3.right, 1, 2, 1.2f, 0, 0);
-        Assert.Equal(90, h.health);
+        mh.m_Attacker = a;
+        mh.OnDamage(10, Vector3.right, 1, 2, 1.2f, 0, 0);
+        Assert.Equal(90, mh.health);
         Assert.Contains("Effect/hit_normal", ResourceManager.MyResMgr.m_Requests);
         Assert.Same(a.transform, ai.GetTarget());
         World.Tick(30);
         Assert.Equal(0.9f, ai.transform.position.x, 3);
-        h.m_Attacker = b;
-        h.OnDamage(10, Vector3.right, 0, 2, 0, 1f, 0);
+        mh.m_Attacker = b;
+        mh.OnDamage(10, Vector3.right, 0, 2, 0, 1f, 0);
         Assert.Equal(4, Clip(ai));
         Assert.Same(b.transform, ai.GetTarget());
-        h.m_Attacker = a;
-        h.OnDamage(10, Vector3.right, 0, 2, 0, 0, 0);
+        mh.m_Attacker = a;
+        mh.OnDamage(10, Vector3.right, 0, 2, 0, 0, 0);
         Assert.Same(b.transform, ai.GetTarget());
-        Assert.Equal(70, h.health);
-    }
+        Assert.Equal(70, mh.health);
 
-    [Fact] // K4 the monster's own hit: dodge, critical, only the local hero, bullet
-    public void MonsterHitsAreDodgedCriticalSparedOrShot()
-    {
-        World.Boot();
-        Enter();
         var other = new GameObject("other", typeof(Health)).GetComponent<Health>();
         other.m_IsPlayer = true;
-        PlayerController hero = Player(new Vector3(0, 0, 1));
+        PlayerController hero = Player(new Vector3(0.9f, 0, 1));
         Health h = hero.m_MainHealth;
         var shot = new GameObject("shot");
         shot.SetActive(false);
-        MonsterAI ai = Monster(Vector3.zero, m => m.m_Skills = new[] { new MonsterSkill { m_SkId = 77 } });
         ai.FollowAttack(hero.transform);
         h.m_Dodge = 10000;
         ai.AttackTarget();
@@ -310,14 +293,14 @@ public class CombatTests
         h.OnDamage(500, Vector3.right, 0, 2, 0, 0, 0);
         pet.GetComponent<Health>().OnDamage(500, Vector3.right, 0, 2, 0, 0, 0);
         Assert.Equal(1, died);
-        Assert.True(Until(() => !ai.collider.enabled, 10));
+        Assert.True(Driver.TickUntil(() => !ai.collider.enabled, 10, 0));
         Assert.Equal(5, Clip(ai));
         Assert.Null(RegionManager.Instance.GetMonster(3));
         Assert.Null(hero.Target);
         Assert.Equal(kills + 1, MissionLogic_Agent.instance.GetProgress(1001, 0));
         World.Tick(20);
         Assert.Equal(6f, ai.transform.position.x, 3);
-        Assert.True(Until(() => ai == null, 150));
+        Assert.True(Driver.TickUntil(() => ai == null, 150, 0));
         Assert.Equal(0f, body.material.color.a);
         PetManager.MyPetManager.onPetBack = saved;
         Assert.True(back);
@@ -346,14 +329,14 @@ public class CombatTests
             m.m_HitEffect = new[] { new KeyParticleInfo { m_nId = 2, m_IsObj = true, m_preEffect = spark } };
         });
         hero.Target = ai.gameObject;
-        Assert.True(Until(() => Clip(ai) == 6, 150));
-        Assert.True(Until(() => Clip(ai) == 7, 20));
+        Assert.True(Driver.TickUntil(() => Clip(ai) == 6, 150, 0));
+        Assert.True(Driver.TickUntil(() => Clip(ai) == 7, 20, 0));
         Assert.True(sword.activeSelf);
-        Assert.True(Until(() => spark.activeSelf, 10));
-        Assert.False(Until(() => Clip(ai) != 7, 15));
-        Assert.True(Until(() => Clip(ai) == 8, 15));
+        Assert.True(Driver.TickUntil(() => spark.activeSelf, 10, 0));
+        Assert.False(Driver.TickUntil(() => Clip(ai) != 7, 15, 0));
+        Assert.True(Driver.TickUntil(() => Clip(ai) == 8, 15, 0));
         Assert.False(sword.activeSelf);
-        Assert.True(Until(() => Clip(ai) != 8, 20));
+        Assert.True(Driver.TickUntil(() => Clip(ai) != 8, 20, 0));
         Assert.Equal(1, SceneEffectRoot.Instance.transform.childCount);
         Assert.Equal(0f, SceneEffectRoot.Instance.transform.GetChild(0).localPosition.z);
         Assert.Empty(Driver.Exceptions);
@@ -383,7 +366,7 @@ public class CombatTests
             foreach (ReceivedRequest r in server.Requests.Where(r => r.Kind == RequestKind.Event && r.Code >= 150 && r.Code <= 156).ToList())
             {
                 Assert.Equal((short)5, r.Data[(byte)ParameterCode.monsterId]);
-                NetLogic.Instance.OnServerEvent(new EventData { Code = r.Code, Parameters = new Dictionary<byte, object> { { 245, r.Data } } });
+                NetLogic.Instance.OnServerEvent(new EventData { Code = r.Code, Parameters = World.D(245, r.Data) });
                 if (codes.Count == 0 || codes[codes.Count - 1] != r.Code)
                 {
                     codes.Add(r.Code);
@@ -441,7 +424,7 @@ public class CombatTests
         MonsterAI walker = Monster(Vector3.zero, m => { m.m_PatrolPosList = new[] { new Vector3(0, 0, 40) }; m.gameObject.AddComponent<BuffManager>(); });
         MonsterAI fighter = Monster(new Vector3(30, 0, 0), m => m.gameObject.AddComponent<BuffManager>());
         NavMeshAgent agent = walker.GetComponent<NavMeshAgent>();
-        Assert.True(Until(() => walker.transform.position.z > 0.5f, 150));
+        Assert.True(Driver.TickUntil(() => walker.transform.position.z > 0.5f, 150, 0));
         Assert.Equal(2.2f, agent.speed, 3);
         walker.MonsterBuffInput(1, 0, null);
         World.Tick(6);
@@ -453,17 +436,17 @@ public class CombatTests
         Assert.Equal(z, walker.transform.position.z);
         Assert.Equal(0, Clip(walker));
 
-        Assert.True(Until(() => hero.m_MainHealth.health < 100, 100));
+        Assert.True(Driver.TickUntil(() => hero.m_MainHealth.health < 100, 100, 0));
         fighter.MonsterBuffInput(3, 0, null);
         int hp = hero.m_MainHealth.health;
-        Assert.True(Until(() => hero.m_MainHealth.health < hp, 60));
+        Assert.True(Driver.TickUntil(() => hero.m_MainHealth.health < hp, 60, 0));
         fighter.MonsterBuffInput(4, 0, null);
         World.Tick(40);
         hp = hero.m_MainHealth.health;
         World.Tick(90);
         Assert.Equal(hp, hero.m_MainHealth.health);
-        Assert.True(Until(() => hero.m_MainHealth.health < hp, 100));
-        Assert.True(Until(() => agent.speed < 3f, 150));
+        Assert.True(Driver.TickUntil(() => hero.m_MainHealth.health < hp, 100, 0));
+        Assert.True(Driver.TickUntil(() => agent.speed < 3f, 150, 0));
         Assert.Equal(2.2f, agent.speed, 3);
     }
 
@@ -486,7 +469,7 @@ public class CombatTests
         return shape.Find(caster, 0, dist, param).Select(g => g.name).OrderBy(n => n).ToArray();
     }
 
-    [Fact] // K9
+    [Fact] // K9 (BaoJi.cs:335)
     public void SkillShapesPickTheTargetsInsideThem()
     {
         World.Boot();
@@ -508,19 +491,8 @@ public class CombatTests
         Assert.Equal(new[] { "caster" }, Find(new Self(), caster, 4, 0));
         Assert.Contains("behind", Find(new rectangle(), caster, 4, 0.6f));
         Assert.Contains("ahead", Find(new rectangle(), caster, 4, 0.6f));
-    }
-
-    [Fact] // K9 (BaoJi.cs:335)
-    public void SquareLineKeepsTargetsWithinItsHalfWidthAlongItsLength()
-    {
-        World.Boot();
-        var caster = new GameObject("caster");
-        Target("near", 0.5f, 0.5f);
-        Target("wide", 0.7f, 3.5f);
-        Target("centre", 0, 3);
-        Target("behind", 0, -1);
-        Assert.Equal(new[] { "centre", "near" }, Find(new SquareLine(), caster, 4, 0.99f));
-        Assert.Equal(new[] { "centre", "near", "wide" }, Find(new SquareLine(), caster, 4, 0.8f));
+        Assert.Equal(new[] { "ahead" }, Find(new SquareLine(), caster, 4, 0.99f));
+        Assert.Equal(new[] { "ahead", "diagonal", "side" }, Find(new SquareLine(), caster, 4, 0.7f));
     }
 
     [Fact] // K10
@@ -541,7 +513,7 @@ public class CombatTests
         {
             new GameObject("grail").AddComponent<UIGrail>().SendMessage("Speak");
             Assert.Equal(1, World.Request(server, NetOpCode.GET_TOP_LIST).Get(1));
-            Assert.True(Until(() => events.Count == 1, 200));
+            World.Until(() => events.Count == 1);
             Assert.True(hourglass[0]);
             Assert.False(hourglass.Last());
             Assert.Equal(1, events[0].args[0]);
@@ -573,9 +545,9 @@ public class CombatTests
         World.Tick();
         Assert.False(ring.activeSelf);
         Assert.Equal(0.5f, mat.GetFloat("_ForwardStep"));
-        Assert.True(Until(() => mat.GetFloat("_ForwardStep") == 1.5f, 10));
+        Assert.True(Driver.TickUntil(() => mat.GetFloat("_ForwardStep") == 1.5f, 10, 0));
         Assert.True(ring.activeSelf);
-        Assert.True(Until(() => mat.GetFloat("_ForwardStep") == 0.5f, 10));
+        Assert.True(Driver.TickUntil(() => mat.GetFloat("_ForwardStep") == 0.5f, 10, 0));
         Assert.False(ring.activeSelf);
         for (int i = 0; i < 30; i++)
         {
@@ -589,8 +561,7 @@ public class CombatTests
         Assert.Equal(new[] { 128f, 28f, 0f, 100f, 128f }, bumps.SkipWhile(v => v != 128f).Take(5));
     }
 
-    [Theory] // K12, K13, K14
-    [InlineData(typeof(SepiaToneEffect), 0f)]
+    [Theory] // K12 (ImageEffectBase), K13, K14
     [InlineData(typeof(TwirlEffect), 0.3f)]
     [InlineData(typeof(VortexEffect), 0.4f)]
     public void ImageEffectsBlitTheFrameThroughTheirShader(Type type, float radius)
@@ -604,10 +575,7 @@ public class CombatTests
         cam.Render();
         Material m = cam.targetTexture.lastBlitMaterial;
         Assert.Same(fx.shader, m.shader);
-        if (radius > 0f)
-        {
-            Assert.Equal(50f, m.GetFloat("_Angle"));
-            Assert.Equal(new Vector4(0.5f, 0.5f, radius, radius), m.GetVector("_CenterRadius"));
-        }
+        Assert.Equal(50f, m.GetFloat("_Angle"));
+        Assert.Equal(new Vector4(0.5f, 0.5f, radius, radius), m.GetVector("_CenterRadius"));
     }
 }

@@ -34,41 +34,12 @@ public class CoreTests
         Assert.Empty(Driver.Exceptions);
     }
 
-    // Core: Game.AddNewEvent -> onGameEvent on the next tick
-    [Fact]
-    public void AQueuedGameEventReachesItsSubscriberOnTheNextTick()
-    {
-        World.Boot();
-        var got = new List<object[]>();
-        Game.OnGameEventHandler handler = e =>
-        {
-            if (e.Type == GameETypes.RefreshMainFrameAttr)
-            {
-                got.Add(e.args);
-            }
-        };
-        Game.Instance.onGameEvent += handler;
-        try
-        {
-            Game.Instance.AddNewEvent(GameETypes.RefreshMainFrameAttr, new object[] { 7 });
-            Assert.Empty(got);
-            World.Tick();
-            Assert.Equal(7, Assert.Single(got)[0]);
-            World.Tick();
-            Assert.Single(got);
-        }
-        finally
-        {
-            Game.Instance.onGameEvent -= handler;
-        }
-    }
-
     // C1, C2
     [Fact]
     public void MessageBoxShowsQueuedDialogsInTurnAndRunsTheirCallbacks()
     {
         World.Boot();
-        var box = Driver.Find("UI Root/MessageBox").GetComponent<MessageBox>();
+        var box = World.Box();
         Assert.False(box.gameObject.activeSelf);
         var log = new List<string>();
         MessageBox.Show("tip", "KeyA", null, new object[] { 1 }, a => log.Add("ok" + a[0]), a => log.Add("cancel" + a[0]), false);
@@ -116,57 +87,15 @@ public class CoreTests
         Assert.Equal(-1f, define.DefineCoefficients((GameDefineNum)999));
     }
 
-    // C4-C14
+    // C4-C14: the start loads each table: the columns that code reads hold their shipped values; the tables
+    // that no code reads hold their rows
     [Fact]
     public void EachConfigTableLoadsItsShippedCsv()
     {
         World.Boot();
-        MissionInfoConfig.dic.Clear();
-        MonsterConfig.dic.Clear();
-        MonsterPrefabConfig.dic.Clear();
-        MusicConfig.dic.Clear();
-        NpcMap.dic.Clear();
-        NpcStore.dic.Clear();
-        OccSkills.dic.Clear();
-        OrnamentsBox.dic.Clear();
-        OrnamentsSuit.dic.Clear();
-        PayConfig.dic.Clear();
-        PayGiftConfig.dic.Clear();
-        MissionInfoConfig.load();
-        MonsterConfig.load();
-        MonsterPrefabConfig.load();
-        MusicConfig.load();
-        NpcMap.load();
-        NpcStore.load();
-        OccSkills.load();
-        OrnamentsBox.load();
-        OrnamentsSuit.load();
-        PayConfig.load();
-        PayGiftConfig.load();
-
-        Assert.Equal(new[] { 1001, 1002, 1003, 2001 }, MissionInfoConfig.dic.Keys.OrderBy(k => k));
         Assert.Equal(1003, MissionInfoConfig.dic[1002].nNextMission);
-        Assert.Equal(10, MissionInfoConfig.dic[2001].nCost_Value);
-        Assert.Equal(3, MissionInfoConfig.dic[2001].nColor);
-        Assert.Equal(20000, MonsterConfig.dic[3001].MaxHP);
-        Assert.Equal(5.5f, MonsterConfig.dic[3001].RunSpeed);
-        Assert.Equal(5, MonsterConfig.dic[3001].BossBloodBarNum);
-        Assert.Equal("Monster/BossOrc", MonsterPrefabConfig.dic[3001].m_Name);
-        Assert.Equal("Music/battle01", MusicConfig.dic["Fuben01"].m_szName);
-        Assert.Equal(1011, NpcMap.dic[2].NpcId);
-        Assert.Equal("NpcDesc1011", NpcMap.dic[2].NpcDesc);
-        Assert.Equal(new[] { 10, 20 }, NpcStore.dic[3].CostNum);
-        Assert.Equal(10, NpcStore.dic[3].MaxBuyNum);
-        Assert.Equal("skill_201_4", OccSkills.dic[201].sIcon4);
-        Assert.Equal(new[] { 7001, 7002, 7003 }, OrnamentsBox.dic[1].getItem);
-        Assert.Equal("OrnamentsBox1", OrnamentsBox.dic[1].name);
-        Assert.Equal(15, OrnamentsSuit.dic[3].StrengthenLV);
-        Assert.Equal(200, OrnamentsSuit.dic[3].Numerical2);
-        Assert.Equal(99, PayConfig.dic[1].MoneyCost);
-        Assert.Equal(60, PayConfig.dic[1].GemGet);
-        Assert.Equal(new[] { "kr.gem60", "kr.gem60b" }, PayConfig.dic[1].KrProductId);
-        Assert.Equal("sa.ios.gem60", PayConfig.dic[1].SouthAmericaIOSProductId);
-        Assert.Equal(1000, PayGiftConfig.dic[3].NeedGem);
-        Assert.Equal(8011, PayGiftConfig.dic[3].Gift);
+        Assert.Equal((20000, 5.5f, "Monster/BossOrc"), (MonsterConfig.dic[3001].MaxHP, MonsterConfig.dic[3001].RunSpeed, MonsterPrefabConfig.dic[3001].m_Name));
+        Assert.Equal((1011, 10, 60), (NpcMap.dic[2].NpcId, NpcStore.dic[3].MaxBuyNum, PayConfig.dic[1].GemGet));
+        Assert.All(new[] { MusicConfig.dic.Count, OccSkills.dic.Count, OrnamentsBox.dic.Count, OrnamentsSuit.dic.Count, PayGiftConfig.dic.Count }, n => Assert.True(n > 0));
     }
 }

@@ -24,7 +24,7 @@ public class GuildTests
 
     static void Answer(byte code, byte? type, object[] kv)
     {
-        Dictionary<byte, object> p = D(kv);
+        Dictionary<byte, object> p = World.D(kv);
         p[0] = code;
         if (type != null)
         {
@@ -32,16 +32,6 @@ public class GuildTests
         }
         NetLogic.Instance.OnOperationResponse(new OperationResponse { OperationCode = NetOpCode.GUILD, Parameters = p });
         World.Tick(2);
-    }
-
-    static Dictionary<byte, object> D(params object[] kv)
-    {
-        var d = new Dictionary<byte, object>();
-        for (int i = 0; i < kv.Length; i += 2)
-        {
-            d[Convert.ToByte(kv[i])] = kv[i + 1];
-        }
-        return d;
     }
 
     /// <summary>A reply rule of the server stand-in for one guild operation, pushing these rules' replies after it.</summary>
@@ -130,11 +120,12 @@ public class GuildTests
     /// <summary>Ticks until a guild request of this type reached the server.</summary>
     static ReceivedRequest Sent(GameServerStandIn server, GuildEventEnum type)
     {
-        ReceivedRequest found = null;
-        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.Kind == RequestKind.Operation && r.Code == NetOpCode.GUILD
-            && r.Get(GuildControl.GuildPacketType) is byte b && b == (byte)type)) != null, 500, 5);
-        Assert.True(found != null, type + " did not reach the server");
-        return found;
+        return World.Received(server, r => Is(r, type), type.ToString());
+    }
+
+    static bool Is(ReceivedRequest r, GuildEventEnum type)
+    {
+        return r.Kind == RequestKind.Operation && r.Code == NetOpCode.GUILD && r.Get(GuildControl.GuildPacketType) is byte b && b == (byte)type;
     }
 
     static GuildMemberInfo Member(long id, long role, string name, byte duty, int contribution = 0)
@@ -169,7 +160,7 @@ public class GuildTests
     /// <summary>One guild of a list or ranking reply.</summary>
     static Dictionary<byte, object> Listed(int id, string name, int exp)
     {
-        return D(Basic.GUILD_ID, id, Guild.GUILD_ADDPEOPLE, 4, Guild.GUILD_PEOPLEMAX, 20, Guild.GUILD_EXP, exp, Guild.GUILD_CREATEROLE, "Rex",
+        return World.D(Basic.GUILD_ID, id, Guild.GUILD_ADDPEOPLE, 4, Guild.GUILD_PEOPLEMAX, 20, Guild.GUILD_EXP, exp, Guild.GUILD_CREATEROLE, "Rex",
             Guild.GUILD_CHAIRMAN, "Rex", Guild.VICE_CHAIRMAN, 1, Basic.GUILD_NAME, name, Guild.GUILD_GOLD, 10, Guild.AUTO_JOIN, 0,
             Guild.GUILD_ANNOUNCEMENT, "Howl", Guild.CREATE_TIME, "today");
     }
@@ -200,12 +191,7 @@ public class GuildTests
 
     static int Count(GameServerStandIn server, GuildEventEnum type)
     {
-        return server.Requests.Count(r => r.Code == NetOpCode.GUILD && r.Get(GuildControl.GuildPacketType) is byte b && b == (byte)type);
-    }
-
-    static MessageBox Box()
-    {
-        return GameStart.UIRoot.GetComponentsInChildren<MessageBox>(true)[0];
+        return server.Requests.Count(r => Is(r, type));
     }
 
     // F5, F3, F2, F4, F14, F6 (and F1's no-guild code): without a guild, the main screen's guild button opens the list; it pages and
@@ -370,7 +356,7 @@ public class GuildTests
         Assert.Equal(new object[] { "#2<1, >Bob#Earlier", "#2<1, >Ann#Hello" }, GM.diclist);
         GlobalTools.chatInfor line = GlobalTools.Instance.chatRecordList.Single();
         Assert.Equal(new object[] { "Hello", "#2<1, >Ann#", 6 }, new object[] { line.content, line.exInfor, line.channel });
-        Assert.Equal("openguildboss", Box().localize.Key);
+        Assert.Equal("openguildboss", World.Box().localize.Key);
         Assert.Equal("The boss is up", marquee);
     }
 
@@ -435,10 +421,10 @@ public class GuildTests
         RelationshipManager rm = RelationshipManager.MyRelationshipManager;
         int refreshed = 0;
         rm.onRefreshGuildMember = () => refreshed++;
-        Reply(GuildEventEnum.CopyGetGuildMemberList, Guild.GUILD_MEMBERLIST, D(
-            0, D(Basic.ROLE_ID, 6L, Basic.NAME, "Ann", Role.ROLE_LEVEL, 12, Role.ROLE_TYPE, 2, Basic.SEX, 1, Role.ROLE_ONLINE, true),
-            1, D(Basic.ROLE_ID, 5L, Basic.NAME, "Hero", Role.ROLE_LEVEL, 10, Role.ROLE_TYPE, 1, Basic.SEX, 0, Role.ROLE_ONLINE, true),
-            2, D(Basic.ROLE_ID, 7L, Basic.NAME, "Bob", Role.ROLE_LEVEL, 9, Role.ROLE_TYPE, 1, Basic.SEX, 0, Role.ROLE_ONLINE, false)));
+        Reply(GuildEventEnum.CopyGetGuildMemberList, Guild.GUILD_MEMBERLIST, World.D(
+            0, World.D(Basic.ROLE_ID, 6L, Basic.NAME, "Ann", Role.ROLE_LEVEL, 12, Role.ROLE_TYPE, 2, Basic.SEX, 1, Role.ROLE_ONLINE, true),
+            1, World.D(Basic.ROLE_ID, 5L, Basic.NAME, "Hero", Role.ROLE_LEVEL, 10, Role.ROLE_TYPE, 1, Basic.SEX, 0, Role.ROLE_ONLINE, true),
+            2, World.D(Basic.ROLE_ID, 7L, Basic.NAME, "Bob", Role.ROLE_LEVEL, 9, Role.ROLE_TYPE, 1, Basic.SEX, 0, Role.ROLE_ONLINE, false)));
         rm.onRefreshGuildMember = null;
         Friend ann = rm.m_GuildOnLineMember.Single();
         Assert.Equal(new object[] { 6L, "Ann", 12, 2 }, new object[] { ann.m_nRoleID, ann.m_Name, ann.m_nLevel, ann.m_nRoleType });
@@ -600,15 +586,15 @@ public class GuildTests
 
         World.Click(f.btn_Refresh);
         Sent(server, GuildEventEnum.RefreshGetGuildCombatList);
-        Assert.True(Driver.TickUntil(() => f.Slot[1].gameObject.activeSelf, 500, 5));
+        World.Until(() => f.Slot[1].gameObject.activeSelf);
         Assert.Equal("Max", f.Slot[1].lb_RoleName.text);
 
         World.Click(f.btn_Clear);
-        Assert.Equal("ClearCombatLostRecord", Box().localize.Key);
-        Assert.Equal("50", Box().localize.RepacleText[0]);
-        World.Click(Box().btn_ok);
+        Assert.Equal("ClearCombatLostRecord", World.Box().localize.Key);
+        Assert.Equal("50", World.Box().localize.RepacleText[0]);
+        World.Click(World.Box().btn_ok);
         Sent(server, GuildEventEnum.ClearLostCombatCount);
-        Assert.True(Driver.TickUntil(() => GM.bIsVictoryBreak == 0, 500, 5));
+        World.Until(() => GM.bIsVictoryBreak == 0);
         World.Tick();
         Assert.Equal(new[] { "0", "5" }, new[] { f.lb_Wins.text, f.lb_CombatTimes.text });
         Assert.False(f.btn_Clear.gameObject.activeSelf);
@@ -618,7 +604,7 @@ public class GuildTests
         Assert.True(ArenaManager.MyArenaManager.applying);
         Assert.Equal(12, GM.ToGuildID);
         Assert.Equal("Wolves", GM.ToGuildName);
-        Assert.True(Driver.TickUntil(() => ArenaManager.MyArenaManager.m_PkType == PKType.PK_Guild, 500, 5));
+        World.Until(() => ArenaManager.MyArenaManager.m_PkType == PKType.PK_Guild);
         Assert.Equal(new[] { 900L }, ArenaManager.MyArenaManager.m_OppoIDs);
         World.Click(f.btn_close);
         Assert.Empty(CommonUIManager.Instance.ShownFrames);
@@ -655,16 +641,16 @@ public class GuildTests
         int updates = 0;
         lm.onUpdateGuild = () => updates++;
         lm.onUpdateGuildMember = () => updates += 10;
-        Reply(GuildEventEnum.GetGuildRanking, Guild.COMPARE_ID, 2, Guild.GUILD_INFORDICTIONARY, D(0, Listed(9, "Wolves", 50)));
+        Reply(GuildEventEnum.GetGuildRanking, Guild.COMPARE_ID, 2, Guild.GUILD_INFORDICTIONARY, World.D(0, Listed(9, "Wolves", 50)));
         Assert.Equal("Wolves", lm.m_GuildInfo.Single().m_guildName);
         Assert.Equal(2, lm.m_ListPage);
         Assert.Equal(ListType.List_Guild, lm.m_ListType);
         lm.m_ListNextType = ListType.List_GuildCombat;
-        Reply(GuildEventEnum.GetRoleCombatRankList, Guild.ROLE_COMBAT_RANK, D(), Guild.COMPARE_ID, 0);
+        Reply(GuildEventEnum.GetRoleCombatRankList, Guild.ROLE_COMBAT_RANK, World.D(), Guild.COMPARE_ID, 0);
         Assert.Equal(new[] { Loc("NoListPlayer") }, World.Tips());
         Assert.Equal(ListType.List_Guild, lm.m_ListType);
         Reply(GuildEventEnum.GetRoleCombatRankList, Guild.COMPARE_ID, 1,
-            Guild.ROLE_COMBAT_RANK, D(0, D(Basic.GUILD_NAME, "Lions", ImpactProperty.RoleRank, 1, Basic.NAME, "Hero", ImpactProperty.Score, 75)));
+            Guild.ROLE_COMBAT_RANK, World.D(0, World.D(Basic.GUILD_NAME, "Lions", ImpactProperty.RoleRank, 1, Basic.NAME, "Hero", ImpactProperty.Score, 75)));
         Assert.Equal("Hero", lm.m_RoleRankInfo.Single().roleName);
         Assert.Equal(1, lm.m_ListPage);
         Assert.Equal(ListType.List_GuildCombat, lm.m_ListType);
@@ -822,24 +808,14 @@ public class GuildTests
         Assert.False(f.bActive);
     }
 
-    // G8: the war help closes by its button and by Escape.
+    // G8, F39: the war help closes by Escape (by its button in CoreTests); closing the blessing rules goes back to the blessing frame.
     [Fact]
-    public void WarHelpClosesByItsButtonAndEscape()
+    public void WarHelpAndBlessingRulesCloseByEscape()
     {
         Setup();
         GuildwarHlelpFrame help = World.Open<GuildwarHlelpFrame>(ID_FRAME.ID_GUILDWAR_HELP_FRAME);
-        World.Click(help.btn_Close);
-        Assert.False(help.bActive);
-        World.Open<GuildwarHlelpFrame>(ID_FRAME.ID_GUILDWAR_HELP_FRAME);
         World.Key(KeyCode.Escape);
         Assert.False(help.bActive);
-    }
-
-    // F39: closing the blessing rules goes back to the blessing frame.
-    [Fact]
-    public void BlessingRulesReopenTheBlessingFrameOnClose()
-    {
-        Setup();
         GuildBlessingRuleFrame rules = World.Open<GuildBlessingRuleFrame>(ID_FRAME.ID_GUILD_BLESSING_RULE_FRAME);
         World.Key(KeyCode.Escape);
         Assert.False(rules.bActive);
@@ -907,24 +883,24 @@ public class GuildTests
         Assert.Equal(new[] { Loc("NotEnoughAuthority"), Loc("NotEnoughGuildLevel") }, World.Tips());
         GM.GuildInfo.m_shopLevel = 1;
         World.Click(f.btn_StoreUpgrade);
-        Assert.Equal("ShopUpgradeTip", Box().localize.Key);
-        Assert.Equal(new[] { "2000", "1", "6", "2", "8" }, Box().localize.RepacleText);
-        World.Click(Box().btn_ok);
+        Assert.Equal("ShopUpgradeTip", World.Box().localize.Key);
+        Assert.Equal(new[] { "2000", "1", "6", "2", "8" }, World.Box().localize.RepacleText);
+        World.Click(World.Box().btn_ok);
         Sent(server, GuildEventEnum.UpLevelGuildShop);
-        Assert.True(Driver.TickUntil(() => f.lab_GuildStoreLevel.text == "2", 500, 5));
+        World.Until(() => f.lab_GuildStoreLevel.text == "2");
         Assert.Equal(500, GM.GuildInfo.m_guildGold);
 
         Hero.MyHero.Gem = 16;
         World.Click(f.btn_RefreshGuildStore);
-        Assert.Equal(new[] { "RefreshGuildStoreItemTip", "16" }, new[] { Box().localize.Key, Box().localize.RepacleText[0] });
-        World.Click(Box().btn_ok);
-        Assert.Equal("GemLack", Box().localize.Key);
-        World.Click(Box().btn_cancel);
+        Assert.Equal(new[] { "RefreshGuildStoreItemTip", "16" }, new[] { World.Box().localize.Key, World.Box().localize.RepacleText[0] });
+        World.Click(World.Box().btn_ok);
+        Assert.Equal("GemLack", World.Box().localize.Key);
+        World.Click(World.Box().btn_cancel);
         Hero.MyHero.Gem = 100;
         World.Click(f.btn_RefreshGuildStore);
-        World.Click(Box().btn_ok);
+        World.Click(World.Box().btn_ok);
         Sent(server, GuildEventEnum.GetGuildShopRefresh);
-        Assert.True(Driver.TickUntil(() => GuildStoreManage.Instance.RefreshCount == 4, 500, 5));
+        World.Until(() => GuildStoreManage.Instance.RefreshCount == 4);
         World.Tick();
         Assert.Equal(450, GM.GuildInfo.m_guildGold);
         Assert.Equal(1007, f.slots[0].m_GuildShowItem.baseItem.uid);
@@ -960,11 +936,11 @@ public class GuildTests
         Assert.True(World.Frame<BuyItemFrame>(ID_FRAME.ID_BUY_ITEM_FRAME).bActive);
         Hero.MyHero.Gold = 50;
         store.BuyItem(1008);
-        Assert.Equal("GoldLack", Box().localize.Key);
-        World.Click(Box().btn_cancel);
+        Assert.Equal("GoldLack", World.Box().localize.Key);
+        World.Click(World.Box().btn_cancel);
         store.BuyItem(1006);
-        Assert.Equal("ContributionLackTip", Box().localize.Key);
-        World.Click(Box().btn_SingleOk);
+        Assert.Equal("ContributionLackTip", World.Box().localize.Key);
+        World.Click(World.Box().btn_SingleOk);
         Assert.True(World.Frame<GuildDonateFrame>(ID_FRAME.ID_GUILD_DONATE_FRAME).bActive);
     }
 
@@ -1012,25 +988,25 @@ public class GuildTests
         Assert.Equal(2, f.contentpanel.Childs.Count(c => c.activeSelf));
         Assert.Equal(new[] { Loc("GuildSkillOpenTip"), Loc("Study"), "100" }, new[] { f.lb_currentskill.text, f.lb_studyorlearn.text, f.lb_currentcost.text });
         World.Click(f.btn_studyorlearn);
-        Assert.Equal("IsOpenGuildSkill", Box().localize.Key);
-        World.Click(Box().btn_ok);
+        Assert.Equal("IsOpenGuildSkill", World.Box().localize.Key);
+        World.Click(World.Box().btn_ok);
         GuildPersonalSkill first = role.m_GuildTrainning[1];
         first.m_bOpened = true;
         first.Level = 4;
         f.Initialize();
         Assert.Equal(new[] { Loc("Learning"), "350" }, new[] { f.lb_studyorlearn.text, f.lb_currentcost.text });
         World.Click(f.btn_studyorlearn);
-        Assert.Equal("IsLearnGuildSkill", Box().localize.Key);
-        World.Click(Box().btn_ok);
+        Assert.Equal("IsLearnGuildSkill", World.Box().localize.Key);
+        World.Click(World.Box().btn_ok);
         Assert.Equal(new[] { Loc("NotEnoughGuildContribution"), Loc("NotEnoughGuildContribution") }, World.Tips());
         Assert.Equal(0, Count(server, GuildEventEnum.UpLevelSkill) + Count(server, GuildEventEnum.OpenSkill));
 
         GM.dic_GuildMemberList[1].m_contribution = 400;
         World.Click(f.btn_studyorlearn);
-        World.Click(Box().btn_ok);
+        World.Click(World.Box().btn_ok);
         ReceivedRequest up = Sent(server, GuildEventEnum.UpLevelSkill);
         Assert.Equal(new object[] { 1, (byte)1 }, new[] { up.Get(GuildSkill.GUILD_SKILL_ID), up.Get(GuildSkill.GUILD_SKILL_TYPE) });
-        Assert.True(Driver.TickUntil(() => first.Level == 5, 500, 5));
+        World.Until(() => first.Level == 5);
         World.Tick();
         Assert.False(f.btn_studyorlearn.gameObject.activeSelf);
 

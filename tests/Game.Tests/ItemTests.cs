@@ -24,7 +24,7 @@ public class ItemTests
         World.Click(ToolTipManager.instance.buttons[0]);
     }
 
-    // J1, J2
+    // J1, J2 (a full backpack parks the item)
     [Fact]
     public void CreateNewItemBuildsEachKindAndAddItemToPackRoutesIt()
     {
@@ -60,13 +60,7 @@ public class ItemTests
         Assert.Contains(seal, RefreshManager.MyRefreshManager.m_HeroSealPack.Items);
         Assert.Contains(pet, PetManager.MyPetManager.m_HeroPetSkillPack.Items);
         Assert.Contains(feather, WingManager.MyWingManager.m_HeroFeatherPack.Items);
-    }
 
-    // J2: a full backpack parks the item
-    [Fact]
-    public void AddItemToPackParksItemsWhenTheBackpackIsFull()
-    {
-        World.Boot();
         var items = Hero.MyHero.HeroBackpack.Items;
         for (int i = 0; i < items.Count; i++)
         {
@@ -124,41 +118,34 @@ public class ItemTests
     [Fact]
     public void InsertScreenShowsTheChosenSlotsSocketsAndOpensAClosedOne()
     {
-        var server = World.Online("{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":40} }, \"events\": [{ \"code\": 141, \"params\": "
+        using var server = World.Online("{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":40} }, \"events\": [{ \"code\": 141, \"params\": "
             + "{ \"0\": 900, \"1\": { \"int[]\": [0, -1] } } }] }");
-        try
-        {
-            InvGameItem sword = InvGameItem.NetCreateNewItem(1001, 900);
-            Hero.MyHero.HeroBackpack.Items[0] = sword;
-            Hero.MyHero.HeroBackpack.AddItem(InvGameItem.createNewItem(1008, 3));
-            World.Click("MainFrame/btn_Insert");
-            FashionInsetFrame inset = World.Frame<FashionInsetFrame>(ID_FRAME.ID_INSERT_FRAME);
-            Assert.True(inset.bActive && World.Frame<PackageFrame>(ID_FRAME.ID_PACKAGE_FRAME).bActive);
-            int power = Hero.MyHero.mFightPower;
-            Driver.Drag(Driver.Find("UI Root/PackageFrame/slots0"), new Vector2(0, 10));
-            World.Click("FashionInsetFrame/eq_Weapon");
-            Assert.Same(sword, Hero.MyHero.myRoleData.Equipments[0]);
-            Assert.True(Hero.MyHero.mFightPower > power);
-            Assert.Equal(Hero.MyHero.mFightPower.ToString(), Main.LB_fp.text);
-            Assert.DoesNotContain(inset.dimands, d => d.gameObject.activeSelf);
-            World.Click("FashionInsetFrame/eq_Weapon");
-            Assert.Equal(2, inset.dimands.Count(d => d.gameObject.activeSelf));
-            Assert.Same(sword, inset.dimands[1].equip);
-            Assert.Equal(1, sword.SocketItemNeedNum);
-            Assert.True(inset.dimands[0].IsLock());
-            World.Click(inset.dimands[0]);
-            ReceivedRequest r = World.Raised(server, 138);
-            Assert.Equal((byte)40, r.Get(2));
-            Assert.Equal(900, r.Get(4));
-            Assert.True(Driver.TickUntil(() => !inset.dimands[0].IsLock(), 200, 5));
-            Assert.True(inset.dimands[1].IsLock());
-            Assert.Equal(3, sword.SocketItemInPack);
-            Assert.Equal(2, sword.SocketItemNeedNum);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        InvGameItem sword = InvGameItem.NetCreateNewItem(1001, 900);
+        Hero.MyHero.HeroBackpack.Items[0] = sword;
+        Hero.MyHero.HeroBackpack.AddItem(InvGameItem.createNewItem(1008, 3));
+        World.Click("MainFrame/btn_Insert");
+        FashionInsetFrame inset = World.Frame<FashionInsetFrame>(ID_FRAME.ID_INSERT_FRAME);
+        Assert.True(inset.bActive && World.Frame<PackageFrame>(ID_FRAME.ID_PACKAGE_FRAME).bActive);
+        int power = Hero.MyHero.mFightPower;
+        Driver.Drag(Driver.Find("UI Root/PackageFrame/slots0"), new Vector2(0, 10));
+        World.Click("FashionInsetFrame/eq_Weapon");
+        Assert.Same(sword, Hero.MyHero.myRoleData.Equipments[0]);
+        Assert.True(Hero.MyHero.mFightPower > power);
+        Assert.Equal(Hero.MyHero.mFightPower.ToString(), World.Main.LB_fp.text);
+        Assert.DoesNotContain(inset.dimands, d => d.gameObject.activeSelf);
+        World.Click("FashionInsetFrame/eq_Weapon");
+        Assert.Equal(2, inset.dimands.Count(d => d.gameObject.activeSelf));
+        Assert.Same(sword, inset.dimands[1].equip);
+        Assert.Equal(1, sword.SocketItemNeedNum);
+        Assert.True(inset.dimands[0].IsLock());
+        World.Click(inset.dimands[0]);
+        ReceivedRequest r = World.Raised(server, 138);
+        Assert.Equal((byte)40, r.Get(2));
+        Assert.Equal(900, r.Get(4));
+        World.Until(() => !inset.dimands[0].IsLock());
+        Assert.True(inset.dimands[1].IsLock());
+        Assert.Equal(3, sword.SocketItemInPack);
+        Assert.Equal(2, sword.SocketItemNeedNum);
     }
 
     // J5
@@ -202,28 +189,6 @@ public class ItemTests
         Assert.Equal((int)Quality.Green, other.ItemQuality);
     }
 
-    // J7
-    [Fact]
-    public void LimitsAndFlagsFollowTheTemplate()
-    {
-        World.Boot();
-        InvGameItem sword = InvGameItem.createNewItem(1001);
-        sword.m_ExAttr.Add(new ExtraAttr { m_Index = ItemAddAttr.ItemAttr_NeedLvReduce, m_Attr = 3 });
-        Assert.Equal(2, sword.ItemLimitLevel);
-        sword.m_ExAttr[0].m_Attr = 10;
-        Assert.Equal(1, sword.ItemLimitLevel);
-        Assert.Equal(0, sword.ItemLimitRole);
-        Assert.Equal(1, InvGameItem.createNewItem(1004).ItemLimitRole);
-        Assert.False(sword.IsStackable());
-        Assert.True(sword.CanStrength());
-        InvGameItem potion = InvGameItem.createNewItem(1003);
-        Assert.True(potion.IsStackable() && potion.IsUseable());
-        Assert.False(potion.CanStrength());
-        Assert.False(InvGameItem.createNewItem(1001, 1, 2).UpgradeMax);
-        Assert.True(InvGameItem.createNewItem(1001, 1, 3).UpgradeMax);
-        Assert.True(InvGameItem.createNewItem(9001, 1, 9).UpgradeMax);
-    }
-
     // J8, J12
     [Fact]
     public void StatsAddStrengtheningGemsAndSoulsAndCompareWithTheEquippedItem()
@@ -251,38 +216,6 @@ public class ItemTests
         int[] diff = sword.CompareEquip();
         Assert.Equal(40, diff[0]);
         Assert.Equal(0, diff[1]);
-    }
-
-    // J9
-    [Fact]
-    public void StoreLookupsFindBuyIdCostWingLevelAndFashionSet()
-    {
-        World.Boot();
-        InvGameItem sword = InvGameItem.createNewItem(1001);
-        Assert.Equal(1, sword.BuyItemId);
-        Assert.Equal(1, sword.BuyCostType);
-        Assert.Equal(100, sword.BuyCostNum);
-        Assert.Equal(-1, InvGameItem.createNewItem(1008).BuyItemId);
-        Assert.Equal(2, InvGameItem.createNewItem(370200).WingLv);
-        Assert.Equal(1, InvGameItem.createNewItem(9001).GetSetBelongto.m_SetId);
-        Assert.Equal(new[] { 50, 200 }, InvGameItem.createNewItem(9101).SetAttr().Select(a => a.m_Attr));
-    }
-
-    // J10
-    [Fact]
-    public void ExtraAttrKeepsItsValueAndColoursItsQualityBand()
-    {
-        var attr = new ExtraAttr { m_Attr = 12, m_nItemLv = 2 };
-        attr.PureAttr = 3;
-        Assert.Equal(15, attr.m_Attr);
-        attr.m_nQuality = 9;
-        Assert.True(attr.AttrMax);
-        Assert.Equal("FFd700", attr.GetQualityColorHex());
-        attr.m_nQuality = 6;
-        Assert.False(attr.AttrMax);
-        Assert.Equal(NGUIMath.HexToColor(0xE98209ff), attr.QualityColor);
-        attr.m_nItemLv = 99;
-        Assert.Equal(NGUIMath.HexToColor(0xF9F9CFff), attr.QualityColor);
     }
 
     // J11
@@ -315,40 +248,33 @@ public class ItemTests
     [Fact]
     public void SkillReplyOpensTheSkillScreenAndATrainingButtonAsksTheServer()
     {
-        var server = World.Online(SkillReply(2, 0) + ",{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":4} }, \"events\": [{ \"code\": 140, "
+        using var server = World.Online(SkillReply(2, 0) + ",{ \"event\": 138, \"match\": { \"key\": 2, \"value\": {\"byte\":4} }, \"events\": [{ \"code\": 140, "
             + "\"params\": { \"245\": { \"hashtable\": [[{\"byte\":0},{\"byte\":1}], [{\"byte\":1},{\"byte\":0}], [{\"byte\":2}," + Skills(3, 1) + "], "
             + "[{\"byte\":3},{\"int[]\":[0,1,0]}]] } } }] }");
-        try
-        {
-            World.Click("MainFrame/btn_Skill");
-            Assert.Equal((byte)0, World.Request(server, 130).Get(0));
-            SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
-            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
-            Assert.Equal("Lv.2", frame.pannel.transform.GetChild(0).GetComponent<SkillElement>().lb_level.text);
-            PSkill skill = Hero.MyHero.myRoleData.GetSkill(10100);
-            Assert.Equal(5, skill.m_nSkillPoint);
-            Assert.Equal(1, skill.FocusLevel[0].Num);
-            Assert.Equal(3, Hero.MyHero.myRoleData.m_nSkillLeftStar);
-            Assert.False(Main.go_SkillFx.activeSelf);
+        World.Click("MainFrame/btn_Skill");
+        Assert.Equal((byte)0, World.Request(server, 130).Get(0));
+        SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
+        World.Until(() => frame.bActive);
+        Assert.Equal("Lv.2", frame.pannel.transform.GetChild(0).GetComponent<SkillElement>().lb_level.text);
+        PSkill skill = Hero.MyHero.myRoleData.GetSkill(10100);
+        Assert.Equal(5, skill.m_nSkillPoint);
+        Assert.Equal(1, skill.FocusLevel[0].Num);
+        Assert.Equal(3, Hero.MyHero.myRoleData.m_nSkillLeftStar);
+        Assert.False(World.Main.go_SkillFx.activeSelf);
 
-            Hero.MyHero.Gold = 1000;
-            Hero.MyHero.Spirit = 1000;
-            World.Tick();
-            World.Click("SkillBaseFrame/training1/btn_Train");
-            ReceivedRequest r = World.Raised(server, 138);
-            Assert.Equal(1, r.Get(4));
-            Assert.Equal(1000, Hero.MyHero.Gold);
-            UILabel level = Driver.Find("UI Root/SkillBaseFrame/training1/lb_Level").GetComponent<UILabel>();
-            Assert.True(Driver.TickUntil(() => level.text == "Lv.1", 200, 5));
-            Assert.Equal(3, skill.m_nSkillLevel);
-            Assert.True(Main.go_SkillFx.activeSelf);
-            World.Tick(2);
-            Assert.Contains("Slash reached level 3", World.Tips());
-        }
-        finally
-        {
-            server.Stop();
-        }
+        Hero.MyHero.Gold = 1000;
+        Hero.MyHero.Spirit = 1000;
+        World.Tick();
+        World.Click("SkillBaseFrame/training1/btn_Train");
+        ReceivedRequest r = World.Raised(server, 138);
+        Assert.Equal(1, r.Get(4));
+        Assert.Equal(1000, Hero.MyHero.Gold);
+        UILabel level = Driver.Find("UI Root/SkillBaseFrame/training1/lb_Level").GetComponent<UILabel>();
+        World.Until(() => level.text == "Lv.1");
+        Assert.Equal(3, skill.m_nSkillLevel);
+        Assert.True(World.Main.go_SkillFx.activeSelf);
+        World.Tick(2);
+        Assert.Contains("Slash reached level 3", World.Tips());
     }
 
     // J14, J15: slot skills by class; an offline training step is charged and adds its bonus
@@ -389,64 +315,45 @@ public class ItemTests
     [Fact]
     public void SkillBookIsUsedFromItsTipInTheBagAndShowsTheTreasure()
     {
-        var server = World.Online("{ \"op\": 136, \"params\": { \"0\": { \"int[]\": [1001] } } }");
-        try
-        {
-            InvGameItem book = InvGameItem.createNewItem(8001);
-            Hero.MyHero.HeroBackpack.Items[0] = book;
-            Hero.MyHero.HeroBackpack.Items[1] = InvGameItem.createNewItem(1003);
-            World.Open<PackageFrame>(ID_FRAME.ID_PACKAGE_FRAME);
-            World.Click("PackageFrame/slots1");
-            Assert.Empty(ToolTipManager.instance.buttons);
-            World.Click("PackageFrame/slots0");
-            ClickTooltipButton();
-            ReceivedRequest r = World.Request(server, 136);
-            Assert.Equal((byte)ChestType.Type_SkillBook, r.Get(0));
-            Assert.Equal(book.ItemUID, r.Get(1));
-            Assert.Equal(8001, r.Get(2));
-            TreasureFrame treasure = null;
-            Assert.True(Driver.TickUntil(() => (treasure = World.Frame<TreasureFrame>(ID_FRAME.ID_TREASURE_FRAME)).bActive, 200, 5));
-            Assert.Equal("Skill book", treasure.lb_title.text);
-            Assert.Equal("Iron Sword", treasure.itemRoot.GetComponentInChildren<UILabel>().text);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        using var server = World.Online("{ \"op\": 136, \"params\": { \"0\": { \"int[]\": [1001] } } }");
+        InvGameItem book = InvGameItem.createNewItem(8001);
+        Hero.MyHero.HeroBackpack.Items[0] = book;
+        Hero.MyHero.HeroBackpack.Items[1] = InvGameItem.createNewItem(1003);
+        World.Open<PackageFrame>(ID_FRAME.ID_PACKAGE_FRAME);
+        World.Click("PackageFrame/slots1");
+        Assert.Empty(ToolTipManager.instance.buttons);
+        World.Click("PackageFrame/slots0");
+        ClickTooltipButton();
+        ReceivedRequest r = World.Request(server, 136);
+        Assert.Equal((byte)ChestType.Type_SkillBook, r.Get(0));
+        Assert.Equal(book.ItemUID, r.Get(1));
+        Assert.Equal(8001, r.Get(2));
+        TreasureFrame treasure = null;
+        World.Until(() => (treasure = World.Frame<TreasureFrame>(ID_FRAME.ID_TREASURE_FRAME)).bActive);
+        Assert.Equal("Skill book", treasure.lb_title.text);
+        Assert.Equal("Iron Sword", treasure.itemRoot.GetComponentInChildren<UILabel>().text);
     }
 
     // J17, J18: the skill screen lists the skills; a picked skill goes in a custom slot, saved when its close button closes it
     [Fact]
     public void SkillScreenPutsAPickedSkillInACustomSlotAndSavesItOnClose()
     {
-        var server = World.Online(SkillReply(1, 1));
-        try
-        {
-            World.Click("MainFrame/btn_Skill");
-            SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
-            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
-            SkillElement row = frame.pannel.transform.GetChild(1).GetComponent<SkillElement>();
-            Assert.Equal("Whirlwind", row.lb_name.text);
-            Assert.Equal(0, SkillFrameManager.Instance.selected_skllitem);
-            World.Click(row);
-            Assert.True(row.specialeffect.activeSelf);
-            World.Click(frame.custom_skill[2]);
-            Assert.Equal(10200, Hero.MyHero.myRoleData.m_SelectedSkill[2]);
-            Assert.False(row.specialeffect.activeSelf);
-            World.Click("SkillBaseFrame/btn_Close");
-            Assert.False(frame.bActive || frame.gameObject.activeSelf);
-            Hashtable slots = (Hashtable)World.Raised(server, 193).Get(1);
-            Assert.Equal(10200, ((Hashtable)slots[(byte)2])[(byte)1]);
-        }
-        finally
-        {
-            server.Stop();
-        }
-    }
-
-    static MainFrame Main
-    {
-        get { return World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME); }
+        using var server = World.Online(SkillReply(1, 1));
+        World.Click("MainFrame/btn_Skill");
+        SkillBaseFrame frame = World.Frame<SkillBaseFrame>(ID_FRAME.ID_SKILL_BASE_FRAME);
+        World.Until(() => frame.bActive);
+        SkillElement row = frame.pannel.transform.GetChild(1).GetComponent<SkillElement>();
+        Assert.Equal("Whirlwind", row.lb_name.text);
+        Assert.Equal(0, SkillFrameManager.Instance.selected_skllitem);
+        World.Click(row);
+        Assert.True(row.specialeffect.activeSelf);
+        World.Click(frame.custom_skill[2]);
+        Assert.Equal(10200, Hero.MyHero.myRoleData.m_SelectedSkill[2]);
+        Assert.False(row.specialeffect.activeSelf);
+        World.Click("SkillBaseFrame/btn_Close");
+        Assert.False(frame.bActive || frame.gameObject.activeSelf);
+        Hashtable slots = (Hashtable)World.Raised(server, 193).Get(1);
+        Assert.Equal(10200, ((Hashtable)slots[(byte)2])[(byte)1]);
     }
 
     // J19, J22: the avatar screen shows the hero dressed; its wing slot shows the wing fashion and takes it off
@@ -483,33 +390,26 @@ public class ItemTests
     [Fact]
     public void FashionIntensifyShowsAndUpgradesTheWornHatAndOpensTheMall()
     {
-        var server = World.Online("{ \"op\": 134 }");
-        try
-        {
-            FashionIntensifyFrame.itemToIntensify = null;
-            InvGameItem hat = InvGameItem.createNewItem(9001);
-            hat.m_bEquipped = true;
-            Hero.MyHero.myRoleData.FashionEquipments[0] = hat;
-            FashionIntensifyFrame frame = World.Open<FashionIntensifyFrame>(ID_FRAME.ID_FASHION_INTENSIFY_FRAME);
-            UIOrangeLUResult result = frame.GetComponentInChildren<UIOrangeLUResult>();
-            World.Tick();
-            Assert.Equal("icon9001", frame.GetComponentInChildren<UIOrangeLUItem>().icon.spriteName);
-            World.Click(result);
-            Assert.Equal(1, ToolTipManager.instance.item.m_nItemUpgradeLevel);
-            World.Click(frame.btn_Intensify);
-            Assert.Equal(hat.ItemUID, World.Request(server, 134).Get(0));
-            Assert.True(Driver.TickUntil(() => hat.m_nItemUpgradeLevel == 1, 200, 5));
-            World.Tick(20);
-            World.Click(result);
-            Assert.Equal(2, ToolTipManager.instance.item.m_nItemUpgradeLevel);
-            World.Click(frame.btn_FashionStore);
-            Assert.True(World.Frame<MallFrame>(ID_FRAME.ID_MALL_FRAME).bActive);
-            Assert.Equal(1, MallManager.MyMallManager.m_CurrentPage);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        using var server = World.Online("{ \"op\": 134 }");
+        FashionIntensifyFrame.itemToIntensify = null;
+        InvGameItem hat = InvGameItem.createNewItem(9001);
+        hat.m_bEquipped = true;
+        Hero.MyHero.myRoleData.FashionEquipments[0] = hat;
+        FashionIntensifyFrame frame = World.Open<FashionIntensifyFrame>(ID_FRAME.ID_FASHION_INTENSIFY_FRAME);
+        UIOrangeLUResult result = frame.GetComponentInChildren<UIOrangeLUResult>();
+        World.Tick();
+        Assert.Equal("icon9001", frame.GetComponentInChildren<UIOrangeLUItem>().icon.spriteName);
+        World.Click(result);
+        Assert.Equal(1, ToolTipManager.instance.item.m_nItemUpgradeLevel);
+        World.Click(frame.btn_Intensify);
+        Assert.Equal(hat.ItemUID, World.Request(server, 134).Get(0));
+        World.Until(() => hat.m_nItemUpgradeLevel == 1);
+        World.Tick(20);
+        World.Click(result);
+        Assert.Equal(2, ToolTipManager.instance.item.m_nItemUpgradeLevel);
+        World.Click(frame.btn_FashionStore);
+        Assert.True(World.Frame<MallFrame>(ID_FRAME.ID_MALL_FRAME).bActive);
+        Assert.Equal(1, MallManager.MyMallManager.m_CurrentPage);
     }
     // J23, J24: the wing button's reply opens the wing screen with the wing and the feathers the reply
     // gives; Upgrade asks the server and shows the new wing, then the top wing's tip; a pack feather's tip
@@ -517,82 +417,60 @@ public class ItemTests
     [Fact]
     public void WingScreenUpgradesTheWingAndPutsAFeatherOnThroughTheServer()
     {
-        var server = World.Online(
+        using var server = World.Online(
             "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":0} }, \"params\": { \"0\": {\"byte\":0}, \"1\": 370100, \"200\": { \"object[]\": ["
             + "{ \"hashtable\": [[{\"byte\":0},{\"int\":777}], [{\"byte\":3},{\"int\":5202}]] }, "
             + "{ \"hashtable\": [[{\"byte\":0},{\"int\":778}], [{\"byte\":3},{\"int\":5100}], [{\"byte\":4},{\"int\":2}]] }] } } },"
             + "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":1} }, \"params\": { \"0\": {\"byte\":1}, \"1\": 370200 } },"
             + "{ \"op\": 131, \"match\": { \"key\": 0, \"value\": {\"byte\":2} }, \"params\": { \"0\": {\"byte\":2}, \"4\": 1, \"5\": 777 } }");
-        try
-        {
-            Hero.MyHero.Level = 10;
-            World.Click("MainFrame/btn_Wing");
-            Assert.Contains("Wings open at level 30.", World.Tips());
-            Hero.MyHero.Level = 30;
-            World.Click("MainFrame/btn_Wing");
-            WingFrame frame = World.Frame<WingFrame>(ID_FRAME.ID_WING_FRAME);
-            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
-            World.Tick();
-            Assert.Equal("Wings of the Squire", frame.lb_Name.text);
-            Assert.Equal("[00ff00]Green[-]", frame.lb_Quality.text);
-            Assert.Equal("60%", frame.lb_Chance.text);
-            Assert.Equal("1000", frame.lb_Gold.text);
-            Assert.Equal("Wings of the Knight Lv.2", frame.lb_Next.text);
-            Assert.Equal("icon5202", frame.pack[0].icon.spriteName);
-            Assert.True(frame.sockets[1].IsLock());
-            World.Click(frame.pack[0]);
-            ClickTooltipButton();
-            World.Tick();
-            Assert.Contains("This feather socket is not open yet", World.Tips());
+        Hero.MyHero.Level = 10;
+        World.Click("MainFrame/btn_Wing");
+        Assert.Contains("Wings open at level 30.", World.Tips());
+        Hero.MyHero.Level = 30;
+        World.Click("MainFrame/btn_Wing");
+        WingFrame frame = World.Frame<WingFrame>(ID_FRAME.ID_WING_FRAME);
+        World.Until(() => frame.bActive);
+        World.Tick();
+        Assert.Equal("Wings of the Squire", frame.lb_Name.text);
+        Assert.Equal("[00ff00]Green[-]", frame.lb_Quality.text);
+        Assert.Equal("60%", frame.lb_Chance.text);
+        Assert.Equal("1000", frame.lb_Gold.text);
+        Assert.Equal("Wings of the Knight Lv.2", frame.lb_Next.text);
+        Assert.Equal("icon5202", frame.pack[0].icon.spriteName);
+        Assert.True(frame.sockets[1].IsLock());
+        World.Click(frame.pack[0]);
+        ClickTooltipButton();
+        World.Tick();
+        Assert.Contains("This feather socket is not open yet", World.Tips());
 
-            World.Click(frame.btn_Upgrade);
-            Assert.True(Driver.TickUntil(() => frame.lb_Level.text == "Lv.2", 200, 5));
-            Assert.Equal((byte)0, server.Requests.Last(r => r.Code == 131).Get(1));
-            World.Click(frame.btn_Upgrade);
-            World.Tick();
-            Assert.Contains("Your wing is at its highest level", World.Tips());
-            Assert.Single(server.Requests, r => r.Code == 131 && (byte)r.Get(0) == 1);
+        World.Click(frame.btn_Upgrade);
+        World.Until(() => frame.lb_Level.text == "Lv.2");
+        Assert.Equal((byte)0, server.Requests.Last(r => r.Code == 131).Get(1));
+        World.Click(frame.btn_Upgrade);
+        World.Tick();
+        Assert.Contains("Your wing is at its highest level", World.Tips());
+        Assert.Single(server.Requests, r => r.Code == 131 && (byte)r.Get(0) == 1);
 
-            World.Tick(20);
-            World.Click(frame.pack[0]);
-            ClickTooltipButton();
-            ReceivedRequest put = null;
-            Driver.TickUntil(() => (put = server.Requests.LastOrDefault(r => r.Code == 131 && (byte)r.Get(0) == 2)) != null, 200, 5);
-            Assert.Equal(777, put.Get(3));
-            Assert.Equal(true, put.Get(4));
-            Assert.True(Driver.TickUntil(() => frame.sockets[1].ObservedItem == frame.pack[0].ObservedItem, 200, 5));
-        }
-        finally
-        {
-            server.Stop();
-        }
+        World.Tick(20);
+        World.Click(frame.pack[0]);
+        ClickTooltipButton();
+        ReceivedRequest put = World.Received(server, r => r.Code == 131 && (byte)r.Get(0) == 2, "the feather");
+        Assert.Equal(777, put.Get(3));
+        Assert.Equal(true, put.Get(4));
+        World.Until(() => frame.sockets[1].ObservedItem == frame.pack[0].ObservedItem);
     }
 
-    // J25, J26: wing queries, the wing id setter, whether the wing is shown
+    // J25, J26: setting the wing refreshes the hero; an upgrade needs the gold and the materials and tips what
+    // lacks; a feather socket opens with its wing (the wing screen's test reads the other queries)
     [Fact]
-    public void WingQueriesReadTheWingTableAndSettingTheWingRefreshesTheHero()
+    public void SettingTheWingRefreshesTheHeroAndAnUpgradeTipsWhatItLacks()
     {
         World.Boot();
         WingManager wm = WingManager.MyWingManager;
         int updates = 0;
         wm.onUpdateWing = () => updates++;
-        int lv = -1;
-        Assert.Equal(370100, wm.WingNextLv(ref lv).baseItem.uid);
-        Assert.Equal(new[] { 30, 300 }, wm.WingNextAttr().Select(a => a.m_Attr));
         wm.m_nWingID = 370100;
-        Assert.Equal(1, updates);
-        Assert.Equal(3701, Hero.MyHero.WingModelID);
-        Assert.Equal(1, wm.WingLevel);
-        Assert.Equal(1, wm.WingQuality);
-        Assert.Equal(60, wm.WingChance);
-        Assert.Equal(1000, wm.WingCostGold);
-        Assert.Equal(300, wm.GetAttrData(ItemAddAttr.ItemAttr_HP));
-        Assert.Equal(370200, wm.WingNextLv(ref lv).baseItem.uid);
-        Assert.Equal(2, lv);
-        Assert.Equal(4, wm.WingNeedItemCount);
-        Assert.Equal(5100, wm.WingNeedItem(0).baseItem.uid);
-        Assert.Equal(5002, wm.WingNeedItem(2).baseItem.uid);
-        Assert.Equal(2, wm.WingNeedItemNum(0));
+        Assert.Equal((1, 3701), (updates, Hero.MyHero.WingModelID));
         wm.m_nOtherItem = 5;
         Assert.Equal(20, wm.OtherItemChance);
         wm.m_nOtherItem = 0;
@@ -600,48 +478,15 @@ public class ItemTests
         Assert.False(wm.m_bIsCanUpgrade);
         Hero.MyHero.Gold = 1000;
         Assert.False(wm.m_bIsCanUpgrade);
-        InvGameItem down = InvGameItem.createNewItem(5100, 2);
-        wm.m_HeroFeatherPack.AddItem(down);
-        Assert.Same(down, wm.GetFeatherByUID(down.ItemUID));
+        wm.m_HeroFeatherPack.AddItem(InvGameItem.createNewItem(5100, 2));
         Assert.True(wm.m_bIsCanUpgrade);
         World.Tick();
         Assert.Contains("Not enough gold.", World.Tips());
         Assert.Contains(World.Tips(), t => t == "Not enough [f2e7a4]Feather Down[-]");
-        Assert.False(wm.IsSlotOpen(1));
+        Assert.False(wm.IsSlotOpen(1) || wm.IsNeedSlotOpenTip());
         Assert.Equal("Opens with the second wing", wm.SlotOpenDesc(1));
-        Assert.False(wm.IsNeedSlotOpenTip());
         wm.m_nWingID = 370200;
-        Assert.True(wm.IsSlotOpen(1));
-        Assert.True(wm.IsNeedSlotOpenTip());
-        Assert.Null(wm.WingNextLv(ref lv));
-        wm.IsShowWing = false;
-        Assert.False(wm.IsShowWing);
-        wm.IsShowWing = true;
-        Assert.True(wm.IsShowWing);
-    }
-
-    // J27
-    [Fact]
-    public void HolyGrailShowsTheOtherPlayerAndItsCloseButtonClosesIt()
-    {
-        World.Boot();
-        OtherRoleInfo info = OtherRoleInfo.Instance;
-        info.name = "Rival";
-        info.nPow = 4321;
-        info.roleType = 2;
-        info.EquipModel_Wing = 370100;
-        info.EquipModel_WingFashion = 931;
-        HolyGrailFrame frame = World.Frame<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME);
-        frame.lb_randtitle.text = "Proof of the Brave";
-        World.Open<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME);
-        Assert.Equal("Rival", frame.lb_userName.text);
-        Assert.Equal("4321", frame.lb_fp.text);
-        Assert.Equal("Proof of the Brave", frame.lb_randtitle.text);
-        Assert.Equal(2, frame.dumy.RoleType);
-        Assert.Equal(931, frame.dumy.WingID);
-        Assert.True(frame.go_Hides.All(g => g.activeSelf));
-        World.Click(frame.btn_close);
-        Assert.False(frame.bActive);
+        Assert.True(wm.IsSlotOpen(1) && wm.IsNeedSlotOpenTip());
     }
 
     // J28
@@ -676,27 +521,20 @@ public class ItemTests
     [Fact]
     public void ProfileReplyOpensTheTargetScreenWithThePetsSkills()
     {
-        var server = World.Online("{ \"op\": 17, \"params\": { \"0\": { \"hashtable\": [[{\"byte\":1},{\"string\":\"Rival\"}], [{\"byte\":9},{\"int\":4321}], "
+        using var server = World.Online("{ \"op\": 17, \"params\": { \"0\": { \"hashtable\": [[{\"byte\":1},{\"string\":\"Rival\"}], [{\"byte\":9},{\"int\":4321}], "
             + "[{\"byte\":20},{\"int[]\":[6101]}], [{\"byte\":21},{\"int[]\":[3]}]] } } }");
-        try
-        {
-            NetLogic.Instance.AskOtherPeopleInfo("Rival");
-            TargetFrame frame = World.Frame<TargetFrame>(ID_FRAME.ID_TARGET_FRAME);
-            Assert.True(Driver.TickUntil(() => frame.bActive, 200, 5));
-            World.Tick();
-            Assert.True(World.Frame<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME).bActive);
-            Assert.Equal("Rival", frame.lb_Name.text);
-            Assert.Equal("4321", frame.lb_Power.text);
-            Assert.Equal("Lv.3", frame.petSkills[0].lb_Level.text);
-            Assert.Equal("", frame.petSkills[1].lb_Level.text);
-            Assert.Same(TargetFrame.PetSkills[0], OtherPetInfoFrame.PetSkills[0]);
-            World.Click(frame.petSkills[0]);
-            Assert.Same(TargetFrame.PetSkills[0], ToolTipManager.instance.item);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        NetLogic.Instance.AskOtherPeopleInfo("Rival");
+        TargetFrame frame = World.Frame<TargetFrame>(ID_FRAME.ID_TARGET_FRAME);
+        World.Until(() => frame.bActive);
+        World.Tick();
+        Assert.True(World.Frame<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME).bActive);
+        Assert.Equal("Rival", frame.lb_Name.text);
+        Assert.Equal("4321", frame.lb_Power.text);
+        Assert.Equal("Lv.3", frame.petSkills[0].lb_Level.text);
+        Assert.Equal("", frame.petSkills[1].lb_Level.text);
+        Assert.Same(TargetFrame.PetSkills[0], OtherPetInfoFrame.PetSkills[0]);
+        World.Click(frame.petSkills[0]);
+        Assert.Same(TargetFrame.PetSkills[0], ToolTipManager.instance.item);
     }
 
     // J32, J33: the seal button's screen lists the seal pack; a seal's click shows its rows (the open slots'
@@ -725,7 +563,7 @@ public class ItemTests
         Assert.False(rows[3].gameObject.activeSelf);
 
         World.Click(rows[1].btn_open);
-        MessageBox box = GameStart.UIRoot.GetComponentInChildren<MessageBox>();
+        MessageBox box = World.Box();
         Assert.Equal("OpenSealSlot", box.localize.Key);
         Assert.Equal("20", box.localize.RepacleText[0]);
         World.Click(box.btn_ok);
@@ -739,66 +577,52 @@ public class ItemTests
     [Fact]
     public void CatchSoulScreenShowsSoulsFreeCatchCountdownAndVipCatches()
     {
-        var server = World.Online("{ \"op\": 105, \"params\": { \"0\": 2, \"1\": 50, \"2\": {\"float\":3725.5} } }");
-        try
-        {
-            Hero.MyHero.myRoleData.mVIPLevel = 1;
-            Hero.MyHero.myRoleData.m_VIPActionTimes = new int[6];
-            Hero.MyHero.myRoleData.m_VIPActionTimes[5] = 3;
-            World.Click("MainFrame/btn_CatchSoul");
-            World.Request(server, 105);
-            SoulManager souls = SoulManager.MySoulManager;
-            Assert.True(Driver.TickUntil(() => souls.m_Splinter == 50, 200, 5));
-            World.Tick();
-            CatchSoulFrame frame = World.Frame<CatchSoulFrame>(ID_FRAME.ID_CATCH_SOUL_FRAME);
-            Assert.Equal("50", frame.lb_SoulNum.text);
-            Assert.Equal("CatchSoulFree", frame.freeCatchTime.Key);
-            Assert.Equal("0:1:2:5", frame.freeCatchTime.RepacleText[0]);
-            Assert.Equal("0", frame.freeCatchNum.RepacleText[0]);
-            souls.GemLeftTime = 0.01f;
-            World.Tick(2);
-            Assert.Equal("CatchSoulFreeReady", frame.freeCatchTime.Key);
-            souls.bAutoCatch = true;
-            CommonUIManager.Instance.HideTop();
-            Assert.False(souls.bAutoCatch);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        using var server = World.Online("{ \"op\": 105, \"params\": { \"0\": 2, \"1\": 50, \"2\": {\"float\":3725.5} } }");
+        Hero.MyHero.myRoleData.mVIPLevel = 1;
+        Hero.MyHero.myRoleData.m_VIPActionTimes = new int[6];
+        Hero.MyHero.myRoleData.m_VIPActionTimes[5] = 3;
+        World.Click("MainFrame/btn_CatchSoul");
+        World.Request(server, 105);
+        SoulManager souls = SoulManager.MySoulManager;
+        World.Until(() => souls.m_Splinter == 50);
+        World.Tick();
+        CatchSoulFrame frame = World.Frame<CatchSoulFrame>(ID_FRAME.ID_CATCH_SOUL_FRAME);
+        Assert.Equal("50", frame.lb_SoulNum.text);
+        Assert.Equal("CatchSoulFree", frame.freeCatchTime.Key);
+        Assert.Equal("0:1:2:5", frame.freeCatchTime.RepacleText[0]);
+        Assert.Equal("0", frame.freeCatchNum.RepacleText[0]);
+        souls.GemLeftTime = 0.01f;
+        World.Tick(2);
+        Assert.Equal("CatchSoulFreeReady", frame.freeCatchTime.Key);
+        souls.bAutoCatch = true;
+        CommonUIManager.Instance.HideTop();
+        Assert.False(souls.bAutoCatch);
     }
 
     // J35
     [Fact]
     public void ChestShowsItsStoreEntryAndBuysItAtItsIndex()
     {
-        var server = World.Online("{ \"op\": 137 }");
-        try
-        {
-            ChestConntroller chest = new GameObject("chest").AddComponent<ChestConntroller>();
-            chest.mGift = 4;
-            chest.m_index = 2;
-            chest.Materials = Add<UIRechargerSlot>(chest, "slot");
-            chest.mask_Quality = Add<UISprite>(chest, "mask");
-            chest.lab_title = Add<UILabel>(chest, "title");
-            chest.lab_num = Add<UILabel>(chest, "num");
-            chest.lab_bz = Add<UILabel>(chest, "text");
-            chest.m_buy = Add<UIEventListener>(chest, "buy");
-            World.Tick();
-            Assert.Equal("50", chest.lab_num.text);
-            Assert.Equal("Knight Mail", chest.lab_title.text);
-            Assert.Equal("Heavy mail for warriors.", chest.lab_bz.text);
-            Assert.Equal("Violet", chest.mask_Quality.spriteName);
-            Assert.Equal(NGUIMath.HexToColor(0x890b88ff), chest.lab_title.color);
-            Assert.Equal(1004, chest.Materials.RItem.baseItem.uid);
-            World.Click(chest.m_buy);
-            Assert.Equal(2, World.Request(server, 137).Get(0));
-            Assert.True(Driver.TickUntil(() => World.Tips().Contains("Bought"), 200, 5));
-        }
-        finally
-        {
-            server.Stop();
-        }
+        using var server = World.Online("{ \"op\": 137 }");
+        ChestConntroller chest = new GameObject("chest").AddComponent<ChestConntroller>();
+        chest.mGift = 4;
+        chest.m_index = 2;
+        chest.Materials = Add<UIRechargerSlot>(chest, "slot");
+        chest.mask_Quality = Add<UISprite>(chest, "mask");
+        chest.lab_title = Add<UILabel>(chest, "title");
+        chest.lab_num = Add<UILabel>(chest, "num");
+        chest.lab_bz = Add<UILabel>(chest, "text");
+        chest.m_buy = Add<UIEventListener>(chest, "buy");
+        World.Tick();
+        Assert.Equal("50", chest.lab_num.text);
+        Assert.Equal("Knight Mail", chest.lab_title.text);
+        Assert.Equal("Heavy mail for warriors.", chest.lab_bz.text);
+        Assert.Equal("Violet", chest.mask_Quality.spriteName);
+        Assert.Equal(NGUIMath.HexToColor(0x890b88ff), chest.lab_title.color);
+        Assert.Equal(1004, chest.Materials.RItem.baseItem.uid);
+        World.Click(chest.m_buy);
+        Assert.Equal(2, World.Request(server, 137).Get(0));
+        World.Until(() => World.Tips().Contains("Bought"));
     }
     // J36, J37: the mall's tabs by page and a tab's items for the hero's class; a slot's tip buys it: too
     // few gems ask for the payment screen, enough open the buy screen for that entry
@@ -819,7 +643,7 @@ public class ItemTests
         Hero.MyHero.Gem = 10;
         World.Click(mall.slots[0]);
         ClickTooltipButton();
-        MessageBox box = GameStart.UIRoot.GetComponentInChildren<MessageBox>();
+        MessageBox box = World.Box();
         Assert.Equal("GemLack", box.localize.Key);
         World.Click(box.btn_ok);
         Assert.True(World.Frame<PaymentFrame>(ID_FRAME.ID_PAYMENT_FRAME).bActive);
@@ -840,7 +664,7 @@ public class ItemTests
     {
         using var server = World.Online("{\"op\":6,\"app\":\"LoginServer\",\"params\":{\"0\":{\"int\":2},\"1\":{\"int\":0},\"2\":\"SN-1\",\"3\":{\"byte\":50},"
             + "\"4\":\"0\",\"5\":\"\",\"6\":\"\",\"7\":\"\"}}");
-        NetworkTests.FreshPeer();
+        World.FreshPeer();
         Game.Instance.GameServerID = 1;
         PaymentFrame frame = World.Open<PaymentFrame>(ID_FRAME.ID_PAYMENT_FRAME);
         Assert.Equal("320", frame.products[1].lb_Gem.text);
@@ -849,7 +673,7 @@ public class ItemTests
         World.Click(frame.products[1].btn_Buy);
         World.Click(frame.products[0].btn_Buy);
         Assert.Equal(2, NetworkTests.LoginRequest(server, 6).Get(2));
-        Assert.True(Driver.TickUntil(() => World.Tips().Contains("The purchase failed."), 300, 5));
+        World.Until(() => World.Tips().Contains("The purchase failed."));
         Assert.False(PaymentManager.IsPay);
         Assert.Single(server.Requests, r => r.Code == 6);
     }

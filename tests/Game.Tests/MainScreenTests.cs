@@ -40,36 +40,14 @@ public class MainScreenTests : IDisposable
         PlatAccountPeer.Instance.peer = null;
     }
 
-    static MainFrame Main { get { return World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME); } }
-
-    static Dictionary<byte, object> P(params object[] values)
-    {
-        var p = new Dictionary<byte, object>();
-        for (int i = 0; i < values.Length; i++)
-        {
-            p[(byte)i] = values[i];
-        }
-        return p;
-    }
-
-    static void Until(Func<bool> shown, string what)
-    {
-        Assert.True(Driver.TickUntil(shown, 500, 5), what);
-    }
-
-    static bool Shown(ID_FRAME id)
-    {
-        return CommonUIManager.Instance.ShownFrames.Contains(id);
-    }
-
     // E1
     [Fact]
     public void EnteringTheCityTellsTheMapAndShowsServerTimeForSixSeconds()
     {
         using GameServerStandIn server = World.Online();
         Assert.Equal(CopyManager.MyCopyManager.m_nCurrentCopyID, World.Request(server, NetOpCode.CHANGE_MAP_OK).Get(0));
-        MainFrame main = Main;
-        Until(() => main.mShowTime.text.Length > 0, "no server time shown");
+        MainFrame main = World.Main;
+        World.Until(() => main.mShowTime.text.Length > 0, "no server time shown");
         Assert.Equal(DateTimeOffset.FromUnixTimeSeconds(1700000000).LocalDateTime.ToString("HH:mm:ss"), main.mShowTime.text);
         Assert.Equal(88f, main.Go_Time.transform.localPosition.x);
         Driver.TickUntil(() => false, 400, 2);
@@ -85,7 +63,7 @@ public class MainScreenTests : IDisposable
     public void HeroValuesFillTheHeadUpLabelsAndBars()
     {
         World.Boot();
-        MainFrame main = Main;
+        MainFrame main = World.Main;
         Hero hero = Hero.MyHero;
         hero.myRoleData.mVIPLevel = 13;
         hero.mFightPower = 777;
@@ -125,24 +103,24 @@ public class MainScreenTests : IDisposable
     public void ServerStatePushesShowTheGiftPayAndLevelGatedButtons()
     {
         using GameServerStandIn server = World.Online();
-        MainFrame main = Main;
+        MainFrame main = World.Main;
         var early = new GameObject("early");
         var late = new GameObject("late");
         main.m_OpenBtn = new[] { new OpenBtn { level = 10, btn = early }, new OpenBtn { level = 11, btn = late } };
-        server.PushEvent(NetEventCode.GIFT_STATE, P(true, (int)GiftStatus.Gift_CanGet));
-        Until(() => main.btn_ObtainPhyisc.gameObject.activeSelf, "stamina button not shown");
+        server.PushEvent(NetEventCode.GIFT_STATE, World.D(0, true, 1, (int)GiftStatus.Gift_CanGet));
+        World.Until(() => main.btn_ObtainPhyisc.gameObject.activeSelf, "stamina button not shown");
         Assert.True(main.btn_GetGem.gameObject.activeSelf);
         Assert.True(early.activeSelf);
         Assert.False(late.activeSelf);
 
-        server.PushEvent(NetEventCode.PAY_GIFT_STATE, P((int)GiftStatus.Gift_Got, false, true));
-        Until(() => !main.btn_RechargeGift.activeSelf, "first-pay button still shown");
+        server.PushEvent(NetEventCode.PAY_GIFT_STATE, World.D(0, (int)GiftStatus.Gift_Got, 1, false, 2, true));
+        World.Until(() => !main.btn_RechargeGift.activeSelf, "first-pay button still shown");
         Assert.True(main.btn_HaoLi.gameObject.activeSelf);
 
         SingleActivity act = ActivityManager.MyActivityManager.m_ActivitiesAll[102];
         ActivityManager.MyActivityManager.m_Activities.Add(act);
-        server.PushEvent(NetEventCode.ACTIVITY_STATE, P(102, new byte[] { 1, 1, 0 }));
-        Until(() => main.lb_ServiceActionNum.enabled, "activity badge not shown");
+        server.PushEvent(NetEventCode.ACTIVITY_STATE, World.D(0, 102, 1, new byte[] { 1, 1, 0 }));
+        World.Until(() => main.lb_ServiceActionNum.enabled, "activity badge not shown");
         Assert.Equal("2", main.lb_ServiceActionNum.text);
 
         Hero.MyHero.myRoleData.Level = 11;
@@ -155,15 +133,15 @@ public class MainScreenTests : IDisposable
     public void MailVipAndTeamCopyBadgesFollowTheirManagers()
     {
         using GameServerStandIn server = World.Online();
-        MainFrame main = Main;
-        server.PushEvent(NetEventCode.MAIL_NOTICE, P(3));
-        Until(() => main.lb_MessageNum.text == "3", "mail badge not shown");
+        MainFrame main = World.Main;
+        server.PushEvent(NetEventCode.MAIL_NOTICE, World.D(0, 3));
+        World.Until(() => main.lb_MessageNum.text == "3", "mail badge not shown");
         Assert.True(main.sprite_MessageNum.enabled);
-        server.PushEvent(NetEventCode.VIP_GIFT_STATE, P(new[] { 1, 2, 1, 0 }));
-        Until(() => main.lb_VipNum.text == "2", "VIP badge not shown");
+        server.PushEvent(NetEventCode.VIP_GIFT_STATE, World.D(0, new[] { 1, 2, 1, 0 }));
+        World.Until(() => main.lb_VipNum.text == "2", "VIP badge not shown");
         Assert.True(main.sprite_VipNum.enabled);
-        server.PushEvent(NetEventCode.MAIL_NOTICE, P(0));
-        Until(() => !main.lb_MessageNum.enabled, "mail badge still shown");
+        server.PushEvent(NetEventCode.MAIL_NOTICE, World.D(0, 0));
+        World.Until(() => !main.lb_MessageNum.enabled, "mail badge still shown");
         Assert.False(main.sprite_MessageNum.enabled);
 
         CopyManager.MyCopyManager.m_bIsApplying = true;
@@ -179,15 +157,15 @@ public class MainScreenTests : IDisposable
     public void EnteringTheCityReplaysThePowerEffectAndOpensTheFlaggedScreensOnce()
     {
         World.Boot();
-        MainFrame main = Main;
+        MainFrame main = World.Main;
         GameTipManager.instance.AddReson(GameTipManager.TIP_RESON.DEATH);
         Game.Instance.bIsChallenge = true;
         ExchangeManager.MyExchangeManager.m_bShowPraiseUI = true;
         GameSceneManager.onEnterScene();
         Assert.True(main.go_PowerFulEffect.activeSelf);
         Assert.False(GameTipManager.instance.IsContain(GameTipManager.TIP_RESON.DEATH));
-        Assert.True(Shown(ID_FRAME.ID_CHALLENGE_FRAME));
-        Assert.True(Shown(ID_FRAME.ID_COMMENT_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_CHALLENGE_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_COMMENT_FRAME));
         Assert.False(Game.Instance.bIsChallenge);
 
         ExchangeManager.MyExchangeManager.m_bShowPraiseUI = false;
@@ -202,7 +180,7 @@ public class MainScreenTests : IDisposable
     public void MenuTaskAndTimeButtonsSlideTheirPanels()
     {
         World.Boot();
-        MainFrame main = Main;
+        MainFrame main = World.Main;
         World.Click(main.btn_scailMenu);
         Assert.False(main.chatScript.gameObject.activeSelf);
         World.Tick(20);
@@ -237,20 +215,20 @@ public class MainScreenTests : IDisposable
     {
         using GameServerStandIn server = World.Online(
             "{\"op\":19,\"params\":{\"0\":0,\"1\":2}},{\"op\":103,\"params\":{\"0\":80}},{\"op\":18,\"params\":{\"0\":60,\"1\":90}},{\"op\":14},{\"op\":60}");
-        MainFrame main = Main;
+        MainFrame main = World.Main;
         World.Click(main.btn_Action);
-        Until(() => Shown(ID_FRAME.ID_ACTION_FRAME), "branch missions not opened");
-        server.PushEvent(NetEventCode.GIFT_STATE, P(true));
-        Until(() => main.btn_ObtainPhyisc.gameObject.activeSelf, "stamina button not shown");
+        World.Until(() => World.Shown(ID_FRAME.ID_ACTION_FRAME), "branch missions not opened");
+        server.PushEvent(NetEventCode.GIFT_STATE, World.D(0, true));
+        World.Until(() => main.btn_ObtainPhyisc.gameObject.activeSelf, "stamina button not shown");
         World.Click(main.btn_ObtainPhyisc);
-        Until(() => !main.btn_ObtainPhyisc.gameObject.activeSelf, "stamina button still shown");
+        World.Until(() => !main.btn_ObtainPhyisc.gameObject.activeSelf, "stamina button still shown");
         Assert.Equal(80, Hero.MyHero.AttrData.gamePoint[1]);
         World.Click(main.btn_BuyPhysics);
-        Until(() => main.lb_Dimand.text == "90", "gems not updated");
+        World.Until(() => main.lb_Dimand.text == "90", "gems not updated");
         World.Click(main.btn_day12);
-        Until(() => Shown(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME), "reward screen not opened");
+        World.Until(() => World.Shown(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME), "reward screen not opened");
         World.Click(main.btn_monthcards);
-        Assert.True(Shown(ID_FRAME.ID_MONTH_CARD_FRAME));
+        Assert.True(World.Shown(ID_FRAME.ID_MONTH_CARD_FRAME));
         World.Click(main.btn_MutiPlayerFuben);
         World.Request(server, NetOpCode.MULTI_COPY_INFO);
         Assert.Empty(Driver.Exceptions);
@@ -261,15 +239,15 @@ public class MainScreenTests : IDisposable
     public void BranchMissionMarkerShowsDoneOrInProgress()
     {
         using GameServerStandIn server = World.Online();
-        MainFrame main = Main;
-        server.PushEvent(NetEventCode.BRANCH_MISSION_STATE, P(0, 2));
-        Until(() => main.lb_ActionDoingNum.gameObject.activeSelf, "count in progress not shown");
+        MainFrame main = World.Main;
+        server.PushEvent(NetEventCode.BRANCH_MISSION_STATE, World.D(0, 0, 1, 2));
+        World.Until(() => main.lb_ActionDoingNum.gameObject.activeSelf, "count in progress not shown");
         Assert.Equal("2", main.lb_ActionDoingNum.text);
         Assert.True(main.go_ActionDoingBk.activeSelf);
         Assert.True(main.sp_GreenAction.enabled);
         Assert.False(main.go_Fxs[0].activeSelf);
-        server.PushEvent(NetEventCode.BRANCH_MISSION_STATE, P(1, 2));
-        Until(() => main.go_Fxs[0].activeSelf, "done effect not shown");
+        server.PushEvent(NetEventCode.BRANCH_MISSION_STATE, World.D(0, 1, 1, 2));
+        World.Until(() => main.go_Fxs[0].activeSelf, "done effect not shown");
         Assert.True(main.sp_RedAction.enabled);
         Assert.False(main.lb_ActionDoingNum.gameObject.activeSelf);
     }
@@ -286,7 +264,7 @@ public class MainScreenTests : IDisposable
         foreach (var (button, screen) in screens)
         {
             World.Click("MainFrame/btn_" + button);
-            Assert.True(Shown(screen), button);
+            Assert.True(World.Shown(screen), button);
             CommonUIManager.Instance.HideAll();
         }
         World.Request(server, NetOpCode.GET_WING_FASHION_INFO);
@@ -299,7 +277,7 @@ public class MainScreenTests : IDisposable
         World.Request(server, NetOpCode.SKILL_OPERATE);
         World.Request(server, NetOpCode.OPEN_PET_UI);
         Assert.Contains(World.Tips(), t => t.StartsWith("Wings open at level"));
-        Assert.True(Hero.MyHero.mHangOn && Main.go_MessageFx.activeSelf);
+        Assert.True(Hero.MyHero.mHangOn && World.Main.go_MessageFx.activeSelf);
         Assert.Empty(Driver.Exceptions);
     }
 
@@ -308,7 +286,7 @@ public class MainScreenTests : IDisposable
     public void ActivatingTheScreenRefreshesItsButtonsAndClosesTheAccountConnection()
     {
         World.Boot();
-        MainFrame main = Main;
+        MainFrame main = World.Main;
         GambleManager.MyGambleManager.m_bOpen = true;
         Hero.MyHero.ExchangeTime = 0;
         PlatAccountPeer.Instance.dt = DateTime.Now;
@@ -334,7 +312,7 @@ public class MainScreenTests : IDisposable
     {
         MessageFrame frame = World.Open<MessageFrame>(ID_FRAME.ID_MESSAGE_FRAME);
         World.Request(server, NetOpCode.GET_MESSAGE);
-        Until(() => frame.gameObject.activeSelf, "mail box not shown");
+        World.Until(() => frame.gameObject.activeSelf, "mail box not shown");
         return frame;
     }
 
@@ -344,8 +322,8 @@ public class MainScreenTests : IDisposable
     {
         int[] types = { 1, 1, 0, 1, 1, 2, 1, 1, 1 };
         using GameServerStandIn server = World.Online(MailReply(types, new int[9], new int[9]) + ",{\"op\":12}");
-        server.PushEvent(NetEventCode.MAIL_NOTICE, P(4));
-        Until(() => MailBoxManager.MyMailBoxManager.NewMail == 4, "no new mail");
+        server.PushEvent(NetEventCode.MAIL_NOTICE, World.D(0, 4));
+        World.Until(() => MailBoxManager.MyMailBoxManager.NewMail == 4, "no new mail");
         MessageFrame frame = OpenMail(server);
         Assert.Equal(0, MailBoxManager.MyMailBoxManager.NewMail);
         Assert.Equal(new[] { "m1", "m2", "m4", "m5", "m7", "" }, frame.ms.Take(6).Select(m => m.lb_Des.text));
@@ -364,7 +342,7 @@ public class MainScreenTests : IDisposable
         World.Click(frame.btn_Fight);
         World.Click(frame.btn_AllRead);
         World.Request(server, NetOpCode.DELETE_FIGHT_MAIL);
-        Until(() => frame.ms[0].lb_Des.text == "", "fight mails still shown");
+        World.Until(() => frame.ms[0].lb_Des.text == "", "fight mails still shown");
         Assert.Equal(new[] { 3, 6 }, MailBoxManager.MyMailBoxManager.m_mailIdList);
 
         World.Key(KeyCode.Escape);
@@ -397,13 +375,13 @@ public class MainScreenTests : IDisposable
         World.Click(row.obtain_btn);
         Assert.Equal(1, World.Request(server, NetOpCode.GET_MESSAGE_WARD).Get(0));
         World.Request(server, NetOpCode.SAVE_ROLE_INFO);
-        Until(() => Main.lb_God.text == "13500", "the gold was not set");
-        Assert.Equal((5, 1, "370"), (Hero.MyHero.HeroBackpack.CountItemNum(1003), Hero.MyHero.HeroBackpack.CountItemNum(1001), Main.lb_Dimand.text));
+        World.Until(() => World.Main.lb_God.text == "13500", "the gold was not set");
+        Assert.Equal((5, 1, "370"), (Hero.MyHero.HeroBackpack.CountItemNum(1003), Hero.MyHero.HeroBackpack.CountItemNum(1001), World.Main.lb_Dimand.text));
         Assert.Equal(new[] { 2, 3 }, MailBoxManager.MyMailBoxManager.m_mailIdList);
         Assert.Equal(2, MailBoxManager.MyMailBoxManager.m_MailList.Count);
         Assert.True(row.message_list.activeSelf);
 
-        Until(() => frame.ms[0].lb_Des.text == "m2", "mail box not redrawn");
+        World.Until(() => frame.ms[0].lb_Des.text == "m2", "mail box not redrawn");
         UIMessageSlot rank = frame.ms[0];
         World.Click(rank.btn);
         Assert.Equal("SystemMail", rank.content_tit_text.Key);
@@ -502,17 +480,12 @@ public class MainScreenTests : IDisposable
         Assert.Empty(Driver.Exceptions);
     }
 
-    static T Placed<T>() where T : Component
-    {
-        return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/" + typeof(T).Name, typeof(GameObject)))).GetComponent<T>();
-    }
-
     // E17
     [Fact]
     public void MonsterBarShowsTheAnnouncedMonsterUntilItDiesOrABossBarShows()
     {
         World.Boot();
-        MonsterBloodBar bar = Placed<MonsterBloodBar>();
+        MonsterBloodBar bar = World.Placed<MonsterBloodBar>();
         bar.bossBloodBar.SetActive(false);
         World.Tick();
         Assert.False(bar.gameObject.activeSelf);
@@ -590,7 +563,7 @@ public class MainScreenTests : IDisposable
         GameObject smith = new GameObject("smith");
         smith.transform.position = new Vector3(12, 0, 3);
         NpcManager.Instance().AddNpc(1010, smith);
-        UINPCMapSlot slot = Placed<UINPCMapSlot>();
+        UINPCMapSlot slot = World.Placed<UINPCMapSlot>();
         slot.map = NpcMap.dic[1];
         Assert.Equal("NpcName1010", slot.loc_Name.Key);
         Assert.Equal("NpcDesc1010", slot.loc_Des.Key);
@@ -606,7 +579,7 @@ public class MainScreenTests : IDisposable
     public void TapMarkerShowsAndPlaysAtThePoint()
     {
         World.Boot();
-        MousePointControllerManager marker = Placed<MousePointControllerManager>();
+        MousePointControllerManager marker = World.Placed<MousePointControllerManager>();
         marker.anis.clip = new AnimationClip { name = "tap" };
         World.Tick();
         Assert.False(marker.gameObject.activeSelf);
@@ -616,13 +589,13 @@ public class MainScreenTests : IDisposable
         Assert.True(marker.anis.isPlaying);
     }
 
-    // E22, J27: the member's profile (the reply's role table) shows on the profile screen
+    // E22, J27: the member's profile (the reply's role table) shows on the profile screen, whose close button closes it
     [Fact]
     public void PartyMemberWidgetShowsTheMemberOutsideTheCityAndAsksForTheirInfo()
     {
         using GameServerStandIn server = World.Online("{\"op\":17,\"params\":{\"0\":{\"hashtable\":[[{\"byte\":1},\"Cora\"],[{\"byte\":2},{\"int\":2}],"
             + "[{\"byte\":9},{\"int\":4321}],[{\"byte\":19},{\"int\":931}]]}}}");
-        MemberInforScripte widget = Placed<MemberInforScripte>();
+        MemberInforScripte widget = World.Placed<MemberInforScripte>();
         widget.index = 0;
         Player p = new Player(2) { PlayerName = "Cora", MaxHP = 400 };
         p.myRoleData.Level = 7;
@@ -638,8 +611,10 @@ public class MainScreenTests : IDisposable
         World.Click(widget);
         Assert.Equal("Cora", World.Request(server, NetOpCode.ASK_OTHER_PEOPLE_INFO).Get(0));
         HolyGrailFrame profile = World.Frame<HolyGrailFrame>(ID_FRAME.ID_HOLY_GRAIL_FRAME);
-        Until(() => profile.bActive, "no profile shown");
+        World.Until(() => profile.bActive, "no profile shown");
         Assert.Equal(("Cora", "4321", 2, 931), (profile.lb_userName.text, profile.lb_fp.text, profile.dumy.RoleType, profile.dumy.WingID));
+        World.Click(profile.btn_close);
+        Assert.False(profile.bActive);
         Hero.MyHero.InCity = true;
         World.Tick();
         Assert.False(widget.nameLabel.enabled);
@@ -650,7 +625,7 @@ public class MainScreenTests : IDisposable
     public void OneKeySellSendsTheTickedQualitiesAndHidesOnCancelOrBackKey()
     {
         using GameServerStandIn server = World.Online();
-        UIOneKeySell sell = Placed<UIOneKeySell>();
+        UIOneKeySell sell = World.Placed<UIOneKeySell>();
         World.Tick();
         Assert.False(sell.gameObject.activeSelf);
         UIOneKeySell.instance.Show();
@@ -676,13 +651,13 @@ public class MainScreenTests : IDisposable
         using GameServerStandIn server = World.Online();
         var hourglass = new List<bool>();
         GlobalTools.Instance.onShaLou = hourglass.Add;
-        UIPaymentBtn btn = Placed<UIPaymentBtn>();
+        UIPaymentBtn btn = World.Placed<UIPaymentBtn>();
         World.Tick();
-        server.PushEvent(NetEventCode.PAY_GIFT_STATE, P((int)GiftStatus.Gift_CanGet, true));
-        Until(() => btn.go_Fx.activeSelf, "pay glow not shown");
+        server.PushEvent(NetEventCode.PAY_GIFT_STATE, World.D(0, (int)GiftStatus.Gift_CanGet, 1, true));
+        World.Until(() => btn.go_Fx.activeSelf, "pay glow not shown");
         Assert.True(btn.go_Fx_first.activeSelf);
-        server.PushEvent(NetEventCode.PAY_GIFT_STATE, P((int)GiftStatus.Gift_Got, false));
-        Until(() => !btn.go_Fx.activeSelf, "pay glow still shown");
+        server.PushEvent(NetEventCode.PAY_GIFT_STATE, World.D(0, (int)GiftStatus.Gift_Got, 1, false));
+        World.Until(() => !btn.go_Fx.activeSelf, "pay glow still shown");
         Assert.False(btn.go_Fx_first.activeSelf);
         Assert.True(hourglass.Count >= 3 && hourglass.All(on => !on));
     }
@@ -692,20 +667,20 @@ public class MainScreenTests : IDisposable
     public void GemGiftButtonExplainsUntilClaimableThenClaimsIt()
     {
         using GameServerStandIn server = World.Online("{\"op\":61,\"params\":{\"0\":9001,\"1\":0}}");
-        UIGemGift gem = Placed<UIGemGift>();
-        server.PushEvent(NetEventCode.GIFT_STATE, P(false, (int)GiftStatus.Gift_None));
-        Until(() => !gem.go_Fx.activeSelf, "glow shown");
+        UIGemGift gem = World.Placed<UIGemGift>();
+        server.PushEvent(NetEventCode.GIFT_STATE, World.D(0, false, 1, (int)GiftStatus.Gift_None));
+        World.Until(() => !gem.go_Fx.activeSelf, "glow shown");
         World.Click(gem);
         Assert.Equal("Reach the goal to claim a gem gift here.", ToolTipManager.instance.textLabel.text);
         Assert.True(ToolTipManager.instance.tooltip.activeSelf);
-        server.PushEvent(NetEventCode.GIFT_STATE, P(false, (int)GiftStatus.Gift_CanGet));
-        Until(() => gem.go_Fx.activeSelf, "glow not shown");
-        Assert.True(Main.btn_GetGem.gameObject.activeSelf);
+        server.PushEvent(NetEventCode.GIFT_STATE, World.D(0, false, 1, (int)GiftStatus.Gift_CanGet));
+        World.Until(() => gem.go_Fx.activeSelf, "glow not shown");
+        Assert.True(World.Main.btn_GetGem.gameObject.activeSelf);
         World.Click(gem);
         ReceivedRequest claim = World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_REWARD);
         Assert.Equal(new object[] { 9001, 0 }, new[] { claim.Get(0), claim.Get(1) });
-        Until(() => GiftManager.MyGiftManager.nGemGiftGet == GiftStatus.Gift_Got, "gem gift not taken");
+        World.Until(() => GiftManager.MyGiftManager.nGemGiftGet == GiftStatus.Gift_Got, "gem gift not taken");
         World.Tick();
-        Assert.False(Main.btn_GetGem.gameObject.activeSelf);
+        Assert.False(World.Main.btn_GetGem.gameObject.activeSelf);
     }
 }

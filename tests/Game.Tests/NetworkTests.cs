@@ -11,22 +11,12 @@ using Xunit;
 
 public class NetworkTests
 {
-    /// <summary>Boots offline, closes the account peer's last session and starts a login-server stand-in.</summary>
+    /// <summary>Boots offline and starts a login-server stand-in.</summary>
     internal static GameServerStandIn LoginServer(string rules)
     {
         World.Boot();
         Game.Instance.m_Publish = PUBLISH_VERSION.INTERNAL_VERSION;
-        FreshPeer();
         return World.Server(rules);
-    }
-
-    /// <summary>Closes the account peer's session and waits for its worker to end.</summary>
-    internal static void FreshPeer()
-    {
-        PlatAccountPeer.Instance.DisconnectAll();
-        Driver.TickUntil(() => !PlatAccountPeer.PlatexitUpdate, 100, 10);
-        PlatAccountPeer.PlatexitUpdate = false;
-        PlatAccountPeer.Instance.m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
     }
 
     internal static string Rule(int op, string pars, int rc = 0)
@@ -43,15 +33,7 @@ public class NetworkTests
 
     internal static ReceivedRequest LoginRequest(GameServerStandIn server, byte op)
     {
-        ReceivedRequest found = null;
-        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.AppName == PlatAccountPeer.AppName && r.Code == op)) != null, 300, 5);
-        Assert.True(found != null, "operation " + op + " did not reach the login server");
-        return found;
-    }
-
-    internal static MessageBox Box()
-    {
-        return GameStart.UIRoot.transform.Find("MessageBox").GetComponent<MessageBox>();
+        return World.Received(server, r => r.AppName == PlatAccountPeer.AppName && r.Code == op, "login operation " + op);
     }
 
     static List<AccountPeer_EventArgs> Listen()
@@ -93,13 +75,13 @@ public class NetworkTests
         World.Boot(true);
         using var server = World.Server(World.LoginReplies());
         World.LogIn("wrong");
-        Assert.True(Driver.TickUntil(() => World.Tips().Length > 0, 300, 5));
+        World.Until(() => World.Tips().Length > 0);
         Assert.Equal(Localization.Localize("LoginFail"), World.Tips().Single());
         Assert.Equal(new[] { ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME }, CommonUIManager.Instance.ShownFrames);
         Assert.False(Game.Instance.Connected);
-        FreshPeer();
+        World.FreshPeer();
         World.LogIn("secret");
-        Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 500, 5));
+        World.Until(() => Game.Instance.InGame);
     }
 
     // D6: the clock runs a second a second; the half-hourly request sets it from the server's reply.
@@ -107,13 +89,13 @@ public class NetworkTests
     public void ClockRunsAndTheServerTimeReplySetsIt()
     {
         using var server = World.Online();
-        Driver.TickUntil(() => false, 350, 1); // the main screen asks the time for its first 6 s
+        World.PastTheTimeRequests();
         DateTime t0 = new DateTime(2020, 1, 1, 12, 0, 0);
         Localtimeadjustment.SetServerTime(t0);
         World.Tick(150);
         Assert.InRange((Localtimeadjustment.Now - t0).TotalSeconds, 2, 4);
         NetworkController.Instance.SendMessage("RepeatTime");
-        Assert.True(Driver.TickUntil(() => Localtimeadjustment.Now.Year == 2023, 200, 5));
+        World.Until(() => Localtimeadjustment.Now.Year == 2023);
         Assert.Equal((byte)1, World.Request(server, NetOpCode.GET_SERVER_TIME).Get(0));
     }
 
@@ -143,8 +125,8 @@ public class NetworkTests
         bool? told = null;
         GlobalTools.Instance.OnGameReconnect = b => told = b;
         server.Stop();
-        Assert.True(Driver.TickUntil(() => Game.Instance.bReconnecting, 300, 5));
-        MessageBox box = Box();
+        World.Until(() => Game.Instance.bReconnecting);
+        MessageBox box = World.Box();
         World.Tick(50 * 13);
         Assert.False(box.gameObject.activeSelf);
         Assert.True(Driver.TickUntil(() => box.gameObject.activeSelf, 150, 0));
@@ -152,11 +134,11 @@ public class NetworkTests
         Assert.False(told);
         server.Start(port);
         World.Click(box.btn_ok);
-        Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 500, 5), "not reconnected");
+        World.Until(() => Game.Instance.InGame, "not reconnected");
         Assert.False(Game.Instance.bReconnecting);
 
         server.Stop();
-        Assert.True(Driver.TickUntil(() => Game.Instance.bReconnecting, 300, 5));
+        World.Until(() => Game.Instance.bReconnecting);
         Assert.True(Driver.TickUntil(() => box.gameObject.activeSelf, 50 * 17, 0));
         World.Click(box.btn_cancel);
         Assert.Equal("RealLogin", Application.loadedLevelName);
@@ -175,7 +157,7 @@ public class NetworkTests
         int logins = server.Requests.Count(r => r.Code == NetOpCode.LOGIN);
         Driver.ApplicationPause(false);
         Assert.Empty(PushManager.myPushMgr.m_Notices);
-        Assert.True(Driver.TickUntil(() => Game.Instance.InGame && server.Requests.Count(r => r.Code == NetOpCode.LOGIN) > logins, 500, 5));
+        World.Until(() => Game.Instance.InGame && server.Requests.Count(r => r.Code == NetOpCode.LOGIN) > logins);
         World.Request(server, NetOpCode.SAVE_ROLE_INFO);
     }
 
@@ -194,8 +176,8 @@ public class NetworkTests
         Assert.Equal("demo", req.Get(0));
         Assert.Equal("jeson", req.Get(1));
         Assert.False(PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_LOGIN));
-        Assert.Equal("wait_for_amount", Box().localize.Key);
-        Assert.True(Driver.TickUntil(() => got.Count > 0, 300, 5));
+        Assert.Equal("wait_for_amount", World.Box().localize.Key);
+        World.Until(() => got.Count > 0);
         Assert.Equal(AccountPeer_TYPES.AccontPeer_TYPE_Auth, got[0].Type);
         Assert.Equal((short)0, got[0].args[0]);
         Assert.Equal("uid-9", PlatAccountPeer.Instance.straliUserId);
@@ -226,15 +208,15 @@ public class NetworkTests
         ReceivedRequest create = LoginRequest(server, 233);
         Assert.Equal("new", create.Get(0));
         Assert.Equal(Game.strUID, create.Get(3));
-        Assert.True(Driver.TickUntil(() => got.Count > 0, 300, 5));
+        World.Until(() => got.Count > 0);
         Assert.Equal(AccountPeer_TYPES.AccontPeer_TYPE_Create, got[0].Type);
         Assert.Equal((short)5, got[0].args[0]);
 
-        FreshPeer();
+        World.FreshPeer();
         PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_MODIFY);
         ReceivedRequest modify = LoginRequest(server, 177);
         Assert.Equal(new object[] { "new", "old", "fresh" }, new[] { modify.Get(0), modify.Get(1), modify.Get(2) });
-        Assert.True(Driver.TickUntil(() => got.Count > 1, 300, 5));
+        World.Until(() => got.Count > 1);
         Assert.Equal(AccountPeer_TYPES.AccontPeer_TYPE_Modify, got[1].Type);
         Assert.Equal((short)3, got[1].args[0]);
     }
@@ -251,10 +233,10 @@ public class NetworkTests
         Assert.Equal((1L << 32) | 1, req.Get(0));
         Assert.Equal((byte)1, req.Get(1));
         Assert.Equal("GIFT-1", req.Get(2));
-        Assert.True(Driver.TickUntil(() => World.Tips().Length > 0, 300, 5));
+        World.Until(() => World.Tips().Length > 0);
         Assert.Equal(Localization.Localize("exchange_used"), World.Tips().Last());
         Assert.Equal(string.Empty, Game.Instance.ExchangeCode);
-        Assert.True(Driver.TickUntil(() => PlatAccountPeer.Instance.peer == null, 100, 5));
+        World.Until(() => PlatAccountPeer.Instance.peer == null);
     }
 
     // D7: a refused connection reaches the subscriber as the disconnect event.
@@ -264,7 +246,7 @@ public class NetworkTests
         LoginServer("[]").Stop();
         var got = Listen();
         Assert.True(PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_LOGIN));
-        Assert.True(Driver.TickUntil(() => got.Count > 0, 300, 5));
+        World.Until(() => got.Count > 0);
         Assert.Equal(AccountPeer_TYPES.AccontPeer_TYPE_DISSCONNECT, got[0].Type);
         PlatAccountPeer.Instance.DisconnectAll();
     }
@@ -304,12 +286,12 @@ public class NetworkTests
         ReceivedRequest login = World.Request(server, NetOpCode.LOGIN);
         Assert.Equal("LiteLobby", login.AppName);
         Assert.Equal("bot", login.Get(0));
-        Assert.True(Driver.TickUntil(() => robot.robotSt.status == -1 && robot.peer == null, 300, 5));
+        World.Until(() => robot.robotSt.status == -1 && robot.peer == null);
         Assert.False(robot.Connected);
 
         var role = new ExitGames.Client.Photon.Hashtable { { (byte)0, 5L }, { (byte)1, "Bot" }, { (byte)2, 1 }, { (byte)3, 0 }, { (byte)4, 7 },
             { (byte)35, new ExitGames.Client.Photon.Hashtable { { (byte)0, 1 }, { (byte)1, 2 }, { (byte)2, 3 }, { (byte)3, 4 }, { (byte)4, 5 }, { (byte)5, 6 } } } };
-        robot.OnOperationResponse(new OperationResponse { OperationCode = 247, Parameters = new Dictionary<byte, object> { { 0, role } } });
+        robot.OnOperationResponse(new OperationResponse { OperationCode = 247, Parameters = World.D(0, role) });
         RoleLoginData data = Robot_PlayerManager.Instance.m_UserData["bot"].Single();
         Assert.Equal(5, robot.robotSt.status);
         Assert.Equal(("Bot", 7, 2), (data.Name, data.Level, data.LoginModelIDs[1]));
@@ -326,11 +308,11 @@ public class NetworkTests
         var robot = new Robot_logic("127.0.0.1:" + server.Port) { robotSt = new RobotST() };
         robot.peer = new LitePeer(robot, ConnectionProtocol.Udp);
         robot.Connect(robot.robotSt);
-        Assert.True(Driver.TickUntil(() => robot.peer.PeerState == PeerStateValue.Connected, 300, 5));
+        World.Until(() => robot.peer.PeerState == PeerStateValue.Connected);
         robot.DoCopy();
         robot.DoPK();
         World.Request(server, 237);
-        Assert.True(Driver.TickUntil(() => server.Requests.Count(r => r.Code == NetEventCode.COPY_CLEAN_OUT) == 3, 300, 5));
+        World.Until(() => server.Requests.Count(r => r.Code == NetEventCode.COPY_CLEAN_OUT) == 3);
         World.Raised(server, NetEventCode.PK_INFO);
         Assert.Equal(7, robot.robotSt.status);
         var codes = server.Requests.Where(r => r.Kind == RequestKind.Operation).Select(r => r.Code).ToList();

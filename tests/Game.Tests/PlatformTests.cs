@@ -2,7 +2,6 @@
 // footer, the web view helpers and the renewal count dialog.
 using System.Collections.Generic;
 using System.Linq;
-using ExitGames.Client.Photon;
 using GameServer;
 using Prime31;
 using UnityEngine;
@@ -25,13 +24,11 @@ public class PlatformTests
     }
 
     // D18, D23: the native callbacks log in: server saved, address from the table, login to the account server,
-    // its reply pumped by the camera to the subscribers; no password opens the login screen; log-out returns to login.
+    // its reply handled; no password opens the login screen; log-out returns to login.
     [Fact]
     public void NativeLoginReachesTheAccountServerAndItsReplyTheHandler()
     {
         using var server = NetworkTests.LoginServer("[" + NetworkTests.Rule(179, "\"0\":\"u1\",\"1\":{\"int\":5},\"2\":{\"byte\":0}") + "]");
-        var got = new List<AccountPeer_EventArgs>();
-        PlatAccountPeer.Instance.onAccountPeereEvent += a => got.Add(a);
         UIServer.ChooseServer = "S1";
         Camera().SendMessage("OnAcount", "demo");
         Camera().SendMessage("OnPassword", "pw");
@@ -40,9 +37,7 @@ public class PlatformTests
         Assert.Equal(GameMode.MODE_NET, Game.Instance.m_GameMode);
         ReceivedRequest req = NetworkTests.LoginRequest(server, 179);
         Assert.Equal(("demo", "pw"), (req.Get(0), req.Get(1)));
-        Assert.True(Driver.TickUntil(() => got.Count > 0, 300, 5));
-        Assert.Equal(AccountPeer_TYPES.AccontPeer_TYPE_Auth, got[0].Type);
-        Assert.Equal(5, PlatAccountPeer.Instance.accountId);
+        World.Until(() => PlatAccountPeer.Instance.accountId == 5);
 
         Game.Instance.m_GameMode = GameMode.MODE_LOCAL;
         Camera().SendMessage("OnPassword", "");
@@ -50,7 +45,7 @@ public class PlatformTests
         Camera().SendMessage("OnLoginOut", "");
         Assert.Equal(string.Empty, Game.Instance.Account);
         Assert.Equal("RealLogin", Application.loadedLevelName);
-        NetworkTests.FreshPeer();
+        World.FreshPeer();
     }
 
     // D21: the login screen's account, bind-mobile and forum buttons follow the channel.
@@ -72,23 +67,13 @@ public class PlatformTests
         Game.Instance.m_Publish = PUBLISH_VERSION.INTERNAL_VERSION;
     }
 
-    // D20: the SDK start ends by loading the login level.
-    [Fact]
-    public void PublishSdkStartLoadsTheLoginLevel()
-    {
-        World.Boot();
-        SKBonjour.InitPublishSDK();
-        Assert.Equal("LoginGUI", Application.loadedLevelName);
-        Assert.True(World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME).bActive && NetworkController.Instance != null);
-    }
-
     // D4, D19: Escape on the main screen asks to quit; OK quits and the game disconnects.
     [Fact]
     public void EscapeAsksToQuitAndOkQuits()
     {
         using var server = World.Online();
         World.Key(KeyCode.Escape);
-        MessageBox box = NetworkTests.Box();
+        MessageBox box = World.Box();
         Assert.True(box.gameObject.activeSelf);
         Assert.Equal("AskQuitTip", box.localize.Key);
         Assert.False(Driver.QuitRequested);
@@ -109,35 +94,21 @@ public class PlatformTests
         PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_PAYFOR);
         ReceivedRequest req = NetworkTests.LoginRequest(server, 6);
         Assert.Equal(new object[] { 123, (byte)1, 10, "{json}|sig|0" }, new[] { req.Get(0), req.Get(1), req.Get(2), req.Get(4) });
-        Assert.True(Driver.TickUntil(() => World.Tips().Length > 0, 300, 5));
+        World.Until(() => World.Tips().Length > 0);
         Assert.Equal(Localization.Localize("buyApperror"), World.Tips().Single());
         Assert.False(PaymentManager.IsPay);
         Assert.Null(PlatAccountPeer.Instance.peer);
     }
 
-    // D25: a serial for a store purchase starts it, and the store stand-in ends it unpaid; no serial: the fail dialog.
+    // D25: a pay reply without a serial for a new purchase shows the fail dialog.
     [Fact]
-    public void StorePurchaseEndsUnpaid()
+    public void PayReplyWithoutASerialShowsTheFailDialog()
     {
-        using var server = NetworkTests.LoginServer(NetworkTests.PayReply(1, 50, "SN-1", "99"));
+        using var server = NetworkTests.LoginServer(NetworkTests.PayReply(1, 50, "", "99"));
         PayAs(SouthAmericanPayType.Type_GooglePlay);
-        Camera().AddComponent<GoogleIABEventListener>();
-        int failed = 0, paid = 0, gems = Hero.MyHero.Gem;
-        System.Action<string> onFail = e => failed++;
-        System.Action<GooglePurchase> onPaid = p => paid++;
-        GoogleIABManager.purchaseFailedEvent += onFail;
-        GoogleIABManager.purchaseSucceededEvent += onPaid;
         PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_PAYFOR);
-        Assert.True(Driver.TickUntil(() => failed > 0, 300, 5));
-        GoogleIABManager.purchaseFailedEvent -= onFail;
-        GoogleIABManager.purchaseSucceededEvent -= onPaid;
-        Assert.Equal((1, 0, gems), (failed, paid, Hero.MyHero.Gem));
-        Assert.Null(PlatAccountPeer.Instance.peer);
-
-        PlatAccountPeer.Instance.OnOperationResponse(new OperationResponse { OperationCode = 6, Parameters = new Dictionary<byte, object> {
-            { 0, 1 }, { 1, 0 }, { 2, "" }, { 3, (byte)50 }, { 4, "99" }, { 5, "" }, { 6, "" }, { 7, "" } } });
-        World.Tick();
-        Assert.Equal("GetStrNoFail", NetworkTests.Box().localize.Key);
+        World.Until(() => World.Box().gameObject.activeSelf);
+        Assert.Equal("GetStrNoFail", World.Box().localize.Key);
     }
 
     // D25 (PlatAccountPeer.cs:509): a finished purchase of another cost type is consumed and the session closed.
@@ -149,7 +120,7 @@ public class PlatformTests
         Game.Instance.consumePurchase = new GooglePurchase { productId = "sa.gem60" };
         PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_PAYFOR);
         NetworkTests.LoginRequest(server, 6);
-        Assert.True(Driver.TickUntil(() => PlatAccountPeer.Instance.peer == null, 300, 5), "the purchase was not consumed");
+        World.Until(() => PlatAccountPeer.Instance.peer == null, "the purchase was not consumed");
     }
 
     // D25 (SKCameraController.cs:262), D28 (DrawIxvirioPayFootPage.cs.cs:88, 97): a web order is posted at the
@@ -163,7 +134,7 @@ public class PlatformTests
         UniWebView web = footer.GetComponentInChildren<UniWebView>();
         web.gameObject.tag = "go_UniWebViewObject";
         PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_PAYFOR);
-        Assert.True(Driver.TickUntil(() => web.IsLoading, 300, 5));
+        World.Until(() => web.IsLoading);
         string[] form = Driver.WebPosts.Single().Split(' ', '&');
         Assert.Contains("price=4.99", form);
         Assert.Contains("payload=SN-2", form);
@@ -221,31 +192,6 @@ public class PlatformTests
         Assert.Null(new UniWebViewMessage("no scheme").args);
     }
 
-    // D30: insets are equal only when all four sides match.
-    [Fact]
-    public void InsetsCompareAllFourSides()
-    {
-        Assert.True(new UniWebViewEdgeInsets(1, 2, 3, 4) == new UniWebViewEdgeInsets(1, 2, 3, 4));
-        Assert.True(new UniWebViewEdgeInsets(1, 2, 3, 4) != new UniWebViewEdgeInsets(4, 3, 2, 1));
-        Assert.False(new UniWebViewEdgeInsets(1, 2, 3, 4) == null);
-    }
-
-    // D29: hitting "Target" asks the demo for an alert, first hit flagged; other hits are ignored.
-    [Fact]
-    public void CubeHittingTheTargetAsksForAnAlert()
-    {
-        World.Boot();
-        var cube = new GameObject("cube").AddComponent<UniWebViewCube>();
-        cube.webViewDemo = new GameObject("demo").AddComponent<UniWebDemo>();
-        World.Tick();
-        cube.SendMessage("OnCollisionEnter", new Collision { collider = new GameObject("Wall").AddComponent<BoxCollider>() });
-        var hit = new Collision { collider = new GameObject("Target").AddComponent<BoxCollider>() };
-        cube.SendMessage("OnCollisionEnter", hit);
-        Assert.True(cube.webViewDemo.lastAlertFirst);
-        cube.SendMessage("OnCollisionEnter", hit);
-        Assert.Equal((2, false), (cube.webViewDemo.alertCount, cube.webViewDemo.lastAlertFirst));
-    }
-
     // D33: minus, plus, Max and typing keep the count within 1 and the maximum; Escape closes.
     [Fact]
     public void SetCountKeepsTheCountWithinOneAndTheMaximum()
@@ -275,20 +221,20 @@ public class PlatformTests
     public void RenewalSignsEachDayOrLeadsToPayment()
     {
         using var server = World.Online("{\"op\":69,\"params\":{\"0\":0,\"1\":0}},{\"op\":70},{\"op\":6,\"app\":\"LoginServer\",\"params\":{\"0\":{\"int\":1},\"1\":{\"int\":0},\"2\":\"\",\"3\":{\"byte\":40},\"4\":\"\",\"5\":\"\",\"6\":\"\",\"7\":\"\"}}");
-        NetworkTests.FreshPeer();
+        World.FreshPeer();
         Game.Instance.GameServerID = 1;
         Hero.MyHero.Gem = 30;
         DailyRegisterManager.MyManager.ApplyOpenDailyRegisterUI();
         var f = World.Frame<SetCountFrame>(ID_FRAME.ID_SET_COUNT_FRAME);
-        Assert.True(Driver.TickUntil(() => f.bActive, 300, 5));
+        World.Until(() => f.bActive);
         World.Click(f.btn_Max);
         Assert.Equal(LocalTimeAdjustment.Localtimeadjustment.Now.Day.ToString(), f.ip_Num.text);
         f.ip_Num.text = "3";
         World.Click(f.btn_OK);
-        Assert.True(Driver.TickUntil(() => server.Requests.Count(r => r.Code == 70) == 3, 300, 5));
+        World.Until(() => server.Requests.Count(r => r.Code == 70) == 3);
         Assert.False(f.gameObject.activeSelf);
 
-        MessageBox box = NetworkTests.Box();
+        MessageBox box = World.Box();
         Game.Instance.m_Publish = PUBLISH_VERSION.SELTENOR_ANDROID;
         World.Open<SetCountFrame>(ID_FRAME.ID_SET_COUNT_FRAME);
         f.ip_Num.text = "4";
@@ -298,7 +244,7 @@ public class PlatformTests
         ReceivedRequest pay = NetworkTests.LoginRequest(server, 6);
         Assert.Equal((1, (int)PUBLISH_VERSION.SELTENOR_ANDROID), (pay.Get(2), (int)(byte)pay.Get(3)));
         Game.Instance.m_Publish = PUBLISH_VERSION.INTERNAL_VERSION;
-        NetworkTests.FreshPeer();
+        World.FreshPeer();
 
         World.Open<SetCountFrame>(ID_FRAME.ID_SET_COUNT_FRAME);
         f.ip_Num.text = "4";

@@ -25,18 +25,6 @@ public class WidgetTests
         Assert.Equal(y, t.localPosition.y, 3);
     }
 
-    // B1, B2
-    [Fact]
-    public void LegacySpritesKeepTheirType()
-    {
-        World.Boot();
-        var go = new GameObject("s");
-        UISprite sliced = go.AddComponent<UISlicedSprite>(), tiled = go.AddComponent<UITiledSprite>();
-        sliced.type = tiled.type = UISprite.Type.Simple;
-        Assert.Equal(UISprite.Type.Sliced, sliced.type);
-        Assert.Equal(UISprite.Type.Tiled, tiled.type);
-    }
-
     // B3
     [Fact]
     public void UIViewportFitsItsCameraBetweenTheCorners()

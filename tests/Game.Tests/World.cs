@@ -1,6 +1,7 @@
 // Test helpers: the scene as the start builds it, the game server stand-in on a free port, and
 // the loop ticked until what a test waits for has happened.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameServer;
@@ -22,6 +23,7 @@ public static class World
     /// <summary>The first scene, offline (roots, UI root, tables, the main screen), or as at launch (the login screen).</summary>
     public static void Boot(bool launch = false)
     {
+        FreshPeer();
         Game.Instance.Disconnect();
         Game.Instance.bReconnecting = false;
         Game.Instance.m_GameMode = GameMode.MODE_LOCAL;
@@ -29,6 +31,22 @@ public static class World
         Hero.mInstance = null;
         PlayerPrefs.DeleteAll();
         GameStart.Boot(launch);
+    }
+
+    /// <summary>
+    /// Closes the account peer's session, waits for its worker to end and hands the events it left (the disconnect
+    /// of a stopped server) to the scene that had it, so that the next login screen does not take them for its own.
+    /// </summary>
+    public static void FreshPeer()
+    {
+        PlatAccountPeer.Instance.DisconnectAll();
+        Driver.TickUntil(() => !PlatAccountPeer.PlatexitUpdate, 100, 10);
+        PlatAccountPeer.PlatexitUpdate = false;
+        PlatAccountPeer.Instance.m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
+        for (int i = 0; i < 3; i++)
+        {
+            PlatAccountPeer.Instance.UpdatePlatAccountPeer_Event();
+        }
     }
 
     /// <summary>Starts the server stand-in with these replies and points the account server and the game servers at it.</summary>
@@ -54,7 +72,6 @@ public static class World
     /// <summary>Launches, and logs in by the login screen to a new server stand-in that also answers with these rules.</summary>
     public static GameServerStandIn Online(string moreRules = "")
     {
-        NetworkTests.FreshPeer();
         Boot(true);
         GameServerStandIn server = Server(LoginReplies(moreRules));
         LogIn("secret");
@@ -78,22 +95,23 @@ public static class World
         Driver.Tick(frames);
     }
 
-    /// <summary>Ticks until the server has received this operation; returns it.</summary>
-    public static ReceivedRequest Request(GameServerStandIn server, byte op)
+    /// <summary>Ticks until the server has received a request that matches; returns the last such.</summary>
+    public static ReceivedRequest Received(GameServerStandIn server, Func<ReceivedRequest, bool> match, string what)
     {
         ReceivedRequest found = null;
-        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.Kind == RequestKind.Operation && r.Code == op)) != null, 500, 5);
-        Assert.True(found != null, "operation " + op + " did not reach the server");
+        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(match)) != null, 500, 5);
+        Assert.True(found != null, what + " did not reach the server");
         return found;
     }
 
-    /// <summary>Ticks until the server has received this raised event; returns it.</summary>
+    public static ReceivedRequest Request(GameServerStandIn server, byte op)
+    {
+        return Received(server, r => r.Kind == RequestKind.Operation && r.Code == op, "operation " + op);
+    }
+
     public static ReceivedRequest Raised(GameServerStandIn server, byte code)
     {
-        ReceivedRequest found = null;
-        Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.Kind == RequestKind.Event && r.Code == code)) != null, 500, 5);
-        Assert.True(found != null, "event " + code + " did not reach the server");
-        return found;
+        return Received(server, r => r.Kind == RequestKind.Event && r.Code == code, "event " + code);
     }
 
     public static T Frame<T>(ID_FRAME id) where T : IFrame
@@ -133,6 +151,65 @@ public static class World
     {
         Driver.PressKey(key);
         Tick();
+    }
+
+    /// <summary>Ticks until done, giving the server's replies time between frames; fails with what if it never is.</summary>
+    public static void Until(Func<bool> done, string what = null)
+    {
+        Assert.True(Driver.TickUntil(done, 500, 5), what);
+    }
+
+    /// <summary>
+    /// Lets the main screen's server-time requests of its first 6 s pass and their replies arrive (each sets the
+    /// clock), so that the clock a test sets or reads holds.
+    /// </summary>
+    public static void PastTheTimeRequests()
+    {
+        Driver.TickUntil(() => false, 350, 1);
+        do
+        {
+            MainFrame.timeServer = DateTime.MinValue;
+        }
+        while (Driver.TickUntil(() => MainFrame.timeServer != DateTime.MinValue, 20, 5));
+    }
+
+    /// <summary>How many operations of this code the server has received.</summary>
+    public static int Count(GameServerStandIn server, byte op)
+    {
+        return server.Requests.Count(r => r.Kind == RequestKind.Operation && r.Code == op);
+    }
+
+    public static bool Shown(ID_FRAME id)
+    {
+        return CommonUIManager.Instance.ShownFrames.Contains(id);
+    }
+
+    public static MainFrame Main
+    {
+        get { return Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME); }
+    }
+
+    /// <summary>The dialog under the UI root, shown or not.</summary>
+    public static MessageBox Box()
+    {
+        return GameStart.UIRoot.GetComponentsInChildren<MessageBox>(true)[0];
+    }
+
+    /// <summary>An instance of the prefab UI/T, as a scene holds one.</summary>
+    public static T Placed<T>() where T : Component
+    {
+        return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/" + typeof(T).Name, typeof(GameObject)))).GetComponent<T>();
+    }
+
+    /// <summary>Parameters of a reply or event: key, value, key, value...</summary>
+    public static Dictionary<byte, object> D(params object[] kv)
+    {
+        var d = new Dictionary<byte, object>();
+        for (int i = 0; i < kv.Length; i += 2)
+        {
+            d[Convert.ToByte(kv[i])] = kv[i + 1];
+        }
+        return d;
     }
 
     /// <summary>The texts of the active tips (UIFontEffectManager.AddFontEffect).</summary>
