@@ -46,11 +46,6 @@ public class BuffManager : MonoBehaviour
         m_Buffs.Add(add);
     }
 
-    public void RemoveBuff(int id)
-    {
-        m_Buffs.RemoveAll(b => b.config.m_Id == id);
-    }
-
     void Update()
     {
         m_Buffs.RemoveAll(b => b.endTime > 0f && Time.time >= b.endTime);

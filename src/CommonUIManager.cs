@@ -137,12 +137,6 @@ public class CommonUIManager : MonoBehaviour
         }
     }
 
-    /// <summary>The screens open on top of the main screen, the last opened last.</summary>
-    public List<ID_FRAME> ShownFrames
-    {
-        get { return new List<ID_FRAME>(shown); }
-    }
-
     /// <summary>Closes the screens on top and shows again the ones they had hidden.</summary>
     public void HideTop()
     {

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 
 public class DigitalSignature
 {
-    public int id;
     public string signature = string.Empty;
 
     public static Dictionary<int, DigitalSignature> dic = new Dictionary<int, DigitalSignature>();

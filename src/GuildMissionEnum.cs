@@ -1,9 +1,8 @@
 /*
- * The guild missions of an UpdateMissionState reply (its MISSION_ID): MissionTarget carries the
- * mission's progress, MissionControl only the step and the reward flags.
+ * The guild missions of an UpdateMissionState reply (its MISSION_ID): MissionControl carries only
+ * the step and the reward flags, the other missions their progress too.
  */
 public enum GuildMissionEnum
 {
-    MissionTarget = 1,
     MissionControl = 2,
 }

@@ -3,6 +3,4 @@
  */
 public class GuildPlayerRollResult
 {
-    public string m_PlayerName = string.Empty;
-    public int m_Point;
 }

@@ -5,14 +5,12 @@
  */
 public enum GuildSkillType
 {
-    None = 0,
     oneSkill = 1,
     allSkill = 2,
 }
 
 public enum GuildSkillState : byte
 {
-    Close = 0,
     Open = 1,
     End = 2,
 }

@@ -16,8 +16,6 @@ public class Hero
         GOLD,
         SPIRIT,
         LEVEL,
-        EXP,
-        VIP,
         NAME,
         MISSION,
         POWER,
@@ -26,9 +24,7 @@ public class Hero
 
     public enum OPERATER_STATES
     {
-        IDLE,
         MOVE_TO_POSITION,
-        ATTACK,
     }
 
     public delegate void AttrDataChanged(E_ATTR_DATA type);

@@ -127,20 +127,4 @@ public class HeroBasePack
         return false;
     }
 
-    /// <summary>An item by its UID: through mGetItemByUID when set, else among the slots.</summary>
-    public InvGameItem FindItemByUID(int uid)
-    {
-        if (mGetItemByUID != null)
-        {
-            return mGetItemByUID(uid);
-        }
-        foreach (InvGameItem item in mItems)
-        {
-            if (item != null && item.ItemUID == uid)
-            {
-                return item;
-            }
-        }
-        return null;
-    }
 }

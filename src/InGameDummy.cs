@@ -1,7 +1,6 @@
 /*
- * The model of a role or a pet shown inside a screen. The model art is not in the project: the
- * dummy keeps what it was asked to show (class, sex, dressed parts, weapon and wing, or a pet)
- * and names its model object after it, under mDummyPosition.
+ * The model of a role shown inside a screen: the dummy keeps what it was asked to show (class,
+ * sex, dressed parts, weapon and wing) and names its model object after it, under mDummyPosition.
  */
 using UnityEngine;
 
@@ -14,7 +13,6 @@ public class InGameDummy : MonoBehaviour
     public int[] DressingModels = new int[0];
     public int WeaponID;
     public int WingID;
-    public int PetID;
     public GameObject mModel;
 
     public void ClearData()
@@ -24,7 +22,6 @@ public class InGameDummy : MonoBehaviour
         DressingModels = new int[0];
         WeaponID = 0;
         WingID = 0;
-        PetID = 0;
         if (mModel != null)
         {
             Destroy(mModel);
@@ -39,14 +36,7 @@ public class InGameDummy : MonoBehaviour
         DressingModels = dressingModels != null ? (int[])dressingModels.Clone() : new int[0];
         WeaponID = weaponID;
         WingID = wingID;
-        PetID = 0;
         ShowModel("Role" + roleType + "_" + sex);
-    }
-
-    public void SetPet(int petID)
-    {
-        PetID = petID;
-        ShowModel("Pet" + petID);
     }
 
     private void ShowModel(string modelName)

@@ -16,16 +16,6 @@ public class InvEquipment : MonoBehaviour
         get { return Hero.MyHero.myRoleData.Equipments; }
     }
 
-    public InvGameItem GetItem(ItemBase.Slot slot)
-    {
-        int index = (int)slot - 1;
-        if (index < 0 || index >= Equipments.Length)
-        {
-            return null;
-        }
-        return Equipments[index];
-    }
-
     /// <summary>
     /// Equipment only, of a slot, within the hero's level and of a class bit the hero has.
     /// </summary>

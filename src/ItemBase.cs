@@ -29,14 +29,12 @@ public class ItemBase
     /// <summary>The item kinds, with the numbers of the item table's type column.</summary>
     public enum Type
     {
-        E_ITEM_NONE = 0,
         E_ITEM_EQUIPMENT = 1,
         E_ITEM_GEM = 2,
         E_ITEM_SOUL = 3,
         E_ITEM_SEAL = 4,
         E_ITEM_FEATHER = 5,
         E_ITEM_PETSKILL = 6,
-        E_ITEM_CONSUME = 7,
         E_ITEM_SKILLBOOK = 8,
         E_ITEM_GEM_ORANGE = 10,
         E_ITEM_FEATHER_ORANGE = 11,
@@ -84,10 +82,6 @@ public class ItemBase
     public int[] PoisonRes;
     public int[] critical;
     public int[] dodge;
-
-    public ItemBase()
-    {
-    }
 
     public ItemBase(itemconfig cfg)
     {

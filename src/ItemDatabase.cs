@@ -24,10 +24,4 @@ public class ItemDatabase
         items[id] = item;
         return item;
     }
-
-    /// <summary>Forgets the templates made so far, after the item table was loaded again.</summary>
-    public void Clear()
-    {
-        items.Clear();
-    }
 }

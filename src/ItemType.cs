@@ -4,7 +4,6 @@
  */
 public static class ItemType
 {
-    public const ItemBase.Type EQUIPMENT = ItemBase.Type.E_ITEM_EQUIPMENT;
     public const ItemBase.Type WING = ItemBase.Type.E_ITEM_WING;
     public const ItemBase.Type SET = ItemBase.Type.E_ITEM_FASHION_SET;
 }

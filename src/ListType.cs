@@ -5,8 +5,6 @@
 public enum ListType
 {
     List_None = 0,
-    List_Guild = 1,
-    List_GuildCombat = 2,
     List_Challenge0 = 3,
     List_Challenge1 = 4,
     List_Challenge2 = 5,

@@ -5,7 +5,6 @@
 public enum MailType
 {
     Mail_System = 0,
-    Mail_Fight = 1,
     Mail_rank = 2,
     Mail_guildboss = 3,
     MESSAGE_TYPE_GUILD_MONSTER = 4,

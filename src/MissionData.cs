@@ -4,7 +4,6 @@
 public class MissionData
 {
     public const int STATUS_ACCEPTED = 1;
-    public const int STATUS_DONE = 2;
 
     public int nMissionID;
     public int nStatus;

@@ -11,31 +11,15 @@ public class MissionLogic_Agent
 {
     public static MissionLogic_Agent instance = new MissionLogic_Agent();
 
-    /// <summary>The logic of each mission type; a type without its own uses m_DefaultLogic.</summary>
-    private Dictionary<int, MissionLogic> m_Logics = new Dictionary<int, MissionLogic>();
+    /// <summary>The logic of every mission.</summary>
     private MissionLogic m_DefaultLogic = new MissionLogic();
     /// <summary>Counts of the three condition slots of each mission.</summary>
     private Dictionary<int, int[]> m_Progress = new Dictionary<int, int[]>();
 
-    public void SetLogic(int missionType, MissionLogic logic)
-    {
-        m_Logics[missionType] = logic;
-    }
-
-    /// <summary>The logic of the mission's type; null for a mission the table does not have.</summary>
+    /// <summary>The logic of the mission; null for a mission the table does not have.</summary>
     public MissionLogic getLogicByMission(int missionId)
     {
-        MissionInfoConfig config;
-        if (!MissionInfoConfig.dic.TryGetValue(missionId, out config))
-        {
-            return null;
-        }
-        MissionLogic logic;
-        if (m_Logics.TryGetValue(config.nType, out logic))
-        {
-            return logic;
-        }
-        return m_DefaultLogic;
+        return MissionInfoConfig.dic.ContainsKey(missionId) ? m_DefaultLogic : null;
     }
 
     public void MissionActive(int missionId, ActiveSource source, int[] param)
@@ -79,16 +63,5 @@ public class MissionLogic_Agent
         {
             Hero.onMissionChanged();
         }
-    }
-
-    /// <summary>How many times condition slot index of the mission has been met.</summary>
-    public int GetProgress(int missionId, int index)
-    {
-        int[] counts;
-        if (!m_Progress.TryGetValue(missionId, out counts) || index < 0 || index >= counts.Length)
-        {
-            return 0;
-        }
-        return counts[index];
     }
 }

@@ -4,7 +4,6 @@
  */
 public enum MstAiType
 {
-    Ai_Invalid = 0,
     /// <summary>Looks for players in view, chases and attacks them, goes home when it loses them.</summary>
     Ai_ActiveAttack = 1,
     /// <summary>Never reacts; a boss with monster id 0 turns toward its target place.</summary>

@@ -4,11 +4,11 @@
  * from NetOpCode and byte-keyed parameters) or a raised event (Raise: queued on EventDataQueue and
  * sent by Game's service step; codes in NetEventCode).
  *
- * Each area adds its requests in its own partial file src/NetLogic.<Area>.cs: one method per call
- * that its files make, each sending ONE request. Its operation codes go in the same file as
- * `public static partial class NetOpCode { public const byte MY_OP = nn; }`, each a value of its
- * own (see the ranges below). The file registers the handlers of its replies with a static field
- * initializer, which runs before NetLogic is first used:
+ * The requests are grouped by the part of the game that makes them, one partial file each
+ * (NetLogic.Main.cs: main screen, mail and the smaller screens; Guild, Activity, Challenge, Items,
+ * Combat; Net: connection and login), with their operation codes in the same file as parts of
+ * NetOpCode. Each part registers the handlers of its replies with a static field initializer,
+ * which runs before NetLogic is first used:
  *
  *     private static readonly bool s_GuildRegistered =
  *         Register(NetOpCode.GUILD, r => GuildManager.Instance.OnProcessOperationResponse(r));
@@ -18,10 +18,10 @@
  * then MultiplayManager.BoardcastSyncEvent, which calls the handler registered with RegisterEvent
  * for the event code. A handler fills its manager's state and queues its GameETypes event.
  *
- * Requests called from several areas (CostMoneyAndOther, AskDropItem) are here; the network
- * area's own requests are in NetLogic.Net.cs. Any reply or server event that gives the hero items
- * or money (gift and activity claims, draws, mail attachments, store and mall buys, exchanges)
- * carries them in the keys of GainKey, taken before its handler runs (TakeGains).
+ * Requests made by several parts (CostMoneyAndOther, AskDropItem) are here. Any reply or server
+ * event that gives the hero items or money (gift and activity claims, draws, mail attachments,
+ * store and mall buys, exchanges) carries them in the keys of GainKey, taken before its handler
+ * runs (TakeGains).
  */
 using System;
 using System.Collections.Generic;
@@ -257,41 +257,19 @@ public partial class NetLogic
 }
 
 /// <summary>
-/// Operation codes of the game server (and of the account server: PAYFOR .. CREATE_ACCOUNT).
-/// The values written in the first commit (the test robot and the account peer send them) are the
-/// servers' own. New codes take a free value in their area's range: core/network 100-129;
-/// E main screen, mail, misc UI 10-29; F guild 30-49; G guild war 50-59; H activities 60-79;
-/// I challenge, arena, mine, world boss, multiplayer 80-99; J items, wings, skills, store 130-149;
-/// K combat 150-159. Taken by the first commit: 6, 163, 175, 177, 179, 193, 194, 197, 223, 224,
-/// 226, 231, 232, 233, 235, 237, 238, 240, 242, 243, 244, 246, 247, 255.
+/// Operation codes of the game server, each a value of its own. The robot (Robot_logic) and the
+/// account peer write theirs as numbers: 6, 163, 175, 177, 179, 193, 194, 197, 223, 224, 226, 231,
+/// 232, 233, 235, 237, 238, 240, 242, 243, 244, 246, 247, 255; the codes below that they share keep
+/// those values. The others are grouped by the part of the game that sends them: main screen, mail
+/// and the smaller screens 10-29, guild 30-49, guild war 50-59, activities 60-79, challenge, arena,
+/// mine, world boss and multiplayer 80-99, connection 100-129, items, wings, skills and store
+/// 130-149, combat 150-159.
 /// </summary>
 public static partial class NetOpCode
 {
-    // Account (login) server, sent by PlatAccountPeer.
-    public const byte PAYFOR = 6;
-    public const byte DIGITAL_SIGNATURE = 163;
-    public const byte EXCHANGE_GIFT = 175;
-    public const byte MODIFY_PASSWORD = 177;
-    public const byte CREATE_ACCOUNT = 233;
-
-    // Game server, as the test robot sends them.
     public const byte LOGIN = 179;
-    public const byte MATCH_ROOM = 193;
-    public const byte ENTER_MULTI_COPY = 194;
-    public const byte GET_COPY_LIST = 197;
-    public const byte LEAVE_MAIN_SCENE = 223;
-    public const byte ENTER_SINGLE_SCENE = 224;
-    public const byte GET_GEM_INFO = 226;
     public const byte ENTER_GAME = 231;
-    public const byte DELETE_ROLE = 232;
-    public const byte RETURN_TO_LOGIN = 235;
-    public const byte LEAVE_ROOM = 237;
-    public const byte GET_ITEM_DATA = 238;
-    public const byte SAVE_ITEM_INFO = 240;
     public const byte SAVE_ROLE_INFO = 242;
-    public const byte ROOM_243 = 243;
-    public const byte CREATE_ROOM = 244;
-    public const byte CREATE_ROLE = 246;
     public const byte GET_ROLE_LIST = 247;
     public const byte JOIN = 255;
 }
@@ -308,20 +286,13 @@ public static class GainKey
 }
 
 /// <summary>
-/// Codes of raised events and server events (one space, apart from operation codes). The first
-/// commit's values (test robot) stay. New codes: NetEventType (combat, MonsterAI) and the areas
-/// take values not listed here.
+/// Codes of raised events and server events (one space, apart from operation codes). Those below
+/// are the values the robot (Robot_logic) raises as numbers; the combat events (NetEventType) and
+/// the other parts' events take values of their own.
 /// </summary>
 public static partial class NetEventCode
 {
     public const byte ASK_DROP_ITEM = 134;
-    public const byte GET_ITEM = 135;
     public const byte COST_MONEY_AND_OTHER = 138;
-    public const byte COPY_CLEAN_OUT = 166;
-    public const byte MATCH_OK = 170;
     public const byte SAVE_SKILL = 193;
-    public const byte PK_INFO = 200;
-    public const byte PK_START = 201;
-    public const byte PK_END = 202;
-    public const byte UPDATE_POWER = 204;
 }

@@ -4,5 +4,4 @@
 public enum NetReturnCode : byte
 {
     CheckSuccess = 0,
-    CheckFailed = 1,
 }

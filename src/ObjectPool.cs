@@ -93,11 +93,4 @@ public class ObjectPool : MonoBehaviour
         }
         free.Add(go);
     }
-
-    /// <summary>The number of hidden instances kept for a prefab.</summary>
-    public int FreeCount(GameObject prefab)
-    {
-        List<GameObject> free;
-        return m_Free.TryGetValue(prefab, out free) ? free.Count : 0;
-    }
 }

@@ -9,15 +9,6 @@ public class PSkill
     public int m_nSkillLevel;
     public SAFEINT[] FocusLevel = new SAFEINT[] { new SAFEINT(0), new SAFEINT(0), new SAFEINT(0) };
 
-    public PSkill()
-    {
-    }
-
-    public PSkill(int skillID)
-    {
-        m_nSkillID = skillID;
-    }
-
     public bool m_bSkillActive
     {
         get { return m_nSkillLevel > 0; }

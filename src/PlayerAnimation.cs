@@ -39,16 +39,6 @@ public class PlayerAnimation : MonoBehaviour
     private bool m_Playing = false;
     private Animation m_Animation;
 
-    public int CurAniId
-    {
-        get { return m_CurAniId; }
-    }
-
-    public bool IsPlaying
-    {
-        get { return m_Playing; }
-    }
-
     private Animation Anim
     {
         get

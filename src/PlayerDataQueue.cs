@@ -1,6 +1,6 @@
 /*
  * Locked queue of players entering the scene: the connection thread queues the local player when
- * the game is entered, and the scene takes them in order.
+ * the game is entered.
  */
 using System.Collections.Generic;
 
@@ -15,23 +15,6 @@ public class PlayerDataQueue
         lock (m_Players)
         {
             m_Players.Enqueue(player);
-        }
-    }
-
-    /// <summary>The oldest queued player, or null when none waits.</summary>
-    public void DePlayerData(out Player player)
-    {
-        lock (m_Players)
-        {
-            player = m_Players.Count > 0 ? m_Players.Dequeue() : null;
-        }
-    }
-
-    public int GetPlayerCount()
-    {
-        lock (m_Players)
-        {
-            return m_Players.Count;
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
- * The scene's register of its monsters and pets by network id (Instance, set while the object
- * exists). Spawners add them; MonsterAI removes itself when it dies or is destroyed; the monster
+ * The scene's register of its monsters and pets by network id, one space of ids (Instance, set
+ * while the object exists). Spawners add them; MonsterAI removes itself when it dies or is destroyed; the monster
  * sync events find their monster here.
  */
 using System.Collections.Generic;
@@ -11,7 +11,6 @@ public class RegionManager : MonoBehaviour
     public static RegionManager Instance;
 
     private Dictionary<int, MonsterAI> m_Monsters = new Dictionary<int, MonsterAI>();
-    private Dictionary<int, MonsterAI> m_Pets = new Dictionary<int, MonsterAI>();
 
     void Awake()
     {
@@ -31,22 +30,18 @@ public class RegionManager : MonoBehaviour
         m_Monsters[id] = ai;
     }
 
-    public void AddPet(int id, MonsterAI ai)
-    {
-        m_Pets[id] = ai;
-    }
-
     public void RemoveMonster(int id)
     {
         m_Monsters.Remove(id);
     }
 
+    /// <summary>A pet leaves the register as a monster does.</summary>
     public void RemovePet(int id)
     {
-        m_Pets.Remove(id);
+        m_Monsters.Remove(id);
     }
 
-    /// <summary>The monster with this id, else the pet with it, else null.</summary>
+    /// <summary>The monster or pet with this id, else null.</summary>
     public MonsterAI GetMonster(int id)
     {
         MonsterAI ai;
@@ -54,15 +49,6 @@ public class RegionManager : MonoBehaviour
         {
             return ai;
         }
-        if (m_Pets.TryGetValue(id, out ai) && ai != null)
-        {
-            return ai;
-        }
         return null;
-    }
-
-    public int MonsterCount
-    {
-        get { return m_Monsters.Count; }
     }
 }

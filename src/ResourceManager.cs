@@ -1,8 +1,8 @@
 /*
  * Loads the game's prefabs by name and kind for its callers: AddRequest loads
  * Resources/<kind>/<name> and hands the asset (null when missing) with the caller's parameter to
- * the callback. The stand-in's resources load at once, so the callback runs before AddRequest
- * returns. A kept asset stays in the manager's cache for later requests.
+ * the callback, which runs before AddRequest returns. A kept asset stays in the manager's cache
+ * for later requests.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -27,15 +27,11 @@ public class ResourceManager
 
     private Dictionary<string, Object> m_Kept = new Dictionary<string, Object>();
 
-    /// <summary>The path of every request, in order, for the screens and tests that ask.</summary>
-    public List<string> m_Requests = new List<string>();
-
     /// <param name="bKeep">Keep the asset cached for later requests.</param>
-    /// <param name="bAsync">Load in the background; the stand-in loads at once either way.</param>
+    /// <param name="bAsync">Load in the background; the asset loads at once either way.</param>
     public void AddRequest(string name, string kind, LoadedCallback callback, object param, bool bKeep, bool bAsync)
     {
         string path = string.IsNullOrEmpty(kind) ? name : kind + "/" + name;
-        m_Requests.Add(path);
         Object asset;
         if (!m_Kept.TryGetValue(path, out asset) || asset == null)
         {

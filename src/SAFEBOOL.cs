@@ -15,9 +15,4 @@ public class SAFEBOOL
         get { return mValue.Num != 0; }
         set { mValue.Num = value ? 1 : 0; }
     }
-
-    public static implicit operator bool(SAFEBOOL value)
-    {
-        return value.Num;
-    }
 }

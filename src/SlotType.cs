@@ -4,7 +4,5 @@
 public enum SlotType
 {
     SLOT_BAG = 0,
-    SLOT_EQUIPMENT = 1,
-    SLOT_FASHION = 2,
     SLOT_PET_SKILL = 3,
 }

@@ -9,7 +9,6 @@ public class StoreFrame : IFrame
 {
     public enum STORE_TYPE
     {
-        NORMAL,
         MY_LEVEL,
     }
 

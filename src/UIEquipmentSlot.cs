@@ -31,11 +31,6 @@ public class UIEquipmentSlot : UIItemSlot
         }
     }
 
-    public override int GetSlotType()
-    {
-        return (int)SlotType.SLOT_EQUIPMENT;
-    }
-
     protected override InvGameItem Replace(InvGameItem item, bool drag)
     {
         return equipment != null ? equipment.Replace(slot, item) : item;

@@ -10,14 +10,10 @@ public class UISlider2 : MonoBehaviour
     public UILabel lb;
 
     float mFullWidth = -1f;
-    float mValue = 1f;
-
-    /// <summary>The filled part, 0 to 1, of the last Set.</summary>
-    public float value { get { return mValue; } }
 
     public void Set(float cur, float max)
     {
-        mValue = max > 0f ? Mathf.Clamp01(cur / max) : 0f;
+        float value = max > 0f ? Mathf.Clamp01(cur / max) : 0f;
         if (sp != null)
         {
             Transform t = sp.transform;
@@ -25,7 +21,7 @@ public class UISlider2 : MonoBehaviour
             {
                 mFullWidth = t.localScale.x;
             }
-            t.localScale = new Vector3(mFullWidth * mValue, t.localScale.y, t.localScale.z);
+            t.localScale = new Vector3(mFullWidth * value, t.localScale.y, t.localScale.z);
         }
         if (lb != null)
         {

@@ -22,7 +22,7 @@ public class ActivityTests
 
     static ActivityManager AM { get { return ActivityManager.MyActivityManager; } }
     static SingleActivity Act(int id) { return AM.m_ActivitiesAll[id]; }
-    static List<ID_FRAME> Shown { get { return CommonUIManager.Instance.ShownFrames; } }
+    static List<ID_FRAME> Shown { get { return World.Shown(); } }
     static MessageBox Box { get { return GameStart.UIRoot.GetComponentsInChildren<MessageBox>(true)[0]; } }
     static int Tipped(string key) { return World.Tips().Count(t => t == Localization.Localize(key)); }
     static string Text(string key, params object[] args) { return string.Format(Localization.Localize(key), args); }
@@ -611,7 +611,7 @@ public class ActivityTests
         var card = World.Open<MonthCardFrame>(ID_FRAME.ID_MONTH_CARD_FRAME);
         Assert.Equal("￥ 50", card.lb_costRMB.text);
         Assert.True(card.slid_cards.gameObject.activeSelf);
-        Assert.Equal(0.4f, card.slid_cards.value, 3);
+        Assert.Equal(0.4f, card.slid_cards.sp.transform.localScale.x, 3);
         World.Click(card.btn_obtaincard);
         World.Request(server, NetOpCode.OBTAIN_MONTH_CARD);
         World.Click(card.btn_closed);

@@ -28,7 +28,7 @@ public class ChallengeTests
 
     static bool Shown(ID_FRAME id)
     {
-        return CommonUIManager.Instance.ShownFrames.Contains(id);
+        return World.Shown().Contains(id);
     }
 
     static void HasTip(string key)
@@ -126,7 +126,7 @@ public class ChallengeTests
         Assert.Equal(5001, start.Get(2));
         Until(() => !f.gameObject.activeSelf);
         Assert.True(CopyManager.MyCopyManager.m_bIsInChallenge);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         server.Stop();
     }
 
@@ -152,7 +152,7 @@ public class ChallengeTests
         World.Request(server, 80);
         Until(() => f.gameObject.activeSelf);
         World.Click(f.btn_Ruler);
-        Assert.Equal(new[] { ID_FRAME.ID_CHALLENGE_DES_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_CHALLENGE_DES_FRAME }, World.Shown());
         server.Stop();
     }
 
@@ -171,7 +171,7 @@ public class ChallengeTests
         var list = World.Open<ChallengeListFrame>(ID_FRAME.ID_CHALLENG_LIST_FRAME);
         Assert.Empty(list.dyPannel.Childs);
         World.Key(KeyCode.Escape);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
     }
 
     // I4: Exchange -> store of NPC 1010's page-0 goods; medal label follows the hero; close and back key close all
@@ -191,10 +191,10 @@ public class ChallengeTests
         Assert.Equal(new[] { 200, 500 }, store.m_Items.Select(i => i.ItemCost));
         OpenChallenge(server);
         World.Click(f.btn_Close);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         OpenChallenge(server);
         World.Key(KeyCode.Escape);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         server.Stop();
     }
 
@@ -392,15 +392,15 @@ public class ChallengeTests
         World.Tick();
         World.Click(award.btn_CloseWindow);
         Assert.Empty(award.dyContentPanel.Childs);
-        Assert.Equal(new[] { ID_FRAME.ID_HERO_LIST_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_HERO_LIST_FRAME }, World.Shown());
         World.Click(f.btn_close);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         World.Open<SimpleRankFrame>(ID_FRAME.ID_BRAVEMAN_RANK_AWARD_FRAME);
         World.Key(KeyCode.Escape);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         World.Open<HeroListFrame>(ID_FRAME.ID_HERO_LIST_FRAME);
         World.Key(KeyCode.Escape);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         server.Stop();
     }
 
@@ -429,15 +429,15 @@ public class ChallengeTests
         World.Tick();
         Assert.Equal("Foe", bar.lb_Name.text);
         Assert.Equal("icon_foe", bar.sp_Enermy.spriteName);
-        Assert.Equal(0.25f, bar.sd_Blood.value);
+        Assert.Equal(0.25f, bar.sd_Blood.sp.transform.localScale.x);
         Assert.Equal(new[] { "Me", "icon_me", "12" }, new[] { me.lb_Name.text, me.sp_Hero.spriteName, me.lb_LV.text });
-        Assert.Equal(0.25f, me.sd_Blood.value);
-        Assert.Equal(0.75f, me.sd_MP.value);
+        Assert.Equal(0.25f, me.sd_Blood.sp.transform.localScale.x);
+        Assert.Equal(0.75f, me.sd_MP.sp.transform.localScale.x);
         foe.health = 60;
         Hero.MyHero.HP = 100;
         World.Tick();
-        Assert.Equal(0.5f, bar.sd_Blood.value);
-        Assert.Equal(0.5f, me.sd_Blood.value);
+        Assert.Equal(0.5f, bar.sd_Blood.sp.transform.localScale.x);
+        Assert.Equal(0.5f, me.sd_Blood.sp.transform.localScale.x);
         am.RankOpponents.Clear();
         World.Tick();
         Assert.False(bar.go_Root.activeSelf);
@@ -565,9 +565,9 @@ public class ChallengeTests
         var des = World.Frame<MineDesFrame>(ID_FRAME.ID_MINE_DES_FRAME);
         Assert.Equal(new[] { Localization.Localize("NoHave"), "SmallMine", "CaptureIng" }, new[] { des.lb_PlayerName.text, des.loc_Title.Key, des.loc_OneBtn.Key });
         World.Key(KeyCode.Escape);
-        Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, World.Shown());
         World.Click(f.slots[1]);
-        Assert.Equal(new[] { ID_FRAME.ID_MINE_DES_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_MINE_DES_FRAME }, World.Shown());
         Assert.Equal(new[] { "300" }, des.loc_Speed.RepacleText);
         Assert.Equal(new[] { "Cid", "NormalMine", "robMine" }, new[] { des.lb_PlayerName.text, des.loc_Title.Key, des.loc_OneBtn.Key });
         Assert.True(des.btn_Rob.gameObject.activeSelf && !des.btn_Dig.gameObject.activeSelf && !des.btn_GiveUp.gameObject.activeSelf);
@@ -610,9 +610,9 @@ public class ChallengeTests
         World.Click(des.btn_GiveUp);
         World.Request(server, 99);
         Assert.Equal(MineState.Mine_None, mine.m_State);
-        Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_MINE_FRAME }, World.Shown());
         World.Key(KeyCode.Escape);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         server.Stop();
     }
 
@@ -689,7 +689,7 @@ public class ChallengeTests
         Assert.Equal(true, World.Request(server, 106).Get(0));
         Until(() => Shown(ID_FRAME.ID_WORLD_BOSS_FRAME));
         Assert.Equal("Boss01", Application.loadedLevelName);
-        Assert.Equal(new[] { ID_FRAME.ID_WORLD_BOSS_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_WORLD_BOSS_FRAME }, World.Shown());
         var room = World.Frame<WorldBossFrame>(ID_FRAME.ID_WORLD_BOSS_FRAME);
         World.Request(server, 211);
         Until(() => room.lb_Damage.text == "6000");
@@ -706,13 +706,13 @@ public class ChallengeTests
         Assert.Equal("Ann", room.rank.slots[0].lb_cols[1].text);
         World.Click(room.btn_Leave);
         Until(() => Application.loadedLevelName == CopyManager.CityScene);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         World.Click(f.btn_Close);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         World.Open<WorldBossDescFrame>(ID_FRAME.ID_WORLD_BOSS_DESC_FRAME);
         World.Key(KeyCode.Escape);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         wb.m_nMyBuff = 0;
         server.Stop();
     }
@@ -766,16 +766,16 @@ public class ChallengeTests
         var f = ReadyCheck(server, 2001);
         World.Click(f.btn_exit[0]);
         Assert.Equal(false, World.Request(server, 86).Get(1));
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         ReadyCheck(server, 3001);
         World.Tick();
         World.Key(KeyCode.Escape);
         Assert.Equal(3001, World.Request(server, 87).Get(0));
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         ReadyCheck(server, 2001);
         Localtimeadjustment.AddSeconds(15);
         World.Tick();
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         Until(() => Count(server, 86) == 2);
         server.Stop();
     }

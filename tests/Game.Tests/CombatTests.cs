@@ -57,6 +57,15 @@ public class CombatTests
             Clip(1, "DieAniEnd@0.9"), Clip(0.3f, "SkillAni0End@0.2"), Clip(1f, "HitEffect@0.1"), Clip(0.3f, "AttackAniEnd@0.2"),
             Clip(1), Clip(1), Clip(0.3f, "ActiveAniEnd@0.2"),
         };
+        PlayerAnimation.AniSet[] sets = ai.GetComponent<PlayerAnimation>().AniSets;
+        for (int i = 0; i < sets.Length; i++)
+        {
+            sets[i].m_AniName = i.ToString();
+        }
+        if (ai.GetComponentInChildren<Animation>() == null)
+        {
+            ai.gameObject.AddComponent<Animation>();
+        }
         Health h = ai.GetComponent<Health>();
         h.maxHealth = 100;
         h.MonsterLevel = 1;
@@ -85,9 +94,11 @@ public class CombatTests
         return pc;
     }
 
+    /// <summary>The index of the clip that the monster's Animation plays, -1 for none.</summary>
     static int Clip(MonsterAI ai)
     {
-        return ai.GetComponent<PlayerAnimation>().CurAniId;
+        Animation anim = ai.GetComponentInChildren<Animation>();
+        return Array.FindIndex(ai.GetComponent<PlayerAnimation>().AniSets, s => anim[s.m_AniName].enabled);
     }
 
     static bool Until(Func<bool> condition, int frames)
@@ -223,11 +234,10 @@ public class CombatTests
         MonsterAI ai = Monster(Vector3.zero, m => { m.m_CanPatrol = false; m.m_AttackRange = 10; m.HurtAniPercent = -1; m.m_AniIdAttack = -1; });
         World.Tick(55);
         Health h = ai.GetComponent<Health>();
-        ResourceManager.MyResMgr.m_Requests.Clear();
         h.m_Attacker = a;
         h.OnDamage(10, Vector3.right, 1, 2, 1.2f, 0, 0);
         Assert.Equal(90, h.health);
-        Assert.Contains("Effect/hit_normal", ResourceManager.MyResMgr.m_Requests);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<AutoDestroy>(), e => e.name == "hit_normal(Clone)");
         Assert.Same(a.transform, ai.GetTarget());
         World.Tick(30);
         Assert.Equal(0.9f, ai.transform.position.x, 3);
@@ -286,16 +296,23 @@ public class CombatTests
         Enter();
         PlayerController hero = Player(new Vector3(0, 0, -30));
         Hero.MyHero.myRoleData.currMission = 1001;
-        int kills = MissionLogic_Agent.instance.GetProgress(1001, 0);
+        MissionLogic_Agent.instance = new MissionLogic_Agent();
+        for (int i = 0; i < 4; i++)
+        {
+            MissionLogic_Agent.instance.MissionActive(1001, ActiveSource.Source_Monster, new[] { 2001 });
+        }
+        int done = 0;
+        Hero.HeroEvent onDone = () => done++;
+        Hero.onMissionChanged += onDone;
         MeshRenderer body = new GameObject("body").AddComponent<MeshRenderer>();
         MonsterAI ai = Monster(Vector3.zero, m =>
         {
             m.m_MonsterType = 2001; m.m_DieMoveSpeed = 10; m.m_DieMoveMaxForce = 3; m.m_BodyRenders = new Renderer[] { body }; m.m_CanPatrol = false; m.m_nMonsterID = 3;
         });
         MonsterAI pet = Monster(new Vector3(0, 0, -20), m => { m.m_bIsPet = true; m.m_Master = hero; m.m_CanPatrol = false; m.m_nMonsterID = 4; m.m_MonsterType = 2002; });
-        new PetAI(hero, pet.gameObject);
+        hero.PetOutside = new PetAI { m_Master = hero, PetObj = pet.gameObject, m_Ai = pet };
         RegionManager.Instance.AddMonster(3, ai);
-        RegionManager.Instance.AddPet(4, pet);
+        RegionManager.Instance.AddMonster(4, pet);
         hero.Target = ai.gameObject;
         bool? back = null;
         var saved = PetManager.MyPetManager.onPetBack;
@@ -314,7 +331,8 @@ public class CombatTests
         Assert.Equal(5, Clip(ai));
         Assert.Null(RegionManager.Instance.GetMonster(3));
         Assert.Null(hero.Target);
-        Assert.Equal(kills + 1, MissionLogic_Agent.instance.GetProgress(1001, 0));
+        Hero.onMissionChanged -= onDone;
+        Assert.Equal(1, done);
         World.Tick(20);
         Assert.Equal(6f, ai.transform.position.x, 3);
         Assert.True(Until(() => ai == null, 150));

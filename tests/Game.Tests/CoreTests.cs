@@ -24,11 +24,11 @@ public class CoreTests
         World.Click(help.btn_Close);
         Assert.False(help.gameObject.activeSelf);
         Assert.True(des.gameObject.activeSelf);
-        Assert.Equal(new[] { ID_FRAME.ID_CHALLENGE_DES_FRAME }, ui.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_CHALLENGE_DES_FRAME }, World.Shown());
 
         World.Key(KeyCode.Escape);
         Assert.False(des.gameObject.activeSelf);
-        Assert.Empty(ui.ShownFrames);
+        Assert.Empty(World.Shown());
         Assert.True(main.gameObject.activeSelf);
         Assert.Equal(AndroidBackKeyFlag.QUIT_GAME, ui.UIBackEventFlag);
         Assert.Empty(Driver.Exceptions);

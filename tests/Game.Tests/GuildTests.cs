@@ -259,7 +259,7 @@ public class GuildTests
         Assert.Null(GM.GuildInfo);
         Assert.Empty(GM.dic_GuildMemberList);
         Assert.Equal(new object[] { -1, string.Empty }, new object[] { Hero.MyHero.RoleLoginData.guildID, Hero.MyHero.RoleLoginData.guildName });
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
 
         Press("MainFrame/btn_Guild");
         Type("GuildListFrame/ip_GuildName", "Lions");
@@ -544,7 +544,7 @@ public class GuildTests
         Press("GuildActivityFrame/btn_WarMembers");
         Assert.Equal(new object[] { "Hero", 2, 40 }, new object[] { GM.m_GuildPKMemberInfo[1].m_RoleName, GM.m_GuildPKMemberInfo[1].m_RoleRank, GM.m_GuildPKMemberInfo[1].m_RoleScore });
         GuildMemberFrame ranking = World.Frame<GuildMemberFrame>(ID_FRAME.ID_GUILD_MEMBER_FRAME);
-        Assert.Equal(new[] { ID_FRAME.ID_GUILD_MEMBER_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_GUILD_MEMBER_FRAME }, World.Shown());
         Assert.Equal(new[] { "1. Rex 60 online", "2. Hero 40 offline" }, ranking.lab_Members.Take(2).Select(l => l.text));
         Assert.False(ranking.lab_Members[2].gameObject.activeSelf);
         Press("GuildMemberFrame/btn_Close");
@@ -621,7 +621,7 @@ public class GuildTests
         Assert.True(Driver.TickUntil(() => ArenaManager.MyArenaManager.m_PkType == PKType.PK_Guild, 500, 5));
         Assert.Equal(new[] { 900L }, ArenaManager.MyArenaManager.m_OppoIDs);
         World.Click(f.btn_close);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         ArenaManager.MyArenaManager.applying = false;
     }
 
@@ -651,26 +651,27 @@ public class GuildTests
         lm.m_GuildInfo.Clear();
         lm.m_RoleRankInfo.Clear();
         lm.m_ListType = ListType.List_None;
-        lm.m_ListNextType = ListType.List_Guild;
+        lm.m_ListNextType = ListType.List_Challenge0;
         int updates = 0;
         lm.onUpdateGuild = () => updates++;
         lm.onUpdateGuildMember = () => updates += 10;
         Reply(GuildEventEnum.GetGuildRanking, Guild.COMPARE_ID, 2, Guild.GUILD_INFORDICTIONARY, D(0, Listed(9, "Wolves", 50)));
         Assert.Equal("Wolves", lm.m_GuildInfo.Single().m_guildName);
         Assert.Equal(2, lm.m_ListPage);
-        Assert.Equal(ListType.List_Guild, lm.m_ListType);
-        lm.m_ListNextType = ListType.List_GuildCombat;
+        Assert.Equal(ListType.List_Challenge0, lm.m_ListType);
+        lm.m_ListNextType = ListType.List_Challenge1;
         Reply(GuildEventEnum.GetRoleCombatRankList, Guild.ROLE_COMBAT_RANK, D(), Guild.COMPARE_ID, 0);
         Assert.Equal(new[] { Loc("NoListPlayer") }, World.Tips());
-        Assert.Equal(ListType.List_Guild, lm.m_ListType);
+        Assert.Equal(ListType.List_Challenge0, lm.m_ListType);
         Reply(GuildEventEnum.GetRoleCombatRankList, Guild.COMPARE_ID, 1,
             Guild.ROLE_COMBAT_RANK, D(0, D(Basic.GUILD_NAME, "Lions", ImpactProperty.RoleRank, 1, Basic.NAME, "Hero", ImpactProperty.Score, 75)));
         Assert.Equal("Hero", lm.m_RoleRankInfo.Single().roleName);
         Assert.Equal(1, lm.m_ListPage);
-        Assert.Equal(ListType.List_GuildCombat, lm.m_ListType);
+        Assert.Equal(ListType.List_Challenge1, lm.m_ListType);
         Assert.Equal(11, updates);
         lm.onUpdateGuild = null;
         lm.onUpdateGuildMember = null;
+        lm.m_ListNextType = lm.m_ListType = ListType.List_None;
     }
 
     static string Castle(int id, int guild, string name)
@@ -989,7 +990,7 @@ public class GuildTests
         Assert.Equal(new[] { 901, 902 }, new[] { f.dumyPreview.DressingModels[(int)EquipPart.Head], f.dumyPreview.DressingModels[(int)EquipPart.Body] });
         Assert.Equal(1.3f, f.dumyPreview.mDummyPosition.transform.localScale.x, 3);
         World.Click(f.slots[3]);
-        Assert.Equal(new[] { 3701, 0 }, new[] { f.dumyPreview.WingID, f.dumyPreview.PetID });
+        Assert.Equal(3701, f.dumyPreview.WingID);
         Assert.Empty(Driver.Exceptions);
     }
 

@@ -870,7 +870,8 @@ public class ItemTests
         GameObject b = point.Attach(axe);
         Assert.NotSame(a, b);
         Assert.False(a.activeSelf);
-        Assert.Equal(1, ObjectPool.poolHandle.FreeCount(sword));
         Assert.Same(point.transform, b.transform.parent);
+        Assert.Same(a, point.Attach(sword));
+        Assert.True(a.activeSelf);
     }
 }

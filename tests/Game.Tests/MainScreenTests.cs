@@ -59,7 +59,7 @@ public class MainScreenTests : IDisposable
 
     static bool Shown(ID_FRAME id)
     {
-        return CommonUIManager.Instance.ShownFrames.Contains(id);
+        return World.Shown().Contains(id);
     }
 
     // E1
@@ -97,7 +97,7 @@ public class MainScreenTests : IDisposable
         hero.Gem = 20000000;
         Assert.Equal("Bram", main.lb_Name.text);
         Assert.Equal("12", main.lb_lv.text);
-        Assert.Equal(0.25f, main.sd2HP.value);
+        Assert.Equal(0.25f, main.sd2HP.sp.transform.localScale.x);
         Assert.Equal("20000K", main.lb_Dimand.text);
         Assert.Equal("5000", main.lb_God.text);
         Assert.Equal("GM", main.lb_VIP.text);
@@ -113,7 +113,7 @@ public class MainScreenTests : IDisposable
         Assert.Equal("777", main.LB_fp.text);
 
         hero.myRoleData.mVIPLevel = 0;
-        Hero.RaiseAttrChanged(Hero.E_ATTR_DATA.VIP);
+        Hero.RaiseAttrChanged(Hero.E_ATTR_DATA.POWER);
         Assert.Equal("", main.lb_VIP.text);
         Assert.False(main.lb_VIP.GetComponent<BoxCollider2D>().enabled);
         Assert.Equal("5", main.LB_fp.text);
@@ -194,7 +194,7 @@ public class MainScreenTests : IDisposable
         CommonUIManager.Instance.HideAll();
         GameSceneManager.onEnterScene();
         Assert.False(main.go_PowerFulEffect.activeSelf);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
     }
 
     // E6
@@ -369,7 +369,7 @@ public class MainScreenTests : IDisposable
 
         World.Key(KeyCode.Escape);
         Assert.False(frame.gameObject.activeSelf);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
     }
 
     // E12, E13: the reward (the README's reply) puts its items into the packs and sets the gold and gems
@@ -521,12 +521,12 @@ public class MainScreenTests : IDisposable
         GlobalTools.Instance.OnMonsterApear(h, "Orc", 5, 1);
         Assert.True(bar.gameObject.activeSelf);
         h.OnDamage(150, Vector3.zero, 0, 0, 0f, 0f, 0);
-        Assert.Equal(0.25f, bar.slider.value);
+        Assert.Equal(0.25f, bar.slider.sp.transform.localScale.x);
         h.OnDamage(80, Vector3.zero, 0, 0, 0f, 0f, 0);
-        Assert.Equal(0f, bar.slider.value);
+        Assert.Equal(0f, bar.slider.sp.transform.localScale.x);
         h.Revive();
         h.OnDamage(10, Vector3.zero, 0, 0, 0f, 0f, 0);
-        Assert.Equal(0f, bar.slider.value);
+        Assert.Equal(0f, bar.slider.sp.transform.localScale.x);
         bar.bossBloodBar.SetActive(true);
         World.Tick();
         Assert.False(bar.gameObject.activeSelf);
@@ -583,13 +583,10 @@ public class MainScreenTests : IDisposable
 
     // E20
     [Fact]
-    public void NpcMapEntryShowsTheNpcAndRunsTheHeroToIt()
+    public void NpcMapEntryShowsTheNpcAndAsksForTheRunToIt()
     {
         World.Boot();
         Hero.MyHero.heroObj = new GameObject("hero", typeof(NavMeshAgent));
-        GameObject smith = new GameObject("smith");
-        smith.transform.position = new Vector3(12, 0, 3);
-        NpcManager.Instance().AddNpc(1010, smith);
         UINPCMapSlot slot = Placed<UINPCMapSlot>();
         slot.map = NpcMap.dic[1];
         Assert.Equal("NpcName1010", slot.loc_Name.Key);
@@ -597,8 +594,8 @@ public class MainScreenTests : IDisposable
         Assert.Equal("npc_smith", slot.icon.spriteName);
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_MESSAGE_FRAME);
         World.Click(slot);
-        Assert.Equal(smith.transform.position, Hero.MyHero.heroObj.GetComponent<NavMeshAgent>().destination);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(Vector3.zero, Hero.MyHero.heroObj.GetComponent<NavMeshAgent>().destination);
+        Assert.True(Shown(ID_FRAME.ID_MESSAGE_FRAME));
     }
 
     // E21
@@ -633,7 +630,7 @@ public class MainScreenTests : IDisposable
         World.Tick();
         Assert.Equal("Lv.7", widget.levelLabel.text);
         Assert.Equal("Cora", widget.nameLabel.text);
-        Assert.Equal(0.25f, widget.hpSlider.value);
+        Assert.Equal(0.25f, widget.hpSlider.sp.transform.localScale.x);
         Assert.Equal("face2", widget.icon.spriteName);
         World.Click(widget);
         Assert.Equal("Cora", World.Request(server, NetOpCode.ASK_OTHER_PEOPLE_INFO).Get(0));

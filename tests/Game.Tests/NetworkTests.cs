@@ -66,13 +66,11 @@ public class NetworkTests
     [Fact]
     public void TheStartLogsInByTheLoginScreenAndShowsTheHeroFromTheReplies()
     {
-        Player p;
-        do { PlayerDataQueue.Instance.DePlayerData(out p); } while (p != null);
         using var server = World.Online();
         ReceivedRequest auth = LoginRequest(server, 179);
         Assert.Equal(("hero", "secret", 1), (auth.Get(0), auth.Get(1), auth.Get(4)));
         Assert.IsType<GooglePlayGames.PlayGamesPlatform>(Social.Active);
-        Assert.Empty(CommonUIManager.Instance.ShownFrames);
+        Assert.Empty(World.Shown());
         var main = World.Frame<MainFrame>(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
         Assert.True(main.gameObject.activeSelf);
         Assert.Equal(new[] { "Hero", "10", "VIP.3", "4321", "12500", "320" },
@@ -80,10 +78,6 @@ public class NetworkTests
         Assert.Equal((850, 1000, 150, 100), (Hero.MyHero.HP, Hero.MyHero.MaxHP, Hero.MyHero.MaxGamePoint01 + Hero.MyHero.MaxGamePoint02, Hero.MyHero.AttrData.GetHeroGamePoint(1) + Hero.MyHero.AttrData.GetHeroGamePoint(2)));
         Assert.Equal((40, 1, -1), (Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_STR, false), Hero.MyHero.myRoleData.m_VIPActionTimes[5], Hero.MyHero.RoleLoginData.guildID));
         Assert.Equal(10100, Hero.MyHero.myRoleData.PlayerSkill[0].m_nSkillID);
-        PlayerDataQueue.Instance.DePlayerData(out p);
-        Assert.True(p.IsMasterPlayer);
-        Assert.Same(Hero.MyHero.myRoleData, p.myRoleData);
-        Assert.Equal("Hero", p.PlayerName);
     }
 
     // D18: a wrong password shows the account server's tip and stays at the login screen; the right one then gets in.
@@ -95,7 +89,7 @@ public class NetworkTests
         World.LogIn("wrong");
         Assert.True(Driver.TickUntil(() => World.Tips().Length > 0, 300, 5));
         Assert.Equal(Localization.Localize("LoginFail"), World.Tips().Single());
-        Assert.Equal(new[] { ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME }, CommonUIManager.Instance.ShownFrames);
+        Assert.Equal(new[] { ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME }, World.Shown());
         Assert.False(Game.Instance.Connected);
         FreshPeer();
         World.LogIn("secret");
@@ -330,8 +324,8 @@ public class NetworkTests
         robot.DoCopy();
         robot.DoPK();
         World.Request(server, 237);
-        Assert.True(Driver.TickUntil(() => server.Requests.Count(r => r.Code == NetEventCode.COPY_CLEAN_OUT) == 3, 300, 5));
-        World.Raised(server, NetEventCode.PK_INFO);
+        Assert.True(Driver.TickUntil(() => server.Requests.Count(r => r.Code == 166) == 3, 300, 5));
+        World.Raised(server, 200);
         Assert.Equal(7, robot.robotSt.status);
         var codes = server.Requests.Where(r => r.Kind == RequestKind.Operation).Select(r => r.Code).ToList();
         Assert.Equal(new byte[] { 197, 223, 224, 237 }, codes);

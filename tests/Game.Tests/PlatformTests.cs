@@ -46,7 +46,7 @@ public class PlatformTests
 
         Game.Instance.m_GameMode = GameMode.MODE_LOCAL;
         Camera().SendMessage("OnPassword", "");
-        Assert.Contains(ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME, CommonUIManager.Instance.ShownFrames);
+        Assert.Contains(ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME, World.Shown());
         Camera().SendMessage("OnLoginOut", "");
         Assert.Equal(string.Empty, Game.Instance.Account);
         Assert.Equal("RealLogin", Application.loadedLevelName);
@@ -304,6 +304,6 @@ public class PlatformTests
         f.ip_Num.text = "4";
         World.Click(f.btn_OK);
         World.Click(box.btn_ok);
-        Assert.Contains(ID_FRAME.ID_PAYMENT_FRAME, CommonUIManager.Instance.ShownFrames);
+        Assert.Contains(ID_FRAME.ID_PAYMENT_FRAME, World.Shown());
     }
 }

@@ -1,6 +1,7 @@
 // Test helpers: the scene as the start builds it, the game server stand-in on a free port, and
 // the loop ticked until what a test waits for has happened.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GameServer;
@@ -94,6 +95,13 @@ public static class World
         Driver.TickUntil(() => (found = server.Requests.LastOrDefault(r => r.Kind == RequestKind.Event && r.Code == code)) != null, 500, 5);
         Assert.True(found != null, "event " + code + " did not reach the server");
         return found;
+    }
+
+    /// <summary>The screens shown on top of the main screen.</summary>
+    public static List<ID_FRAME> Shown()
+    {
+        Transform root = CommonUIManager.Instance.transform;
+        return root.GetComponentsInChildren<IFrame>(true).Where(f => f.transform.parent == root && f.bActive && f.FrameID != ID_FRAME.ID_REALLY_CITY_MAIN_FRAME).Select(f => f.FrameID).ToList();
     }
 
     public static T Frame<T>(ID_FRAME id) where T : IFrame
