@@ -53,7 +53,7 @@ public class BagContentFrame : IFrame
     public void Set(List<InvGameItem> items, string title = null, int type = 0)
     {
         m_nType = type;
-        lb_Title.text = title ?? Localization.Localize(type == 1 ? "BagContentWon" : "BagContentTitle");
+        lb_Title.text = title != null ? title : Localization.Localize(type == 1 ? "BagContentWon" : "BagContentTitle");
         int i = 0;
         for (; items != null && i < items.Count && i < slots.Length; i++)
         {

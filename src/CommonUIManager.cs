@@ -83,11 +83,15 @@ public class CommonUIManager : MonoBehaviour
         }
         string prefab = PrefabOf(id);
         GameObject go = prefab != null ? (GameObject)Object.Instantiate(Resources.Load("UI/" + prefab, typeof(GameObject))) : new GameObject(id.ToString(), typeof(IFrame));
-        go.name = prefab ?? id.ToString();
+        go.name = prefab != null ? prefab : id.ToString();
         go.transform.parent = transform;
         go.transform.localPosition = Vector3.zero;
         go.transform.localScale = Vector3.one;
-        frame = go.GetComponent<IFrame>() ?? go.AddComponent<IFrame>();
+        frame = go.GetComponent<IFrame>();
+        if (frame == null)
+        {
+            frame = go.AddComponent<IFrame>();
+        }
         frame.FrameID = id;
         frames[id] = frame;
         frame.OnLoad();

@@ -34,7 +34,7 @@ public class HeroBasePack
         Type = type;
         Rows = rows;
         Cols = cols;
-        mItems = items ?? new List<InvGameItem>();
+        mItems = items != null ? items : new List<InvGameItem>();
         while (mItems.Count < SlotNum)
         {
             mItems.Add(null);

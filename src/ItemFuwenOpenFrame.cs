@@ -52,7 +52,11 @@ public class ItemFuwenOpenFrame : IFrame
             element.frame = this;
             if (element.radio == null && element.check != null)
             {
-                element.radio = element.check.GetComponent<UICheckbox>() ?? element.check.AddComponent<UICheckbox>();
+                element.radio = element.check.GetComponent<UICheckbox>();
+                if (element.radio == null)
+                {
+                    element.radio = element.check.AddComponent<UICheckbox>();
+                }
             }
             element.Item = i < SealSlotNum ? Item : null;
         }

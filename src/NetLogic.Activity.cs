@@ -134,7 +134,7 @@ public partial class NetLogic
     public bool SendFacebookIDWhenSendGift(string facebookID)
     {
         Dictionary<byte, object> op = new Dictionary<byte, object>();
-        op.Add((byte)0, facebookID ?? string.Empty);
+        op.Add((byte)0, facebookID != null ? facebookID : string.Empty);
         return Send(NetOpCode.FACEBOOK_SEND_GIFT, op);
     }
 
@@ -146,7 +146,7 @@ public partial class NetLogic
         List<string> ids = new List<string>();
         foreach (FBRequest request in NorthernAmericaFriendInviteFrame.s_RequestListToDel)
         {
-            ids.Add(request.RequestId ?? string.Empty);
+            ids.Add(request.RequestId != null ? request.RequestId : string.Empty);
         }
         Dictionary<byte, object> op = new Dictionary<byte, object>();
         op.Add((byte)0, ids.ToArray());
@@ -166,35 +166,6 @@ public partial class NetLogic
     #endregion
 
     #region Replies
-    private static void ShaLou(bool on)
-    {
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(on);
-        }
-    }
-
-    /// <summary>False (hourglass off, the debug message as a tip) when the reply failed.</summary>
-    private static bool ActivityReplyOk(OperationResponse response)
-    {
-        if (response.ReturnCode == 0)
-        {
-            return true;
-        }
-        UTools.__LogInfo("activity reply " + response.OperationCode + " rc=" + response.ReturnCode + " " + response.DebugMessage);
-        ShaLou(false);
-        if (!string.IsNullOrEmpty(response.DebugMessage))
-        {
-            UIFontEffectManager.AddFontEffect(response.DebugMessage, null);
-        }
-        return false;
-    }
-
-    private static int IntOf(object value, int fallback)
-    {
-        return value != null ? Convert.ToInt32(value) : fallback;
-    }
-
     /// <summary>Puts the states and count of a reply or event on an activity.</summary>
     private static void SetActivityState(SingleActivity sa, byte[] gifts, object count)
     {
@@ -213,11 +184,11 @@ public partial class NetLogic
 
     private static void OnDynamicActiveListReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
-        int[] ids = response[(byte)0] as int[] ?? new int[0];
+        int[] ids = GetIntArray(response.Parameters, 0);
         object[] gifts = response[(byte)1] as object[];
         int[] values = response[(byte)2] as int[];
         object[] lottery = response[(byte)3] as object[];
@@ -247,7 +218,7 @@ public partial class NetLogic
 
     private static void OnDynamicActiveRewardReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -271,7 +242,7 @@ public partial class NetLogic
 
     private static void OnCommonUIInfoReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -280,7 +251,7 @@ public partial class NetLogic
             return;
         }
         ActivityManager am = ActivityManager.MyActivityManager;
-        string[] names = response[(byte)2] as string[] ?? new string[0];
+        string[] names = GetStringArray(response.Parameters, 2);
         for (int i = 0; i < am.playerName.Length; i++)
         {
             am.playerName[i] = i < names.Length ? names[i] : string.Empty;
@@ -293,7 +264,7 @@ public partial class NetLogic
 
     private static void OnWishingTreeReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -307,7 +278,7 @@ public partial class NetLogic
         int score = IntOf(response[(byte)1], 0);
         if (type == 1)
         {
-            frame.onRefreshUITen(score, response[(byte)3] as int[] ?? new int[0]);
+            frame.onRefreshUITen(score, GetIntArray(response.Parameters, 3));
         }
         else
         {
@@ -317,7 +288,7 @@ public partial class NetLogic
 
     private static void OnZimuCollectReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -330,7 +301,7 @@ public partial class NetLogic
 
     private static void OnAssistantInfoReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -340,7 +311,7 @@ public partial class NetLogic
 
     private static void OnAssistantAwardReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -350,7 +321,7 @@ public partial class NetLogic
 
     private static void OnActiveCountReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response) || response[(byte)0] == null)
+        if (!ReplyOk(response) || response[(byte)0] == null)
         {
             return;
         }
@@ -359,7 +330,7 @@ public partial class NetLogic
 
     private static void OnFacebookSendGiftReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -373,7 +344,7 @@ public partial class NetLogic
     private static void OnFacebookStaminaGiftReply(OperationResponse response)
     {
         UINorthernAmericaFriendInviteElement.IsAccepting = false;
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
@@ -387,7 +358,7 @@ public partial class NetLogic
 
     private static void OnDailyRegisterReply(OperationResponse response)
     {
-        if (!ActivityReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }

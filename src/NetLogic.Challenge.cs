@@ -295,75 +295,7 @@ public partial class NetLogic
 
     #endregion
 
-    #region reading replies
-
-    private static object Param(Dictionary<byte, object> parameters, byte key)
-    {
-        object value;
-        return parameters != null && parameters.TryGetValue(key, out value) ? value : null;
-    }
-
-    private static bool Has(Dictionary<byte, object> parameters, byte key)
-    {
-        return Param(parameters, key) != null;
-    }
-
-    private static int GetInt(Dictionary<byte, object> parameters, byte key, int def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : Convert.ToInt32(value);
-    }
-
-    private static long GetLong(Dictionary<byte, object> parameters, byte key, long def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : Convert.ToInt64(value);
-    }
-
-    private static bool GetBool(Dictionary<byte, object> parameters, byte key, bool def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : Convert.ToBoolean(value);
-    }
-
-    private static string GetString(Dictionary<byte, object> parameters, byte key, string def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : value.ToString();
-    }
-
-    /// <summary>An array parameter of any element type, or an empty one.</summary>
-    private static object[] GetArray(Dictionary<byte, object> parameters, byte key)
-    {
-        IList list = Param(parameters, key) as IList;
-        if (list == null)
-        {
-            return new object[0];
-        }
-        object[] values = new object[list.Count];
-        list.CopyTo(values, 0);
-        return values;
-    }
-
-    private static int[] GetIntArray(Dictionary<byte, object> parameters, byte key)
-    {
-        return Array.ConvertAll(GetArray(parameters, key), v => Convert.ToInt32(v));
-    }
-
-    private static long[] GetLongArray(Dictionary<byte, object> parameters, byte key)
-    {
-        return Array.ConvertAll(GetArray(parameters, key), v => Convert.ToInt64(v));
-    }
-
-    private static string[] GetStringArray(Dictionary<byte, object> parameters, byte key)
-    {
-        return Array.ConvertAll(GetArray(parameters, key), v => v == null ? string.Empty : v.ToString());
-    }
-
-    private static T At<T>(T[] values, int i, T def)
-    {
-        return i < values.Length ? values[i] : def;
-    }
+    #region challenge
 
     /// <summary>"" or a missing text is no time.</summary>
     private static DateTime? ToTime(string text)
@@ -374,30 +306,6 @@ public partial class NetLogic
         }
         return Convert.ToDateTime(text);
     }
-
-    /// <summary>
-    /// False for a failed reply: its debug message is shown as a tip and the hourglass stops.
-    /// </summary>
-    private static bool ReplyOk(OperationResponse response)
-    {
-        if (response.ReturnCode == 0)
-        {
-            return true;
-        }
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
-        if (!string.IsNullOrEmpty(response.DebugMessage))
-        {
-            Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { response.DebugMessage, null, true });
-        }
-        return false;
-    }
-
-    #endregion
-
-    #region challenge
 
     /// <summary>
     /// Challenge info: challenges left today (0), today's best turn (1), per mode: rank (2,

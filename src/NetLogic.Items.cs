@@ -57,7 +57,7 @@ public partial class NetLogic
     }
 
     /// <summary>
-    /// Saves the custom skill slots (raised event 193, the test robot's layout): at key 1 a table
+    /// Saves the custom skill slots (raised event 193, the robot's layout): at key 1 a table
     /// by slot of {1: skill id, SKILLPLACE: slot}.
     /// </summary>
     public void NetWork_SaveSkill()
@@ -148,22 +148,6 @@ public partial class NetLogic
         return Send(NetOpCode.OPEN_PET_UI, null);
     }
 
-    private static int ToInt(object value, int def)
-    {
-        if (value == null)
-        {
-            return def;
-        }
-        try
-        {
-            return Convert.ToInt32(value);
-        }
-        catch (Exception)
-        {
-            return def;
-        }
-    }
-
     /// <summary>
     /// Queues the SkillOperate event: the operation type, the return code and the skill table
     /// (count at key 0, then six values per skill; see SkillManager.SkillOperateReturn).
@@ -181,7 +165,7 @@ public partial class NetLogic
     /// <summary>Reply to a skill operation: the type at key 0 (Skill_Open if absent), the table at key 1.</summary>
     private static void OnSkillOperateReply(OperationResponse response)
     {
-        byte type = (byte)ToInt(response[(byte)0], (byte)SkillOperateType.Skill_Open);
+        byte type = (byte)IntOf(response[(byte)0], (byte)SkillOperateType.Skill_Open);
         QueueSkillOperate(type, (byte)response.ReturnCode, response[(byte)1] as Hashtable);
     }
 
@@ -203,7 +187,7 @@ public partial class NetLogic
             Array.Copy(training, levels, Math.Min(training.Length, levels.Length));
             Hero.MyHero.UpdateAttrData();
         }
-        QueueSkillOperate((byte)ToInt(data[(byte)0], 0), (byte)ToInt(data[(byte)1], 0), data[(byte)2] as Hashtable);
+        QueueSkillOperate((byte)IntOf(data[(byte)0], 0), (byte)IntOf(data[(byte)1], 0), data[(byte)2] as Hashtable);
     }
 
     /// <summary>
@@ -216,7 +200,7 @@ public partial class NetLogic
         {
             GlobalTools.Instance.onShaLou(false);
         }
-        int uid = ToInt(eventData[(byte)0], 0);
+        int uid = IntOf(eventData[(byte)0], 0);
         int[] states = eventData[(byte)1] as int[];
         List<InvGameItem> items = new List<InvGameItem>(Hero.MyHero.myRoleData.Equipments);
         items.AddRange(Hero.MyHero.HeroBackpack.Items);
@@ -242,7 +226,7 @@ public partial class NetLogic
     private static void OnWingOperateReply(OperationResponse response)
     {
         WingManager wm = WingManager.MyWingManager;
-        byte type = (byte)ToInt(response[(byte)0], 0);
+        byte type = (byte)IntOf(response[(byte)0], 0);
         if (GlobalTools.Instance.onShaLou != null)
         {
             GlobalTools.Instance.onShaLou(false);
@@ -257,10 +241,10 @@ public partial class NetLogic
         }
         if (response[(byte)1] != null && type != (byte)WingType.WingReplace)
         {
-            wm.m_nWingID = ToInt(response[(byte)1], wm.m_nWingID);
+            wm.m_nWingID = IntOf(response[(byte)1], wm.m_nWingID);
         }
-        wm.curluckyVal = ToInt(response[(byte)2], wm.curluckyVal);
-        wm.isdouble = (byte)ToInt(response[(byte)3], wm.isdouble);
+        wm.curluckyVal = IntOf(response[(byte)2], wm.curluckyVal);
+        wm.isdouble = (byte)IntOf(response[(byte)3], wm.isdouble);
         switch (type)
         {
             case (byte)WingType.WingShow:
@@ -277,8 +261,8 @@ public partial class NetLogic
                 }
                 break;
             case (byte)WingType.WingReplace:
-                int slot = ToInt(response[(byte)4], -1);
-                int uid = ToInt(response[(byte)5], 0);
+                int slot = IntOf(response[(byte)4], -1);
+                int uid = IntOf(response[(byte)5], 0);
                 InvGameItem feather = uid != 0 ? wm.GetFeatherByUID(uid) : null;
                 if (feather != null)
                 {
@@ -313,7 +297,7 @@ public partial class NetLogic
         }
         if (response[(byte)1] != null)
         {
-            Hero.MyHero.Gold = ToInt(response[(byte)1], Hero.MyHero.Gold);
+            Hero.MyHero.Gold = IntOf(response[(byte)1], Hero.MyHero.Gold);
         }
     }
 
@@ -326,6 +310,6 @@ public partial class NetLogic
         {
             left = Convert.ToSingle(response[(byte)2]);
         }
-        sm.OnActiveSoulCircle(ToInt(response[(byte)0], sm.m_ActiveCircle), ToInt(response[(byte)1], sm.m_Splinter), left);
+        sm.OnActiveSoulCircle(IntOf(response[(byte)0], sm.m_ActiveCircle), IntOf(response[(byte)1], sm.m_Splinter), left);
     }
 }

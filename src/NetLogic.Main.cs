@@ -103,8 +103,8 @@ public partial class NetLogic
         && Register(NetOpCode.PUBLISH_INVITE, OnPublishInviteReply)
         && Register(NetOpCode.USE_INVITE_KEY, OnUseInviteKeyReply)
         && Register(NetOpCode.BIND_PHONE, OnBindPhoneReply)
-        && Register(NetOpCode.CHANGE_MAP_OK, r => MainReplyOk(r))
-        && Register(NetOpCode.GUID_UI_OPENED, r => MainReplyOk(r))
+        && Register(NetOpCode.CHANGE_MAP_OK, r => ReplyOk(r))
+        && Register(NetOpCode.GUID_UI_OPENED, r => ReplyOk(r))
         && Register(NetOpCode.GET_WING_FASHION_INFO, OnWingFashionInfoReply)
         && Register(NetOpCode.ASK_OTHER_PEOPLE_INFO, OnOtherPeopleInfoReply)
         && RegisterEvent(NetEventCode.MAIL_NOTICE, OnMailNoticeEvent)
@@ -150,7 +150,7 @@ public partial class NetLogic
     public bool AskOtherPeopleInfo(string roleName)
     {
         Dictionary<byte, object> op = new Dictionary<byte, object>();
-        op.Add((byte)0, roleName ?? string.Empty);
+        op.Add((byte)0, roleName != null ? roleName : string.Empty);
         return Send(NetOpCode.ASK_OTHER_PEOPLE_INFO, op);
     }
 
@@ -205,7 +205,7 @@ public partial class NetLogic
     public bool UseInviteKey(string key, int type, int index)
     {
         Dictionary<byte, object> op = new Dictionary<byte, object>();
-        op.Add((byte)0, key ?? string.Empty);
+        op.Add((byte)0, key != null ? key : string.Empty);
         op.Add((byte)1, type);
         op.Add((byte)2, index);
         return Send(NetOpCode.USE_INVITE_KEY, op);
@@ -215,7 +215,7 @@ public partial class NetLogic
     public bool BindPhone(string num)
     {
         Dictionary<byte, object> op = new Dictionary<byte, object>();
-        op.Add((byte)0, num ?? string.Empty);
+        op.Add((byte)0, num != null ? num : string.Empty);
         return Send(NetOpCode.BIND_PHONE, op);
     }
     #endregion
@@ -223,30 +223,29 @@ public partial class NetLogic
     #region Replies
     private static void OnGetMessageReply(OperationResponse response)
     {
-        if (MainReplyOk(response))
+        if (ReplyOk(response))
         {
             Dictionary<byte, object> p = response.Parameters;
-            object[] ids = MainArray(p, 0);
-            object[] types = MainArray(p, 1);
-            object[] values = MainArray(p, 2);
-            object[] contents = MainArray(p, 3);
-            object[] wards = MainArray(p, 4);
-            object[] gifts = MainArray(p, 5);
-            object[] icons = MainArray(p, 6);
-            object[] times = MainArray(p, 7);
+            int[] ids = GetIntArray(p, 0);
+            int[] types = GetIntArray(p, 1);
+            string[] values = GetStringArray(p, 2);
+            string[] contents = GetStringArray(p, 3);
+            int[] wards = GetIntArray(p, 4);
+            int[] gifts = GetIntArray(p, 5);
+            string[] icons = GetStringArray(p, 6);
+            long[] times = GetLongArray(p, 7);
             List<SingleMail> mails = new List<SingleMail>();
             for (int i = 0; i < ids.Length; i++)
             {
                 SingleMail mail = new SingleMail();
-                mail.mailID = Convert.ToInt32(ids[i]);
-                mail.type = (MailType)MainAt(types, i, 0);
-                mail.value = MainTextAt(values, i);
-                mail.mailContent = MainTextAt(contents, i);
-                mail.wardType = MainAt(wards, i, 0);
-                mail.SystemGift = MainAt(gifts, i, 0);
-                mail.Icon = MainTextAt(icons, i);
-                long seconds = i < times.Length && times[i] != null ? Convert.ToInt64(times[i]) : 0;
-                mail.time = DateTimeOffset.FromUnixTimeSeconds(seconds).LocalDateTime;
+                mail.mailID = ids[i];
+                mail.type = (MailType)At(types, i, 0);
+                mail.value = At(values, i, string.Empty);
+                mail.mailContent = At(contents, i, string.Empty);
+                mail.wardType = At(wards, i, 0);
+                mail.SystemGift = At(gifts, i, 0);
+                mail.Icon = At(icons, i, string.Empty);
+                mail.time = DateTimeOffset.FromUnixTimeSeconds(At(times, i, 0L)).LocalDateTime;
                 mails.Add(mail);
             }
             MailBoxManager.MyMailBoxManager.SetMails(mails);
@@ -256,7 +255,7 @@ public partial class NetLogic
 
     private static void OnMailChangedReply(OperationResponse response)
     {
-        if (MainReplyOk(response))
+        if (ReplyOk(response))
         {
             Game.Instance.AddNewEvent(GameETypes.Mail_Refresh);
         }
@@ -264,7 +263,7 @@ public partial class NetLogic
 
     private static void OnOpenJiangLiReply(OperationResponse response)
     {
-        if (MainReplyOk(response))
+        if (ReplyOk(response))
         {
             ActivityManager.MyActivityManager.ApplyActivitiesInfo();
         }
@@ -272,16 +271,16 @@ public partial class NetLogic
 
     private static void OnDayGamePointReply(OperationResponse response)
     {
-        MainShaLou(false);
-        if (!MainReplyOk(response))
+        ShaLou(false);
+        if (!ReplyOk(response))
         {
             Game.Instance.AddNewEvent(GameETypes.Gift_GetGamePoint, new object[] { false });
             return;
         }
         GiftManager.MyGiftManager.IsCanGetGP = false;
-        if (MainParam(response.Parameters, 0) != null)
+        if (Param(response.Parameters, 0) != null)
         {
-            Hero.MyHero.AttrData.gamePoint[1] = MainInt(response.Parameters, 0, 0);
+            Hero.MyHero.AttrData.gamePoint[1] = GetInt(response.Parameters, 0, 0);
             Hero.RaiseAttrChanged(Hero.E_ATTR_DATA.MP);
         }
         Game.Instance.AddNewEvent(GameETypes.Gift_GetGamePoint, new object[] { true });
@@ -289,49 +288,49 @@ public partial class NetLogic
 
     private static void OnBuyGamePointReply(OperationResponse response)
     {
-        MainShaLou(false);
-        if (!MainReplyOk(response))
+        ShaLou(false);
+        if (!ReplyOk(response))
         {
             return;
         }
-        if (MainParam(response.Parameters, 1) != null)
+        if (Param(response.Parameters, 1) != null)
         {
-            Hero.MyHero.Gem = MainInt(response.Parameters, 1, Hero.MyHero.Gem);
+            Hero.MyHero.Gem = GetInt(response.Parameters, 1, Hero.MyHero.Gem);
         }
-        if (MainParam(response.Parameters, 0) != null)
+        if (Param(response.Parameters, 0) != null)
         {
-            Hero.MyHero.AttrData.gamePoint[1] = MainInt(response.Parameters, 0, 0);
+            Hero.MyHero.AttrData.gamePoint[1] = GetInt(response.Parameters, 0, 0);
             Hero.RaiseAttrChanged(Hero.E_ATTR_DATA.MP);
         }
     }
 
     private static void OnOpenBranchMissionReply(OperationResponse response)
     {
-        MainShaLou(false);
-        if (!MainReplyOk(response))
+        ShaLou(false);
+        if (!ReplyOk(response))
         {
             return;
         }
-        BranchMissionManager.MyManager.m_nCompletedMission = MainInt(response.Parameters, 0, 0);
-        BranchMissionManager.MyManager.m_nDoingMission = MainInt(response.Parameters, 1, 0);
+        BranchMissionManager.MyManager.m_nCompletedMission = GetInt(response.Parameters, 0, 0);
+        BranchMissionManager.MyManager.m_nDoingMission = GetInt(response.Parameters, 1, 0);
         Game.Instance.AddNewEvent(GameETypes.BranchMission_OpenUI);
     }
 
     private static void OnObtainMonthCardReply(OperationResponse response)
     {
-        MainShaLou(false);
-        if (!MainReplyOk(response))
+        ShaLou(false);
+        if (!ReplyOk(response))
         {
             return;
         }
         MonthCardManager card = MonthCardManager.Instance;
         card.iscanobtaincards = false;
-        card.leftcards = MainInt(response.Parameters, 0, card.leftcards);
+        card.leftcards = GetInt(response.Parameters, 0, card.leftcards);
     }
 
     private static void OnPublishInviteReply(OperationResponse response)
     {
-        if (MainReplyOk(response))
+        if (ReplyOk(response))
         {
             PlayerPrefs.SetString("PublishTime", Localtimeadjustment.Now.ToString());
         }
@@ -339,29 +338,29 @@ public partial class NetLogic
 
     private static void OnUseInviteKeyReply(OperationResponse response)
     {
-        if (!MainReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
         ExchangeManager exchange = ExchangeManager.MyExchangeManager;
-        exchange.wardstatus = MainInt(response.Parameters, 0, exchange.wardstatus);
-        exchange.m_BeInviteGift = (GiftStatus)MainInt(response.Parameters, 1, (int)exchange.m_BeInviteGift);
-        exchange.useKey = MainText(response.Parameters, 2, exchange.useKey);
+        exchange.wardstatus = GetInt(response.Parameters, 0, exchange.wardstatus);
+        exchange.m_BeInviteGift = (GiftStatus)GetInt(response.Parameters, 1, (int)exchange.m_BeInviteGift);
+        exchange.useKey = GetString(response.Parameters, 2, exchange.useKey);
         Game.Instance.AddNewEvent(GameETypes.Exchange_Invite);
     }
 
     private static void OnWingFashionInfoReply(OperationResponse response)
     {
-        if (MainReplyOk(response))
+        if (ReplyOk(response))
         {
-            Hero.MyHero.myRoleData.wingFashion = ItemOf(MainParam(response.Parameters, 0));
+            Hero.MyHero.myRoleData.wingFashion = ItemOf(Param(response.Parameters, 0));
         }
     }
 
     private static void OnOtherPeopleInfoReply(OperationResponse response)
     {
-        ExitGames.Client.Photon.Hashtable role = MainParam(response.Parameters, 0) as ExitGames.Client.Photon.Hashtable;
-        if (!MainReplyOk(response) || role == null)
+        ExitGames.Client.Photon.Hashtable role = Param(response.Parameters, 0) as ExitGames.Client.Photon.Hashtable;
+        if (!ReplyOk(response) || role == null)
         {
             return;
         }
@@ -394,13 +393,13 @@ public partial class NetLogic
 
     private static void OnBindPhoneReply(OperationResponse response)
     {
-        if (!MainReplyOk(response))
+        if (!ReplyOk(response))
         {
             return;
         }
         ExchangeManager exchange = ExchangeManager.MyExchangeManager;
-        exchange.phone = MainText(response.Parameters, 0, exchange.phone);
-        MainReadCounts(response.Parameters, 1, exchange.m_nMobileInPlayer);
+        exchange.phone = GetString(response.Parameters, 0, exchange.phone);
+        ReadCounts(response.Parameters, 1, exchange.m_nMobileInPlayer);
         Game.Instance.AddNewEvent(GameETypes.Exchange_Phone);
     }
     #endregion
@@ -408,14 +407,14 @@ public partial class NetLogic
     #region Server events
     private static void OnMailNoticeEvent(EventData eventData)
     {
-        MailBoxManager.MyMailBoxManager.NewMail = MainInt(eventData.Parameters, 0, 0);
+        MailBoxManager.MyMailBoxManager.NewMail = GetInt(eventData.Parameters, 0, 0);
     }
 
     private static void OnGiftStateEvent(EventData eventData)
     {
         GiftManager gift = GiftManager.MyGiftManager;
-        gift.IsCanGetGP = MainBool(eventData.Parameters, 0, gift.IsCanGetGP);
-        gift.nGemGiftGet = (GiftStatus)MainInt(eventData.Parameters, 1, (int)gift.nGemGiftGet);
+        gift.IsCanGetGP = GetBool(eventData.Parameters, 0, gift.IsCanGetGP);
+        gift.nGemGiftGet = (GiftStatus)GetInt(eventData.Parameters, 1, (int)gift.nGemGiftGet);
         Game.Instance.AddNewEvent(GameETypes.Gift_Refresh);
     }
 
@@ -423,22 +422,22 @@ public partial class NetLogic
     {
         Dictionary<byte, object> p = eventData.Parameters;
         PayGiftManager pay = PayGiftManager.MyPayGiftManager;
-        if (MainParam(p, 0) != null)
+        if (Param(p, 0) != null)
         {
-            pay.m_FirstPayState = (GiftStatus)MainInt(p, 0, 0);
+            pay.m_FirstPayState = (GiftStatus)GetInt(p, 0, 0);
             Game.Instance.AddNewEvent(GameETypes.PayGift_FirstPay);
         }
-        if (MainParam(p, 1) != null || MainParam(p, 2) != null)
+        if (Param(p, 1) != null || Param(p, 2) != null)
         {
-            pay.m_bShine = MainBool(p, 1, pay.m_bShine);
-            pay.m_bshow = MainBool(p, 2, pay.m_bshow);
+            pay.m_bShine = GetBool(p, 1, pay.m_bShine);
+            pay.m_bshow = GetBool(p, 2, pay.m_bshow);
             Game.Instance.AddNewEvent(GameETypes.PayGift_Refresh);
         }
     }
 
     private static void OnVipGiftStateEvent(EventData eventData)
     {
-        object[] states = MainArray(eventData.Parameters, 0);
+        object[] states = GetArray(eventData.Parameters, 0);
         GiftStatus[] gifts = new GiftStatus[states.Length];
         for (int i = 0; i < states.Length; i++)
         {
@@ -449,14 +448,14 @@ public partial class NetLogic
 
     private static void OnBranchMissionStateEvent(EventData eventData)
     {
-        BranchMissionManager.MyManager.m_nCompletedMission = MainInt(eventData.Parameters, 0, 0);
-        BranchMissionManager.MyManager.m_nDoingMission = MainInt(eventData.Parameters, 1, 0);
+        BranchMissionManager.MyManager.m_nCompletedMission = GetInt(eventData.Parameters, 0, 0);
+        BranchMissionManager.MyManager.m_nDoingMission = GetInt(eventData.Parameters, 1, 0);
         Game.Instance.AddNewEvent(GameETypes.BranchMission_Refresh);
     }
 
     private static void OnGambleStateEvent(EventData eventData)
     {
-        GambleManager.MyGambleManager.m_bOpen = MainBool(eventData.Parameters, 0, false);
+        GambleManager.MyGambleManager.m_bOpen = GetBool(eventData.Parameters, 0, false);
         Game.Instance.AddNewEvent(GameETypes.Gamble_Refresh);
     }
 
@@ -464,19 +463,19 @@ public partial class NetLogic
     {
         Dictionary<byte, object> p = eventData.Parameters;
         ExchangeManager exchange = ExchangeManager.MyExchangeManager;
-        if (MainParam(p, 0) != null || MainParam(p, 1) != null)
+        if (Param(p, 0) != null || Param(p, 1) != null)
         {
-            exchange.m_bTreasureGodOpen = MainBool(p, 0, exchange.m_bTreasureGodOpen);
-            exchange.m_nTreasurLeftTime = MainInt(p, 1, exchange.m_nTreasurLeftTime);
+            exchange.m_bTreasureGodOpen = GetBool(p, 0, exchange.m_bTreasureGodOpen);
+            exchange.m_nTreasurLeftTime = GetInt(p, 1, exchange.m_nTreasurLeftTime);
             Game.Instance.AddNewEvent(GameETypes.Exchange_Treasure);
         }
-        exchange.m_bShowPraiseUI = MainBool(p, 2, exchange.m_bShowPraiseUI);
-        if (MainParam(p, 3) != null)
+        exchange.m_bShowPraiseUI = GetBool(p, 2, exchange.m_bShowPraiseUI);
+        if (Param(p, 3) != null)
         {
-            Hero.MyHero.ExchangeTime = MainInt(p, 3, 0);
+            Hero.MyHero.ExchangeTime = GetInt(p, 3, 0);
             Game.Instance.AddNewEvent(GameETypes.Exchange_First);
         }
-        if (MainParam(p, 4) != null)
+        if (Param(p, 4) != null)
         {
             Game.Instance.AddNewEvent(GameETypes.Exchange_LoginGift);
         }
@@ -486,12 +485,12 @@ public partial class NetLogic
     {
         Dictionary<byte, object> p = eventData.Parameters;
         ExchangeManager exchange = ExchangeManager.MyExchangeManager;
-        exchange.InviteCode = MainText(p, 0, exchange.InviteCode);
-        exchange.wardstatus = MainInt(p, 1, exchange.wardstatus);
-        exchange.m_BeInviteGift = (GiftStatus)MainInt(p, 2, (int)exchange.m_BeInviteGift);
-        exchange.useKey = MainText(p, 3, exchange.useKey);
-        exchange.phone = MainText(p, 4, exchange.phone);
-        MainReadCounts(p, 5, exchange.m_nMobileInPlayer);
+        exchange.InviteCode = GetString(p, 0, exchange.InviteCode);
+        exchange.wardstatus = GetInt(p, 1, exchange.wardstatus);
+        exchange.m_BeInviteGift = (GiftStatus)GetInt(p, 2, (int)exchange.m_BeInviteGift);
+        exchange.useKey = GetString(p, 3, exchange.useKey);
+        exchange.phone = GetString(p, 4, exchange.phone);
+        ReadCounts(p, 5, exchange.m_nMobileInPlayer);
         Game.Instance.AddNewEvent(GameETypes.Exchange_Invite);
     }
 
@@ -499,94 +498,16 @@ public partial class NetLogic
     {
         Dictionary<byte, object> p = eventData.Parameters;
         MonthCardManager card = MonthCardManager.Instance;
-        card.isbuycard = MainBool(p, 0, false);
-        card.iscanobtaincards = MainBool(p, 1, false);
-        card.leftcards = MainInt(p, 2, 0);
-    }
-    #endregion
-
-    #region Parameter helpers of this area
-    private static void MainShaLou(bool on)
-    {
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(on);
-        }
-    }
-
-    /// <summary>Return code 0: true. Otherwise the hourglass stops and the debug message shows as a tip key.</summary>
-    private static bool MainReplyOk(OperationResponse response)
-    {
-        if (response.ReturnCode == 0)
-        {
-            return true;
-        }
-        MainShaLou(false);
-        if (!string.IsNullOrEmpty(response.DebugMessage))
-        {
-            Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { response.DebugMessage, null, true });
-        }
-        return false;
-    }
-
-    private static object MainParam(Dictionary<byte, object> parameters, byte key)
-    {
-        object value;
-        return parameters != null && parameters.TryGetValue(key, out value) ? value : null;
-    }
-
-    private static int MainInt(Dictionary<byte, object> parameters, byte key, int def)
-    {
-        object value = MainParam(parameters, key);
-        return value == null ? def : Convert.ToInt32(value);
-    }
-
-    private static bool MainBool(Dictionary<byte, object> parameters, byte key, bool def)
-    {
-        object value = MainParam(parameters, key);
-        return value == null ? def : Convert.ToBoolean(value);
-    }
-
-    private static string MainText(Dictionary<byte, object> parameters, byte key, string def)
-    {
-        object value = MainParam(parameters, key);
-        return value == null ? def : value.ToString();
-    }
-
-    /// <summary>An array parameter of any element type, or an empty one.</summary>
-    private static object[] MainArray(Dictionary<byte, object> parameters, byte key)
-    {
-        IList list = MainParam(parameters, key) as IList;
-        if (list == null)
-        {
-            return new object[0];
-        }
-        object[] values = new object[list.Count];
-        for (int i = 0; i < values.Length; i++)
-        {
-            values[i] = list[i];
-        }
-        return values;
-    }
-
-    private static int MainAt(object[] values, int index, int def)
-    {
-        return index < values.Length && values[index] != null ? Convert.ToInt32(values[index]) : def;
-    }
-
-    private static string MainTextAt(object[] values, int index)
-    {
-        return index < values.Length && values[index] != null ? values[index].ToString() : string.Empty;
+        card.isbuycard = GetBool(p, 0, false);
+        card.iscanobtaincards = GetBool(p, 1, false);
+        card.leftcards = GetInt(p, 2, 0);
     }
 
     /// <summary>Copies an int[] parameter into counts, as far as both reach; absent: unchanged.</summary>
-    private static void MainReadCounts(Dictionary<byte, object> parameters, byte key, int[] counts)
+    private static void ReadCounts(Dictionary<byte, object> parameters, byte key, int[] counts)
     {
-        object[] values = MainArray(parameters, key);
-        for (int i = 0; i < values.Length && i < counts.Length; i++)
-        {
-            counts[i] = Convert.ToInt32(values[i]);
-        }
+        int[] values = GetIntArray(parameters, key);
+        Array.Copy(values, counts, Math.Min(values.Length, counts.Length));
     }
     #endregion
 }

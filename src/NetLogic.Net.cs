@@ -1,8 +1,9 @@
 /*
- * The network area's requests (login, role list, entering the game, rooms, server time, saves,
+ * The connection's requests (login, role list, entering the game, rooms, server time, saves,
  * missions, copies and the room entries that Game offers) and the handlers of their replies.
  * The login chain: Game's connect sends LOGIN; its reply asks for the role list; the role list
- * fills the hero and enters the game with that role; the ENTER_GAME reply ends a reconnect.
+ * fills the hero and enters the game with that role; the ENTER_GAME reply ends a reconnect. The
+ * JOIN reply's room members are read as the robot reads them (Robot_logic.OnOperationResponse).
  */
 using System;
 using System.Collections;
@@ -30,12 +31,12 @@ public partial class NetLogic
         Register(NetOpCode.LOGIN, OnLoginReply)
         && Register(NetOpCode.GET_ROLE_LIST, OnRoleListReply)
         && Register(NetOpCode.ENTER_GAME, OnEnterGameReply)
-        && Register(NetOpCode.JOIN, OnJoinReply)
+        && Register(NetOpCode.JOIN, r => new Robot_logic(null).OnOperationResponse(r))
         && Register(NetOpCode.SAVE_ROLE_INFO, OnSaveRoleReply)
         && Register(NetOpCode.GET_SERVER_TIME, OnServerTimeReply);
 
     /// <summary>
-    /// Logs in to the game server as the test robot does: account (key 0), password (1), client
+    /// Logs in to the game server as the robot does: account (key 0), password (1), client
     /// type text (2, the extra text for SOUTH_AMERICA_ANDROID) and publish version (3).
     /// </summary>
     public bool Login()
@@ -58,7 +59,7 @@ public partial class NetLogic
     }
 
     /// <summary>
-    /// Enters the main scene with the hero's role, in the test robot's layout: scene name (0),
+    /// Enters the main scene with the hero's role, in the robot's layout: scene name (0),
     /// scene type (1), the role table (249) with the dress models (35), and -1 at 224.
     /// </summary>
     public bool EnterGame()
@@ -185,7 +186,7 @@ public partial class NetLogic
     }
 
     /// <summary>
-    /// The role table at key 0 (as the test robot reads it; numbers in any boxed type) becomes the
+    /// The role table at key 0 (as the robot reads it; numbers in any boxed type) becomes the
     /// hero's role, and the game is entered with it. No table, or an empty one: nothing to enter.
     /// The keys are those of the role data sent on entering: 0 id, 1 name, 2 class, 3 sex, 4 level,
     /// 10 VIP level, 31 peerage level, 35 dress models (by N_DressLogin); and, each optional, the
@@ -287,61 +288,13 @@ public partial class NetLogic
             return;
         }
         object pid = response[(byte)254];
-        string roleName = response[(byte)0] as string ?? Hero.MyHero.Name;
+        string roleName = GetString(response.Parameters, 0, Hero.MyHero.Name);
         Player pLocalPlayer = new Player(pid is int ? (int)pid : 0);
         pLocalPlayer.IsMasterPlayer = response.ReturnCode == 1;
         pLocalPlayer.PlayerName = roleName;
         PlayerDataQueue.Instance.EnPlayerData(pLocalPlayer);
         MultiplayManager.Instance.AddNewEvent(MPETypes.ENTER_GAME, new object[] { roleName });
         Game.Instance.OnEnteredGame();
-    }
-
-    /// <summary>
-    /// The joined room's members, as the test robot reads them: own actor number at key 254,
-    /// the members' tables at key 249 by actor number (role id 0, name 1, type 2, sex 3, dress
-    /// models 35, room master's role id 224). Every other member is added to the room.
-    /// </summary>
-    private static void OnJoinReply(OperationResponse response)
-    {
-        if (response.Parameters == null || response[(byte)254] == null)
-        {
-            UTools.__LogInfo("Join failed rc=" + response.ReturnCode);
-            return;
-        }
-        MultiplayManager.Instance.MembersInRoom.Clear();
-        int pID = (int)response[(byte)254];
-        Hashtable htList = response[(byte)249] as Hashtable;
-        if (htList != null)
-        {
-            foreach (DictionaryEntry item in htList)
-            {
-                int nKey = (int)item.Key;
-                if (nKey == pID)
-                {
-                    continue;
-                }
-                Hashtable htUinfo = (Hashtable)item.Value;
-                Player remoteP = new Player(nKey);
-                long nRoleID = (long)htUinfo[(byte)0];
-                remoteP.myRoleData.RoleType = (int)htUinfo[(byte)2];
-                remoteP.PlayerName = htUinfo[(byte)1].ToString();
-                remoteP.myRoleData.Sex = (int)htUinfo[(byte)3];
-                Hashtable htModel = htUinfo[(byte)35] as Hashtable;
-                if (htModel != null)
-                {
-                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_COAT] = (int)htModel[(byte)N_DressLogin.DressClothes];
-                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_PANTS] = (int)htModel[(byte)N_DressLogin.DressPants];
-                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_WEAPON] = (int)htModel[(byte)N_DressLogin.DressWeapon];
-                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_GLOVES] = (int)htModel[(byte)N_DressLogin.DressGlove];
-                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_SHOES] = (int)htModel[(byte)N_DressLogin.DressBoots];
-                    remoteP.myRoleData.DressingModels[(int)EPOS.EPOS_HAT] = (int)htModel[(byte)N_DressLogin.DressHat];
-                }
-                object master = htUinfo[(byte)224];
-                remoteP.IsRoomMaster = master is long && (long)master == nRoleID;
-                MultiplayManager.Instance.AddPlayer(remoteP);
-            }
-        }
-        MultiplayManager.Instance.AddNewEvent(MPETypes.JOIN_ROOM_OK, null);
     }
 
     private static void OnSaveRoleReply(OperationResponse response)

@@ -96,7 +96,7 @@ public partial class NetLogic
             UTools.__LogInfo("NetLogic: not connected, operation " + opCode + " not sent");
             return false;
         }
-        return peer.OpCustom(opCode, parameters ?? new Dictionary<byte, object>(), true);
+        return peer.OpCustom(opCode, parameters != null ? parameters : new Dictionary<byte, object>(), true);
     }
 
     /// <summary>
@@ -216,7 +216,7 @@ public partial class NetLogic
     }
 
     /// <summary>
-    /// The general cost request (raised event 138, as the test robot sends it): the cost type at
+    /// The general cost request (raised event 138, as the robot sends it): the cost type at
     /// key 2, nParam at key 4, nParam2 at key 3 unless -1, the table at key 5 unless null, and
     /// nParam3 at key 6 unless -1. The server answers with the event of the operation it applied
     /// (a skill, socket or shop result ...), which that area registers.
@@ -242,7 +242,7 @@ public partial class NetLogic
     }
 
     /// <summary>
-    /// Asks the master client for a monster's drop (raised event 134, as the test robot sends
+    /// Asks the master client for a monster's drop (raised event 134, as the robot sends
     /// it): drop id at key 100, monster type at key 85, x and z at key 82. The drop arrives as
     /// server event 134.
     /// </summary>
@@ -254,6 +254,108 @@ public partial class NetLogic
         data.Add((byte)82, new float[] { position.x, position.z });
         Raise(NetEventCode.ASK_DROP_ITEM, data);
     }
+
+    #region reading replies
+
+    private static object Param(Dictionary<byte, object> parameters, byte key)
+    {
+        object value;
+        return parameters != null && parameters.TryGetValue(key, out value) ? value : null;
+    }
+
+    private static bool Has(Dictionary<byte, object> parameters, byte key)
+    {
+        return Param(parameters, key) != null;
+    }
+
+    /// <summary>A number of any type as an int; def for none.</summary>
+    private static int IntOf(object value, int def)
+    {
+        return value == null ? def : Convert.ToInt32(value);
+    }
+
+    private static int GetInt(Dictionary<byte, object> parameters, byte key, int def)
+    {
+        return IntOf(Param(parameters, key), def);
+    }
+
+    private static long GetLong(Dictionary<byte, object> parameters, byte key, long def)
+    {
+        object value = Param(parameters, key);
+        return value == null ? def : Convert.ToInt64(value);
+    }
+
+    private static bool GetBool(Dictionary<byte, object> parameters, byte key, bool def)
+    {
+        object value = Param(parameters, key);
+        return value == null ? def : Convert.ToBoolean(value);
+    }
+
+    private static string GetString(Dictionary<byte, object> parameters, byte key, string def)
+    {
+        object value = Param(parameters, key);
+        return value == null ? def : value.ToString();
+    }
+
+    /// <summary>An array parameter of any element type, or an empty one.</summary>
+    private static object[] GetArray(Dictionary<byte, object> parameters, byte key)
+    {
+        System.Collections.IList list = Param(parameters, key) as System.Collections.IList;
+        if (list == null)
+        {
+            return new object[0];
+        }
+        object[] values = new object[list.Count];
+        list.CopyTo(values, 0);
+        return values;
+    }
+
+    private static int[] GetIntArray(Dictionary<byte, object> parameters, byte key)
+    {
+        return Array.ConvertAll(GetArray(parameters, key), v => Convert.ToInt32(v));
+    }
+
+    private static long[] GetLongArray(Dictionary<byte, object> parameters, byte key)
+    {
+        return Array.ConvertAll(GetArray(parameters, key), v => Convert.ToInt64(v));
+    }
+
+    private static string[] GetStringArray(Dictionary<byte, object> parameters, byte key)
+    {
+        return Array.ConvertAll(GetArray(parameters, key), v => v == null ? string.Empty : v.ToString());
+    }
+
+    private static T At<T>(T[] values, int i, T def)
+    {
+        return i < values.Length ? values[i] : def;
+    }
+
+    private static void ShaLou(bool on)
+    {
+        if (GlobalTools.Instance.onShaLou != null)
+        {
+            GlobalTools.Instance.onShaLou(on);
+        }
+    }
+
+    /// <summary>
+    /// False for a failed reply: its debug message is shown as a tip and the hourglass stops.
+    /// </summary>
+    private static bool ReplyOk(OperationResponse response)
+    {
+        if (response.ReturnCode == 0)
+        {
+            return true;
+        }
+        ShaLou(false);
+        if (!string.IsNullOrEmpty(response.DebugMessage))
+        {
+            Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { response.DebugMessage, null, true });
+        }
+        return false;
+    }
+
+    #endregion
 }
 
 /// <summary>

@@ -232,7 +232,10 @@ public class Robot_logic: IPhotonPeerListener
 
         if (oThread != null)
         {
-            peer?.Disconnect();
+            if (peer != null)
+            {
+                peer.Disconnect();
+            }
             oThread.Join();
         }
 

@@ -20,7 +20,7 @@ public class StoreFrame : IFrame
 
     public void UpdateItems(List<SellItem> items, STORE_TYPE type, int npcId)
     {
-        m_Items = items ?? new List<SellItem>();
+        m_Items = items != null ? items : new List<SellItem>();
         m_StoreType = type;
         m_NpcId = npcId;
         if (itemRoot == null)

@@ -659,7 +659,7 @@ public class GuildTests
         Assert.Equal("Wolves", lm.m_GuildInfo.Single().m_guildName);
         Assert.Equal(2, lm.m_ListPage);
         Assert.Equal(ListType.List_Challenge0, lm.m_ListType);
-        lm.m_ListNextType = ListType.List_Challenge1;
+        lm.m_ListNextType = ListType.List_Challenge2;
         Reply(GuildEventEnum.GetRoleCombatRankList, Guild.ROLE_COMBAT_RANK, D(), Guild.COMPARE_ID, 0);
         Assert.Equal(new[] { Loc("NoListPlayer") }, World.Tips());
         Assert.Equal(ListType.List_Challenge0, lm.m_ListType);
@@ -667,7 +667,7 @@ public class GuildTests
             Guild.ROLE_COMBAT_RANK, D(0, D(Basic.GUILD_NAME, "Lions", ImpactProperty.RoleRank, 1, Basic.NAME, "Hero", ImpactProperty.Score, 75)));
         Assert.Equal("Hero", lm.m_RoleRankInfo.Single().roleName);
         Assert.Equal(1, lm.m_ListPage);
-        Assert.Equal(ListType.List_Challenge1, lm.m_ListType);
+        Assert.Equal(ListType.List_Challenge2, lm.m_ListType);
         Assert.Equal(11, updates);
         lm.onUpdateGuild = null;
         lm.onUpdateGuildMember = null;
