@@ -1,6 +1,6 @@
 /*
  * The client's signature rows (id -> signature) that PlatAccountPeer.SendDigitalSignature hashes.
- * The project does not hold the signature table: dic stays empty.
+ * The client ships no signature rows: dic stays empty.
  */
 using System.Collections.Generic;
 

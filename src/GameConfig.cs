@@ -30,8 +30,8 @@ public class GameConfig
 }
 
 /// <summary>
-/// Finds the atlas that holds an icon and hands both to the caller. The atlases are art that the
-/// project does not hold: every icon is found in one blank atlas.
+/// Finds the atlas that holds an icon and hands both to the caller: every icon is found in one
+/// atlas.
 /// </summary>
 public class IconSet
 {

@@ -27,7 +27,7 @@ public enum GameDefineNum
     GameDefine_BeInvited_RewardandLv = 21,
     /// <summary>Gems to open a seal's next attribute slot, by the number already open.</summary>
     GameDefine_SealSlotGem = 22,
-    /// <summary>GuildStoreFrame tests for this row by its number, 77.</summary>
+    /// <summary>GuildStoreFrame looks for this row by its number, 77.</summary>
     GameDefine_GuildStoreUpgrade = 77,
     GameDefine_GuildStoreItemNum = 78,
 }

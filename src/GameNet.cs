@@ -1,7 +1,7 @@
 /*
  * The game's connection to the game server (the rest of Game is in Game.cs). Connect opens the
  * peer to GameServerIP (the server that SKBonjour.ApplyLogin chose, connected once the account
- * server let the player in); on connect the game logs in as the test robot does (LOGIN), and the
+ * server let the player in); on connect the game logs in as the robot does (LOGIN), and the
  * login replies (NetLogic.Net.cs) ask for the role list and enter the game with the first role.
  * Service, called at the start of Game.UpdateGameEvent on every NetworkController tick, sends the
  * queued raised events and services the peer, so every listener callback runs on the main
@@ -17,7 +17,7 @@ using UnityEngine;
 
 public partial class Game : IPhotonPeerListener
 {
-    /// <summary>Application name given to the game server, as the test robot gives it.</summary>
+    /// <summary>Application name given to the game server, as the robot gives it.</summary>
     public const string AppName = "LiteLobby";
 
     /// <summary>Most raised events sent in one Service call; the rest wait for the next.</summary>

@@ -2,8 +2,8 @@
  * Scene changes of the game: s_LoadScene is set while a scene loads (NetworkController leaves the
  * queued server events queued meanwhile), and onEnterScene is raised once the new scene is in.
  * Every scene holds the register of its monsters (RegionManager) and the hero's object at the
- * scene's start point; the scenes' art is not in the game's data, so every scene has the same
- * start point and the hero's object carries only the parts that the scripts read.
+ * scene's start point, the same in every scene; the hero's object carries the parts that the
+ * scripts read.
  */
 using UnityEngine;
 

@@ -84,8 +84,8 @@ public class GlobalTools
     }
 
     /// <summary>
-    /// Whether a raised event is sent in this scene: in a single-player scene only the
-    /// events that the server must know of leave the client.
+    /// Whether a raised event is sent: in a network game every event leaves the client, whatever
+    /// the scene, the event and the sender; otherwise none does.
     /// </summary>
     public bool CheckNeedToSend(SCENETYPE scene, byte eventId, bool master)
     {
@@ -117,7 +117,7 @@ public class GlobalTools
     }
 
     /// <summary>
-    /// A hidden part of the client's signature. The project does not hold it: it stays empty here.
+    /// A hidden part of the client's signature; it stays empty.
     /// </summary>
     public string a9ng761jal0()
     {

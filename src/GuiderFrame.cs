@@ -1,6 +1,5 @@
 /*
- * The tutorial's screen. The project does not hold its layout; GuiderController keeps a
- * reference to it.
+ * The tutorial's screen, kept by GuiderController.
  */
 public class GuiderFrame : IFrame
 {

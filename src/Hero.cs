@@ -51,7 +51,7 @@ public class Hero
     public static HeroEvent onMissionChanged;
     public static HeroEvent OnStartMove;
 
-    /// <summary>The id of the last sound asked for; the engine stand-in plays nothing.</summary>
+    /// <summary>The id of the last sound asked for.</summary>
     public static int LastSoundID;
 
     public static void PlaySound(int soundID)

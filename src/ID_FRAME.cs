@@ -1,6 +1,6 @@
 /*
  * The screens, by id. CommonUIManager finds each screen's prefab in the UIFrame table
- * (src/Resources/UIFrame.txt); an id whose screen the project does not hold opens a blank screen.
+ * (Resources/UIFrame.txt); an id without a screen of its own opens a blank screen.
  */
 public enum ID_FRAME
 {

@@ -71,8 +71,8 @@ public class IFrame : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-checks the screen's gated buttons after they were refreshed. No screen of the project
-    /// gates more than its own refresh already sets, so nothing further is hidden here.
+    /// Re-checks the screen's gated buttons after they were refreshed. No screen gates more than
+    /// its own refresh already sets, so nothing further is hidden here.
     /// </summary>
     protected void CheckSluiceGo()
     {

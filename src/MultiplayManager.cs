@@ -76,7 +76,7 @@ public class MultiplayManager
     }
 
     /// <summary>
-    /// One server event, on the main thread: the handler that an area registered with
+    /// One server event, on the main thread: the handler registered for it with
     /// NetLogic.RegisterEvent runs; an event nobody registered is only logged.
     /// </summary>
     public void BoardcastSyncEvent(EventData evt)

@@ -1,5 +1,5 @@
 /*
- * The activity area's requests (activity list and gifts, rank list, wishing tree, collection
+ * The activities' requests (activity list and gifts, rank list, wishing tree, collection
  * exchange, daily assistant, Facebook stamina gifts) and the handlers of their replies. Every
  * handler runs on the main thread (Game.Service). A reply whose return code is not 0 turns the
  * hourglass off and shows its debug message as a tip key when it has one.

@@ -1,9 +1,9 @@
 /*
- * The challenge area's requests (challenge modes, multiplayer copy team, ranking lists, arena,
+ * The challenge's requests (challenge modes, multiplayer copy team, ranking lists, arena,
  * mines, world boss, sidekicks) and the handlers of their replies and server events. A handler
  * fills its manager's state and queues the manager's game event; the mine handlers queue
  * UI_MineInfo, which MineManager handles, and the world boss handlers call WorldBossManager's
- * callbacks, as the first commit gives it no event (entering the boss's room is CopyManager's
+ * callbacks, as it has no game event (entering the boss's room is CopyManager's
  * WorldBoss_EnterRoom). A reply with a return code other than 0 shows its debug message as a tip
  * (a localization key) and changes nothing.
  *
@@ -38,7 +38,7 @@ public static partial class NetOpCode
     public const byte HOLE_BATTLE_SHOW_ALL = 97;
     public const byte HOLE_BATTLE_TAKE = 98;
     public const byte HOLE_BATTLE_GIVE_UP = 99;
-    // The area's range 80-99 is full; these take free values outside every range.
+    // The range 80-99 is full; these take free values outside every range.
     public const byte HOLE_BATTLE_GET_WARD = 208;
     public const byte WORLD_BOSS_LAST_RANK = 209;
     public const byte WORLD_BOSS_RANK_WARD = 210;
@@ -46,7 +46,7 @@ public static partial class NetOpCode
     public const byte SIDEKICK_LIST = 212;
 }
 
-/// <summary>The area's server events, in its own range (apart from operation codes).</summary>
+/// <summary>The challenge's server events, in their own range (apart from operation codes).</summary>
 public static partial class NetEventCode
 {
     /// <summary>A challenge round is won: its rewards.</summary>

@@ -1,5 +1,5 @@
 /*
- * The combat area's requests and the handlers of its replies and events. GetTopList asks for a
+ * The combat's requests and the handlers of its replies and events. GetTopList asks for a
  * top list; its reply closes the hourglass and queues Get_Top_List. The monster sync events that
  * a networked copy's master monster raises (NetEventType, MonsterAI's NetSend* methods) reach the
  * other players' copies of that monster here: each handler finds the monster by its id in

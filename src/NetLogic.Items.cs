@@ -1,5 +1,5 @@
 /*
- * The items area's requests (skills, wings, fashion, upgrades, seals, chests, pets, selling) and
+ * The requests about items (skills, wings, fashion, upgrades, seals, chests, pets, selling) and
  * the handlers of their replies. A skill reply becomes the SkillOperate game event (operation
  * type, return code, skill table) that SkillManager applies; the other replies go to their
  * manager's OnXxxReturn, which applies them. A socket opened (cost request 40) comes back as the

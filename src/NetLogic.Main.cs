@@ -1,5 +1,5 @@
 /*
- * The main screen area's requests (map entered, server reward screen, guided screens, wing
+ * The requests of the main screen and the smaller screens (map entered, server reward screen, guided screens, wing
  * fashion, other players, mail, stamina, branch missions, month card, invites) and the handlers of
  * their replies and of the server's pushes of main-screen state. Every handler runs on the main
  * thread (Game.Service); it fills its manager's state and queues the manager's game event. A reply

@@ -37,7 +37,7 @@ public partial class NetLogic
 
     private static NetLogic instance;
 
-    // No initializers: Register fills them from the areas' static field initializers, which may
+    // No initializers: Register fills them from the parts' static field initializers, which may
     // run before or after this file's.
     private static Dictionary<byte, ResponseHandler> s_ResponseHandlers;
     private static Dictionary<byte, ServerEventHandler> s_EventHandlers;
@@ -219,7 +219,7 @@ public partial class NetLogic
     /// The general cost request (raised event 138, as the robot sends it): the cost type at
     /// key 2, nParam at key 4, nParam2 at key 3 unless -1, the table at key 5 unless null, and
     /// nParam3 at key 6 unless -1. The server answers with the event of the operation it applied
-    /// (a skill, socket or shop result ...), which that area registers.
+    /// (a skill, socket or shop result ...), registered with the requests of that kind.
     /// </summary>
     public void CostMoneyAndOther(int type, int nParam, int nParam2 = -1, Hashtable htList = null, int nParam3 = -1)
     {

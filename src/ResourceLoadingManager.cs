@@ -1,7 +1,7 @@
 /*
  * The login level's resource loading: when it began (InTime) and the minutes after which a
  * return to the game counts as timed out (NetworkController asks the player to start again).
- * Resources load at once in this build, so the per-tick step has nothing pending.
+ * Resources load at once, so the per-tick step has nothing pending.
  */
 using System;
 using LocalTimeAdjustment;

@@ -1,5 +1,5 @@
 /*
- * One test robot's state (Robot_logic): its role, its progress code (1 connected, 5 role list,
+ * One robot's state (Robot_logic): its role, its progress code (1 connected, 5 role list,
  * 7 copy done, 9 entered, 12 account created, 13 back to login, -1 login answered), its mission
  * and its bag.
  */

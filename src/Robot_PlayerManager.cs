@@ -1,5 +1,5 @@
 /*
- * The test robots' role lists, by account.
+ * The robots' role lists, by account.
  */
 using System.Collections.Generic;
 

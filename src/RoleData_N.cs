@@ -1,5 +1,5 @@
 /*
- * A role as the test robot enters a scene with it: scene name, role and copy.
+ * A role as the robot enters a scene with it: scene name, role and copy.
  */
 public class RoleData_N
 {

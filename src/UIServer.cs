@@ -1,5 +1,5 @@
 /*
- * The server choice of the login screen (its server list is not in the project). ChooseServer is
+ * The server choice of the login screen. ChooseServer is
  * the name of a ServerConfig row; until one is chosen it is the most recent server saved in
  * PlayerPrefs ("RecentSever", written by SKBonjour.Save) when the table has it, else the table's
  * first server, else empty.
