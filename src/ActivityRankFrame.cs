@@ -19,7 +19,7 @@ public class ActivityRankFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
+        CloseBy(btn_close);
         m_Template.gameObject.SetActive(false);
         ActivityManager.MyActivityManager.onOpenPlayerListUI += RefreshFrame;
     }
@@ -38,20 +38,6 @@ public class ActivityRankFrame : IFrame
             lb_Name.text = Localization.Localize(ac.GetName());
             ac.ApplySpecialResult();
         }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_ACTIVITY_RANK_FRAME);
     }
 
     void RefreshFrame()

@@ -17,25 +17,11 @@ public class ActivityRuleFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
+        CloseBy(btn_close);
     }
 
     public void SetFrame()
     {
         lb_Rule.text = Localization.Localize(mKey);
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_ACTIVITY_RULE_FRAME);
     }
 }

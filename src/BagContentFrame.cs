@@ -20,21 +20,7 @@ public class BagContentFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_BAG_CONTENT_FRAME);
+        CloseBy(btn_close);
     }
 
     /// <summary>

@@ -14,14 +14,7 @@ public class ExchangeCodeFrame : IFrame
     {
         base.OnLoad();
         btn_Exchange.onClick += OnExchange;
-    }
-
-    protected override void Update()
-    {
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            CommonUIManager.Instance.HideTop();
-        }
+        CloseBy(null);
     }
 
     void OnExchange(GameObject go)

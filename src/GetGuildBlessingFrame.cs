@@ -21,21 +21,7 @@ public class GetGuildBlessingFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
+        CloseBy(btn_Close);
     }
 
     protected override void OnActive(bool active)

@@ -65,24 +65,10 @@ public class GuildActivityFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
+        CloseBy(btn_Close);
         btn_Sign.onClick += delegate { NetLogic.Instance.SendGuild(GuildEventEnum.Sign); };
         btn_GetReward.onClick += OnGetReward;
         btn_DayGift.onClick += delegate { GuildManager.Instance.ApplyGuildPKDayGift(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
     }
 
     protected override void OnActive(bool active)

@@ -29,27 +29,13 @@ public class GuildListFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
+        CloseBy(btn_Close);
         btn_Previous.onClick += OnClickBtnPrevious;
         btn_Next.onClick += OnClickBtnNext;
         foreach (UILabel row in lab_Guilds)
         {
             UIEventListener.Get(row.gameObject).onClick += OnClickGuild;
         }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
     }
 
     protected override void OnActive(bool active)

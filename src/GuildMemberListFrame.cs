@@ -36,25 +36,11 @@ public class GuildMemberListFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
+        CloseBy(btn_Close);
         foreach (UILabel row in lab_Members)
         {
             UIEventListener.Get(row.gameObject).onClick += OnClickMember;
         }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
     }
 
     protected override void OnActive(bool active)

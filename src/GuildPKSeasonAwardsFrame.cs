@@ -20,21 +20,7 @@ public class GuildPKSeasonAwardsFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
+        CloseBy(btn_Close);
     }
 
     public void SetGuildPKSeasonGiftState()

@@ -11,6 +11,8 @@ public class IFrame : MonoBehaviour
     public ID_FRAME FrameID = ID_FRAME.ID_NONE;
 
     private bool m_bActive;
+    /// <summary>Set by CloseBy: the back key closes the screen as its close button does.</summary>
+    private bool m_bBackKeyCloses;
 
     public bool bActive
     {
@@ -23,6 +25,10 @@ public class IFrame : MonoBehaviour
 
     protected virtual void Update()
     {
+        if (m_bBackKeyCloses && Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
+        {
+            OnClose();
+        }
     }
 
     protected virtual void FixedUpdate()
@@ -55,6 +61,16 @@ public class IFrame : MonoBehaviour
     void OnClose()
     {
         CommonUIManager.Instance.HideUI(FrameID);
+    }
+
+    /// <summary>The button, and the back key while a screen is on top, close the screen.</summary>
+    protected void CloseBy(UIEventListener button)
+    {
+        m_bBackKeyCloses = true;
+        if (button != null)
+        {
+            button.onClick = delegate(GameObject go) { OnClose(); };
+        }
     }
 
     public virtual void OnEnterScene()

@@ -29,7 +29,7 @@ public class MineFrame : IFrame
         {
             slots[i].slot = i;
         }
-        btn_Close.onClick += delegate(GameObject go) { CommonUIManager.Instance.HideTop(); };
+        CloseBy(btn_Close);
         btn_Buy.onClick += delegate(GameObject go) { MineManager.MyMineManager.ApplyBuyRobTime(); };
         btn_Refresh.onClick += delegate(GameObject go) { MineManager.MyMineManager.ApplyRefreshPage(); };
         btn_Observe.onClick += delegate(GameObject go) { MineManager.MyMineManager.ApplyObserv(); };
@@ -53,15 +53,6 @@ public class MineFrame : IFrame
             ShowPage();
             ShowMyState();
             MineManager.MyMineManager.ApplyAll();
-        }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            CommonUIManager.Instance.HideTop();
         }
     }
 

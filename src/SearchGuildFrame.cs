@@ -31,21 +31,7 @@ public class SearchGuildFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
+        CloseBy(btn_Close);
     }
 
     void OnSearch()

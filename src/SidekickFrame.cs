@@ -23,7 +23,7 @@ public class SidekickFrame : IFrame
             UIEventListener.Get(slots[i].gameObject).onClick += OnChoose;
         }
         btn_Enter.onClick += delegate(GameObject go) { SidekickManager.MyManager.ClickEnter(m_nChoosed); };
-        btn_Close.onClick += delegate(GameObject go) { CommonUIManager.Instance.HideTop(); };
+        CloseBy(btn_Close);
     }
 
     protected override void OnActive(bool active)
@@ -43,15 +43,6 @@ public class SidekickFrame : IFrame
                     slots[i].lb_cols[1].text = SidekickManager.MyManager.m_Sidekicks[i].Level.ToString();
                 }
             }
-        }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            CommonUIManager.Instance.HideTop();
         }
     }
 

@@ -29,25 +29,11 @@ public class SocialFrame : IFrame
 
     void Start()
     {
-        btn_Close.onClick += delegate { OnClose(); };
+        CloseBy(btn_Close);
         if (Game.Instance.NetWorkOk())
         {
             NetLogic.Instance.SendGuild(Lite.Guild.GuildEventEnum.LoadGuildChatRecord);
         }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideTop();
     }
 
     /// <summary>One row holding the line's text.</summary>

@@ -20,7 +20,7 @@ public class TortchHotchFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
+        CloseBy(btn_close);
         for (int i = 0; i < btn_Pages.Length; i++)
         {
             btn_Pages[i].onClick = OnPage;
@@ -34,15 +34,6 @@ public class TortchHotchFrame : IFrame
         if (active)
         {
             RefreshFrame();
-        }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
         }
     }
 
@@ -66,11 +57,6 @@ public class TortchHotchFrame : IFrame
         {
             items[i].localPosition = m_UINewTortchHotchElement.transform.localPosition + new Vector3(i * 160, 0, 0);
         }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_TORTCHHOTCH_FRAME);
     }
 
     void OnPage(GameObject go)

@@ -22,7 +22,7 @@ public class WishingScoreStoreFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
+        CloseBy(btn_close);
         btn_Prev.onClick = delegate(GameObject go) { WishingScoreManager.Instance.PrevPage(); RefreshFrame(0); };
         btn_Next.onClick = delegate(GameObject go) { WishingScoreManager.Instance.NextPage(); RefreshFrame(0); };
         m_Template.gameObject.SetActive(false);
@@ -42,20 +42,6 @@ public class WishingScoreStoreFrame : IFrame
             WishingScoreManager.Instance.m_CurrentPage = 0;
             RefreshFrame(0);
         }
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_WISHING_SCORE_STORE_FRAME);
     }
 
     void RefreshFrame(int id)
