@@ -43,24 +43,12 @@ public class ActivityRankFrame : IFrame
     void RefreshFrame()
     {
         ActivityManager am = ActivityManager.MyActivityManager;
-        int n = 0;
-        for (; n < am.playerName.Length && !string.IsNullOrEmpty(am.playerName[n]); n++)
+        List<string> texts = new List<string>();
+        for (int n = 0; n < am.playerName.Length && !string.IsNullOrEmpty(am.playerName[n]); n++)
         {
-            if (n == m_Rows.Count)
-            {
-                UILabel row = Instantiate(m_Template) as UILabel;
-                row.transform.parent = m_Template.transform.parent;
-                row.transform.localScale = Vector3.one;
-                row.transform.localPosition = m_Template.transform.localPosition - new Vector3(0, n * 60, 0);
-                m_Rows.Add(row);
-            }
-            m_Rows[n].gameObject.SetActive(true);
-            m_Rows[n].text = (n + 1) + " " + am.playerName[n] + " " + RewardOf(n + 1);
+            texts.Add((n + 1) + " " + am.playerName[n] + " " + RewardOf(n + 1));
         }
-        for (; n < m_Rows.Count; n++)
-        {
-            m_Rows[n].gameObject.SetActive(false);
-        }
+        ShowRows(m_Template, m_Rows, texts, 60, null);
     }
 
     /// <summary>The name of the gift that this rank wins, empty when its rank is in no group.</summary>

@@ -73,6 +73,35 @@ public class IFrame : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows the texts as rows copied from template (kept hidden), each spacing below the one
+    /// before. The rows made before are kept, those past the texts hidden; a new row takes onClick.
+    /// </summary>
+    protected static void ShowRows(UILabel template, System.Collections.Generic.List<UILabel> rows, System.Collections.Generic.List<string> texts, float spacing, UIEventListener.VoidDelegate onClick)
+    {
+        for (int i = 0; i < texts.Count; i++)
+        {
+            if (i == rows.Count)
+            {
+                UILabel row = Instantiate(template) as UILabel;
+                row.transform.parent = template.transform.parent;
+                row.transform.localScale = Vector3.one;
+                row.transform.localPosition = template.transform.localPosition - new Vector3(0, i * spacing, 0);
+                if (onClick != null)
+                {
+                    UIEventListener.Get(row.gameObject).onClick = onClick;
+                }
+                rows.Add(row);
+            }
+            rows[i].gameObject.SetActive(true);
+            rows[i].text = texts[i];
+        }
+        for (int i = texts.Count; i < rows.Count; i++)
+        {
+            rows[i].gameObject.SetActive(false);
+        }
+    }
+
     public virtual void OnEnterScene()
     {
     }

@@ -50,25 +50,7 @@ public class WishingScoreStoreFrame : IFrame
         SingleActivity ac = ActivityManager.MyActivityManager.m_SelectAc;
         lb_Score.text = string.Format(Localization.Localize("WishingScore"), ac != null ? ac.m_TempValue[0] : 0);
         lb_Page.text = (store.nItemPage + 1) + "/" + store.m_nPageNum;
-        List<InvGameItem> items = store.m_CurrentPageItems;
-        for (int i = 0; i < items.Count; i++)
-        {
-            if (i == m_Rows.Count)
-            {
-                UILabel row = Instantiate(m_Template) as UILabel;
-                row.transform.parent = m_Template.transform.parent;
-                row.transform.localScale = Vector3.one;
-                row.transform.localPosition = m_Template.transform.localPosition - new Vector3(0, i * 80, 0);
-                UIEventListener.Get(row.gameObject).onClick = OnBuy;
-                m_Rows.Add(row);
-            }
-            m_Rows[i].gameObject.SetActive(true);
-            m_Rows[i].text = items[i].name + " " + store.ItemCost(items[i].baseItem.uid);
-        }
-        for (int i = items.Count; i < m_Rows.Count; i++)
-        {
-            m_Rows[i].gameObject.SetActive(false);
-        }
+        ShowRows(m_Template, m_Rows, store.m_CurrentPageItems.ConvertAll(item => item.name + " " + store.ItemCost(item.baseItem.uid)), 80, OnBuy);
     }
 
     void OnBuy(GameObject go)
