@@ -519,10 +519,7 @@ public partial class NetLogic
         int[] values = GetIntArray(p, 6);
         int[] ranks = GetIntArray(p, 7);
 
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         if (names.Length == 0)
         {
             Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { "NoListPlayer", null, true });
@@ -811,10 +808,7 @@ public partial class NetLogic
         WorldBossManager wbm = WorldBossManager.MyWorldBossManager;
         wbm.m_nMyLastRank = GetInt(response.Parameters, 0, -1);
         wbm.m_bIsCanGetReward = GetBool(response.Parameters, 1, false);
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         if (wbm.onRefreshOutUI != null)
         {
             wbm.onRefreshOutUI();

@@ -9,6 +9,7 @@
  * rows at the keys the list's screen reads). A monster event's data Hashtable is at key 245, as
  * raised events arrive, with the ParameterCode keys given in NetEventType.
  */
+using System;
 using UnityEngine;
 using ExitGames.Client.Photon;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
@@ -22,13 +23,13 @@ public partial class NetLogic
 {
     private static readonly bool s_CombatRegistered =
         Register(NetOpCode.GET_TOP_LIST, OnGetTopList)
-        && RegisterEvent(NetEventType.LOGIC_MONSTER_ANI_ACT_CHANGE, OnMonsterAniChange)
-        && RegisterEvent(NetEventType.LOGIC_MONSTER_SKILL, OnMonsterSkill)
-        && RegisterEvent(NetEventType.LOGIC_SERVER_MONSTER_AI_CHANGE, OnMonsterAiChange)
-        && RegisterEvent(NetEventType.LOGIC_MONSTER_PATROL_CHANGE, OnMonsterPatrolChange)
-        && RegisterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_STOP, OnMonsterNavStop)
-        && RegisterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_DEST_CHANGE, OnMonsterNavDest)
-        && RegisterEvent(NetEventType.LOGIC_SERVER_CHANGE_TARGET, OnMonsterTargetChange);
+        && RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_ANI_ACT_CHANGE, (ai, ht) => PlayClip(ai, ht, true))
+        && RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_SKILL, (ai, ht) => PlayClip(ai, ht, false))
+        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_MONSTER_AI_CHANGE, (ai, ht) => ai.SyncMonsterAI(ht, SyncedPlayer(ht)))
+        && RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_PATROL_CHANGE, (ai, ht) => ai.SyncMonsterPatrol(ht))
+        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_STOP, (ai, ht) => ai.SyncNavStopEvent())
+        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_DEST_CHANGE, (ai, ht) => ai.SyncMonsterPos(ht))
+        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_CHANGE_TARGET, (ai, ht) => ai.SyncMonsterTargetEvent(SyncedPlayer(ht)));
 
     /// <summary>Asks for one top list (GlobalController._TabTopListType).</summary>
     public void GetTopList(int type)
@@ -40,10 +41,7 @@ public partial class NetLogic
 
     private static void OnGetTopList(OperationResponse response)
     {
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         if (response.ReturnCode != 0)
         {
             UIFontEffectManager.AddFontEffect(response.DebugMessage);
@@ -54,16 +52,25 @@ public partial class NetLogic
         Game.Instance.AddNewEvent(GameETypes.Get_Top_List, new object[] { type, response.Parameters });
     }
 
-    /// <summary>The copy of the monster an event is about, with the event's data; null when it is not here.</summary>
-    private static MonsterAI SyncedMonster(EventData eventData, out Hashtable ht)
+    /// <summary>
+    /// Registers a monster sync event: sync gets the copy of the monster the event is about, with
+    /// the event's data, when that monster is here.
+    /// </summary>
+    private static bool RegisterMonsterEvent(byte eventCode, Action<MonsterAI, Hashtable> sync)
     {
-        ht = eventData[(byte)245] as Hashtable;
-        if (ht == null || RegionManager.Instance == null || !ht.ContainsKey((byte)ParameterCode.monsterId))
+        return RegisterEvent(eventCode, delegate(EventData eventData)
         {
-            return null;
-        }
-        int id = System.Convert.ToInt32(ht[(byte)ParameterCode.monsterId]);
-        return RegionManager.Instance.GetMonster(id);
+            Hashtable ht = eventData[(byte)245] as Hashtable;
+            if (ht == null || RegionManager.Instance == null || !ht.ContainsKey((byte)ParameterCode.monsterId))
+            {
+                return;
+            }
+            MonsterAI ai = RegionManager.Instance.GetMonster(Convert.ToInt32(ht[(byte)ParameterCode.monsterId]));
+            if (ai != null)
+            {
+                sync(ai, ht);
+            }
+        });
     }
 
     /// <summary>The player with this room id (RoleData.nPlayerId), null for -1 or none.</summary>
@@ -73,7 +80,7 @@ public partial class NetLogic
         {
             return null;
         }
-        int playerId = System.Convert.ToInt32(ht[(byte)ParameterCode.playerId]);
+        int playerId = Convert.ToInt32(ht[(byte)ParameterCode.playerId]);
         if (playerId < 0)
         {
             return null;
@@ -88,74 +95,15 @@ public partial class NetLogic
         return null;
     }
 
-    private static void OnMonsterAniChange(EventData eventData)
+    /// <summary>
+    /// The copy plays the master's clip: restarted (a clip change), or unless it already plays it
+    /// (a skill starting).
+    /// </summary>
+    private static void PlayClip(MonsterAI ai, Hashtable ht, bool restart)
     {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null && ht.ContainsKey((byte)ParameterCode.nowAni))
+        if (ht.ContainsKey((byte)ParameterCode.nowAni))
         {
-            ai.SetAnimationStateId(System.Convert.ToInt32(ht[(byte)ParameterCode.nowAni]), true);
-        }
-    }
-
-    /// <summary>A skill starts on the master: the copy plays its clip unless it already does.</summary>
-    private static void OnMonsterSkill(EventData eventData)
-    {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null && ht.ContainsKey((byte)ParameterCode.nowAni))
-        {
-            ai.SetAnimationStateId(System.Convert.ToInt32(ht[(byte)ParameterCode.nowAni]));
-        }
-    }
-
-    private static void OnMonsterAiChange(EventData eventData)
-    {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null)
-        {
-            ai.SyncMonsterAI(ht, SyncedPlayer(ht));
-        }
-    }
-
-    private static void OnMonsterPatrolChange(EventData eventData)
-    {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null)
-        {
-            ai.SyncMonsterPatrol(ht);
-        }
-    }
-
-    private static void OnMonsterNavStop(EventData eventData)
-    {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null)
-        {
-            ai.SyncNavStopEvent();
-        }
-    }
-
-    private static void OnMonsterNavDest(EventData eventData)
-    {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null)
-        {
-            ai.SyncMonsterPos(ht);
-        }
-    }
-
-    private static void OnMonsterTargetChange(EventData eventData)
-    {
-        Hashtable ht;
-        MonsterAI ai = SyncedMonster(eventData, out ht);
-        if (ai != null)
-        {
-            ai.SyncMonsterTargetEvent(SyncedPlayer(ht));
+            ai.SetAnimationStateId(Convert.ToInt32(ht[(byte)ParameterCode.nowAni]), restart);
         }
     }
 }

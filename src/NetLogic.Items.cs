@@ -196,10 +196,7 @@ public partial class NetLogic
     /// </summary>
     private static void OnAddSocketEvent(EventData eventData)
     {
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         int uid = IntOf(eventData[(byte)0], 0);
         int[] states = eventData[(byte)1] as int[];
         List<InvGameItem> items = new List<InvGameItem>(Hero.MyHero.myRoleData.Equipments);
@@ -227,10 +224,7 @@ public partial class NetLogic
     {
         WingManager wm = WingManager.MyWingManager;
         byte type = (byte)IntOf(response[(byte)0], 0);
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         if (response.ReturnCode != 0)
         {
             if (type == (byte)WingType.WingUpgrade && wm.onWingReturn != null)
