@@ -2,8 +2,10 @@
  * Base of every screen. CommonUIManager loads a screen once (OnLoad), then shows and hides it
  * through OnActive, which keeps bActive and the object's active state in step; a screen whose
  * OnActive does not reach the base is still shown and hidden. A close button that the screen's
- * own code does not handle sends OnClose.
+ * own code does not handle sends OnClose; a screen that calls CloseBy closes by its button and the
+ * back key.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public class IFrame : MonoBehaviour
@@ -77,7 +79,7 @@ public class IFrame : MonoBehaviour
     /// Shows the texts as rows copied from template (kept hidden), each spacing below the one
     /// before. The rows made before are kept, those past the texts hidden; a new row takes onClick.
     /// </summary>
-    protected static void ShowRows(UILabel template, System.Collections.Generic.List<UILabel> rows, System.Collections.Generic.List<string> texts, float spacing, UIEventListener.VoidDelegate onClick)
+    protected static void ShowRows(UILabel template, List<UILabel> rows, List<string> texts, float spacing, UIEventListener.VoidDelegate onClick)
     {
         for (int i = 0; i < texts.Count; i++)
         {
