@@ -20,21 +20,7 @@ public class BagContentFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
-    }
-
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_BAG_CONTENT_FRAME);
+        CloseBy(btn_close);
     }
 
     /// <summary>
@@ -53,7 +39,7 @@ public class BagContentFrame : IFrame
     public void Set(List<InvGameItem> items, string title = null, int type = 0)
     {
         m_nType = type;
-        lb_Title.text = title ?? Localization.Localize(type == 1 ? "BagContentWon" : "BagContentTitle");
+        lb_Title.text = title != null ? title : Localization.Localize(type == 1 ? "BagContentWon" : "BagContentTitle");
         int i = 0;
         for (; items != null && i < items.Count && i < slots.Length; i++)
         {

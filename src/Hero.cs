@@ -16,8 +16,6 @@ public class Hero
         GOLD,
         SPIRIT,
         LEVEL,
-        EXP,
-        VIP,
         NAME,
         MISSION,
         POWER,
@@ -26,9 +24,7 @@ public class Hero
 
     public enum OPERATER_STATES
     {
-        IDLE,
         MOVE_TO_POSITION,
-        ATTACK,
     }
 
     public delegate void AttrDataChanged(E_ATTR_DATA type);
@@ -55,7 +51,7 @@ public class Hero
     public static HeroEvent onMissionChanged;
     public static HeroEvent OnStartMove;
 
-    /// <summary>The id of the last sound asked for; the engine stand-in plays nothing.</summary>
+    /// <summary>The id of the last sound asked for.</summary>
     public static int LastSoundID;
 
     public static void PlaySound(int soundID)

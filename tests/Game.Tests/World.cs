@@ -114,6 +114,13 @@ public static class World
         return Received(server, r => r.Kind == RequestKind.Event && r.Code == code, "event " + code);
     }
 
+    /// <summary>The screens shown on top of the main screen.</summary>
+    public static List<ID_FRAME> Shown()
+    {
+        Transform root = CommonUIManager.Instance.transform;
+        return root.GetComponentsInChildren<IFrame>(true).Where(f => f.transform.parent == root && f.bActive && f.FrameID != ID_FRAME.ID_REALLY_CITY_MAIN_FRAME).Select(f => f.FrameID).ToList();
+    }
+
     public static T Frame<T>(ID_FRAME id) where T : IFrame
     {
         return (T)CommonUIManager.Instance.GetFrame(id);
@@ -181,7 +188,7 @@ public static class World
 
     public static bool Shown(ID_FRAME id)
     {
-        return CommonUIManager.Instance.ShownFrames.Contains(id);
+        return Shown().Contains(id);
     }
 
     public static MainFrame Main
