@@ -19,7 +19,7 @@ public class ActivityRankFrame : IFrame
     public override void OnLoad()
     {
         base.OnLoad();
-        btn_close.onClick = delegate(GameObject go) { OnClose(); };
+        CloseBy(btn_close);
         m_Template.gameObject.SetActive(false);
         ActivityManager.MyActivityManager.onOpenPlayerListUI += RefreshFrame;
     }
@@ -40,41 +40,15 @@ public class ActivityRankFrame : IFrame
         }
     }
 
-    protected override void Update()
-    {
-        base.Update();
-        if (Input.GetKeyDown(KeyCode.Escape) && CommonUIManager.Instance.UIBackEventFlag == AndroidBackKeyFlag.CLOSE_UI)
-        {
-            OnClose();
-        }
-    }
-
-    void OnClose()
-    {
-        CommonUIManager.Instance.HideUI(ID_FRAME.ID_ACTIVITY_RANK_FRAME);
-    }
-
     void RefreshFrame()
     {
         ActivityManager am = ActivityManager.MyActivityManager;
-        int n = 0;
-        for (; n < am.playerName.Length && !string.IsNullOrEmpty(am.playerName[n]); n++)
+        List<string> texts = new List<string>();
+        for (int n = 0; n < am.playerName.Length && !string.IsNullOrEmpty(am.playerName[n]); n++)
         {
-            if (n == m_Rows.Count)
-            {
-                UILabel row = Instantiate(m_Template) as UILabel;
-                row.transform.parent = m_Template.transform.parent;
-                row.transform.localScale = Vector3.one;
-                row.transform.localPosition = m_Template.transform.localPosition - new Vector3(0, n * 60, 0);
-                m_Rows.Add(row);
-            }
-            m_Rows[n].gameObject.SetActive(true);
-            m_Rows[n].text = (n + 1) + " " + am.playerName[n] + " " + RewardOf(n + 1);
+            texts.Add((n + 1) + " " + am.playerName[n] + " " + RewardOf(n + 1));
         }
-        for (; n < m_Rows.Count; n++)
-        {
-            m_Rows[n].gameObject.SetActive(false);
-        }
+        ShowRows(m_Template, m_Rows, texts, 60, null);
     }
 
     /// <summary>The name of the gift that this rank wins, empty when its rank is in no group.</summary>

@@ -34,7 +34,7 @@ public class HeroBasePack
         Type = type;
         Rows = rows;
         Cols = cols;
-        mItems = items ?? new List<InvGameItem>();
+        mItems = items != null ? items : new List<InvGameItem>();
         while (mItems.Count < SlotNum)
         {
             mItems.Add(null);
@@ -127,20 +127,4 @@ public class HeroBasePack
         return false;
     }
 
-    /// <summary>An item by its UID: through mGetItemByUID when set, else among the slots.</summary>
-    public InvGameItem FindItemByUID(int uid)
-    {
-        if (mGetItemByUID != null)
-        {
-            return mGetItemByUID(uid);
-        }
-        foreach (InvGameItem item in mItems)
-        {
-            if (item != null && item.ItemUID == uid)
-            {
-                return item;
-            }
-        }
-        return null;
-    }
 }

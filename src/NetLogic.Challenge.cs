@@ -1,9 +1,9 @@
 /*
- * The challenge area's requests (challenge modes, multiplayer copy team, ranking lists, arena,
+ * The challenge's requests (challenge modes, multiplayer copy team, ranking lists, arena,
  * mines, world boss, sidekicks) and the handlers of their replies and server events. A handler
  * fills its manager's state and queues the manager's game event; the mine handlers queue
  * UI_MineInfo, which MineManager handles, and the world boss handlers call WorldBossManager's
- * callbacks, as the first commit gives it no event (entering the boss's room is CopyManager's
+ * callbacks, as it has no game event (entering the boss's room is CopyManager's
  * WorldBoss_EnterRoom). A reply with a return code other than 0 shows its debug message as a tip
  * (a localization key) and changes nothing.
  *
@@ -38,7 +38,7 @@ public static partial class NetOpCode
     public const byte HOLE_BATTLE_SHOW_ALL = 97;
     public const byte HOLE_BATTLE_TAKE = 98;
     public const byte HOLE_BATTLE_GIVE_UP = 99;
-    // The area's range 80-99 is full; these take free values outside every range.
+    // The range 80-99 is full; these take free values outside every range.
     public const byte HOLE_BATTLE_GET_WARD = 208;
     public const byte WORLD_BOSS_LAST_RANK = 209;
     public const byte WORLD_BOSS_RANK_WARD = 210;
@@ -46,7 +46,7 @@ public static partial class NetOpCode
     public const byte SIDEKICK_LIST = 212;
 }
 
-/// <summary>The area's server events, in its own range (apart from operation codes).</summary>
+/// <summary>The challenge's server events, in their own range (apart from operation codes).</summary>
 public static partial class NetEventCode
 {
     /// <summary>A challenge round is won: its rewards.</summary>
@@ -295,75 +295,7 @@ public partial class NetLogic
 
     #endregion
 
-    #region reading replies
-
-    private static object Param(Dictionary<byte, object> parameters, byte key)
-    {
-        object value;
-        return parameters != null && parameters.TryGetValue(key, out value) ? value : null;
-    }
-
-    private static bool Has(Dictionary<byte, object> parameters, byte key)
-    {
-        return Param(parameters, key) != null;
-    }
-
-    private static int GetInt(Dictionary<byte, object> parameters, byte key, int def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : Convert.ToInt32(value);
-    }
-
-    private static long GetLong(Dictionary<byte, object> parameters, byte key, long def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : Convert.ToInt64(value);
-    }
-
-    private static bool GetBool(Dictionary<byte, object> parameters, byte key, bool def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : Convert.ToBoolean(value);
-    }
-
-    private static string GetString(Dictionary<byte, object> parameters, byte key, string def)
-    {
-        object value = Param(parameters, key);
-        return value == null ? def : value.ToString();
-    }
-
-    /// <summary>An array parameter of any element type, or an empty one.</summary>
-    private static object[] GetArray(Dictionary<byte, object> parameters, byte key)
-    {
-        IList list = Param(parameters, key) as IList;
-        if (list == null)
-        {
-            return new object[0];
-        }
-        object[] values = new object[list.Count];
-        list.CopyTo(values, 0);
-        return values;
-    }
-
-    private static int[] GetIntArray(Dictionary<byte, object> parameters, byte key)
-    {
-        return Array.ConvertAll(GetArray(parameters, key), v => Convert.ToInt32(v));
-    }
-
-    private static long[] GetLongArray(Dictionary<byte, object> parameters, byte key)
-    {
-        return Array.ConvertAll(GetArray(parameters, key), v => Convert.ToInt64(v));
-    }
-
-    private static string[] GetStringArray(Dictionary<byte, object> parameters, byte key)
-    {
-        return Array.ConvertAll(GetArray(parameters, key), v => v == null ? string.Empty : v.ToString());
-    }
-
-    private static T At<T>(T[] values, int i, T def)
-    {
-        return i < values.Length ? values[i] : def;
-    }
+    #region challenge
 
     /// <summary>"" or a missing text is no time.</summary>
     private static DateTime? ToTime(string text)
@@ -374,30 +306,6 @@ public partial class NetLogic
         }
         return Convert.ToDateTime(text);
     }
-
-    /// <summary>
-    /// False for a failed reply: its debug message is shown as a tip and the hourglass stops.
-    /// </summary>
-    private static bool ReplyOk(OperationResponse response)
-    {
-        if (response.ReturnCode == 0)
-        {
-            return true;
-        }
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
-        if (!string.IsNullOrEmpty(response.DebugMessage))
-        {
-            Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { response.DebugMessage, null, true });
-        }
-        return false;
-    }
-
-    #endregion
-
-    #region challenge
 
     /// <summary>
     /// Challenge info: challenges left today (0), today's best turn (1), per mode: rank (2,
@@ -611,10 +519,7 @@ public partial class NetLogic
         int[] values = GetIntArray(p, 6);
         int[] ranks = GetIntArray(p, 7);
 
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         if (names.Length == 0)
         {
             Game.Instance.AddNewEvent(GameETypes.UI_ONFONTEFFECT, new object[] { "NoListPlayer", null, true });
@@ -903,10 +808,7 @@ public partial class NetLogic
         WorldBossManager wbm = WorldBossManager.MyWorldBossManager;
         wbm.m_nMyLastRank = GetInt(response.Parameters, 0, -1);
         wbm.m_bIsCanGetReward = GetBool(response.Parameters, 1, false);
-        if (GlobalTools.Instance.onShaLou != null)
-        {
-            GlobalTools.Instance.onShaLou(false);
-        }
+        ShaLou(false);
         if (wbm.onRefreshOutUI != null)
         {
             wbm.onRefreshOutUI();
