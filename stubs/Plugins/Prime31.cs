@@ -1,7 +1,7 @@
 // Stand-in for the Prime31 Google Play billing plug-in (namespace Prime31): a plain stand-in
 // written from the callers in src/. Billing stays UNPAID: init does nothing, queryInventory and
 // purchaseProduct end in failure events raised on a later frame by GoogleIABEventListener, and
-// consumeProduct consumes nothing. Nothing raises a success.
+// consumeProduct consumes nothing.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +21,6 @@ namespace Prime31
     {
         public static event Action<string> queryInventoryFailedEvent;
         public static event Action<string> purchaseFailedEvent;
-        public static event Action<GooglePurchase> purchaseSucceededEvent;
 
         internal static void RaiseQueryInventoryFailed(string error) { queryInventoryFailedEvent?.Invoke(error); }
         internal static void RaisePurchaseFailed(string error) { purchaseFailedEvent?.Invoke(error); }

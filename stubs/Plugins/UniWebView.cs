@@ -18,15 +18,10 @@ public class UniWebView : MonoBehaviour
     public void CleanCache() { }
 }
 
-/// <summary>The plug-in's demo scene script; it keeps the last alert asked for.</summary>
+/// <summary>The plug-in's demo scene script; no alert is shown here.</summary>
 public class UniWebDemo : MonoBehaviour
 {
-    public bool lastAlertFirst;
-    public int alertCount;
-
     public void ShowAlertInWebview(float time, bool first)
     {
-        lastAlertFirst = first;
-        alertCount++;
     }
 }
