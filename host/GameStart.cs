@@ -183,8 +183,8 @@ public static class GameStart
         }
     }
 
-    /// <summary>The requests of the game server's and the account server's peers awaiting replies,
-    /// and a connection under way counted as one.</summary>
+    /// <summary>The requests (and connects) of the game server's and the account server's peers
+    /// awaiting replies.</summary>
     private static int Outstanding()
     {
         return Awaited(Game.Instance.peer) + Awaited(PlatAccountPeer.Instance.peer);
@@ -192,11 +192,7 @@ public static class GameStart
 
     private static int Awaited(PhotonPeer peer)
     {
-        if (peer == null)
-        {
-            return 0;
-        }
-        return peer.OutstandingOperations + (peer.PeerState == PeerStateValue.Connecting ? 1 : 0);
+        return peer != null ? peer.OutstandingOperations : 0;
     }
 
     /// <summary>What the shown UI offers, one a line with its path: the drawn (enabled) labels

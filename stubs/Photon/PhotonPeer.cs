@@ -51,7 +51,8 @@ namespace ExitGames.Client.Photon
 
         /// <summary>
         /// Operations of the open session that await their response: counted when queued, done
-        /// when the listener's OnOperationResponse has returned for a response. A response that
+        /// when the listener's OnOperationResponse has returned for a response. A connect counts as
+        /// one until the listener's OnStatusChanged has returned for its outcome. A response that
         /// the server pushes while none is awaited counts nothing; closing the session clears it.
         /// </summary>
         public int OutstandingOperations
@@ -87,6 +88,8 @@ namespace ExitGames.Client.Photon
                 }
                 int current = ++session;
                 state = PeerStateValue.Connecting;
+                // The connect is awaited too, until the listener has had its outcome.
+                pending = 1;
                 Thread thread = new Thread(() => Run(current, host, port, applicationName));
                 thread.IsBackground = true;
                 thread.Name = "PhotonPeer " + serverAddress;
@@ -207,6 +210,7 @@ namespace ExitGames.Client.Photon
                 {
                     state = PeerStateValue.Connected;
                     Listener.OnStatusChanged(StatusCode.Connect);
+                    Answered(current);
                 }));
             }
             try
