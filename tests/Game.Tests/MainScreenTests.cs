@@ -37,9 +37,7 @@ public class MainScreenTests : IDisposable
         ExchangeManager.MyExchangeManager.m_bShowPraiseUI = false;
         Game.Instance.bIsChallenge = false;
         GlobalTools.Instance.onShaLou = null;
-        // A session the test left is closed as the game closes it; a peer that E9 sets without a session is dropped.
         World.FreshPeer();
-        PlatAccountPeer.Instance.peer = null;
     }
 
     // E1

@@ -47,6 +47,8 @@ public static class World
         {
             PlatAccountPeer.Instance.UpdatePlatAccountPeer_Event();
         }
+        // A peer without a session (one that failed to connect, or one a test set) is dropped too.
+        PlatAccountPeer.Instance.peer = null;
     }
 
     /// <summary>Starts the server stand-in with these replies and points the account server and the game servers at it.</summary>
