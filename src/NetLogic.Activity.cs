@@ -54,21 +54,6 @@ public static partial class NetEventCode
 
 public partial class NetLogic
 {
-    private static readonly bool s_ActivityRegistered =
-        Register(NetOpCode.GET_DYNAMIC_ACTIVE_LIST, OnDynamicActiveListReply)
-        && Register(NetOpCode.GET_DYNAMIC_ACTIVE_REWARD, OnDynamicActiveRewardReply)
-        && Register(NetOpCode.COMMON_GET_UI_INFO, OnCommonUIInfoReply)
-        && Register(NetOpCode.WISHING_TREE_ACTIVE, OnWishingTreeReply)
-        && Register(NetOpCode.ZIMU_COLLECT_ACTIVE, OnZimuCollectReply)
-        && Register(NetOpCode.GET_ASSISTANT_INFO, OnAssistantInfoReply)
-        && Register(NetOpCode.GET_ASSISTANT_AWARD, OnAssistantAwardReply)
-        && Register(NetOpCode.GET_ACTIVE_COUNT, OnActiveCountReply)
-        && Register(NetOpCode.FACEBOOK_SEND_GIFT, OnFacebookSendGiftReply)
-        && Register(NetOpCode.FACEBOOK_STAMINA_GIFT, OnFacebookStaminaGiftReply)
-        && Register(NetOpCode.GET_DAILY_REGISTER_INFO, OnDailyRegisterReply)
-        && Register(NetOpCode.GET_DAILY_REGISTER_GIFT, OnDailyRegisterReply)
-        && RegisterEvent(NetEventCode.ACTIVITY_STATE, OnActivityStateEvent);
-
     #region Requests
     /// <summary>Asks for the open activities and their states.</summary>
     public bool GetDynamicAcitveList()

@@ -63,39 +63,6 @@ public static partial class NetEventCode
 
 public partial class NetLogic
 {
-    private static readonly bool s_ChallengeRegistered =
-        Register(NetOpCode.CHALLENGE_INFO, OnChallengeInfoReply)
-        && Register(NetOpCode.CHALLENGE_START, OnChallengeStartReply)
-        && Register(NetOpCode.CHALLENGE_JUMP, OnChallengeJumpReply)
-        && Register(NetOpCode.CHALLENGE_MULTI_REWARD, OnChallengeMultiRewardReply)
-        && Register(NetOpCode.CHALLENGE_ROUND, OnChallengeRoundReply)
-        && Register(NetOpCode.MULTI_COPY_INFO, OnMultiCopyReply)
-        && Register(NetOpCode.MULTI_COPY_READY, OnMultiCopyReply)
-        && Register(NetOpCode.MULTI_COPY_DISMISS, OnMultiCopyLeftReply)
-        && Register(NetOpCode.MULTI_COPY_STOP_APPLY, OnMultiCopyLeftReply)
-        && Register(NetOpCode.RANK_LIST, OnRankListReply)
-        && Register(NetOpCode.PK_OPPONENTS_INFO, OnPkOpponentsReply)
-        && Register(NetOpCode.PK_REFRESH_BUFF, OnPkRefreshBuffReply)
-        && Register(NetOpCode.PK_LEAVE, OnPkLeaveReply)
-        && Register(NetOpCode.CHALLENGE_GIFT, OnChallengeGiftReply)
-        && Register(NetOpCode.ARENA_RANK_PAGE, OnArenaRankPageReply)
-        && Register(NetOpCode.HOLE_BATTLE_OPEN_UI, OnHoleBattleReply)
-        && Register(NetOpCode.HOLE_BATTLE_REFRESH, OnHoleBattleReply)
-        && Register(NetOpCode.HOLE_BATTLE_SHOW_ALL, OnHoleBattleReply)
-        && Register(NetOpCode.HOLE_BATTLE_TAKE, OnHoleBattleTakeReply)
-        && Register(NetOpCode.HOLE_BATTLE_GIVE_UP, OnHoleBattleReply)
-        && Register(NetOpCode.HOLE_BATTLE_GET_WARD, OnHoleBattleReply)
-        && Register(NetOpCode.WORLD_BOSS_LAST_RANK, OnLastBossRankReply)
-        && Register(NetOpCode.WORLD_BOSS_RANK_WARD, OnBossRankWardReply)
-        && Register(NetOpCode.WORLD_COPY_INFO, OnWorldCopyInfoReply)
-        && Register(NetOpCode.ENTER_BOSS_ROOM, OnEnterBossRoomReply)
-        && Register(NetOpCode.SIDEKICK_LIST, OnSidekickListReply)
-        && RegisterEvent(NetEventCode.CHALLENGE_ROUND_WIN, OnChallengeRoundWinEvent)
-        && RegisterEvent(NetEventCode.MULTI_COPY_READY_CHECK, OnMultiCopyReadyCheckEvent)
-        && RegisterEvent(NetEventCode.HOLE_BATTLE_BUY_ROB, OnHoleBattleBuyRobEvent)
-        && RegisterEvent(NetEventCode.WORLD_BOSS_BUFF, OnWorldBossBuffEvent)
-        && RegisterEvent(NetEventCode.MULTI_COPY_START, OnMultiCopyStartEvent);
-
     #region requests
 
     /// <summary>The hero's challenge records, ranks and skip targets.</summary>

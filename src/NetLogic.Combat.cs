@@ -21,15 +21,47 @@ public static partial class NetOpCode
 
 public partial class NetLogic
 {
-    private static readonly bool s_CombatRegistered =
-        Register(NetOpCode.GET_TOP_LIST, OnGetTopList)
-        && RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_ANI_ACT_CHANGE, (ai, ht) => PlayClip(ai, ht, true))
-        && RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_SKILL, (ai, ht) => PlayClip(ai, ht, false))
-        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_MONSTER_AI_CHANGE, (ai, ht) => ai.SyncMonsterAI(ht, SyncedPlayer(ht)))
-        && RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_PATROL_CHANGE, (ai, ht) => ai.SyncMonsterPatrol(ht))
-        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_STOP, (ai, ht) => ai.SyncNavStopEvent())
-        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_DEST_CHANGE, (ai, ht) => ai.SyncMonsterPos(ht))
-        && RegisterMonsterEvent(NetEventType.LOGIC_SERVER_CHANGE_TARGET, (ai, ht) => ai.SyncMonsterTargetEvent(SyncedPlayer(ht)));
+    /// <summary>The copy restarts the clip the master changed to.</summary>
+    private static void OnMonsterClipChange(MonsterAI ai, Hashtable ht)
+    {
+        PlayClip(ai, ht, true);
+    }
+
+    /// <summary>The copy plays the skill clip the master started.</summary>
+    private static void OnMonsterSkill(MonsterAI ai, Hashtable ht)
+    {
+        PlayClip(ai, ht, false);
+    }
+
+    /// <summary>The copy takes the master's AI state and target.</summary>
+    private static void OnMonsterAIChange(MonsterAI ai, Hashtable ht)
+    {
+        ai.SyncMonsterAI(ht, SyncedPlayer(ht));
+    }
+
+    /// <summary>The copy takes the master's patrol state.</summary>
+    private static void OnMonsterPatrolChange(MonsterAI ai, Hashtable ht)
+    {
+        ai.SyncMonsterPatrol(ht);
+    }
+
+    /// <summary>The copy stops where the master stopped.</summary>
+    private static void OnMonsterNavStop(MonsterAI ai, Hashtable ht)
+    {
+        ai.SyncNavStopEvent();
+    }
+
+    /// <summary>The copy walks to the master's new destination.</summary>
+    private static void OnMonsterDestChange(MonsterAI ai, Hashtable ht)
+    {
+        ai.SyncMonsterPos(ht);
+    }
+
+    /// <summary>The copy takes the master's target.</summary>
+    private static void OnMonsterTargetChange(MonsterAI ai, Hashtable ht)
+    {
+        ai.SyncMonsterTargetEvent(SyncedPlayer(ht));
+    }
 
     /// <summary>Asks for one top list (GlobalController._TabTopListType).</summary>
     public void GetTopList(int type)
@@ -56,9 +88,9 @@ public partial class NetLogic
     /// Registers a monster sync event: sync gets the copy of the monster the event is about, with
     /// the event's data, when that monster is here.
     /// </summary>
-    private static bool RegisterMonsterEvent(byte eventCode, Action<MonsterAI, Hashtable> sync)
+    private static void RegisterMonsterEvent(byte eventCode, Action<MonsterAI, Hashtable> sync)
     {
-        return RegisterEvent(eventCode, delegate(EventData eventData)
+        RegisterEvent(eventCode, delegate(EventData eventData)
         {
             Hashtable ht = eventData[(byte)245] as Hashtable;
             if (ht == null || RegionManager.Instance == null || !ht.ContainsKey((byte)ParameterCode.monsterId))

@@ -5,12 +5,16 @@
  * and packet type; every such reply goes to GuildManager.OnProcessOperationResponse.
  */
 using System.Collections.Generic;
+using ExitGames.Client.Photon;
 using Lite.Guild;
 
 public partial class NetLogic
 {
-    private static readonly bool s_GuildRegistered =
-        Register(NetOpCode.GUILD, r => GuildManager.Instance.OnProcessOperationResponse(r));
+    /// <summary>Every guild reply goes to GuildManager.</summary>
+    private static void OnGuildReply(OperationResponse response)
+    {
+        GuildManager.Instance.OnProcessOperationResponse(response);
+    }
 
     /// <summary>Sends one guild operation: its packet type plus the given values. The guild screens
     /// send the requests that carry no more than one value through it.</summary>

@@ -34,19 +34,35 @@ public static partial class NetEventCode
 
 public partial class NetLogic
 {
-    private static readonly bool s_ItemsRegistered =
-        Register(NetOpCode.SKILL_OPERATE, OnSkillOperateReply)
-        && RegisterEvent(NetEventCode.SKILL_OPERATE_RESULT, OnSkillOperateEvent)
-        && RegisterEvent(NetEventCode.ADD_SOCKET_RESULT, OnAddSocketEvent)
-        && Register(NetOpCode.WING_OPERATE, OnWingOperateReply)
-        && Register(NetOpCode.ONE_KEY_SELL, OnOneKeySellReply)
-        && Register(NetOpCode.EQUIP_FASHION, r => FashionManager.MyFashionManager.OnEquipFashionReturn(r.ReturnCode))
-        && Register(NetOpCode.ITEM_UPGRADE, r => ItemUpgradeManager.MyItemUpgradeManager.OnUpgradeReturn(r.ReturnCode))
-        && Register(NetOpCode.OPEN_SEAL_SLOT, r => RefreshManager.MyRefreshManager.OnOpenSealSlotReturn(r.ReturnCode))
-        && Register(NetOpCode.USE_CHEST, r => ChestManager.MyChestManager.OnChestRollReturn(r.ReturnCode, r[(byte)0] as int[]))
-        && Register(NetOpCode.BUY_CHEST, r => ExchangeActManager.MyManager.OnBuyChestReturn(r.ReturnCode))
-        && Register(NetOpCode.OPEN_PET_UI, r => PetManager.MyPetManager.OnOpenPetUIReturn(r.ReturnCode))
-        && Register(NetOpCode.GET_ACTIVE_SOUL_CIRCLE, OnActiveSoulCircleReply);
+    private static void OnEquipFashionReply(OperationResponse response)
+    {
+        FashionManager.MyFashionManager.OnEquipFashionReturn(response.ReturnCode);
+    }
+
+    private static void OnItemUpgradeReply(OperationResponse response)
+    {
+        ItemUpgradeManager.MyItemUpgradeManager.OnUpgradeReturn(response.ReturnCode);
+    }
+
+    private static void OnOpenSealSlotReply(OperationResponse response)
+    {
+        RefreshManager.MyRefreshManager.OnOpenSealSlotReturn(response.ReturnCode);
+    }
+
+    private static void OnUseChestReply(OperationResponse response)
+    {
+        ChestManager.MyChestManager.OnChestRollReturn(response.ReturnCode, response[(byte)0] as int[]);
+    }
+
+    private static void OnBuyChestReply(OperationResponse response)
+    {
+        ExchangeActManager.MyManager.OnBuyChestReturn(response.ReturnCode);
+    }
+
+    private static void OnOpenPetUIReply(OperationResponse response)
+    {
+        PetManager.MyPetManager.OnOpenPetUIReturn(response.ReturnCode);
+    }
 
     /// <summary>Asks for the hero's skills (skill operation Skill_Open at key 0).</summary>
     public bool OpenSkillUI()

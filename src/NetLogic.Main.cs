@@ -91,31 +91,11 @@ public static partial class NetEventCode
 
 public partial class NetLogic
 {
-    private static readonly bool s_MainRegistered =
-        Register(NetOpCode.GET_MESSAGE, OnGetMessageReply)
-        && Register(NetOpCode.GET_MESSAGE_WARD, OnMailChangedReply)
-        && Register(NetOpCode.DELETE_FIGHT_MAIL, OnMailChangedReply)
-        && Register(NetOpCode.OPEN_JIANGLI_UI, OnOpenJiangLiReply)
-        && Register(NetOpCode.GET_DAY_GAME_POINT, OnDayGamePointReply)
-        && Register(NetOpCode.BUY_GAME_POINT, OnBuyGamePointReply)
-        && Register(NetOpCode.OPEN_BRANCH_MISSION_UI, OnOpenBranchMissionReply)
-        && Register(NetOpCode.OBTAIN_MONTH_CARD, OnObtainMonthCardReply)
-        && Register(NetOpCode.PUBLISH_INVITE, OnPublishInviteReply)
-        && Register(NetOpCode.USE_INVITE_KEY, OnUseInviteKeyReply)
-        && Register(NetOpCode.BIND_PHONE, OnBindPhoneReply)
-        && Register(NetOpCode.CHANGE_MAP_OK, r => ReplyOk(r))
-        && Register(NetOpCode.GUID_UI_OPENED, r => ReplyOk(r))
-        && Register(NetOpCode.GET_WING_FASHION_INFO, OnWingFashionInfoReply)
-        && Register(NetOpCode.ASK_OTHER_PEOPLE_INFO, OnOtherPeopleInfoReply)
-        && RegisterEvent(NetEventCode.MAIL_NOTICE, OnMailNoticeEvent)
-        && RegisterEvent(NetEventCode.GIFT_STATE, OnGiftStateEvent)
-        && RegisterEvent(NetEventCode.PAY_GIFT_STATE, OnPayGiftStateEvent)
-        && RegisterEvent(NetEventCode.VIP_GIFT_STATE, OnVipGiftStateEvent)
-        && RegisterEvent(NetEventCode.BRANCH_MISSION_STATE, OnBranchMissionStateEvent)
-        && RegisterEvent(NetEventCode.GAMBLE_STATE, OnGambleStateEvent)
-        && RegisterEvent(NetEventCode.EXCHANGE_STATE, OnExchangeStateEvent)
-        && RegisterEvent(NetEventCode.INVITE_INFO, OnInviteInfoEvent)
-        && RegisterEvent(NetEventCode.MONTH_CARD_STATE, OnMonthCardStateEvent);
+    /// <summary>A reply that only tells whether the request went through.</summary>
+    private static void OnPlainReply(OperationResponse response)
+    {
+        ReplyOk(response);
+    }
 
     #region Requests
     /// <summary>Tells the server the map is loaded (key 0 the copy id, 0 in the city).</summary>

@@ -27,13 +27,11 @@ public static partial class NetOpCode
 
 public partial class NetLogic
 {
-    private static readonly bool s_NetRegistered =
-        Register(NetOpCode.LOGIN, OnLoginReply)
-        && Register(NetOpCode.GET_ROLE_LIST, OnRoleListReply)
-        && Register(NetOpCode.ENTER_GAME, OnEnterGameReply)
-        && Register(NetOpCode.JOIN, r => new Robot_logic(null).OnOperationResponse(r))
-        && Register(NetOpCode.SAVE_ROLE_INFO, OnSaveRoleReply)
-        && Register(NetOpCode.GET_SERVER_TIME, OnServerTimeReply);
+    /// <summary>A room join: the robot logic reads the room's members.</summary>
+    private static void OnJoinReply(OperationResponse response)
+    {
+        new Robot_logic(null).OnOperationResponse(response);
+    }
 
     /// <summary>
     /// Logs in to the game server as the robot does: account (key 0), password (1), client

@@ -7,11 +7,8 @@
  * The requests are grouped by the part of the game that makes them, one partial file each
  * (NetLogic.Main.cs: main screen, mail and the smaller screens; Guild, Activity, Challenge, Items,
  * Combat; Net: connection and login), with their operation codes in the same file as parts of
- * NetOpCode. Each part registers the handlers of its replies with a static field initializer,
- * which runs before NetLogic is first used:
- *
- *     private static readonly bool s_GuildRegistered =
- *         Register(NetOpCode.GUILD, r => GuildManager.Instance.OnProcessOperationResponse(r));
+ * NetOpCode. The static constructor registers the handlers of every part's replies and events,
+ * once, before NetLogic is first used.
  *
  * Game's peer listener hands every reply to OnOperationResponse, which calls the handler
  * registered for its operation code. Server events go through EventDataQueue to NetworkController,
@@ -37,14 +34,114 @@ public partial class NetLogic
 
     private static NetLogic instance;
 
-    // No initializers: Register fills them from the parts' static field initializers, which may
-    // run before or after this file's.
-    private static Dictionary<byte, ResponseHandler> s_ResponseHandlers;
-    private static Dictionary<byte, ServerEventHandler> s_EventHandlers;
+    private static Dictionary<byte, ResponseHandler> s_ResponseHandlers = new Dictionary<byte, ResponseHandler>();
+    private static Dictionary<byte, ServerEventHandler> s_EventHandlers = new Dictionary<byte, ServerEventHandler>();
 
-    /// <summary>Makes every static field initializer of every part run before the first use.</summary>
+    /// <summary>Registers the handlers of the replies and the server events of every part.</summary>
     static NetLogic()
     {
+        // connection and login (NetLogic.Net.cs)
+        Register(NetOpCode.LOGIN, OnLoginReply);
+        Register(NetOpCode.GET_ROLE_LIST, OnRoleListReply);
+        Register(NetOpCode.ENTER_GAME, OnEnterGameReply);
+        Register(NetOpCode.JOIN, OnJoinReply);
+        Register(NetOpCode.SAVE_ROLE_INFO, OnSaveRoleReply);
+        Register(NetOpCode.GET_SERVER_TIME, OnServerTimeReply);
+        // main screen, mail and the smaller screens (NetLogic.Main.cs)
+        Register(NetOpCode.GET_MESSAGE, OnGetMessageReply);
+        Register(NetOpCode.GET_MESSAGE_WARD, OnMailChangedReply);
+        Register(NetOpCode.DELETE_FIGHT_MAIL, OnMailChangedReply);
+        Register(NetOpCode.OPEN_JIANGLI_UI, OnOpenJiangLiReply);
+        Register(NetOpCode.GET_DAY_GAME_POINT, OnDayGamePointReply);
+        Register(NetOpCode.BUY_GAME_POINT, OnBuyGamePointReply);
+        Register(NetOpCode.OPEN_BRANCH_MISSION_UI, OnOpenBranchMissionReply);
+        Register(NetOpCode.OBTAIN_MONTH_CARD, OnObtainMonthCardReply);
+        Register(NetOpCode.PUBLISH_INVITE, OnPublishInviteReply);
+        Register(NetOpCode.USE_INVITE_KEY, OnUseInviteKeyReply);
+        Register(NetOpCode.BIND_PHONE, OnBindPhoneReply);
+        Register(NetOpCode.CHANGE_MAP_OK, OnPlainReply);
+        Register(NetOpCode.GUID_UI_OPENED, OnPlainReply);
+        Register(NetOpCode.GET_WING_FASHION_INFO, OnWingFashionInfoReply);
+        Register(NetOpCode.ASK_OTHER_PEOPLE_INFO, OnOtherPeopleInfoReply);
+        RegisterEvent(NetEventCode.MAIL_NOTICE, OnMailNoticeEvent);
+        RegisterEvent(NetEventCode.GIFT_STATE, OnGiftStateEvent);
+        RegisterEvent(NetEventCode.PAY_GIFT_STATE, OnPayGiftStateEvent);
+        RegisterEvent(NetEventCode.VIP_GIFT_STATE, OnVipGiftStateEvent);
+        RegisterEvent(NetEventCode.BRANCH_MISSION_STATE, OnBranchMissionStateEvent);
+        RegisterEvent(NetEventCode.GAMBLE_STATE, OnGambleStateEvent);
+        RegisterEvent(NetEventCode.EXCHANGE_STATE, OnExchangeStateEvent);
+        RegisterEvent(NetEventCode.INVITE_INFO, OnInviteInfoEvent);
+        RegisterEvent(NetEventCode.MONTH_CARD_STATE, OnMonthCardStateEvent);
+        // guild (NetLogic.Guild.cs)
+        Register(NetOpCode.GUILD, OnGuildReply);
+        // activities (NetLogic.Activity.cs)
+        Register(NetOpCode.GET_DYNAMIC_ACTIVE_LIST, OnDynamicActiveListReply);
+        Register(NetOpCode.GET_DYNAMIC_ACTIVE_REWARD, OnDynamicActiveRewardReply);
+        Register(NetOpCode.COMMON_GET_UI_INFO, OnCommonUIInfoReply);
+        Register(NetOpCode.WISHING_TREE_ACTIVE, OnWishingTreeReply);
+        Register(NetOpCode.ZIMU_COLLECT_ACTIVE, OnZimuCollectReply);
+        Register(NetOpCode.GET_ASSISTANT_INFO, OnAssistantInfoReply);
+        Register(NetOpCode.GET_ASSISTANT_AWARD, OnAssistantAwardReply);
+        Register(NetOpCode.GET_ACTIVE_COUNT, OnActiveCountReply);
+        Register(NetOpCode.FACEBOOK_SEND_GIFT, OnFacebookSendGiftReply);
+        Register(NetOpCode.FACEBOOK_STAMINA_GIFT, OnFacebookStaminaGiftReply);
+        Register(NetOpCode.GET_DAILY_REGISTER_INFO, OnDailyRegisterReply);
+        Register(NetOpCode.GET_DAILY_REGISTER_GIFT, OnDailyRegisterReply);
+        RegisterEvent(NetEventCode.ACTIVITY_STATE, OnActivityStateEvent);
+        // copies, arena and bosses (NetLogic.Challenge.cs)
+        Register(NetOpCode.CHALLENGE_INFO, OnChallengeInfoReply);
+        Register(NetOpCode.CHALLENGE_START, OnChallengeStartReply);
+        Register(NetOpCode.CHALLENGE_JUMP, OnChallengeJumpReply);
+        Register(NetOpCode.CHALLENGE_MULTI_REWARD, OnChallengeMultiRewardReply);
+        Register(NetOpCode.CHALLENGE_ROUND, OnChallengeRoundReply);
+        Register(NetOpCode.MULTI_COPY_INFO, OnMultiCopyReply);
+        Register(NetOpCode.MULTI_COPY_READY, OnMultiCopyReply);
+        Register(NetOpCode.MULTI_COPY_DISMISS, OnMultiCopyLeftReply);
+        Register(NetOpCode.MULTI_COPY_STOP_APPLY, OnMultiCopyLeftReply);
+        Register(NetOpCode.RANK_LIST, OnRankListReply);
+        Register(NetOpCode.PK_OPPONENTS_INFO, OnPkOpponentsReply);
+        Register(NetOpCode.PK_REFRESH_BUFF, OnPkRefreshBuffReply);
+        Register(NetOpCode.PK_LEAVE, OnPkLeaveReply);
+        Register(NetOpCode.CHALLENGE_GIFT, OnChallengeGiftReply);
+        Register(NetOpCode.ARENA_RANK_PAGE, OnArenaRankPageReply);
+        Register(NetOpCode.HOLE_BATTLE_OPEN_UI, OnHoleBattleReply);
+        Register(NetOpCode.HOLE_BATTLE_REFRESH, OnHoleBattleReply);
+        Register(NetOpCode.HOLE_BATTLE_SHOW_ALL, OnHoleBattleReply);
+        Register(NetOpCode.HOLE_BATTLE_TAKE, OnHoleBattleTakeReply);
+        Register(NetOpCode.HOLE_BATTLE_GIVE_UP, OnHoleBattleReply);
+        Register(NetOpCode.HOLE_BATTLE_GET_WARD, OnHoleBattleReply);
+        Register(NetOpCode.WORLD_BOSS_LAST_RANK, OnLastBossRankReply);
+        Register(NetOpCode.WORLD_BOSS_RANK_WARD, OnBossRankWardReply);
+        Register(NetOpCode.WORLD_COPY_INFO, OnWorldCopyInfoReply);
+        Register(NetOpCode.ENTER_BOSS_ROOM, OnEnterBossRoomReply);
+        Register(NetOpCode.SIDEKICK_LIST, OnSidekickListReply);
+        RegisterEvent(NetEventCode.CHALLENGE_ROUND_WIN, OnChallengeRoundWinEvent);
+        RegisterEvent(NetEventCode.MULTI_COPY_READY_CHECK, OnMultiCopyReadyCheckEvent);
+        RegisterEvent(NetEventCode.HOLE_BATTLE_BUY_ROB, OnHoleBattleBuyRobEvent);
+        RegisterEvent(NetEventCode.WORLD_BOSS_BUFF, OnWorldBossBuffEvent);
+        RegisterEvent(NetEventCode.MULTI_COPY_START, OnMultiCopyStartEvent);
+        // items, skills and wings (NetLogic.Items.cs)
+        Register(NetOpCode.SKILL_OPERATE, OnSkillOperateReply);
+        RegisterEvent(NetEventCode.SKILL_OPERATE_RESULT, OnSkillOperateEvent);
+        RegisterEvent(NetEventCode.ADD_SOCKET_RESULT, OnAddSocketEvent);
+        Register(NetOpCode.WING_OPERATE, OnWingOperateReply);
+        Register(NetOpCode.ONE_KEY_SELL, OnOneKeySellReply);
+        Register(NetOpCode.EQUIP_FASHION, OnEquipFashionReply);
+        Register(NetOpCode.ITEM_UPGRADE, OnItemUpgradeReply);
+        Register(NetOpCode.OPEN_SEAL_SLOT, OnOpenSealSlotReply);
+        Register(NetOpCode.USE_CHEST, OnUseChestReply);
+        Register(NetOpCode.BUY_CHEST, OnBuyChestReply);
+        Register(NetOpCode.OPEN_PET_UI, OnOpenPetUIReply);
+        Register(NetOpCode.GET_ACTIVE_SOUL_CIRCLE, OnActiveSoulCircleReply);
+        // combat (NetLogic.Combat.cs)
+        Register(NetOpCode.GET_TOP_LIST, OnGetTopList);
+        RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_ANI_ACT_CHANGE, OnMonsterClipChange);
+        RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_SKILL, OnMonsterSkill);
+        RegisterMonsterEvent(NetEventType.LOGIC_SERVER_MONSTER_AI_CHANGE, OnMonsterAIChange);
+        RegisterMonsterEvent(NetEventType.LOGIC_MONSTER_PATROL_CHANGE, OnMonsterPatrolChange);
+        RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_STOP, OnMonsterNavStop);
+        RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_DEST_CHANGE, OnMonsterDestChange);
+        RegisterMonsterEvent(NetEventType.LOGIC_SERVER_CHANGE_TARGET, OnMonsterTargetChange);
     }
 
     public static NetLogic Instance
@@ -61,27 +158,17 @@ public partial class NetLogic
 
     /// <summary>
     /// Sets the handler of the replies to one operation code; a second registration of the same
-    /// code replaces the first. Returns true, so that it can initialize a static field.
+    /// code replaces the first.
     /// </summary>
-    public static bool Register(byte opCode, ResponseHandler handler)
+    public static void Register(byte opCode, ResponseHandler handler)
     {
-        if (s_ResponseHandlers == null)
-        {
-            s_ResponseHandlers = new Dictionary<byte, ResponseHandler>();
-        }
         s_ResponseHandlers[opCode] = handler;
-        return true;
     }
 
-    /// <summary>Sets the handler of the server's events of one code. Returns true.</summary>
-    public static bool RegisterEvent(byte eventCode, ServerEventHandler handler)
+    /// <summary>Sets the handler of the server's events of one code.</summary>
+    public static void RegisterEvent(byte eventCode, ServerEventHandler handler)
     {
-        if (s_EventHandlers == null)
-        {
-            s_EventHandlers = new Dictionary<byte, ServerEventHandler>();
-        }
         s_EventHandlers[eventCode] = handler;
-        return true;
     }
 
     /// <summary>
@@ -122,7 +209,7 @@ public partial class NetLogic
     public bool OnOperationResponse(OperationResponse operationResponse)
     {
         ResponseHandler handler = null;
-        if (s_ResponseHandlers == null || !s_ResponseHandlers.TryGetValue(operationResponse.OperationCode, out handler))
+        if (!s_ResponseHandlers.TryGetValue(operationResponse.OperationCode, out handler))
         {
             UTools.__LogWarning("NetLogic: no handler for reply " + operationResponse.OperationCode + " rc=" + operationResponse.ReturnCode);
         }
@@ -154,7 +241,7 @@ public partial class NetLogic
     {
         TakeGains(eventData.Parameters);
         ServerEventHandler handler;
-        if (s_EventHandlers == null || !s_EventHandlers.TryGetValue(eventData.Code, out handler))
+        if (!s_EventHandlers.TryGetValue(eventData.Code, out handler))
         {
             UTools.__LogInfo("NetLogic: no handler for event " + eventData.Code);
             return false;
