@@ -45,6 +45,7 @@ public class FashionIntensifyFrame : IFrame {
             CommonUIManager.Instance.ShowUI(ID_FRAME.ID_MALL_FRAME, OnMallFrame, false);
         };
         ItemUpgradeManager.MyItemUpgradeManager.onUpgradeSuccess += PlayFx;
+        ItemUpgradeManager.MyItemUpgradeManager.onUpgradeSuccess += ShowLevelUp;
 
     }
 
@@ -59,6 +60,7 @@ public class FashionIntensifyFrame : IFrame {
     void OnDestroy()
     {
         ItemUpgradeManager.MyItemUpgradeManager.onUpgradeSuccess -= PlayFx;
+        ItemUpgradeManager.MyItemUpgradeManager.onUpgradeSuccess -= ShowLevelUp;
     }
 
     protected override void OnActive(bool active)
@@ -81,7 +83,6 @@ public class FashionIntensifyFrame : IFrame {
 
     void PlayFx()
     {
-        ShowLevelUp();
     }
 
     // The upgrade's slots show the target and what one more level makes of it (none at the cap).

@@ -58,7 +58,8 @@ public class HolyGrailFrame : IFrame
     void ShowRoleInfor()
     {
         m_Name = OtherRoleInfo.Instance.name;
-        // The name fills the user name label; the title label keeps its own text.
+        // The same name fills both the title label and the user name label.
+        lb_randtitle.text = OtherRoleInfo.Instance.name;
         lb_userName.text = OtherRoleInfo.Instance.name;
         lb_fp.text = OtherRoleInfo.Instance.nPow.ToString();
         // Clears the previous model before the new role is loaded.
