@@ -1,15 +1,13 @@
 /*
  * Loads every config table from Resources (CsvHelper.ParseCSV through each table's load()), as
- * the game's start does before anything reads a table. A table added later adds its load() here.
- * The managers that build from a table start first, so that they see it load: the activities
- * are made from ActivityConfig, and the activity list, once it arrives, opens the activity centre.
+ * the game's start does before anything reads a table. The managers that build from a table
+ * start first, so that they see it load: the activities are made from ActivityConfig.
  */
 public static class ConfigTables
 {
     public static void LoadAll()
     {
         ActivityManager.MyActivityManager.Init();
-        ActivityManager.MyActivityManager.onOpenUI = delegate { CommonUIManager.Instance.ShowUI(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME); };
         GameDefine.load();
         VIP.load();
         Language.load();

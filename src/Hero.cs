@@ -51,12 +51,10 @@ public class Hero
     public static HeroEvent onMissionChanged;
     public static HeroEvent OnStartMove;
 
-    /// <summary>The id of the last sound asked for.</summary>
-    public static int LastSoundID;
-
+    /// <summary>Plays a sound effect by its id; the sounds are art the project does not hold, so it is only logged.</summary>
     public static void PlaySound(int soundID)
     {
-        LastSoundID = soundID;
+        UTools.__LogInfo("sound " + soundID);
     }
 
     public static void RaiseAttrChanged(E_ATTR_DATA type)

@@ -67,7 +67,7 @@ public class ItemExAttr
         return strs.Length > i && !string.IsNullOrEmpty(strs[i]) ? CsvHelper.ToIntArray(strs[i]) : new int[0];
     }
 
-    private static int Id(string[] strs)
+    private static int ReadRowId(string[] strs)
     {
         int id = -1;
         if (strs.Length > 0)
@@ -86,7 +86,7 @@ public class ItemExAttr
             if (strs.Length <= 0 || string.IsNullOrEmpty(strs[0]))
                 continue;
             CreateItem elem = new CreateItem();
-            elem.m_nID = Id(strs);
+            elem.m_nID = ReadRowId(strs);
             elem.m_ID = Ints(strs, 1);
             elem.m_Chance = Ints(strs, 2);
             elem.m_Level = Ints(strs, 3);
@@ -103,7 +103,7 @@ public class ItemExAttr
             if (strs.Length <= 0 || string.IsNullOrEmpty(strs[0]))
                 continue;
             QualityItem elem = new QualityItem();
-            elem.m_nID = Id(strs);
+            elem.m_nID = ReadRowId(strs);
             elem.m_WeaponQ = Ints(strs, 1);
             m_ItemQuality[elem.m_nID] = elem;
         }
@@ -118,7 +118,7 @@ public class ItemExAttr
             if (strs.Length <= 0 || string.IsNullOrEmpty(strs[0]))
                 continue;
             AttrItem elem = new AttrItem();
-            elem.m_nID = Id(strs);
+            elem.m_nID = ReadRowId(strs);
             elem.m_Attr = strs.Length > 1 && !string.IsNullOrEmpty(strs[1]) ? CsvHelper.ToStringArray(strs[1]) : new string[0];
             elem.m_Chance = Ints(strs, 2);
             m_ItemAttr[elem.m_nID] = elem;
@@ -134,7 +134,7 @@ public class ItemExAttr
             if (strs.Length <= 0 || string.IsNullOrEmpty(strs[0]))
                 continue;
             ValueItem elem = new ValueItem();
-            elem.m_nID = Id(strs);
+            elem.m_nID = ReadRowId(strs);
             elem.m_Name = strs.Length > 1 ? strs[1] : string.Empty;
             elem.m_Level = Ints(strs, 2);
             table[elem.m_nID] = elem;

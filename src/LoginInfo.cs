@@ -45,9 +45,4 @@ public class LoginInfo
         string value;
         return values.TryGetValue(key, out value) ? value : null;
     }
-
-    public void Set(string key, string value)
-    {
-        values[key] = value;
-    }
 }

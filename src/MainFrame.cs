@@ -491,6 +491,7 @@ public class MainFrame : IFrame
 		Hero.onGotNewSkill -= onGotNewSkill;
 		SkillManager.MySkill.OnOpenSkillUI -= OnOpenSkillUI;
 		WingManager.MyWingManager.onOpenUI -= OnOpenWingUI;
+		ActivityManager.MyActivityManager.onOpenUI -= OnOpenActivityUI;
 		GlobalTools.Instance.onShowUI -= OnUIActive;
 		Hero.onAttrDataChanged -= OnAttrDataChanged;
         Hero.onMissionChanged -= UpdateBtn;
@@ -772,6 +773,11 @@ public class MainFrame : IFrame
 	void OnOpenWingUI()
 	{
 		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_WING_FRAME);
+	}
+
+	void OnOpenActivityUI()
+	{
+		CommonUIManager.Instance.ShowUI(ID_FRAME.ID_NEW_ACTIVITY_CENTER_FRAME);
 	}
 
 	void OnActivateCatchSoulCallBack()
@@ -1181,6 +1187,7 @@ public class MainFrame : IFrame
 		go_SkillFx.SetActive(false);
 		SkillManager.MySkill.OnOpenSkillUI += OnOpenSkillUI;
 		WingManager.MyWingManager.onOpenUI += OnOpenWingUI;
+		ActivityManager.MyActivityManager.onOpenUI += OnOpenActivityUI;
 
 		PayGiftManager.MyPayGiftManager.onUpdateFirstPayState += UpdateBtn;
 		GlobalTools.onHideUIAll += UpdateBtn;

@@ -221,8 +221,8 @@ public class Robot_logic: IPhotonPeerListener
     }
 
     /// <summary>
-    /// The Update thread is stopped (.NET has no Thread.Abort: the peer is disconnected, so the
-    /// loop drops it and ends) and joined first, so peer.Service is no longer running while
+    /// The Update thread is stopped (the peer is disconnected, so the loop drops it and ends) and
+    /// joined first, so peer.Service is no longer running while
     /// the peer is torn down. The peer is disconnected and dropped only if Connected is still true;
     /// otherwise the field keeps its value.
     /// </summary>

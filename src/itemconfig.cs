@@ -52,7 +52,7 @@ public class itemconfig
         CsvHelper.ParseCSV("itemconfig", OnLoaded, true);
     }
 
-    private static int Int(string[] strs, int i, int def)
+    private static int ReadIntColumn(string[] strs, int i, int def)
     {
         int v;
         if (strs.Length > i && !string.IsNullOrEmpty(strs[i]) && int.TryParse(strs[i], out v))
@@ -80,30 +80,30 @@ public class itemconfig
             if (strs.Length <= 0 || string.IsNullOrEmpty(strs[0]))
                 continue;
             itemconfig elem = new itemconfig();
-            elem.uid = Int(strs, 0, 0);
+            elem.uid = ReadIntColumn(strs, 0, 0);
             elem.name = strs.Length > 1 ? strs[1] : string.Empty;
             elem.description = strs.Length > 2 ? strs[2] : string.Empty;
             elem.iconName = strs.Length > 3 ? strs[3] : string.Empty;
-            elem.type = Int(strs, 4, 0);
-            elem.slot = Int(strs, 5, 0);
-            elem.EQslot = Int(strs, 6, 0);
-            elem.quality = Int(strs, 7, 0);
-            elem.itemLevel = Int(strs, 8, 0);
-            elem.limitlevel = Int(strs, 9, 0);
-            elem.limitrole = Int(strs, 10, 7);
-            elem.numberOfStack = Int(strs, 11, 1);
-            elem.actionID = Int(strs, 12, 0);
-            elem.SellType = Int(strs, 13, 0);
-            elem.SellPrice = Int(strs, 14, 0);
-            elem.CreateRule = Int(strs, 15, -1);
-            elem.Broadcast = Int(strs, 16, -1);
-            elem.EffectTime = Int(strs, 17, 0);
-            elem.eqpartID = Int(strs, 18, 0);
-            elem.LearnSkillID = Int(strs, 19, -1);
-            elem.ExtraAtkMin = Int(strs, 20, 0);
-            elem.ExtraAtkMax = Int(strs, 21, 0);
-            elem.ExtraHPMin = Int(strs, 22, 0);
-            elem.ExtraHPMax = Int(strs, 23, 0);
+            elem.type = ReadIntColumn(strs, 4, 0);
+            elem.slot = ReadIntColumn(strs, 5, 0);
+            elem.EQslot = ReadIntColumn(strs, 6, 0);
+            elem.quality = ReadIntColumn(strs, 7, 0);
+            elem.itemLevel = ReadIntColumn(strs, 8, 0);
+            elem.limitlevel = ReadIntColumn(strs, 9, 0);
+            elem.limitrole = ReadIntColumn(strs, 10, 7);
+            elem.numberOfStack = ReadIntColumn(strs, 11, 1);
+            elem.actionID = ReadIntColumn(strs, 12, 0);
+            elem.SellType = ReadIntColumn(strs, 13, 0);
+            elem.SellPrice = ReadIntColumn(strs, 14, 0);
+            elem.CreateRule = ReadIntColumn(strs, 15, -1);
+            elem.Broadcast = ReadIntColumn(strs, 16, -1);
+            elem.EffectTime = ReadIntColumn(strs, 17, 0);
+            elem.eqpartID = ReadIntColumn(strs, 18, 0);
+            elem.LearnSkillID = ReadIntColumn(strs, 19, -1);
+            elem.ExtraAtkMin = ReadIntColumn(strs, 20, 0);
+            elem.ExtraAtkMax = ReadIntColumn(strs, 21, 0);
+            elem.ExtraHPMin = ReadIntColumn(strs, 22, 0);
+            elem.ExtraHPMax = ReadIntColumn(strs, 23, 0);
             elem.atkValue = Ints(strs, 24);
             elem.defValue = Ints(strs, 25);
             elem.HpValue = Ints(strs, 26);

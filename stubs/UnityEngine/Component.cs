@@ -92,8 +92,6 @@ namespace UnityEngine
         }
         public void CancelInvoke() { m_Invokes.Clear(); }
         public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(e => e.Method == methodName); }
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_Invokes.Any(e => e.Method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine); }
         public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines) c.m_Done = true; m_Coroutines.Clear(); }

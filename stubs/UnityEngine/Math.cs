@@ -271,7 +271,6 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random s_Random = new System.Random(1);
-        public static int seed { set { s_Random = new System.Random(value); } }
         /// <summary>An int in [min, max): max is excluded, as the engine does.</summary>
         public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
         /// <summary>A float in [min, max], both included.</summary>

@@ -35,21 +35,6 @@ namespace UnityEngine
         internal override Vector3 Center { get { return center; } }
         internal override Vector3 Extents { get { return Vector3.Scale(transform.lossyScale, size) * 0.5f; } }
     }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        internal override Vector3 Center { get { return center; } }
-        internal override Vector3 Extents { get { return transform.lossyScale * radius; } }
-    }
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center;
-        public float radius = 0.5f;
-        public float height = 2f;
-        internal override Vector3 Center { get { return center; } }
-        internal override Vector3 Extents { get { return Vector3.Scale(transform.lossyScale, new Vector3(radius, height / 2f, radius)); } }
-    }
     public class CharacterController : Collider
     {
         public Vector3 center;
@@ -199,7 +184,6 @@ namespace UnityEngine
             return true;
         }
         public bool hasPath { get { return m_HasPath; } }
-        public bool isStopped { get { return m_Stopped; } set { m_Stopped = value; } }
         public Vector3 pathEndPosition { get { return m_HasPath ? m_Destination : transform.position; } }
         public float remainingDistance { get { return m_HasPath ? Vector3.Distance(Flat(transform.position), Flat(m_Destination)) : 0f; } }
         public void Stop() { m_Stopped = true; }

@@ -163,7 +163,6 @@ namespace UnityEngine
                 return s;
             }
         }
-        public bool isPlaying { get { return m_States.Values.Any(s => s.enabled); } }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
         public bool Play(string animation, PlayMode mode)

@@ -657,7 +657,6 @@ public class ActivityTests
         Assert.Equal("", World.Request(server, NetOpCode.USE_INVITE_KEY).Get(0));
         World.Until(() => invite.loc_Obtain.Key == "Obtained");
 
-        PlayerPrefs.DeleteKey("PublishTime");
         World.Click(invite.btn_Publish);
         Assert.Equal("ReleaseNotes_can", World.Box().localize.Key);
         World.Click(World.Box().btn_ok);

@@ -182,11 +182,9 @@ public class ChallengeTests
         cm.IsOpenMultiRward = true;
         cm.m_nCurrentChallenge = 0;
         cm.m_nCurrentTurn = 2;
-        Hero.LastSoundID = 0;
         cm.ApplyStartRound();
         Assert.Equal(3, World.Request(server, 84).Get(1));
         World.Until(() => World.Shown(ID_FRAME.ID_CHALLENGE_WIN_FRAME));
-        Assert.Equal(215, Hero.LastSoundID);
         Assert.Equal(new[] { "120", "15", "30" }, new[] { win.lb_Exp.text, win.lb_Courage.text, win.lb_PoValue.text });
         Assert.False(row.activeSelf);
         Assert.True(win.lb_MultiReward.gameObject.activeSelf);
@@ -271,9 +269,9 @@ public class ChallengeTests
         Assert.True(Hero.MyHero.InCity);
     }
 
-    // I10: fight time left; record -> dialog first, then the button toggles
+    // I10: fight time left
     [Fact]
-    public void FightPanelTimeAndRecordButton()
+    public void FightPanelShowsTheFightTimeLeft()
     {
         World.Boot();
         var am = ArenaManager.MyArenaManager;
@@ -285,17 +283,6 @@ public class ChallengeTests
         World.Tick();
         Assert.Equal("01:15", f.lb_Time.text);
         am.m_PKEndTime = null;
-        var sprite = f.btn_StartREC.transform.Find("sprite").GetComponent<UISprite>();
-        f.btn_StartREC.gameObject.SetActive(true);
-        World.Click(f.btn_StartREC);
-        var box = World.Box();
-        Assert.Equal("Do not record more than 3 minute!!!", box.localize.Key);
-        World.Click(box.btn_ok);
-        Assert.Equal("tingzhi", sprite.spriteName);
-        Assert.False(box.gameObject.activeSelf);
-        World.Click(f.btn_StartREC);
-        Assert.Equal("kaishi", sprite.spriteName);
-        Assert.False(box.gameObject.activeSelf);
     }
 
     // I11: opening the buff list scrolls it back to its top

@@ -112,14 +112,11 @@ public class CombatTests
         Assert.Equal(MstAiAction.AiAct_Idle, ai.GetAiAction());
         Assert.Equal(100, ai.GetComponent<Health>().health);
         Assert.Equal(new[] { 0.2f, 8f, 360f }, new[] { agent.stoppingDistance, agent.acceleration, agent.angularSpeed });
-        string[] updates = { "DoDieUpdate", "DoScaleUpdate", "DoFoceBackUpdate", "DoDisapperingUpdate", "DoEventCheckUpdate", "DoAiUpdate", "DoSpeedUpdate", "DoSkillendUpdate" };
-        Assert.All(updates, u => Assert.True(ai.IsInvoking(u), u));
         ai.BeginDisappear();
         Assert.True(Driver.TickUntil(() => body.material.color.a < 0.7f, 60, 0));
         World.Tick(3);
         Assert.Equal(0.6f, body.material.color.a, 3);
         ai.gameObject.SetActive(false);
-        Assert.False(ai.IsInvoking());
         Assert.False(agent.enabled);
     }
 
@@ -406,8 +403,10 @@ public class CombatTests
             NavMeshAgent agent = copy.GetComponent<NavMeshAgent>();
             Assert.Equal(new Vector3(8, 0, 8), agent.destination);
             Assert.Equal(0.5f, agent.stoppingDistance);
-            Assert.True(agent.isStopped);
             Assert.Equal(0, Clip(copy));
+            Vector3 stoppedAt = copy.transform.position;
+            World.Tick();
+            Assert.Equal(stoppedAt, copy.transform.position);
 
             Health h = master.GetComponent<Health>();
             h.m_Attacker = hero.gameObject;

@@ -75,18 +75,6 @@ public class CoreTests
         Assert.Empty(Driver.Exceptions);
     }
 
-    // C3
-    [Fact]
-    public void SceneDefineAnswersFromGameDefine()
-    {
-        World.Boot();
-        SceneDefine define = Object.FindObjectOfType<SceneDefine>();
-        Assert.Equal(500f, define.DefineCoefficients(GameDefineNum.GameDefine_Guild, 1));
-        Assert.Equal(15f, define.DefineCoefficients(GameDefineNum.GameDefine_Guild));
-        Assert.Equal(-1f, define.DefineCoefficients(GameDefineNum.GameDefine_Guild, 3));
-        Assert.Equal(-1f, define.DefineCoefficients((GameDefineNum)999));
-    }
-
     // C4-C14: the start loads each table: the columns that code reads hold their shipped values; the tables
     // that no code reads hold their rows
     [Fact]

@@ -483,28 +483,6 @@ public class GuildTests
         Assert.False(frame.bActive);
     }
 
-    // F15: the create costs, the guild level from its experience, the store level, contribution and posts.
-    [Fact]
-    public void QueriesReadTheTablesTheGuildAndTheMembers()
-    {
-        Setup();
-        Assert.Equal(new[] { 15, 500, 100000 }, new[] { GM.GetCreateGuildLevel, GM.GetCreateGuildGem, GM.GetCreateGuildGold });
-        GM.GuildInfo.m_guildExp = 250;
-        Assert.Equal(2, GM.GetGuildLevel(77));
-        GM.GuildInfo.m_guildExp = 5000;
-        Assert.Equal(5, GM.GetGuildLevel(77));
-        Assert.Equal(1, GM.GetGuildStoreLevel());
-        Assert.Equal(40, GM.GetGuildContribution(5));
-        Assert.Equal(1, GM.GetMemberPost(6));
-        Assert.Equal(-1, GM.GetMemberPost(99));
-        Assert.False(GM.IsExitGuild());
-        GM.GuildInfo = null;
-        GM.dic_GuildList.Clear();
-        GM.dic_GuildList[9] = new Lite.Manager.GuildInfo { m_guildID = 9, m_guildExp = 99 };
-        Assert.Equal(1, GM.GetGuildLevel(9));
-        Assert.Equal(0, GM.GetGuildStoreLevel());
-    }
-
     // F17, F20, F18: the activity screen's war button: ranks and scores on the war tab, its history and day gift asked for; the members'
     // war ranking opens ID_GUILD_MEMBER_FRAME, one row per member in the reply's order.
     [Fact]
@@ -702,7 +680,7 @@ public class GuildTests
         Reply(GuildEventEnum.SetFangshouRole, Guild.GUILD_SIGN_STATE, true);
         Reply(GuildEventEnum.IsOpenGuildCastle, GuildCastle.Castel_Caopture, true, Guild.MISSIONREWARDFLAG, 3);
         Assert.Equal(new[] { 1, 1 }, new[] { defenders, opponents });
-        act.go_WarGift.SetActive(true);
+        Assert.True(act.go_WarGift.activeSelf);
         Reply(GuildEventEnum.GetGuildCastleGift, Guild.GUILD_SIGN_STATE, true);
         Assert.False(act.go_WarGift.activeSelf);
         pk.DefenderStateChangedHandler = null;

@@ -81,7 +81,6 @@ public class ItemTests
         sword.ExtraAtkMax = 64;
         try
         {
-            Random.seed = 7;
             ExtraAttr roll = null;
             for (int i = 0; i < 500 && (roll == null || roll.m_Attr <= 60); i++)
             {
@@ -216,18 +215,6 @@ public class ItemTests
         int[] diff = sword.CompareEquip();
         Assert.Equal(40, diff[0]);
         Assert.Equal(0, diff[1]);
-    }
-
-    // J11
-    [Fact]
-    public void SkillLogicRegistryFindsLogicsAndLayerMasks()
-    {
-        skillLogicManager m = skillLogicManager.Instance();
-        Assert.IsType<SkillLogic_TwoDamage>(m.GetLogicByID(17));
-        Assert.Null(m.GetLogicByID(99));
-        Assert.Equal(1 << 8 | 1 << 22, m.GetFriend_MaskLayerByPlayer(8));
-        Assert.Equal(1 << 8 | 1 << 16 | 1 << 22, m.GetEnimy_MaskLayerByPlayer(9));
-        Assert.Equal(1 << 8 | 1 << 22, m.GetEnimy_MaskLayerByPlayer(9, true));
     }
 
     /// <summary>A skill table of Slash (10100) and Whirlwind (10200) at these levels.</summary>

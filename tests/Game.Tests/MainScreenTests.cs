@@ -583,7 +583,7 @@ public class MainScreenTests : IDisposable
         MousePointControllerManager.Me.ShowPoint(new Vector3(2, 3, 9));
         Assert.True(marker.gameObject.activeSelf);
         Assert.Equal(new Vector3(2, 3, 0), marker.transform.localPosition);
-        Assert.True(marker.anis.isPlaying);
+        Assert.True(marker.anis["tap"].enabled);
     }
 
     // E22, J27: the member's profile (the reply's role table) shows on the profile screen, whose close button closes it
@@ -664,7 +664,7 @@ public class MainScreenTests : IDisposable
     public void GemGiftButtonExplainsUntilClaimableThenClaimsIt()
     {
         using GameServerStandIn server = World.Online("{\"op\":61,\"params\":{\"0\":9001,\"1\":0}}");
-        UIGemGift gem = World.Placed<UIGemGift>();
+        UIGemGift gem = World.Main.btn_GetGem.GetComponent<UIGemGift>();
         server.PushEvent(NetEventCode.GIFT_STATE, World.D(0, false, 1, (int)GiftStatus.Gift_None));
         World.Until(() => !gem.go_Fx.activeSelf, "glow shown");
         World.Click(gem);
@@ -673,7 +673,7 @@ public class MainScreenTests : IDisposable
         server.PushEvent(NetEventCode.GIFT_STATE, World.D(0, false, 1, (int)GiftStatus.Gift_CanGet));
         World.Until(() => gem.go_Fx.activeSelf, "glow not shown");
         Assert.True(World.Main.btn_GetGem.gameObject.activeSelf);
-        World.Click(gem);
+        World.Click("MainFrame/btn_GetGem");
         ReceivedRequest claim = World.Request(server, NetOpCode.GET_DYNAMIC_ACTIVE_REWARD);
         Assert.Equal(new object[] { 9001, 0 }, new[] { claim.Get(0), claim.Get(1) });
         World.Until(() => GiftManager.MyGiftManager.nGemGiftGet == GiftStatus.Gift_Got, "gem gift not taken");

@@ -51,17 +51,21 @@ public static class World
         PlatAccountPeer.Instance.peer = null;
     }
 
-    /// <summary>Starts the server stand-in with these replies and points the account server and the game servers at it.</summary>
+    static GameServerStandIn s_Server;
+
+    /// <summary>
+    /// Starts the server stand-in with these replies where the settings point the account server and the game
+    /// servers (LoginInfo's RIP, ServerConfig: one port on this machine), in place of the previous test's.
+    /// </summary>
     public static GameServerStandIn Server(string repliesJson)
     {
-        var server = new GameServerStandIn(repliesJson);
-        server.Start(0);
-        LoginInfo.Instance.Set("RIP", "127.0.0.1:" + server.Port);
-        foreach (ServerConfig s in ServerConfig.dic.Values)
+        if (s_Server != null)
         {
-            s.port = server.Port;
+            s_Server.Stop();
         }
-        return server;
+        s_Server = new GameServerStandIn(repliesJson);
+        s_Server.Start(int.Parse(LoginInfo.Instance.Get("RIP").Split(':')[1]));
+        return s_Server;
     }
 
     /// <summary>These rules, then the README's replies (login "hero"/"secret", level 10 "Hero").</summary>
