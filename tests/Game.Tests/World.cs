@@ -1,4 +1,4 @@
-// Test helpers: the scene as the start builds it, the game server stand-in on a free port, and
+// Test helpers: the scene as the start builds it, the game server stand-in where the settings point, and
 // the loop ticked until what a test waits for has happened.
 using System;
 using System.Collections.Generic;
