@@ -143,7 +143,8 @@ public class ArenaManager
         ApplyRankPage(m_nRankPage > 0 ? m_nRankPage - 1 : 0);
     }
 
-    private void ApplyRankPage(int page)
+    /// <summary>Asks for a page of the hero ranking; the way in asks for the first, 0.</summary>
+    public void ApplyRankPage(int page)
     {
         if (Game.Instance.NetWorkOk())
         {

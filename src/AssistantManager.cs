@@ -237,7 +237,8 @@ public class AssistantManager
 
     /// <summary>
     /// Opens the screen of an assistant UI type, on top of the open ones so that closing it comes
-    /// back; back names the screen it came from. A type with no screen in the game only logs.
+    /// back; back names the screen it came from. A type with no screen in the game only logs. The
+    /// arena's ranking asks for its first page, whose reply shows the rows.
     /// </summary>
     public void AssistGoTo(AssistUIType type, ID_FRAME back)
     {
@@ -249,6 +250,10 @@ public class AssistantManager
             return;
         }
         CommonUIManager.Instance.ShowUI(target);
+        if (type == AssistUIType.AssistUI_Arena)
+        {
+            ArenaManager.MyArenaManager.ApplyRankPage(0);
+        }
     }
 
     static ID_FRAME FrameOf(AssistUIType type)

@@ -25,6 +25,8 @@ public class GuildActivityFrame : IFrame
 
     // Missions.
     public UILabel lab_MissionStep;
+    public UISprite sp_MissionGift;
+    public UILabel lab_MissionGift;
     public UIEventListener btn_GetReward;
 
     // Sign-in and activity.
@@ -175,7 +177,7 @@ public class GuildActivityFrame : IFrame
         lab_GuildGold.text = GuildManager.Instance.GuildInfo != null ? GuildManager.Instance.GuildInfo.m_guildGold.ToString() : "0";
     }
 
-    /// <summary>The mission step of all rings and the reward button.</summary>
+    /// <summary>The mission step of all rings, the mission's gift (its item, PRO1_ID) and the reward button.</summary>
     public void RefreshFrame()
     {
         GuildActivityInfo info = GuildActivityMamage.Instance.m_GuildActivityInfo;
@@ -184,7 +186,15 @@ public class GuildActivityFrame : IFrame
             return;
         }
         lab_MissionStep.text = info.m_MissionStep + "/" + GuildActivityMamage.Instance.GetTaskTotalRings();
+        GameConfig.Instance.IconSet.FindAtlasBySpriteName(GuildActivityMamage.Instance.GetGuildTaskGiftIcon(info.m_MissionID), OnMissionGiftIconLoaded);
+        lab_MissionGift.text = Localization.Localize(GuildActivityMamage.Instance.GetGuildTaskGiftDesc(info.m_MissionID));
         SetGetBtnStarte();
+    }
+
+    private void OnMissionGiftIconLoaded(UIAtlas atlas, string spriteName)
+    {
+        sp_MissionGift.atlas = atlas;
+        sp_MissionGift.spriteName = spriteName;
     }
 
     /// <summary>The reward button shows while a reward (the mission's or all rings') waits.</summary>

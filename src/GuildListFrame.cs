@@ -3,7 +3,7 @@
  * page number. Previous / Next ask GuildManager for that page as a page click, so the reply only
  * redraws this screen (ShowItem); past the last page GuildManager steps PageNum back. A row picks
  * its guild (GuildManager.SelectGuildID), which Join asks to join; Create asks for a new guild of
- * the name typed in ip_GuildName.
+ * the name typed in ip_GuildName once the hero has the level, gems and gold that a guild costs.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -94,6 +94,21 @@ public class GuildListFrame : IFrame
 
     void OnCreate()
     {
+        if (Hero.MyHero.Level < GuildManager.Instance.GetCreateGuildLevel)
+        {
+            UIFontEffectManager.AddFontEffect("LevelLow");
+            return;
+        }
+        if (Hero.MyHero.Gem < GuildManager.Instance.GetCreateGuildGem)
+        {
+            UIFontEffectManager.AddFontEffect("NotEnoughGem");
+            return;
+        }
+        if (Hero.MyHero.Gold < GuildManager.Instance.GetCreateGuildGold)
+        {
+            UIFontEffectManager.AddFontEffect("NotEnoughMoney");
+            return;
+        }
         GuildManager.Instance.CreateGuild(ip_GuildName.text);
     }
 

@@ -4,8 +4,8 @@
  * blessed today). GuildManager opens it with the member list and calls the redraw of what a reply
  * changed. A row picks its member (GuildManager.SelectMemberID), whom Promote, Demote, Transfer
  * and Expel ask for; Exit leaves the guild; the purpose and the join power are sent from their
- * inputs. Its other buttons lead on to the store, the donation, skills, blessing and activity
- * screens.
+ * inputs. Its other buttons lead on to the store, the donation, the personal and the guild's
+ * skills, blessing and activity screens.
  */
 using System.Collections.Generic;
 using Lite.Guild;
@@ -155,6 +155,24 @@ public class GuildMemberListFrame : IFrame
     void OnStore()
     {
         GuildStoreManage.Instance.GetGuildStoreList();
+    }
+
+    /// <summary>The personal guild skills.</summary>
+    void OnSkill()
+    {
+        ShowSkills(GuildSkillType.oneSkill);
+    }
+
+    /// <summary>The guild's skills, which only the chairman opens and raises.</summary>
+    void OnGuildSkill()
+    {
+        ShowSkills(GuildSkillType.allSkill);
+    }
+
+    void ShowSkills(GuildSkillType type)
+    {
+        GuildSkillManager.MyGuildSkillManager.SkillType = type;
+        CommonUIManager.Instance.ShowUI(ID_FRAME.ID_GUILD_SKILL_FRAME);
     }
 
     /// <summary>The blessing screen opens with the reply of the blessing info.</summary>

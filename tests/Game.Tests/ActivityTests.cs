@@ -683,7 +683,7 @@ public class ActivityTests
         var phone = invite.m_MobileAwardFrame;
         World.Tick();
         Assert.True(phone.gameObject.activeSelf);
-        Assert.Equal("FriendNum1", phone.nums[1].Key);
+        Assert.Equal(new[] { "FriendNum0", "FriendNum1", "FriendNum2" }, phone.nums.Select(n => n.Key));
         Assert.Equal(new[] { "2", "5" }, phone.nums[1].RepacleText);
         phone.ip_Input.text = "";
         World.Click(phone.btn_comfirm);

@@ -309,22 +309,22 @@ public class ChallengeTests
         Assert.Equal(-100f, p.transform.localPosition.y, 3);
     }
 
-    // I12, I14: open -> rows, rank, score, gift state; drag up or down -> next or previous page
+    // I12, I14: the assistant's way in asks for the first page -> rows, rank, score, gift state; drag up or down -> next or previous page
     [Fact]
-    public void HeroRankingShowsItsPageAndPagesOnDrag()
+    public void HeroRankingShowsItsFirstPageAndPagesOnDrag()
     {
-        using var server = World.Online("""{ "op": 94, "params": { "0": 1, "1": {"int[]":[11,12]}, "2": {"string[]":["Ann","Bob"]}, "3": {"int[]":[900,850]}, "4": 5, "5": 1200, "6": 1 } }""");
+        using var server = World.Online("""
+            { "op": 94, "match": { "key": 0, "value": 1 }, "params": { "0": 1, "1": {"int[]":[21]}, "2": {"string[]":["Cid"]}, "3": {"int[]":[700]} } }
+            , { "op": 94, "params": { "0": 0, "1": {"int[]":[11,12]}, "2": {"string[]":["Ann","Bob"]}, "3": {"int[]":[900,850]}, "4": 5, "5": 1200, "6": 1 } }
+            """);
         var am = ArenaManager.MyArenaManager;
         am.m_RankChallengePlayer.Clear();
         am.m_nRankPage = am.m_nMyRank = am.m_nRankScore = 0;
         am.m_RankGift = GiftStatus.Gift_None;
-        var f = World.Open<HeroListFrame>(ID_FRAME.ID_HERO_LIST_FRAME);
-        Assert.False(f.slots[0].gameObject.activeSelf);
-        Assert.Equal("--", f.lb_CurRank.text);
-        Assert.Equal("--", f.lb_FightScore.text);
-        Assert.True(f.ws_Obtain.Gray);
-        Driver.Drag(f.rankPannel.gameObject, new Vector2(0, 10));
-        Assert.Equal(1, World.Request(server, 94).Get(0));
+        AssistantManager.MyAssistantManager.AssistGoTo(AssistUIType.AssistUI_Arena, ID_FRAME.ID_HELP_FRAME);
+        var f = World.Frame<HeroListFrame>(ID_FRAME.ID_HERO_LIST_FRAME);
+        Assert.True(f.bActive);
+        Assert.Equal(0, World.Request(server, 94).Get(0));
         World.Until(() => f.slots[1].gameObject.activeSelf);
         Assert.Equal(new[] { "12", "Bob", "850" }, f.slots[1].lb_cols.Take(3).Select(l => l.text));
         Assert.False(f.slots[2].gameObject.activeSelf);
@@ -332,8 +332,12 @@ public class ChallengeTests
         Assert.Equal("1200", f.lb_FightScore.text);
         Assert.False(f.ws_Obtain.Gray);
         Assert.Equal("Obtain", f.loc_Obtain.Key);
+        Driver.Drag(f.rankPannel.gameObject, new Vector2(0, 10));
+        World.Until(() => f.slots[0].lb_cols[1].text == "Cid");
+        Assert.Equal(1, server.Requests.Last(r => r.Code == 94).Get(0));
+        Assert.False(f.slots[1].gameObject.activeSelf);
         Driver.Drag(f.rankPannel.gameObject, new Vector2(0, -10));
-        World.Until(() => World.Count(server, 94) == 2);
+        World.Until(() => World.Count(server, 94) == 3);
         Assert.Equal(0, server.Requests.Last(r => r.Code == 94).Get(0));
     }
 

@@ -87,7 +87,7 @@ public class GuildTests
         string role = "{\"op\":247,\"app\":\"LiteLobby\",\"params\":{\"0\":{\"hashtable\":[[{\"byte\":0},{\"long\":" + HeroId
             + "}],[{\"byte\":1},\"Hero\"],[{\"byte\":2},1],[{\"byte\":3},0],[{\"byte\":4},10],[{\"byte\":12},77]]}}}";
         string members = Dict(MemberJson(1, HeroId, "Hero", 2, 40), MemberJson(2, 6, "Ann", 1, 0), MemberJson(3, 7, "Bob", 0, 0), MemberJson(4, 8, "Cat", 0, 0));
-        string mission = "\"62\":" + Dict("{\"dict\":[[37,5],[38,2],[39,{\"byte\":1}],[40,{\"byte\":3}],[46,{\"byte\":0}],[56,{\"byte\":0}]]}");
+        string mission = "\"62\":" + Dict("{\"dict\":[[37,1001],[38,2],[39,{\"byte\":1}],[40,{\"byte\":3}],[46,{\"byte\":0}],[56,{\"byte\":0}]]}");
         GameServerStandIn server = World.Online(string.Join(",", rules.Concat(new[] { role, Rule(GuildEventEnum.SeachIDGuild, GuildJson(77, "Lions")),
             Rule(GuildEventEnum.GetGuildMemberList, "\"45\":" + members), Rule(GuildEventEnum.GetGuildSkill, "\"103\":{\"hashtable\":[]}"), ChatAck,
             Rule(GuildEventEnum.GetGuildActiveInfo, mission) })));
@@ -196,7 +196,8 @@ public class GuildTests
 
     // F5, F3, F2, F4, F14, F6 (and F1's no-guild code): without a guild, the main screen's guild button opens the list; it pages and
     // steps back past the last page; the search by id shows the guild found; Join joins the picked row's guild and tells the chat;
-    // Exit leaves it and tells the chat; Create makes a guild of the typed name, whose reply loads it, its members and its skills.
+    // Exit leaves it and tells the chat; Create, for a hero of the level, gems and gold that a guild costs, makes a guild of the typed
+    // name, whose reply loads it, its members and its skills.
     [Fact]
     public void WithoutAGuildTheListPagesSearchesJoinsAndCreates()
     {
@@ -248,6 +249,9 @@ public class GuildTests
         Assert.Empty(World.Shown());
 
         Press("MainFrame/btn_Guild");
+        Hero.MyHero.Level = 15;
+        Hero.MyHero.Gem = 500;
+        Hero.MyHero.Gold = 100000;
         Type("GuildListFrame/ip_GuildName", "Lions");
         Press("GuildListFrame/btn_Create");
         Assert.Equal("Lions", Sent(server, GuildEventEnum.CreateGuild).Get(Basic.GUILD_NAME));
@@ -260,6 +264,23 @@ public class GuildTests
         Assert.True(members.bActive);
         Assert.Equal("Lions", members.lab_GuildName.text);
         Assert.Empty(Driver.Exceptions);
+    }
+
+    // F15: Create refuses a hero short of the level, then of the gems, then of the gold that a guild costs, each with its tip, and sends nothing.
+    [Fact]
+    public void CreateRefusesAHeroShortOfTheLevelTheGemsOrTheGold()
+    {
+        using GameServerStandIn server = World.Online(Rule(GuildEventEnum.SeachGuildList, "\"43\":" + Dict(ListedJson(12, "Wolves"))));
+        GM.GuildInfo = null;
+        Press("MainFrame/btn_Guild");
+        Type("GuildListFrame/ip_GuildName", "Lions");
+        Press("GuildListFrame/btn_Create");
+        Hero.MyHero.Level = 15;
+        Press("GuildListFrame/btn_Create");
+        Hero.MyHero.Gem = 500;
+        Press("GuildListFrame/btn_Create");
+        Assert.Equal(new[] { Loc("LevelLow"), Loc("NotEnoughGem"), Loc("NotEnoughMoney") }, World.Tips());
+        Assert.Equal(0, Count(server, GuildEventEnum.CreateGuild));
     }
 
     // F7, F8 (and F4's member path): the guild of the login's role data opens its member screen by the main screen's guild button; a row
@@ -360,7 +381,7 @@ public class GuildTests
         Assert.Equal("The boss is up", marquee);
     }
 
-    // F23, F12, F24, F25: the member screen's activity button opens the activity screen with the mission; sign-in, and the activity,
+    // F23, F12, F24, F25: the member screen's activity button opens the activity screen with the mission and its gift; sign-in, and the activity,
     // gifts, guild gold and duty that the server pushes after it, reach the screens; a new mission, its reward, then all rings' reward.
     [Fact]
     public void ActivityScreenSignsInAndTakesTheMissionRewards()
@@ -374,10 +395,11 @@ public class GuildTests
             Rule(GuildEventEnum.UpdateMissionState, "\"41\":2,\"40\":10,\"46\":1,\"56\":{\"byte\":0}"), Rule(GuildEventEnum.GetMissionFinalReward, "\"46\":0"));
         GuildMemberListFrame members = World.Frame<GuildMemberListFrame>(ID_FRAME.ID_GUILD_MEMBER_LIST_FRAME);
         GuildActivityInfo info = GuildActivityMamage.Instance.m_GuildActivityInfo;
-        Assert.Equal(new[] { 5, 2, 1, 3 }, new[] { info.m_MissionID, info.m_TargetState, info.m_RewardLevel, info.m_MissionStep });
+        Assert.Equal(new[] { 1001, 2, 1, 3 }, new[] { info.m_MissionID, info.m_TargetState, info.m_RewardLevel, info.m_MissionStep });
         GuildActivityFrame act = World.Frame<GuildActivityFrame>(ID_FRAME.ID_GUILD_ACTIVITY_REAME);
         Assert.True(act.bActive);
         Assert.Equal("3/10", act.lab_MissionStep.text);
+        Assert.Equal(new[] { "icon1001", Loc("ItemDesc1001") }, new[] { act.sp_MissionGift.spriteName, act.lab_MissionGift.text });
         Assert.False(act.btn_GetReward.gameObject.activeSelf);
 
         Press("GuildActivityFrame/btn_SignTab");
@@ -968,6 +990,29 @@ public class GuildTests
         World.Click(f.slots[3]);
         Assert.Equal(3701, f.dumyPreview.WingID);
         Assert.Empty(Driver.Exceptions);
+    }
+
+    // F37, F38: the member screen's guild skill button shows the guild's skills, one of which the chairman opens; its skill button the
+    // personal ones.
+    [Fact]
+    public void ChairmanOpensAGuildSkillFromTheMemberScreen()
+    {
+        using GameServerStandIn server = OwnGuild(Rule(GuildEventEnum.OpenSkill, "\"100\":3,\"101\":{\"byte\":1}"));
+        RoleDataRaw role = Hero.MyHero.myRoleData;
+        role.m_GuildOpenSkill.Clear();
+        role.m_GuildOpenSkill[3] = GuildPersonalSkill.dic[3].Copy();
+        GM.GuildInfo.m_guildGold = 1000;
+        Press("GuildMemberListFrame/btn_GuildSkill");
+        GuildSkillFrame f = World.Frame<GuildSkillFrame>(ID_FRAME.ID_GUILD_SKILL_FRAME);
+        Assert.Equal(new[] { "guildGroupskill", Loc("GuildSkillName3") }, new[] { f.lb_skilldes.Key, f.lb_title.text });
+        World.Click(f.btn_studyorlearn);
+        World.Click(World.Box().btn_ok);
+        ReceivedRequest open = Sent(server, GuildEventEnum.OpenSkill);
+        Assert.Equal(new object[] { 3, (byte)2 }, new[] { open.Get(GuildSkill.GUILD_SKILL_ID), open.Get(GuildSkill.GUILD_SKILL_TYPE) });
+        World.Until(() => role.m_GuildOpenSkill[3].m_bOpened);
+        Press("GuildSkillFrame/btn_Close");
+        Press("GuildMemberListFrame/btn_Skill");
+        Assert.Equal("guildPersonalskill", f.lb_skilldes.Key);
     }
 
     // F37, F38: the skill frame shows a skill's costs; Study and Learn confirm and check the balance (the last level costs too: mended fault), then send; the reply raises the level.
