@@ -223,9 +223,10 @@ public class CopyManager
         }
     }
 
-    /// <summary>Back from a copy or a fight to the city's scene, under the main screen.</summary>
+    /// <summary>Back from a copy or a fight to the city's scene, under the main screen; a shared copy's room is left.</summary>
     public void BackToCity()
     {
+        MultiplayManager.Instance.LeaveRoom();
         m_bIsInChallenge = false;
         m_MonsterCreator.TurnBegin = false;
         m_nCurrentCopyID = 0;
@@ -346,6 +347,9 @@ public class CopyManager
                 break;
             case GameETypes.MultiCopy_Start:
                 CommonUIManager.Instance.HideAll(false);
+                // The team's copy is a room shared with its members, whose master is the leader.
+                MultiplayManager.Instance.IsMaster = m_nMultiGameLeaderID == Hero.MyHero.myRoleData.RoleID;
+                MultiplayManager.Instance.SetRoomInfo(m_nMultiGameCopyID, GetCopyName(m_nMultiGameCopyID), m_nMultiGameCopyID, SCENETYPE.SCENETYPE_MULTI_COPY);
                 EnterCopy(m_nMultiGameCopyID);
                 break;
             case GameETypes.WorldBoss_EnterRoom:

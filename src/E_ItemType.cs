@@ -1,8 +1,10 @@
 /*
- * How an item is got, sent with an item pickup (raised event 135). The robot also sends 248
- * for a monster's drop and 250 for a story item.
+ * How an item is got, sent with an item pickup (raised event 135, NetLogic.GetItem): a monster's
+ * drop lying in the scene, a task item, a story item.
  */
 public enum E_ItemType : byte
 {
+    DROP_ITEM = 248,
     COMPOSE_ITEM_TASK = 249,
+    STORY_ITEM = 250,
 }

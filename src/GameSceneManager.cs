@@ -1,9 +1,9 @@
 /*
  * Scene changes of the game: s_LoadScene is set while a scene loads (NetworkController leaves the
  * queued server events queued meanwhile), and onEnterScene is raised once the new scene is in.
- * Every scene holds the register of its monsters (RegionManager) and the hero's object at the
- * scene's start point, the same in every scene; the hero's object carries the parts that the
- * scripts read.
+ * Every scene holds the register of its monsters (RegionManager), its drops (DropFunction) and the
+ * hero's object at the scene's start point, the same in every scene; the hero's object carries the
+ * parts that the scripts read.
  */
 using UnityEngine;
 
@@ -22,6 +22,7 @@ public static class GameSceneManager
         s_LoadScene = true;
         BundlesController.m_Instance.LoadLevel(sceneName);
         new GameObject("RegionManager").AddComponent<RegionManager>();
+        new GameObject("DropFunction").AddComponent<DropFunction>();
         CreateHero();
         s_LoadScene = false;
         if (onEnterScene != null)

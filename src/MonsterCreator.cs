@@ -81,7 +81,8 @@ public class MonsterCreator
         ai.m_isBackWhenLoseTarget = config.backWhenLoseTarget != 0;
         ai.m_IsCallSupport = config.callSupport != 0;
         ai.m_BloodBarNum = config.BossBloodBarNum;
-        ai.SetMasterMonster(true, m_nNextID);
+        // In a shared copy only the room's master decides the monsters; the others follow its events.
+        ai.SetMasterMonster(!Game.Instance.IsMultiCopy() || MultiplayManager.Instance.IsMaster, m_nNextID);
         RegionManager.Instance.AddMonster(m_nNextID++, ai);
         m_nAlive++;
         ai.gameObject.SetActive(true);

@@ -33,7 +33,7 @@ public class MultiplayManager
     /// <summary>The room's other members (the local player is not among them).</summary>
     public List<Player> MembersInRoom = new List<Player>();
 
-    /// <summary>Set when this client created the room.</summary>
+    /// <summary>Set when this client created the room, or leads the team whose copy it is.</summary>
     public bool IsMaster;
 
     public MPRoomData m_RoomData = new MPRoomData();
@@ -115,6 +115,14 @@ public class MultiplayManager
         m_RoomData.RoomName = roomName;
         m_RoomData.SceneID = sceneID;
         m_SceneType = sceneType;
+    }
+
+    /// <summary>The room is left: no other members, not its master, the main scene.</summary>
+    public void LeaveRoom()
+    {
+        MembersInRoom.Clear();
+        IsMaster = false;
+        SetRoomInfo(0, string.Empty, 0, SCENETYPE.SCENETYPE_MAIN);
     }
 
     public void SetMatchRoom(string roomID, string pvpMasterOpt, int timeoutMs)

@@ -388,7 +388,9 @@ public partial class NetLogic
     /// <summary>
     /// The team, where given: copy id (0), leader's role id (1), members' role ids (2, long[]),
     /// names (3, string[]), classes (4, string[]), levels (5, int[]), states (6, int[]: 0 not
-    /// ready, 1 ready), signed up (7), for the demon square (8).
+    /// ready, 1 ready), signed up (7), for the demon square (8). The members other than the hero
+    /// become the room's members (MultiplayManager), their place in the team standing for their
+    /// actor number.
     /// </summary>
     private static void ReadMultiTeam(Dictionary<byte, object> p)
     {
@@ -403,6 +405,7 @@ public partial class NetLogic
             int[] levels = GetIntArray(p, 5);
             int[] states = GetIntArray(p, 6);
             cm.m_MultiPlayerList.Clear();
+            MultiplayManager.Instance.MembersInRoom.Clear();
             for (int i = 0; i < ids.Length; i++)
             {
                 MultiPlayerInfo info = new MultiPlayerInfo();
@@ -412,6 +415,14 @@ public partial class NetLogic
                 info.m_nLevel = At(levels, i, 0);
                 info.m_Status = (MultipleStatus)At(states, i, 0);
                 cm.m_MultiPlayerList.Add(info);
+                if (info.m_nRoleID != Hero.MyHero.myRoleData.RoleID)
+                {
+                    Player member = new Player(i);
+                    member.PlayerName = info.m_Name;
+                    member.myRoleData.RoleID = info.m_nRoleID;
+                    member.myRoleData.Level = info.m_nLevel;
+                    MultiplayManager.Instance.AddPlayer(member);
+                }
             }
         }
         cm.m_bIsApplying = GetBool(p, 7, cm.m_bIsApplying);
@@ -429,7 +440,7 @@ public partial class NetLogic
         Game.Instance.AddNewEvent(GameETypes.MultiCopy_UpdatePlayer, null);
     }
 
-    /// <summary>The hero left the team (dismissed or signed off): the team is cleared.</summary>
+    /// <summary>The hero left the team (dismissed or signed off): the team and its members are cleared.</summary>
     private static void OnMultiCopyLeftReply(OperationResponse response)
     {
         if (!ReplyOk(response))
@@ -438,6 +449,7 @@ public partial class NetLogic
         }
         CopyManager cm = CopyManager.MyCopyManager;
         cm.m_MultiPlayerList.Clear();
+        MultiplayManager.Instance.MembersInRoom.Clear();
         cm.m_nMultiGameCopyID = 0;
         cm.m_nMultiGameLeaderID = 0;
         cm.m_bIsApplying = false;

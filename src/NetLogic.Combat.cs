@@ -5,9 +5,14 @@
  * other players' copies of that monster here: each handler finds the monster by its id in
  * RegionManager and the target player by its room id, and calls the copy's Sync* method.
  *
+ * A monster's drop (AskDropItem, in NetLogic.cs) is answered with server event 134, whose items
+ * DropFunction lays in the scene where the monster fell; a drop picked up (GetItem) is answered
+ * with server event 135, whose gains give the hero the item.
+ *
  * Layouts: GetTopList sends the list type at key 1; the reply carries the type at key 1 (the
  * rows at the keys the list's screen reads). A monster event's data Hashtable is at key 245, as
- * raised events arrive, with the ParameterCode keys given in NetEventType.
+ * raised events arrive, with the ParameterCode keys given in NetEventType; a drop's too (its keys
+ * on OnDropItemEvent).
  */
 using System;
 using UnityEngine;
@@ -61,6 +66,48 @@ public partial class NetLogic
     private static void OnMonsterTargetChange(MonsterAI ai, Hashtable ht)
     {
         ai.SyncMonsterTargetEvent(SyncedPlayer(ht));
+    }
+
+    /// <summary>
+    /// A monster's drop (server event 134; its data at key 245, as the robot reads it): the items
+    /// dropped (100: a table of item tables, each with its item id at key 1) are laid in the scene
+    /// at x and z (82, as the request sent them). A story item, when its kind (101) is above 0, is
+    /// picked up at once (102: its item id).
+    /// </summary>
+    private static void OnDropItemEvent(EventData eventData)
+    {
+        Hashtable ht = (Hashtable)eventData[(byte)245];
+        Hashtable items = (Hashtable)ht[(byte)100];
+        float[] place = (float[])ht[(byte)82];
+        foreach (System.Collections.DictionaryEntry entry in items)
+        {
+            Hashtable item = (Hashtable)entry.Value;
+            DropFunction.instance.Drop(Convert.ToInt32(item[(byte)1]), new Vector3(place[0], 0f, place[1]));
+        }
+        if (IntOf(ht[(byte)101], 0) > 0)
+        {
+            Instance.GetItem(E_ItemType.STORY_ITEM, IntOf(ht[(byte)102], 0));
+        }
+    }
+
+    /// <summary>
+    /// An item picked up (server event 135): the item comes in its gains (GainKey), which are taken
+    /// before this handler; nothing more is to be done.
+    /// </summary>
+    private static void OnGetItemEvent(EventData eventData)
+    {
+    }
+
+    /// <summary>
+    /// Picks up an item (raised event 135, as the robot sends it): how it is got at key 2 (byte,
+    /// E_ItemType), its item id at key 1. The item arrives as server event 135.
+    /// </summary>
+    public void GetItem(E_ItemType getType, int itemID)
+    {
+        Hashtable data = new Hashtable();
+        data.Add((byte)2, (byte)getType);
+        data.Add((byte)1, itemID);
+        Raise(NetEventCode.GET_ITEM, data);
     }
 
     /// <summary>Asks for one top list (GlobalController._TabTopListType).</summary>

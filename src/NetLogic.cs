@@ -47,6 +47,7 @@ public partial class NetLogic
         Register(NetOpCode.JOIN, OnJoinReply);
         Register(NetOpCode.SAVE_ROLE_INFO, OnSaveRoleReply);
         Register(NetOpCode.GET_SERVER_TIME, OnServerTimeReply);
+        Register(NetOpCode.UPDATE_COPY_INFO_STATUS, OnPlainReply);
         // main screen, mail and the smaller screens (NetLogic.Main.cs)
         Register(NetOpCode.GET_MESSAGE, OnGetMessageReply);
         Register(NetOpCode.GET_MESSAGE_WARD, OnMailChangedReply);
@@ -142,6 +143,8 @@ public partial class NetLogic
         RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_STOP, OnMonsterNavStop);
         RegisterMonsterEvent(NetEventType.LOGIC_SERVER_NAVAGENT_DEST_CHANGE, OnMonsterDestChange);
         RegisterMonsterEvent(NetEventType.LOGIC_SERVER_CHANGE_TARGET, OnMonsterTargetChange);
+        RegisterEvent(NetEventCode.ASK_DROP_ITEM, OnDropItemEvent);
+        RegisterEvent(NetEventCode.GET_ITEM, OnGetItemEvent);
     }
 
     public static NetLogic Instance
@@ -331,7 +334,7 @@ public partial class NetLogic
     /// <summary>
     /// Asks the master client for a monster's drop (raised event 134, as the robot sends
     /// it): drop id at key 100, monster type at key 85, x and z at key 82. The drop arrives as
-    /// server event 134.
+    /// server event 134 (NetLogic.Combat.cs, OnDropItemEvent).
     /// </summary>
     public void AskDropItem(int dropId, int monsterType, Vector3 position)
     {
@@ -482,6 +485,7 @@ public static class GainKey
 public static partial class NetEventCode
 {
     public const byte ASK_DROP_ITEM = 134;
+    public const byte GET_ITEM = 135;
     public const byte COST_MONEY_AND_OTHER = 138;
     public const byte SAVE_SKILL = 193;
 }

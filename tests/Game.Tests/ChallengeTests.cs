@@ -718,6 +718,34 @@ public class ChallengeTests
         Assert.Equal(1, World.Count(server, 86));
     }
 
+    // I29 on: the ready team's copy is a room shared with the team: its leader is master and his monsters raise
+    // their sync events, the other member's row shows; leaving the copy leaves the room
+    [Fact]
+    public void TheTeamsCopyIsItsRoomWhoseLeaderRaisesTheMonsterEventsAndShowsTheOtherMember()
+    {
+        using var server = World.Online("""
+            { "op": 86, "events": [{ "code": 84, "params": { "0": 1001, "1": {"long": 4294967297},
+              "2": {"long[]":[4294967297,8]}, "3": {"string[]":["Hero","Mate"]}, "5": {"int[]":[10,12]} } }] }
+            """);
+        CopyManager.MyCopyManager.m_bIsInChallenge = false;
+        try
+        {
+            World.Click(ReadyCheck(server, 1001).btn_Prepare);
+            World.Until(() => Game.Instance.IsMultiCopy(), "the copy's room was not set");
+            Assert.True(MultiplayManager.Instance.IsMaster);
+            World.Received(server, r => r.Kind == RequestKind.Event && r.Code >= NetEventType.LOGIC_MONSTER_ANI_ACT_CHANGE && r.Code <= NetEventType.LOGIC_MONSTER_SKILL,
+                "a monster sync event");
+            MemberInforScripte row = World.Main.GetComponentsInChildren<MemberInforScripte>()[0];
+            Assert.Equal(new[] { "Mate", "Lv.12" }, new[] { row.nameLabel.text, row.levelLabel.text });
+        }
+        finally
+        {
+            CopyManager.MyCopyManager.BackToCity();
+        }
+        Assert.False(Game.Instance.IsMultiCopy());
+        Assert.Empty(MultiplayManager.Instance.MembersInRoom);
+    }
+
     // I30: exit -> not ready (level group); back key -> dismiss (temple); timeout -> not ready; each closes all
     [Fact]
     public void ReadyCheckDeclinesOnExitBackKeyOrTimeout()

@@ -433,6 +433,51 @@ public class CombatTests
         }
     }
 
+    /// <summary>A monster's drop answered with item 1005 at x 0.5, z 32; its pickup answered with the item (UID 601).</summary>
+    const string DropRules = """
+        { "event": 134, "events": [{ "code": 134, "params": { "245": { "hashtable": [
+            [{ "byte": 100 }, { "hashtable": [[{ "int": 0 }, { "hashtable": [[{ "byte": 1 }, { "int": 1005 }]] }]] }],
+            [{ "byte": 82 }, { "float[]": [0.5, 32] }], [{ "byte": 101 }, { "int": 0 }], [{ "byte": 102 }, { "int": 0 }] ] } } }] },
+        { "event": 135, "events": [{ "code": 135, "params": { "200": { "object[]": [
+            { "hashtable": [[{ "byte": 0 }, { "int": 601 }], [{ "byte": 3 }, { "int": 1005 }]] } ] } } }] }
+        """;
+
+    [Fact] // K4 the drop's answer: laid where the monster fell, picked up once it has landed and the hero is near
+    public void AKillsDropLiesWhereTheMonsterFellUntilTheHeroComesToPickItUpIntoHisBag()
+    {
+        using GameServerStandIn server = World.Online(DropRules);
+        PlayerController hero = Player(new Vector3(0, 0, 40));
+        Health h = Monster(new Vector3(0.5f, 0, 32), m => m.m_CanPatrol = false).GetComponent<Health>();
+        h.m_Attacker = hero.gameObject;
+        h.OnDamage(500, Vector3.forward, 0, 2, 0, 0, 0);
+        DropItemInfo drop = null;
+        World.Until(() => (drop = UnityEngine.Object.FindObjectOfType<DropItemInfo>()) != null, "no drop laid");
+        Assert.Equal((1005, new Vector3(0.5f, 0, 32), 13), (drop.m_ItemID, drop.transform.position, drop.gameObject.layer));
+        World.Tick(40);
+        Assert.DoesNotContain(server.Requests, r => r.Kind == RequestKind.Event && r.Code == NetEventCode.GET_ITEM);
+        hero.transform.position = new Vector3(0, 0, 30);
+        ReceivedRequest pickup = World.Raised(server, NetEventCode.GET_ITEM);
+        Assert.Equal(new object[] { (byte)248, 1005 }, new[] { pickup.Get(2), pickup.Get(1) });
+        World.Until(() => Hero.MyHero.HeroBackpack.Items.Any(i => i != null && i.baseItem.uid == 1005), "the item is not in the bag");
+        Assert.True(drop == null);
+        Assert.Single(server.Requests, r => r.Kind == RequestKind.Event && r.Code == NetEventCode.GET_ITEM);
+    }
+
+    [Fact] // K5 the cleared copy's report is answered: a refusal shows its tip
+    public void TheLastKillReportsTheCopyClearedAndARefusalShowsItsTip()
+    {
+        using GameServerStandIn server = World.Online("""{ "op": 102, "returnCode": 1, "debugMessage": "CopyNotCleared" }""");
+        CopyManager.MyCopyManager.m_bIsInChallenge = false;
+        CopyManager.MyCopyManager.EnterCopy(1001);
+        foreach (MonsterAI placed in UnityEngine.Object.FindObjectsOfType<MonsterAI>())
+        {
+            placed.GetComponent<Health>().OnDamage(5000, Vector3.forward, 0, 2, 0, 0, 0);
+        }
+        ReceivedRequest report = World.Request(server, NetOpCode.UPDATE_COPY_INFO_STATUS);
+        Assert.Equal(new object[] { 1001, (byte)4 }, new[] { report.Get(0), report.Get(1) });
+        World.Until(() => World.Tips().Contains(Localization.Localize("CopyNotCleared")), "no tip");
+    }
+
     [Fact] // K8
     public void BuffsSpeedUpStopAndDisarmTheMonsterUntilTheyEnd()
     {
