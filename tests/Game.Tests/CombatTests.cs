@@ -450,7 +450,7 @@ public class CombatTests
         h.m_Attacker = hero.gameObject;
         h.OnDamage(500, Vector3.forward, 0, 2, 0, 0, 0);
         DropItemInfo drop = null;
-        World.Until(() => (drop = UnityEngine.Object.FindObjectOfType<DropItemInfo>()) != null, "no drop laid");
+        World.Until(() => (drop = DropFunction.instance.GetComponentInChildren<DropItemInfo>()) != null, "no drop laid");
         Assert.Equal((1005, new Vector3(0.5f, 0, 32), 13), (drop.m_ItemID, drop.transform.position, drop.gameObject.layer));
         World.Tick(40);
         Assert.DoesNotContain(server.Requests, r => r.Kind == RequestKind.Event && r.Code == NetEventCode.GET_ITEM);
