@@ -1,9 +1,10 @@
 /*
  * Scene changes of the game: s_LoadScene is set while a scene loads (NetworkController leaves the
  * queued server events queued meanwhile), and onEnterScene is raised once the new scene is in.
- * Every scene holds the register of its monsters (RegionManager) and the hero's object at the
- * scene's start point, the same in every scene; the hero's object carries the parts that the
- * scripts read.
+ * Every scene holds the register of its monsters (RegionManager), the game camera that follows
+ * the hero (CameraController), the root of effects and name plates (SceneEffectRoot) and the
+ * hero's object at the scene's start point, the same in every scene; the hero's object carries
+ * the parts that the scripts read: his navigation agent, which walks him, and his name plate.
  */
 using UnityEngine;
 
@@ -22,6 +23,8 @@ public static class GameSceneManager
         s_LoadScene = true;
         BundlesController.m_Instance.LoadLevel(sceneName);
         new GameObject("RegionManager").AddComponent<RegionManager>();
+        new GameObject("Game Camera", typeof(Camera)).AddComponent<CameraController>();
+        new GameObject("SceneEffectRoot").AddComponent<SceneEffectRoot>();
         CreateHero();
         s_LoadScene = false;
         if (onEnterScene != null)
@@ -30,7 +33,7 @@ public static class GameSceneManager
         }
     }
 
-    /// <summary>The hero's object: a player (layer 8) with the hero's health.</summary>
+    /// <summary>The hero's object: a player (layer 8) with the hero's health, his navigation agent and his name plate.</summary>
     private static void CreateHero()
     {
         Hero hero = Hero.MyHero;
@@ -46,8 +49,11 @@ public static class GameSceneManager
         }
         health.maxHealth = hero.MaxHP;
         health.health = hero.HP;
-        obj.AddComponent<RoleData>().DataRaw = hero.myRoleData;
+        RoleData roleData = obj.AddComponent<RoleData>();
+        roleData.DataRaw = hero.myRoleData;
         obj.AddComponent<PlayerAnimation>();
+        obj.AddComponent<NavMeshAgent>();
+        obj.AddComponent<UIHeaderInfor>().m_roleData = roleData;
         hero.heroObj = obj;
         hero.m_Controller = obj.AddComponent<PlayerController>();
     }

@@ -3,9 +3,9 @@
  * with SKBonjour.ApplyLogin: with no password yet the account SDK's login screen opens, whose login
  * button logs in to the account server. The account server's answer (pumped by SKCameraController)
  * comes here: on Auth with return code 0 the game connects to the game server that ApplyLogin took
- * from ServerConfig (Game.Instance.GameServerIP), and once the hero is in the game the main screen
- * opens and the level is left; any other answer shows the server's text (or "error") as a tip and
- * the login screen stays for another try.
+ * from ServerConfig (Game.Instance.GameServerIP), and once the hero is in the game the city is
+ * loaded with the hero in it (which leaves the login level) and the main screen opens; any other
+ * answer shows the server's text (or "error") as a tip and the login screen stays for another try.
  */
 using UnityEngine;
 
@@ -56,8 +56,8 @@ public class LoginGUI : MonoBehaviour
         if (args.Type == MPETypes.ENTER_GAME)
         {
             CommonUIManager.Instance.HideUI(ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME);
+            GameSceneManager.LoadScene(CopyManager.CityScene);
             CommonUIManager.Instance.ShowUI(ID_FRAME.ID_REALLY_CITY_MAIN_FRAME);
-            Destroy(gameObject);
         }
     }
 }

@@ -2,9 +2,10 @@
  * The copy's monsters (CopyManager.m_MonsterCreator). BeginTurn places the monsters that
  * CopyMonsterConfig lists for the copy on a ring around the scene's start point: each on its
  * prefab (MonsterPrefabConfig) with its MonsterConfig values, registered in RegionManager by a
- * running id. A monster killed asks for its drop; when the last one falls the copy is reported
- * cleared (status 4, with the turn fought), and a copy without turns is left. TurnBegin is set
- * while a round is being fought, from the round-start reply until the round-won event.
+ * running id, and announced (GlobalTools.OnMonsterApear) to the monsters' health bar. A monster
+ * killed asks for its drop; when the last one falls the copy is reported cleared (status 4, with
+ * the turn fought), and a copy without turns is left. TurnBegin is set while a round is being
+ * fought, from the round-start reply until the round-won event.
  */
 using UnityEngine;
 
@@ -85,6 +86,10 @@ public class MonsterCreator
         RegionManager.Instance.AddMonster(m_nNextID++, ai);
         m_nAlive++;
         ai.gameObject.SetActive(true);
+        if (GlobalTools.Instance.OnMonsterApear != null)
+        {
+            GlobalTools.Instance.OnMonsterApear(health, ai.m_szName, config.level, config.BossBloodBarNum);
+        }
     }
 
     /// <summary>

@@ -6,6 +6,8 @@
  * hero's own controller becomes Hero.m_Controller. Outside the city the hero fights by the keys:
  * Space strikes the enemies in a sector before him, 1 to 3 cast the skill of that slot on the
  * enemies around him; each first turns him to his target, the nearest enemy when he has none.
+ * A target out of the strike's or the skill's reach is walked to first on his navigation agent;
+ * the strike or skill goes off once he has come within reach.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -75,6 +77,10 @@ public class PlayerController : MonoBehaviour
     public float m_SkillDist = 4f;
     public float m_AttackFan = 0.5f;
 
+    /// <summary>True while the hero walks to his target to use m_WalkSlot (a slot as UseSkill takes it) there.</summary>
+    private bool m_WalkToTarget = false;
+    private int m_WalkSlot;
+
     void Update()
     {
         if (m_IsHitFlying && Time.time >= m_HitFlyEnd)
@@ -84,6 +90,10 @@ public class PlayerController : MonoBehaviour
         if (Hero.MyHero.heroObj != gameObject || Hero.MyHero.InCity)
         {
             return;
+        }
+        if (m_WalkToTarget)
+        {
+            WalkToTarget();
         }
         if (Input.GetKeyDown(KeyCode.Space))
         {
@@ -121,15 +131,26 @@ public class PlayerController : MonoBehaviour
                 }
             }
         }
+        float reach = slot < 0 ? m_AttackDist : m_SkillDist;
+        m_WalkToTarget = false;
         if (Target != null)
         {
+            if (Vector3.Distance(Target.transform.position, transform.position) > reach)
+            {
+                m_WalkToTarget = true;
+                m_WalkSlot = slot;
+                NavMeshAgent agent = GetComponent<NavMeshAgent>();
+                agent.stoppingDistance = reach;
+                agent.SetDestination(Target.transform.position);
+                return;
+            }
             transform.LookAt(new Vector3(Target.transform.position.x, transform.position.y, Target.transform.position.z));
         }
         TargetsFindLogic shape = slot < 0 ? (TargetsFindLogic)new Sector() : new Circle();
         shape.Init(enemies);
         m_SkillId = slot < 0 ? 0 : SkillManager.SlotSkill[slot];
         float reduce = SceneDefine.instance.DefineCoefficients(GameDefineNum.GameDefine_Damage_Reduce, 0);
-        foreach (GameObject go in shape.Find(gameObject, 0, slot < 0 ? m_AttackDist : m_SkillDist, m_AttackFan))
+        foreach (GameObject go in shape.Find(gameObject, 0, reach, m_AttackFan))
         {
             Health h = go.GetComponent<Health>();
             if (h == null || h.IsDead)
@@ -140,6 +161,28 @@ public class PlayerController : MonoBehaviour
             h.m_Attacker = gameObject;
             h.OnDamage(damage > 0 ? damage : 1, go.transform.position - transform.position, 1, h.GetBeAttackType(), 0f, 0f, 0);
         }
+    }
+
+    /// <summary>
+    /// One step of the walk to the target: the agent heads for where the target is now; once within
+    /// reach he stops and uses the slot. A target that is gone or dead ends the walk.
+    /// </summary>
+    private void WalkToTarget()
+    {
+        NavMeshAgent agent = GetComponent<NavMeshAgent>();
+        if (Target == null || !Target.activeInHierarchy || Target.GetComponent<Health>().IsDead)
+        {
+            m_WalkToTarget = false;
+            agent.ResetPath();
+            return;
+        }
+        if (Vector3.Distance(Target.transform.position, transform.position) > agent.stoppingDistance)
+        {
+            agent.SetDestination(Target.transform.position);
+            return;
+        }
+        agent.ResetPath();
+        UseSkill(m_WalkSlot);
     }
 
     public void SetSkillId(int skillId)

@@ -97,7 +97,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         Escape = 27, Space = 32,
-        Alpha1 = 49,
+        Alpha1 = 49, Alpha2 = 50, Alpha3 = 51,
         Home = 278
     }
 

@@ -26,7 +26,7 @@ public class CombatTests
 
     static void Enter()
     {
-        if (RegionManager.Instance != null)
+        if (RegionManager.Instance != null && !Hero.MyHero.InCity)
         {
             return;
         }
@@ -325,6 +325,27 @@ public class CombatTests
         Assert.Null(hero.PetOutside);
         Assert.Null(RegionManager.Instance.GetMonster(4));
         Assert.Equal(40f, hero.PetCD - hero.PetTime, 3);
+        Assert.Empty(Driver.Exceptions);
+    }
+
+    [Fact] // K4, K5 from the start: a strike out of reach walks the hero to his target first, so every monster of copy 1001, its standing wolf too, falls to his strikes
+    public void AStrikeOutOfReachWalksTheHeroToHisTargetSoTheCopyIsCleared()
+    {
+        using GameServerStandIn server = World.Online("""{ "op": 85, "events": [{ "code": 84, "params": { "0": 1001 } }] }""");
+        Hero.MyHero.AttrData.baseAttr[AttrForUI.UI_ATTACK_POWER] = 150;
+        World.Click("MainFrame/btn_MutiPlayerFuben");
+        World.Until(() => !Hero.MyHero.InCity, "copy 1001 not entered");
+        PlayerController hero = Hero.MyHero.m_Controller;
+        Health[] monsters = UnityEngine.Object.FindObjectsOfType<MonsterAI>().Select(m => m.GetComponent<Health>()).ToArray();
+        Assert.Contains(monsters, h => h.GetComponent<MonsterAI>().m_AiType == MstAiType.Ai_NoReaction);
+        World.Key(KeyCode.Space);
+        Health target = hero.Target.GetComponent<Health>();
+        Assert.Equal(target.maxHealth, target.health);
+        Assert.True(Driver.TickUntil(() => target.health < target.maxHealth, 100, 0));
+        Assert.NotEqual(GameSceneManager.StartPoint, hero.transform.position);
+        Assert.True(Driver.TickUntil(() => { Driver.PressKey(KeyCode.Space); return monsters.All(h => h.IsDead); }, 1500, 0));
+        Assert.Equal(1001, World.Request(server, 102).Get(0));
+        World.Until(() => Hero.MyHero.InCity, "the cleared copy was not left");
         Assert.Empty(Driver.Exceptions);
     }
 

@@ -452,6 +452,25 @@ public class MainScreenTests : IDisposable
         Assert.Empty(Driver.Exceptions);
     }
 
+    // E15 from the start: the login loads the city with the hero in it, and his name plate follows him
+    [Fact]
+    public void LoginLoadsTheCityWithTheHeroWhosePlateFollowsHim()
+    {
+        using var server = World.Online();
+        Assert.Equal(CopyManager.CityScene, Application.loadedLevelName);
+        GameObject hero = Hero.MyHero.heroObj;
+        Assert.True(hero != null && Hero.MyHero.InCity);
+        Assert.Equal(GameSceneManager.StartPoint, hero.transform.position);
+        World.Tick(50);
+        UILabel name = SceneEffectRoot.Instance.GetComponentsInChildren<UILabel>(true)[0];
+        Assert.Equal("[00ff0c]vip.3[-] [ffffff]Hero[-]", name.text);
+        hero.transform.position = new Vector3(3, 0, 4);
+        World.Tick(2);
+        Vector3 at = Projected(hero.transform.position);
+        Assert.Equal(at.x, name.transform.parent.position.x, 3);
+        Assert.Equal(at.y, name.transform.parent.position.y, 3);
+    }
+
     // E16
     [Fact]
     public void NameTagOfTheHeroListsTitleGuildAndVipAndFollowsIt()
@@ -503,6 +522,29 @@ public class MainScreenTests : IDisposable
         bar.bossBloodBar.SetActive(true);
         World.Tick();
         Assert.False(bar.gameObject.activeSelf);
+    }
+
+    // E17 in a copy: the monsters that a challenge round places are announced to the bar
+    [Fact]
+    public void MonsterBarShowsForTheMonstersARoundPlaces()
+    {
+        using var server = World.Online("""{ "op": 84, "params": { "0": 1 } }""");
+        CopyManager cm = CopyManager.MyCopyManager;
+        cm.m_bIsInChallenge = true;
+        cm.EnterCopy(5001);
+        World.Until(() => UnityEngine.Object.FindObjectsOfType<MonsterAI>().Length == 3, "the first round placed no monsters");
+        MonsterBloodBar bar = World.Placed<MonsterBloodBar>();
+        bar.bossBloodBar.SetActive(false);
+        World.Tick();
+        Assert.False(bar.gameObject.activeSelf);
+        cm.ApplyStartRound();
+        World.Until(() => bar.gameObject.activeSelf, "no monster announced");
+        foreach (MonsterAI imp in UnityEngine.Object.FindObjectsOfType<MonsterAI>())
+        {
+            imp.GetComponent<Health>().OnDamage(1, Vector3.zero, 0, 0, 0f, 0f, 0);
+        }
+        Assert.Equal(0.8f, bar.slider.sp.transform.localScale.x, 3);
+        cm.m_bIsInChallenge = false;
     }
 
     // E18
