@@ -1,9 +1,11 @@
 /*
  * Scene changes of the game: s_LoadScene is set while a scene loads (NetworkController leaves the
  * queued server events queued meanwhile), and onEnterScene is raised once the new scene is in.
- * Every scene holds the register of its monsters (RegionManager), its drops (DropFunction) and the
- * hero's object at the scene's start point, the same in every scene; the hero's object carries the
- * parts that the scripts read.
+ * Every scene holds the register of its monsters (RegionManager), its drops (DropFunction), the
+ * game camera that follows the hero (CameraController), the root of effects and name plates
+ * (SceneEffectRoot) and the hero's object at the scene's start point, the same in every scene; the
+ * hero's object carries the parts that the scripts read: his navigation agent, which walks him,
+ * and his name plate.
  */
 using UnityEngine;
 
@@ -23,6 +25,8 @@ public static class GameSceneManager
         BundlesController.m_Instance.LoadLevel(sceneName);
         new GameObject("RegionManager").AddComponent<RegionManager>();
         new GameObject("DropFunction").AddComponent<DropFunction>();
+        new GameObject("Game Camera", typeof(Camera)).AddComponent<CameraController>();
+        new GameObject("SceneEffectRoot").AddComponent<SceneEffectRoot>();
         CreateHero();
         s_LoadScene = false;
         if (onEnterScene != null)
@@ -31,7 +35,7 @@ public static class GameSceneManager
         }
     }
 
-    /// <summary>The hero's object: a player (layer 8) with the hero's health.</summary>
+    /// <summary>The hero's object: a player (layer 8) with the hero's health, his navigation agent and his name plate.</summary>
     private static void CreateHero()
     {
         Hero hero = Hero.MyHero;
@@ -47,8 +51,11 @@ public static class GameSceneManager
         }
         health.maxHealth = hero.MaxHP;
         health.health = hero.HP;
-        obj.AddComponent<RoleData>().DataRaw = hero.myRoleData;
+        RoleData roleData = obj.AddComponent<RoleData>();
+        roleData.DataRaw = hero.myRoleData;
         obj.AddComponent<PlayerAnimation>();
+        obj.AddComponent<NavMeshAgent>();
+        obj.AddComponent<UIHeaderInfor>().m_roleData = roleData;
         hero.heroObj = obj;
         hero.m_Controller = obj.AddComponent<PlayerController>();
     }
