@@ -15,6 +15,12 @@ public class LoginGUI : MonoBehaviour
     {
         PlatAccountPeer.Instance.onAccountPeereEvent += OnAccountPeerEvent;
         MultiplayManager.Instance.onMPEvent += OnMPEvent;
+        BeginLogin();
+    }
+
+    /// <summary>The launch's login: the login screen, or the login with the password kept.</summary>
+    protected virtual void BeginLogin()
+    {
         SKBonjour.ApplyLogin();
     }
 

@@ -191,7 +191,8 @@ public partial class NetLogic
     /// hero's values: 5 HP, 6 max HP, 7 gold, 8 gems, 9 fight power, 11 icon, 12 guild id (-1:
     /// none), 13 int[] the two stamina maxima, 14 int[] the stamina by kind, 15 a table of base
     /// attributes (AttrForUI number: value), 16 int[] the day's uses of each VIP action, 22 the
-    /// spirit. The hero's skills are then set up for its class.
+    /// spirit, 23 MP, 24 max MP, 25 the current mission. The hero's skills are then set up for its
+    /// class.
     /// </summary>
     private static void OnRoleListReply(OperationResponse response)
     {
@@ -209,6 +210,9 @@ public partial class NetLogic
         hero.Level = int.Parse(role[(byte)4].ToString());
         hero.MaxHP = IntOf(role[(byte)6], hero.MaxHP);
         hero.HP = IntOf(role[(byte)5], hero.HP);
+        hero.MaxMP = IntOf(role[(byte)24], hero.MaxMP);
+        hero.MP = IntOf(role[(byte)23], hero.MP);
+        hero.myRoleData.currMission = IntOf(role[(byte)25], hero.myRoleData.currMission);
         hero.Gold = IntOf(role[(byte)7], hero.Gold);
         hero.Gem = IntOf(role[(byte)8], hero.Gem);
         hero.mFightPower = IntOf(role[(byte)9], hero.mFightPower);

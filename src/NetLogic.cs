@@ -24,6 +24,7 @@ using System;
 using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using ExitGames.Client.Photon.Lite;
+using LocalTimeAdjustment;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -285,7 +286,8 @@ public partial class NetLogic
 
     /// <summary>
     /// The item of an item table as InvGameItem.GenerateNetItem lays it out (0 UID, 3 template id,
-    /// 4 count, 1 when absent); null for no table or an unknown template.
+    /// 4 count, 1 when absent) and, for a fashion, 9 bool active and 10 long its end time (seconds
+    /// since 1970 UTC; unexpired before it); null for no table or an unknown template.
     /// </summary>
     private static InvGameItem ItemOf(object entry)
     {
@@ -298,6 +300,12 @@ public partial class NetLogic
         if (item != null)
         {
             item.m_ItemNum = table[(byte)4] != null ? Convert.ToInt32(table[(byte)4]) : 1;
+            item.m_bActive = table[(byte)9] != null && Convert.ToBoolean(table[(byte)9]);
+            if (table[(byte)10] != null)
+            {
+                item.m_EndTime = DateTimeOffset.FromUnixTimeSeconds(Convert.ToInt64(table[(byte)10])).LocalDateTime;
+                item.m_bUnexpired = item.m_EndTime > Localtimeadjustment.Now;
+            }
         }
         return item;
     }

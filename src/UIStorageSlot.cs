@@ -1,8 +1,8 @@
 /*
  * A slot of a pack grid: by default it shows the hero's backpack item at index slot, and a drop
  * swaps the dropped item with the one there. A click shows the item's tip with its comparison and
- * sell price, and for a skill book the button that uses it. Slots of other packs override
- * observedItem.
+ * sell price, and for a skill book the button that uses it, for a fashion the one that puts it on.
+ * Slots of other packs override observedItem.
  */
 using UnityEngine;
 
@@ -35,11 +35,17 @@ public class UIStorageSlot : UIItemSlot
             return;
         }
         bool book = item.baseItem.type == ItemConfig.ItemType_SkillBook;
-        ToolTipManager.instance.ShowToolTip(m_pos, book, true, item, new Callback[] { OnUse }, new string[] { "Use" }, false, true);
+        bool fashion = item.baseItem.type == ItemBase.Type.E_ITEM_FASHION;
+        ToolTipManager.instance.ShowToolTip(m_pos, book || fashion, true, item, new Callback[] { fashion ? (Callback)OnEquipFashion : OnUse }, new string[] { fashion ? "Equip" : "Use" }, false, true);
     }
 
     void OnUse()
     {
         SkillManager.MySkill.ExchangeSkillBook(observedItem);
+    }
+
+    void OnEquipFashion()
+    {
+        FashionManager.MyFashionManager.ApplyEquipFashion(observedItem, true);
     }
 }

@@ -411,6 +411,37 @@ public class ItemTests
         Assert.True(World.Frame<MallFrame>(ID_FRAME.ID_MALL_FRAME).bActive);
         Assert.Equal(1, MallManager.MyMallManager.m_CurrentPage);
     }
+    // J21, J22: fashion hats from the mail, active until their end times (the server's clock is at 2023):
+    // the bag's tip puts each on through the server; the expired one's attributes count nothing, the other's
+    // count and the upgrade screen takes it
+    [Fact]
+    public void AFashionFromTheMailIsPutOnFromTheBagAndCountsUntilItsEndTime()
+    {
+        string hat = "{ \"hashtable\": [[{ \"byte\": 0 }, { \"int\": UID }], [{ \"byte\": 3 }, { \"int\": 9001 }], [{ \"byte\": 9 }, { \"bool\": true }], [{ \"byte\": 10 }, { \"long\": END }]] }";
+        using var server = World.Online("{ \"op\": 11, \"params\": { \"200\": { \"object[]\": [" + hat.Replace("UID", "503").Replace("END", "1600000000")
+            + ", " + hat.Replace("UID", "504").Replace("END", "1900000000") + "] } } }, { \"op\": 133 }");
+        int hp = Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_LIFE);
+        MessageFrame mail = World.Frame<MessageFrame>(ID_FRAME.ID_MESSAGE_FRAME);
+        World.Click("MainFrame/btn_Message");
+        World.Request(server, NetOpCode.GET_MESSAGE);
+        World.Until(() => mail.gameObject.activeSelf, "mail box not shown");
+        World.Click(mail.btn_Gift);
+        World.Click(mail.ms[0].btn);
+        World.Click(mail.ms[0].obtain_btn);
+        World.Until(() => Hero.MyHero.HeroBackpack.Items[1] != null, "the hats were not given");
+        World.Click("MainFrame/btn_Role");
+        for (int slot = 0; slot < 2; slot++)
+        {
+            World.Click("PackageFrame/slots" + slot);
+            Assert.Equal("Put on", ToolTipManager.instance.buttons.Single().GetComponent<UILabel>().text);
+            ClickTooltipButton();
+            World.Until(() => Hero.MyHero.myRoleData.FashionEquipments[0] == Hero.MyHero.HeroBackpack.Items[slot], "the hat was not put on");
+            Assert.Equal(hp + slot * 100, Hero.MyHero.AttrData.GetUIAttr(AttrForUI.UI_LIFE));
+        }
+        Assert.Equal(504, World.Request(server, NetOpCode.EQUIP_FASHION).Get(0));
+        World.Open<FashionIntensifyFrame>(ID_FRAME.ID_FASHION_INTENSIFY_FRAME);
+        Assert.Equal(504, FashionIntensifyFrame.itemToIntensify.ItemUID);
+    }
     // J23, J24: the wing button's reply opens the wing screen with the wing and the feathers the reply
     // gives; Upgrade asks the server and shows the new wing, then the top wing's tip; a pack feather's tip
     // puts it on once its socket is open

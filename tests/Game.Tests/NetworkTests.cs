@@ -110,7 +110,8 @@ public class NetworkTests
         Assert.Equal(45, handled);
     }
 
-    // D2: a lost connection reconnects; after 15 s the watchdog asks; OK reconnects, Cancel returns to login.
+    // D2: a lost connection reconnects; after 15 s the watchdog asks; OK reconnects, Cancel returns to the
+    // login screen, where the player logs in again.
     [Fact]
     public void WatchdogAsksAfterFifteenSecondsOfReconnecting()
     {
@@ -138,6 +139,11 @@ public class NetworkTests
         Assert.Equal("RealLogin", Application.loadedLevelName);
         Assert.False(Game.Instance.bReconnecting);
         Assert.False(Game.Instance.Connected);
+        Assert.Equal(new[] { ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME }, World.Shown());
+        server.Start(port);
+        World.LogIn("secret");
+        Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 1000, 5), "not logged in again");
+        Assert.True(World.Main.bActive);
     }
 
     // D5: a pause schedules a notice; resuming clears it and, the power having changed, logs in again and saves.
