@@ -140,10 +140,11 @@ public class NetworkTests
         Assert.False(Game.Instance.bReconnecting);
         Assert.False(Game.Instance.Connected);
         Assert.Equal(new[] { ID_FRAME.ID_SOUTH_AMERICAN_LOGIN_FRAME }, World.Shown());
+        Assert.False(World.Main.bActive);
         server.Start(port);
         World.LogIn("secret");
         Assert.True(Driver.TickUntil(() => Game.Instance.InGame, 1000, 5), "not logged in again");
-        Assert.True(World.Main.bActive);
+        World.Until(() => World.Main.bActive, "the main screen is not back");
     }
 
     // D5: a pause schedules a notice; resuming clears it and, the power having changed, logs in again and saves.
