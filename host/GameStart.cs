@@ -197,7 +197,8 @@ public static class GameStart
 
     /// <summary>What the shown UI offers, one a line with its path: the drawn (enabled) labels
     /// ("text") and sprites ([sprite name]) and the objects that take a click (a listener with a
-    /// handler, or any other enabled component with an OnClick message), marked (button).</summary>
+    /// handler, or any other enabled component with an OnClick message, where a click lands), marked
+    /// (button).</summary>
     public static string Describe()
     {
         var sb = new StringBuilder();
@@ -220,7 +221,7 @@ public static class GameStart
                     sb.AppendLine(PathOf(t) + ": [" + sprite.spriteName + "]");
                 }
             }
-            if (t.GetComponents<MonoBehaviour>().Any(TakesClick))
+            if (Driver.Hittable(t.gameObject) && t.GetComponents<MonoBehaviour>().Any(TakesClick))
             {
                 sb.AppendLine(PathOf(t) + ": (button)");
             }

@@ -185,7 +185,19 @@ namespace UnityEngine
             return condition();
         }
 
-        public static void Click(GameObject go) { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); }
+        /// <summary>A click as the UI camera delivers one: none lands on an object whose colliders are all turned off.</summary>
+        public static void Click(GameObject go)
+        {
+            if (Hittable(go)) go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>Whether a click can land on the object: it has no collider (a blank placeholder's part) or one turned on.</summary>
+        public static bool Hittable(GameObject go)
+        {
+            Collider[] colliders = go.GetComponents<Collider>();
+            BoxCollider2D[] boxes = go.GetComponents<BoxCollider2D>();
+            return colliders.Length + boxes.Length == 0 || colliders.Any(c => c.enabled) || boxes.Any(b => b.enabled);
+        }
 
         /// <summary>A drag as the UI camera delivers one: OnPress(true), OnDrag(delta), OnPress(false).</summary>
         public static void Drag(GameObject go, Vector2 delta)
