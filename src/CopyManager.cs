@@ -229,6 +229,7 @@ public class CopyManager
         MultiplayManager.Instance.LeaveRoom();
         m_bIsInChallenge = false;
         m_MonsterCreator.TurnBegin = false;
+        m_MonsterCreator.m_bLeaveWhenDropsIn = false;
         m_nCurrentCopyID = 0;
         Hero.MyHero.InCity = true;
         CommonUIManager.Instance.HideAll(false);

@@ -3,8 +3,9 @@
  * monster dropped on the ground: a DropItemInfo on the item layer (SceneObjType.SOT_ITEM), where
  * the hero's pet looks for drops to run to (MonsterAI.CheckPickUpItem). On every NetworkController
  * tick, a drop that has ended its jump and lies within m_PickUpRange of the hero or of his pet out
- * is picked up: the pickup goes to the server (NetLogic.GetItem, a monster's drop), whose answer
- * gives the hero the item, and the drop leaves the scene.
+ * is picked up (once the copy is cleared, wherever it lies): the pickup goes to the server
+ * (NetLogic.GetItem, a monster's drop), whose answer gives the hero the item, and the drop leaves
+ * the scene.
  */
 using UnityEngine;
 
@@ -55,9 +56,10 @@ public class DropFunction : MonoBehaviour
             return;
         }
         GameObject pet = hero.PetOutside != null ? hero.PetOutside.PetObj : null;
+        MonsterCreator creator = CopyManager.MyCopyManager.m_MonsterCreator;
         foreach (DropItemInfo drop in GetComponentsInChildren<DropItemInfo>())
         {
-            if (!drop.m_jumping && (Near(drop, hero.gameObject) || Near(drop, pet)))
+            if (!drop.m_jumping && (creator.m_bLeaveWhenDropsIn || Near(drop, hero.gameObject) || Near(drop, pet)))
             {
                 NetLogic.Instance.GetItem(E_ItemType.DROP_ITEM, drop.m_ItemID);
                 // Out of the scene at once, so that no later tick picks it up again.
@@ -65,6 +67,7 @@ public class DropFunction : MonoBehaviour
                 Destroy(drop.gameObject);
             }
         }
+        creator.CheckLeave(GetComponentsInChildren<DropItemInfo>().Length > 0);
     }
 
     private bool Near(DropItemInfo drop, GameObject collector)

@@ -35,7 +35,7 @@ public static class GameSceneManager
         }
     }
 
-    /// <summary>The hero's object: a player (layer 8) with the hero's health, his navigation agent and his name plate.</summary>
+    /// <summary>The hero's object: a player (layer 8) with the hero's health and number in the room, his navigation agent and his name plate.</summary>
     private static void CreateHero()
     {
         Hero hero = Hero.MyHero;
@@ -53,6 +53,7 @@ public static class GameSceneManager
         health.health = hero.HP;
         RoleData roleData = obj.AddComponent<RoleData>();
         roleData.DataRaw = hero.myRoleData;
+        roleData.nPlayerId = MultiplayManager.Instance.MyPlayerId;
         obj.AddComponent<PlayerAnimation>();
         obj.AddComponent<NavMeshAgent>();
         obj.AddComponent<UIHeaderInfor>().m_roleData = roleData;

@@ -4,8 +4,9 @@
  * prefab (MonsterPrefabConfig) with its MonsterConfig values, registered in RegionManager by a
  * running id, and announced (GlobalTools.OnMonsterApear) to the monsters' health bar. A monster
  * killed asks for its drop; when the last one falls the copy is reported cleared (status 4, with
- * the turn fought), and a copy without turns is left. TurnBegin is set while a round is being
- * fought, from the round-start reply until the round-won event.
+ * the turn fought), and a copy without turns is left once every kill's drop has been answered and
+ * picked up (DropFunction's tick calls CheckLeave). TurnBegin is set while a round is being fought,
+ * from the round-start reply until the round-won event.
  */
 using UnityEngine;
 
@@ -20,11 +21,19 @@ public class MonsterCreator
     private int m_nNextID = 1;
     private int m_nAlive;
 
+    /// <summary>Drops asked for whose answer (NetLogic.OnDropItemEvent) has not come yet.</summary>
+    public int m_nDropsAwaited;
+
+    /// <summary>Set once a copy without turns is cleared: it is left when its drops are in.</summary>
+    public bool m_bLeaveWhenDropsIn;
+
     public void BeginTurn(int copyID)
     {
         TurnBegin = true;
         m_nCopyID = copyID;
         m_nAlive = 0;
+        m_nDropsAwaited = 0;
+        m_bLeaveWhenDropsIn = false;
         CopyMonsterInfo info;
         if (!CopyMonsterConfig.dic.TryGetValue(copyID, out info))
         {
@@ -112,6 +121,7 @@ public class MonsterCreator
             Clip(0.5f, "HurtedAniEnd", 0.4f), Clip(1f, "DieAniEnd", 0.9f),
         };
         go.AddComponent<DestroyObject>();
+        go.AddComponent<BuffManager>();
         MonsterAI ai = go.AddComponent<MonsterAI>();
         ai.m_AniIdStand = 0;
         ai.m_AniIdMove = 1;
@@ -143,6 +153,7 @@ public class MonsterCreator
     {
         MonsterConfig config = MonsterConfig.dic[health.GetComponent<MonsterAI>().m_MonsterType];
         NetLogic.Instance.AskDropItem(config.DROPID, config.id, health.transform.position);
+        m_nDropsAwaited++;
         m_nAlive--;
         if (m_nAlive > 0)
         {
@@ -150,8 +161,18 @@ public class MonsterCreator
         }
         CopyManager cm = CopyManager.MyCopyManager;
         NetLogic.Instance.UpdateCopyInfoStatus(m_nCopyID, 4, cm.m_nCurrentTurn);
-        if (!cm.m_bIsInChallenge)
+        m_bLeaveWhenDropsIn = !cm.m_bIsInChallenge;
+    }
+
+    /// <summary>
+    /// The cleared copy is left once no drop is awaited and none lies in it (dropsLying), so that
+    /// the last kill's drop reaches the hero as every other kill's does.
+    /// </summary>
+    public void CheckLeave(bool dropsLying)
+    {
+        if (m_bLeaveWhenDropsIn && m_nDropsAwaited == 0 && !dropsLying)
         {
+            m_bLeaveWhenDropsIn = false;
             Game.Instance.AddNewEvent(GameETypes.Copy_Leave, null);
         }
     }

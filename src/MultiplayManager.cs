@@ -36,6 +36,9 @@ public class MultiplayManager
     /// <summary>Set when this client created the room, or leads the team whose copy it is.</summary>
     public bool IsMaster;
 
+    /// <summary>The local player's number in the room (his place in the team), -1 outside one.</summary>
+    public int MyPlayerId = -1;
+
     public MPRoomData m_RoomData = new MPRoomData();
 
     /// <summary>Kind of the room's scene; the main scene until a room says otherwise.</summary>
@@ -117,11 +120,12 @@ public class MultiplayManager
         m_SceneType = sceneType;
     }
 
-    /// <summary>The room is left: no other members, not its master, the main scene.</summary>
+    /// <summary>The room is left: no other members, not its master, no number, the main scene.</summary>
     public void LeaveRoom()
     {
         MembersInRoom.Clear();
         IsMaster = false;
+        MyPlayerId = -1;
         SetRoomInfo(0, string.Empty, 0, SCENETYPE.SCENETYPE_MAIN);
     }
 

@@ -387,10 +387,11 @@ public partial class NetLogic
 
     /// <summary>
     /// The team, where given: copy id (0), leader's role id (1), members' role ids (2, long[]),
-    /// names (3, string[]), classes (4, string[]), levels (5, int[]), states (6, int[]: 0 not
-    /// ready, 1 ready), signed up (7), for the demon square (8). The members other than the hero
-    /// become the room's members (MultiplayManager), their place in the team standing for their
-    /// actor number.
+    /// names (3, string[]), classes (4, string[]: each the class's sprite), levels (5, int[]),
+    /// states (6, int[]: 0 not ready, 1 ready), signed up (7), for the demon square (8), HP (9,
+    /// int[]), max HP (10, int[]). The members other than the hero become the room's members
+    /// (MultiplayManager), with their level, health and class icon; each one's place in the team
+    /// stands for his number in the room, the hero's too (MultiplayManager.MyPlayerId).
     /// </summary>
     private static void ReadMultiTeam(Dictionary<byte, object> p)
     {
@@ -404,6 +405,8 @@ public partial class NetLogic
             string[] types = GetStringArray(p, 4);
             int[] levels = GetIntArray(p, 5);
             int[] states = GetIntArray(p, 6);
+            int[] hps = GetIntArray(p, 9);
+            int[] maxHps = GetIntArray(p, 10);
             cm.m_MultiPlayerList.Clear();
             MultiplayManager.Instance.MembersInRoom.Clear();
             for (int i = 0; i < ids.Length; i++)
@@ -421,7 +424,14 @@ public partial class NetLogic
                     member.PlayerName = info.m_Name;
                     member.myRoleData.RoleID = info.m_nRoleID;
                     member.myRoleData.Level = info.m_nLevel;
+                    member.myRoleData.IconName = info.m_szRoleType;
+                    member.MaxHP = At(maxHps, i, member.MaxHP);
+                    member.myRoleData.HP = At(hps, i, member.MaxHP);
                     MultiplayManager.Instance.AddPlayer(member);
+                }
+                else
+                {
+                    MultiplayManager.Instance.MyPlayerId = i;
                 }
             }
         }

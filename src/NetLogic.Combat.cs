@@ -72,10 +72,12 @@ public partial class NetLogic
     /// A monster's drop (server event 134; its data at key 245, as the robot reads it): the items
     /// dropped (100: a table of item tables, each with its item id at key 1) are laid in the scene
     /// at x and z (82, as the request sent them). A story item, when its kind (101) is above 0, is
-    /// picked up at once (102: its item id).
+    /// picked up at once (102: its item id). The copy's monsters await one answer less.
     /// </summary>
     private static void OnDropItemEvent(EventData eventData)
     {
+        MonsterCreator creator = CopyManager.MyCopyManager.m_MonsterCreator;
+        creator.m_nDropsAwaited = Math.Max(0, creator.m_nDropsAwaited - 1);
         Hashtable ht = (Hashtable)eventData[(byte)245];
         Hashtable items = (Hashtable)ht[(byte)100];
         float[] place = (float[])ht[(byte)82];

@@ -710,13 +710,14 @@ public class ChallengeTests
     }
 
     // I29 on: the ready team's copy is a room shared with the team: its leader is master and his monsters raise
-    // their sync events, the other member's row shows; leaving the copy leaves the room
+    // their sync events with his number as their target, the other member's row shows; leaving the copy leaves the room
     [Fact]
     public void TheTeamsCopyIsItsRoomWhoseLeaderRaisesTheMonsterEventsAndShowsTheOtherMember()
     {
         using var server = World.Online("""
             { "op": 86, "events": [{ "code": 84, "params": { "0": 1001, "1": {"long": 4294967297},
-              "2": {"long[]":[4294967297,8]}, "3": {"string[]":["Hero","Mate"]}, "5": {"int[]":[10,12]} } }] }
+              "2": {"long[]":[4294967297,8]}, "3": {"string[]":["Hero","Mate"]}, "4": {"string[]":["warrior","mage"]},
+              "5": {"int[]":[10,12]}, "9": {"int[]":[850,300]}, "10": {"int[]":[1000,500]} } }] }
             """);
         CopyManager.MyCopyManager.m_bIsInChallenge = false;
         try
@@ -726,8 +727,10 @@ public class ChallengeTests
             Assert.True(MultiplayManager.Instance.IsMaster);
             World.Received(server, r => r.Kind == RequestKind.Event && r.Code >= NetEventType.LOGIC_MONSTER_ANI_ACT_CHANGE && r.Code <= NetEventType.LOGIC_MONSTER_SKILL,
                 "a monster sync event");
+            World.Received(server, r => r.Kind == RequestKind.Event && r.Code == NetEventType.LOGIC_SERVER_CHANGE_TARGET
+                && Equals(r.Get((byte)ParameterCode.playerId), (short)0), "a target event with the hero's number");
             MemberInforScripte row = World.Main.GetComponentsInChildren<MemberInforScripte>()[0];
-            Assert.Equal(new[] { "Mate", "Lv.12" }, new[] { row.nameLabel.text, row.levelLabel.text });
+            Assert.Equal(new[] { "Mate", "Lv.12", "300/500", "mage" }, new[] { row.nameLabel.text, row.levelLabel.text, row.hpSlider.lb.text, row.icon.spriteName });
         }
         finally
         {

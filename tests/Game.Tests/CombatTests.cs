@@ -325,10 +325,10 @@ public class CombatTests
         Assert.Empty(Driver.Exceptions);
     }
 
-    [Fact] // K4, K5 from the start: a strike out of reach walks the hero to his target first, so every monster of copy 1001, its standing wolf too, falls to his strikes
+    [Fact] // K4, K5 from the start: a strike out of reach walks the hero to his target first, so every monster of copy 1001, its standing wolf too, falls to his strikes; the copy is left once the last drop is in the bag
     public void AStrikeOutOfReachWalksTheHeroToHisTargetSoTheCopyIsCleared()
     {
-        using GameServerStandIn server = World.Online("""{ "op": 85, "events": [{ "code": 84, "params": { "0": 1001 } }] }""");
+        using GameServerStandIn server = World.Online("""{ "op": 85, "events": [{ "code": 84, "params": { "0": 1001 } }] },""" + DropRules);
         Hero.MyHero.AttrData.baseAttr[AttrForUI.UI_ATTACK_POWER] = 150;
         World.Click("MainFrame/btn_MutiPlayerFuben");
         World.Until(() => !Hero.MyHero.InCity, "copy 1001 not entered");
@@ -343,6 +343,9 @@ public class CombatTests
         Assert.True(Driver.TickUntil(() => { Driver.PressKey(KeyCode.Space); return monsters.All(h => h.IsDead); }, 1500, 0));
         Assert.Equal(1001, World.Request(server, 102).Get(0));
         World.Until(() => Hero.MyHero.InCity, "the cleared copy was not left");
+        Assert.Equal(monsters.Length, server.Requests.Count(r => r.Kind == RequestKind.Event && r.Code == NetEventCode.GET_ITEM));
+        World.Tick(20);
+        Assert.Null(DropFunction.instance.GetComponentInChildren<DropItemInfo>());
         Assert.Empty(Driver.Exceptions);
     }
 
