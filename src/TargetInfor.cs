@@ -1,7 +1,7 @@
 /*
- * The main screen's panel of the hero's current target: it shows the target's name and health
- * while the hero has a target with a Health, and hides otherwise. MainFrame calls Init when it
- * starts.
+ * The main screen's panel of the hero's current target: it shows the target's name (a monster's
+ * localized) and health while the hero has a target with a Health, and hides otherwise (its parts
+ * sit under go_Root, by its view). MainFrame calls Init when it starts.
  */
 using UnityEngine;
 
@@ -33,7 +33,8 @@ public class TargetInfor : MonoBehaviour
         Health health = target != null ? target.GetComponent<Health>() : null;
         if (health == null || health.health <= 0)
         {
-            if (m_Target != null)
+            // The shown panel hides: a destroyed target compares equal to null, as the engine's objects do.
+            if (go_Root.activeSelf)
             {
                 Init();
             }
@@ -43,7 +44,7 @@ public class TargetInfor : MonoBehaviour
         {
             m_Target = target;
             MonsterAI ai = target.GetComponent<MonsterAI>();
-            lb_Name.text = ai != null ? ai.m_szName : target.name;
+            lb_Name.text = ai != null ? Localization.instance.Get(ai.m_szName) : target.name;
             go_Root.SetActive(true);
         }
         lb_Blood.text = health.health + "/" + health.maxHealth;

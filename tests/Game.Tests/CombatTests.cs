@@ -325,7 +325,7 @@ public class CombatTests
         Assert.Empty(Driver.Exceptions);
     }
 
-    [Fact] // K4, K5 from the start: a strike out of reach walks the hero to his target first, so every monster of copy 1001, its standing wolf too, falls to his strikes
+    [Fact] // K4, K5 from the start: a strike out of reach walks the hero to his target first, so every monster of copy 1001, its standing wolf too, falls to his strikes; the target panel goes with the copy
     public void AStrikeOutOfReachWalksTheHeroToHisTargetSoTheCopyIsCleared()
     {
         using GameServerStandIn server = World.Online("""{ "op": 85, "events": [{ "code": 84, "params": { "0": 1001 } }] }""");
@@ -340,9 +340,12 @@ public class CombatTests
         Assert.Equal(target.maxHealth, target.health);
         Assert.True(Driver.TickUntil(() => target.health < target.maxHealth, 100, 0));
         Assert.NotEqual(GameSceneManager.StartPoint, hero.transform.position);
+        Assert.True(World.Main.target.go_Root.activeSelf);
         Assert.True(Driver.TickUntil(() => { Driver.PressKey(KeyCode.Space); return monsters.All(h => h.IsDead); }, 1500, 0));
         Assert.Equal(1001, World.Request(server, 102).Get(0));
         World.Until(() => Hero.MyHero.InCity, "the cleared copy was not left");
+        World.Tick();
+        Assert.False(World.Main.target.go_Root.activeSelf);
         Assert.Empty(Driver.Exceptions);
     }
 

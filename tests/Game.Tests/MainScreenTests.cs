@@ -596,7 +596,7 @@ public class MainScreenTests : IDisposable
         Assert.Empty(Driver.Exceptions);
     }
 
-    // E20
+    // E20: the run to an NPC placed under its id; none placed -> false, nothing moves
     [Fact]
     public void NpcMapEntryShowsTheNpcAndAsksForTheRunToIt()
     {
@@ -609,8 +609,14 @@ public class MainScreenTests : IDisposable
         Assert.Equal("npc_smith", slot.icon.spriteName);
         CommonUIManager.Instance.ShowUI(ID_FRAME.ID_MESSAGE_FRAME);
         World.Click(slot);
+        Assert.False(NpcManager.Instance().AutoRunToNpc(1010, true));
         Assert.Equal(Vector3.zero, Hero.MyHero.heroObj.GetComponent<NavMeshAgent>().destination);
         Assert.True(World.Shown(ID_FRAME.ID_MESSAGE_FRAME));
+        new GameObject("1010").transform.position = new Vector3(3, 0, 4);
+        World.Click(slot);
+        Assert.False(World.Shown(ID_FRAME.ID_MESSAGE_FRAME));
+        World.Tick(100);
+        Assert.Equal(new Vector3(3, 0, 4), Hero.MyHero.heroObj.transform.position);
     }
 
     // E21
