@@ -25,8 +25,9 @@
  *     Exchange_Phone.
  *   CHANGE_MAP_OK, GUID_UI_OPENED: nothing read.
  *   GET_WING_FASHION_INFO: 0 optional the worn fashion wing's item table (InvGameItem.GenerateNetItem's
- *     layout: 0 UID, 3 template id; 9 active, 10 end time, see NetLogic.ItemOf), Hero's wingFashion;
- *     absent: none worn.
+ *     layout: 0 UID, 3 template id; 9 active, 10 end time, see NetLogic.ItemOf), worn as Hero's
+ *     wingFashion (FashionManager.EquipFashion, which takes off the one worn before); absent: none
+ *     worn, the one worn before is taken off.
  *   ASK_OTHER_PEOPLE_INFO: 0 the player's role table in the role list's keys (0 id, 1 name, 2 class,
  *     3 sex, 9 fight power, 35 dress models) and 17 weapon id, 18 wing model, 19 fashion wing
  *     model; optional 20 int[] its pet's skill item ids and 21 int[] their levels, by slot. Fills
@@ -334,7 +335,12 @@ public partial class NetLogic
     {
         if (ReplyOk(response))
         {
-            Hero.MyHero.myRoleData.wingFashion = ItemOf(Param(response.Parameters, 0));
+            InvGameItem worn = ItemOf(Param(response.Parameters, 0));
+            InvGameItem old = Hero.MyHero.myRoleData.wingFashion;
+            if (worn != null || old != null)
+            {
+                FashionManager.MyFashionManager.EquipFashion(worn ?? old, worn != null);
+            }
         }
     }
 

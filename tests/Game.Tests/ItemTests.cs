@@ -343,17 +343,23 @@ public class ItemTests
         Assert.Equal(10200, ((Hashtable)slots[(byte)2])[(byte)1]);
     }
 
-    // J19, J22: the avatar screen shows the hero dressed; its wing slot shows the wing fashion and takes it off
+    // J19, J22: the avatar screen shows the hero dressed; its wing slot shows the wing fashion that the server
+    // reports worn (counted once however often reported) and takes it off
     [Fact]
     public void FashionAvatarShowsTheDressedHeroAndItsWingSlotTakesTheWingOff()
     {
-        World.Boot();
-        Hero.MyHero.Name = "Hero";
+        using var server = World.Online("{ \"op\": 15, \"params\": { \"0\": { \"hashtable\": [[{\"byte\":0},{\"int\":505}], [{\"byte\":3},{\"int\":9301}], "
+            + "[{\"byte\":9},{\"bool\":true}], [{\"byte\":10},{\"long\":1900000000}]] } } }, { \"op\": 133 }");
         FashionManager.m_bShowFashion = true;
-        InvGameItem wing = InvGameItem.createNewItem(9301);
-        wing.m_bActive = true;
-        wing.m_EndTime = System.DateTime.MaxValue;
-        FashionManager.MyFashionManager.ApplyEquipFashion(wing, true);
+        int power = Hero.MyHero.mFightPower;
+        for (int i = 0; i < 2; i++)
+        {
+            InvGameItem before = Hero.MyHero.myRoleData.wingFashion;
+            World.Click("MainFrame/btn_Role");
+            World.Until(() => Hero.MyHero.myRoleData.wingFashion != before, "the wing fashion was not reported");
+        }
+        InvGameItem wing = Hero.MyHero.myRoleData.wingFashion;
+        Assert.Equal(power + 20, Hero.MyHero.mFightPower);
         FashionAvatarFrame avatar = World.Frame<FashionAvatarFrame>(ID_FRAME.ID_FASHION_AVATAR_FRAME);
         UIWingFashionSlot slot = avatar.GetComponentInChildren<UIWingFashionSlot>();
         World.Click("MainFrame/btn_Fashion");
@@ -369,19 +375,21 @@ public class ItemTests
         World.Click(slot);
         Assert.Equal("Take off", ToolTipManager.instance.buttons.Single().GetComponent<UILabel>().text);
         ClickTooltipButton();
-        Assert.Null(Hero.MyHero.myRoleData.wingFashion);
+        World.Until(() => Hero.MyHero.myRoleData.wingFashion == null, "the wing was not taken off");
         Assert.False(wing.m_bEquipped);
+        Assert.Equal(power, Hero.MyHero.mFightPower);
     }
     // J21, J29, J30: the upgrade screen's slots show the worn head fashion and its next level; Intensify
-    // upgrades it; the store button opens the mall on its first tab
+    // upgrades it up to the cap, the power rising, then tips the highest level; the store button opens
+    // the mall on its first tab
     [Fact]
     public void FashionIntensifyShowsAndUpgradesTheWornHatAndOpensTheMall()
     {
         using var server = World.Online("{ \"op\": 134 }");
         FashionIntensifyFrame.itemToIntensify = null;
         InvGameItem hat = InvGameItem.createNewItem(9001);
-        hat.m_bEquipped = true;
-        Hero.MyHero.myRoleData.FashionEquipments[0] = hat;
+        hat.m_bActive = hat.m_bUnexpired = true;
+        FashionManager.MyFashionManager.EquipFashion(hat, true);
         FashionIntensifyFrame frame = World.Open<FashionIntensifyFrame>(ID_FRAME.ID_FASHION_INTENSIFY_FRAME);
         UIOrangeLUResult result = frame.GetComponentInChildren<UIOrangeLUResult>();
         World.Tick();
@@ -394,6 +402,14 @@ public class ItemTests
         World.Tick(20);
         World.Click(result);
         Assert.Equal(2, ToolTipManager.instance.item.m_nItemUpgradeLevel);
+        for (int level = 2, power = Hero.MyHero.mFightPower; level <= 9; level++, power = Hero.MyHero.mFightPower)
+        {
+            World.Click(frame.btn_Intensify);
+            World.Until(() => hat.m_nItemUpgradeLevel == level);
+            Assert.True(Hero.MyHero.mFightPower > power);
+        }
+        World.Click(frame.btn_Intensify);
+        Assert.Contains("Already at the highest level", World.Tips());
         World.Click(frame.btn_FashionStore);
         Assert.True(World.Frame<MallFrame>(ID_FRAME.ID_MALL_FRAME).bActive);
         Assert.Equal(1, MallManager.MyMallManager.m_CurrentPage);
