@@ -57,6 +57,7 @@ public class DropFunction : MonoBehaviour
         }
         GameObject pet = hero.PetOutside != null ? hero.PetOutside.PetObj : null;
         MonsterCreator creator = CopyManager.MyCopyManager.m_MonsterCreator;
+        bool lying = false;
         foreach (DropItemInfo drop in GetComponentsInChildren<DropItemInfo>())
         {
             if (!drop.m_jumping && (creator.m_bLeaveWhenDropsIn || Near(drop, hero.gameObject) || Near(drop, pet)))
@@ -66,8 +67,12 @@ public class DropFunction : MonoBehaviour
                 drop.gameObject.SetActive(false);
                 Destroy(drop.gameObject);
             }
+            else
+            {
+                lying = true;
+            }
         }
-        creator.CheckLeave(GetComponentsInChildren<DropItemInfo>().Length > 0);
+        creator.CheckLeave(lying);
     }
 
     private bool Near(DropItemInfo drop, GameObject collector)
