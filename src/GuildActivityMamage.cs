@@ -87,6 +87,10 @@ public class GuildActivityMamage
                             // Mode 1 replaces all six fields from arguments 2 to 7. Mode 2 sets a
                             // new step, zeroes the ID, reward level and target, and reads the two
                             // reward flags from arguments 3 and 4. Any other mode changes nothing.
+                            if (GuildActivityMamage.Instance.m_GuildActivityInfo == null)
+                            {
+                                GuildActivityMamage.Instance.m_GuildActivityInfo = new GuildActivityInfo();
+                            }
                             if ((int)args.args[1] == 1)
                             {
                                 GuildActivityMamage.Instance.m_GuildActivityInfo.m_MissionID = (int)args.args[2];
@@ -111,7 +115,11 @@ public class GuildActivityMamage
                 // The flag is true when either the ward status or the all-reward flag equals 1;
                 // for example, status 0 with all-reward 1 still gives true.
                 bool flag = false;
-                if (GuildActivityMamage.Instance.m_GuildActivityInfo.m_MissionWardStatus == 1)
+                if (GuildActivityMamage.Instance.m_GuildActivityInfo == null)
+                {
+                    flag = false;
+                }
+                else if (GuildActivityMamage.Instance.m_GuildActivityInfo.m_MissionWardStatus == 1)
                 {
                     flag = true;
                 }
@@ -123,7 +131,10 @@ public class GuildActivityMamage
                 {
                     GuildManager.Instance.onRefreshGuildBtnSub(flag);
                 }
-                GuildActivityFrame.Instance.RefreshFrame();
+                if (GuildActivityFrame.Instance != null)
+                {
+                    GuildActivityFrame.Instance.RefreshFrame();
+                }
                 break;
             case GameETypes.Get_Guild_Mission_Reward:
                 // Claiming resets the mission to a bare step with no ID, level or target, takes

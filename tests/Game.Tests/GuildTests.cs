@@ -435,6 +435,23 @@ public class GuildTests
             GuildActivityMamage.Instance.GetGuildTaskGiftDesc(1001), GuildActivityMamage.Instance.GetGuildTaskGiftIcon(1) });
     }
 
+    // F25 (GuildActivityMamage.cs:90, 115): a mission state that comes before the activity screen was ever opened is kept and lights the badge.
+    [Fact]
+    public void MissionStateBeforeTheActivityScreenLightsTheBadge()
+    {
+        using GameServerStandIn server = OwnGuild();
+        GuildActivityMamage.Instance.m_GuildActivityInfo = null;
+        GuildActivityFrame.Instance = null;
+        var badges = new List<bool>();
+        GM.onRefreshGuildBtnSub = b => badges.Add(b);
+        Reply(GuildEventEnum.UpdateMissionState, Guild.MISSION_ID, 1, Guild.PRO1_ID, 6, Guild.TOATAL_VALUE, 4, Guild.PRO1_GET, 2, Guild.PRO2_GET, 9,
+            Guild.MISSION_FATIGUE, 0, Guild.MISSIONREWARDFLAG, (byte)1);
+        GM.onRefreshGuildBtnSub = null;
+        Assert.Equal(new[] { true }, badges);
+        Assert.Equal(6, GuildActivityMamage.Instance.m_GuildActivityInfo.m_MissionID);
+        Assert.Empty(Driver.Exceptions);
+    }
+
     // F4: the member list asked again gives the online members but the hero as friends.
     [Fact]
     public void OnlineMembersBecomeFriends()
