@@ -28,6 +28,8 @@ public class GuildBossItem : MonoBehaviour
 
     private void OnShowToolTip(GameObject go)
     {
+        if (m_GuildBossGift == null)
+            return;
         
         // Items can be viewed only when m_Self_CallRoll is above -1; otherwise a notice is shown.
         if (GuildManager.Instance.m_Self_CallRoll > -1)
