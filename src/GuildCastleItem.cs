@@ -42,8 +42,9 @@ public class GuildCastleItem:MonoBehaviour
             else
             {
                 opengroup.SetActive(false);
-                // A closed castle hides both the open group and the closed label.
-                lb_closed.SetActive(false);
+                // A closed castle hides the open group and shows the closed label.
+                lb_closed.SetActive(true);
+                NGUITools.GrayGameObject(gameObject, true);
                 
             }
 
