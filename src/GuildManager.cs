@@ -1594,11 +1594,10 @@ public class GuildManager
                         m_nMyPKRank = int.Parse(args.args[3].ToString());
                         m_nMyPKScore = int.Parse(args.args[4].ToString());
                         m_GuildCombatTime = int.Parse(args.args[5].ToString());
-                        // GuildActivityFrame.Instance is used without a null check. If the frame
-                        // is open, it switches to tab 3 and requests history and the daily gift;
-                        // otherwise it opens the frame and sends the open request again along with
-                        // the same two requests.
-                        if (GuildActivityFrame.Instance.bActive)
+                        // If the frame is open, it switches to tab 3 and requests history and the
+                        // daily gift; otherwise it opens the frame and sends the open request again
+                        // along with the same two requests.
+                        if (GuildActivityFrame.Instance != null && GuildActivityFrame.Instance.bActive)
                         {
                             GuildActivityFrame.Instance.onChange(3);
                             GuildActivityFrame.Instance.InitGuildWarFrame();
