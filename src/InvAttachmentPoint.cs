@@ -27,6 +27,7 @@ public class InvAttachmentPoint : MonoBehaviour
             if (mChild != null)
             {
                 ObjectPool.poolHandle.DestroyObject(mChild,false);
+                mChild = null;
             }
 
             if (mPrefab != null)
