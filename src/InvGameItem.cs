@@ -117,6 +117,8 @@ public class InvGameItem
     {
         mUID = nGuid;
         mBaseItem = item;
+
+        m_EquipProperty = new Dictionary<int, int>();
     }
 
     /// <summary>
@@ -1112,7 +1114,7 @@ public class InvGameItem
             // Finds the value row whose name matches the chosen type. Level 0 takes m_Level[0]
             // exactly; a higher level draws from the previous entry up to, but excluding, the
             // current one. Example: level 3 draws from m_Level[2] to just below m_Level[3].
-            foreach(int key in GameConfig.Instance.ItemExAttr.m_ItemValue.Keys)
+            foreach(int key in GameConfig.Instance.ItemExAttr.m_SealValue.Keys)
             {
                 if(nType != string.Empty && GameConfig.Instance.ItemExAttr.m_SealValue[key].m_Name == nType)
                 {
