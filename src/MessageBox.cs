@@ -217,6 +217,8 @@ public class MessageBox : MonoBehaviour
 		
 		ele.DigitalOnly=DigitalOnly;
 		
+		bool wasShown=instance.gameObject.activeSelf;
+		
 		// Showing immediately discards every waiting dialog, including the one on screen, whose
 		// callbacks then never run.
 		if(showImm)
@@ -231,6 +233,11 @@ public class MessageBox : MonoBehaviour
 		}
 		
 		instance.Show ();
+		
+		if(showImm&&wasShown)
+		{
+			return;
+		}
 		
 		// Raises the back-key level one step: CLOSE_UI becomes RETURN_UPPER_LEVEL, and anything
 		// else becomes CLOSE_UI; HIde steps it back the other way.

@@ -34,7 +34,7 @@ public class CoreTests
         Assert.Empty(Driver.Exceptions);
     }
 
-    // C1, C2
+    // C1, C2 (MessageBox.cs:237: a dialog shown at once over another steps the back key once)
     [Fact]
     public void MessageBoxShowsQueuedDialogsInTurnAndRunsTheirCallbacks()
     {
@@ -72,6 +72,7 @@ public class CoreTests
         World.Click(box.btn_SingleOk);
         Assert.Equal("ok3", log.Last());
         Assert.False(box.gameObject.activeSelf);
+        Assert.Equal(AndroidBackKeyFlag.QUIT_GAME, CommonUIManager.Instance.UIBackEventFlag);
         Assert.Empty(Driver.Exceptions);
     }
 
