@@ -667,6 +667,7 @@ public class MonsterAI : AnimateMsgAccepter
 		m_PatrolRandRange = 0;
 		m_PatrolRandDegree = 0;
 		m_PatrolNewPos = Vector3.zero;
+		m_PatrolStep = m_PatrolPosList.Length > 1 ? 1 : 0;
 		m_MonsterTarget = null;
 		m_AtkInterval = 0;
 		m_nNavRun=1;
@@ -775,6 +776,7 @@ public class MonsterAI : AnimateMsgAccepter
 			if(null != ef_Auto)
 			{
 				ObjectPool.poolHandle.DestroyObject(ef_Auto);
+				ef_Auto = null;
 			}
 		}
 		else
@@ -2859,7 +2861,12 @@ public class MonsterAI : AnimateMsgAccepter
 				{
 					SetAnimationStateId(m_AniIdAttack,true);
 					SetMoveSpeedRate(1.0f);
-				}			
+				}
+				else
+				{
+					SetAnimationStateId(m_AniIdStand);
+					SetMoveSpeedRate(1.0f);
+				}
 			}
 			else
 			{
@@ -3331,8 +3338,8 @@ public class MonsterAI : AnimateMsgAccepter
 	}
 	
 	/// <summary>
-	/// Copy side of NetSendPatrolInfo: stores the received point, clears arrival and re-enables the
-	/// agent.
+	/// Copy side of NetSendPatrolInfo: stores the received point at this monster's height, clears
+	/// arrival, re-enables the agent and walks there.
 	/// </summary>
 	public void SyncMonsterPatrol(ExitGames.Client.Photon.Hashtable ht)
 	{
@@ -3343,11 +3350,12 @@ public class MonsterAI : AnimateMsgAccepter
 
 		float[] patrol_pos = (float[])(ht[(byte)ParameterCode.patrol_new_pos]);
 		m_PatrolNewPos.x = patrol_pos[0];
-		m_PatrolNewPos.y = m_PosBorn.y;
+		m_PatrolNewPos.y = m_localTrans.position.y;
 		m_PatrolNewPos.z = patrol_pos[1];
 		AgentRunOrMove(false);
 		m_bPatrolArrived = false;
 		RunNavAgent();
+		NavAgent_Desti(m_PatrolNewPos, m_PatrolStopDis, m_walkSpeed);
 	}
 	
 	

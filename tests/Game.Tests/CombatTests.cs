@@ -383,7 +383,7 @@ public class CombatTests
         Assert.Empty(Driver.Exceptions);
     }
 
-    [Fact] // K7; K4 drop request
+    [Fact] // K7 (MonsterAI.cs:3342: a copy walks the patrol point it is sent); K4 drop request
     public void MasterMonsterRaisesItsChangesCopiesApplyThemAndAHitAsksForOneDrop()
     {
         GameServerStandIn server = World.Online();
@@ -423,6 +423,11 @@ public class CombatTests
                 if (r.Code == NetEventType.LOGIC_SERVER_CHANGE_TARGET)
                 {
                     Assert.Same(hero.transform, copy.GetTarget());
+                }
+                if (r.Code == NetEventType.LOGIC_MONSTER_PATROL_CHANGE)
+                {
+                    float[] point = (float[])r.Data[(byte)ParameterCode.patrol_new_pos];
+                    Assert.Equal(new Vector3(point[0], 0, point[1]), copy.GetComponent<NavMeshAgent>().destination);
                 }
             }
             Assert.Equal(new byte[] { 151, 152, 151, 155, 151, 155, 150, 154, 151, 153 }, codes);
