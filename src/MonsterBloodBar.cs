@@ -12,6 +12,8 @@ public class MonsterBloodBar : MonoBehaviour {
 	
 	public GameObject bossBloodBar;
 
+	private Health currentHealth;
+
 	// Use this for initialization
 	void Start () {
 		GlobalTools.Instance.OnMonsterApear+=OnMonsterApear;
@@ -21,6 +23,12 @@ public class MonsterBloodBar : MonoBehaviour {
 	private void OnMonsterApear(Health h,string szName,int lv,int BarNum)
 	{
 		gameObject.SetActive(true);
+		if (currentHealth != null)
+		{
+			currentHealth.OnHurt-=OnHurt;
+			currentHealth.OnDie-=OnDie;
+		}
+		currentHealth = h;
 		h.OnHurt+=OnHurt;
 		h.OnDie+=OnDie;
 		UpdateHeath(h);

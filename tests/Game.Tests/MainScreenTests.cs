@@ -499,7 +499,7 @@ public class MainScreenTests : IDisposable
         Assert.Empty(Driver.Exceptions);
     }
 
-    // E17
+    // E17 (MonsterBloodBar.cs:21: a monster announced earlier no longer moves the bar)
     [Fact]
     public void MonsterBarShowsTheAnnouncedMonsterUntilItDiesOrABossBarShows()
     {
@@ -514,6 +514,12 @@ public class MainScreenTests : IDisposable
         Assert.True(bar.gameObject.activeSelf);
         h.OnDamage(150, Vector3.zero, 0, 0, 0f, 0f, 0);
         Assert.Equal(0.25f, bar.slider.sp.transform.localScale.x);
+        Health wolf = new GameObject("wolf").AddComponent<Health>();
+        wolf.maxHealth = wolf.health = 100;
+        GlobalTools.Instance.OnMonsterApear(wolf, "Wolf", 5, 1);
+        h.OnDamage(10, Vector3.zero, 0, 0, 0f, 0f, 0);
+        Assert.Equal(1f, bar.slider.sp.transform.localScale.x);
+        GlobalTools.Instance.OnMonsterApear(h, "Orc", 5, 1);
         h.OnDamage(80, Vector3.zero, 0, 0, 0f, 0f, 0);
         Assert.Equal(0f, bar.slider.sp.transform.localScale.x);
         h.Revive();
