@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CSVHelper;
 
 
@@ -20,8 +21,8 @@ public class MonsterConfig
     public int   baseAiType;
     public int   patrolRange;
 	/// <summary>
-	/// Float columns like this one go through float.TryParse without a culture argument, so the
-	/// decimal separator follows the current culture. A cell that fails to parse becomes 0.
+	/// Float columns like this one go through float.TryParse with the invariant culture, so the
+	/// decimal separator is always a dot. A cell that fails to parse becomes 0.
 	/// </summary>
 	public float Patrol;
     public float randomPatrol;            
@@ -82,14 +83,14 @@ public class MonsterConfig
             if (strs.Length > 3 && !string.IsNullOrEmpty(strs[3])) int.TryParse(strs[3], out elem.baseExp);
             if (strs.Length > 4 && !string.IsNullOrEmpty(strs[4])) int.TryParse(strs[4], out elem.baseAiType);
             if (strs.Length > 5 && !string.IsNullOrEmpty(strs[5])) int.TryParse(strs[5], out elem.patrolRange);
-			if (strs.Length > 6 && !string.IsNullOrEmpty(strs[6])) float.TryParse(strs[6], out elem.Patrol);
-            if (strs.Length > 7 && !string.IsNullOrEmpty(strs[7])) float.TryParse(strs[7], out elem.randomPatrol);
-            if (strs.Length > 8 && !string.IsNullOrEmpty(strs[8])) float.TryParse(strs[8], out elem.FoeceBackResistance);
-            if (strs.Length > 9 && !string.IsNullOrEmpty(strs[9])) float.TryParse(strs[9], out elem.pow);
-            if (strs.Length > 10 && !string.IsNullOrEmpty(strs[10])) float.TryParse(strs[10], out elem.range);
-            if (strs.Length > 11 && !string.IsNullOrEmpty(strs[11])) float.TryParse(strs[11], out elem.viewRange);
-            if (strs.Length > 12 && !string.IsNullOrEmpty(strs[12])) float.TryParse(strs[12], out elem.attackInterval);
-            if (strs.Length > 13 && !string.IsNullOrEmpty(strs[13])) float.TryParse(strs[13], out elem.randomAttack);
+			if (strs.Length > 6 && !string.IsNullOrEmpty(strs[6])) float.TryParse(strs[6], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.Patrol);
+            if (strs.Length > 7 && !string.IsNullOrEmpty(strs[7])) float.TryParse(strs[7], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.randomPatrol);
+            if (strs.Length > 8 && !string.IsNullOrEmpty(strs[8])) float.TryParse(strs[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.FoeceBackResistance);
+            if (strs.Length > 9 && !string.IsNullOrEmpty(strs[9])) float.TryParse(strs[9], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.pow);
+            if (strs.Length > 10 && !string.IsNullOrEmpty(strs[10])) float.TryParse(strs[10], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.range);
+            if (strs.Length > 11 && !string.IsNullOrEmpty(strs[11])) float.TryParse(strs[11], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.viewRange);
+            if (strs.Length > 12 && !string.IsNullOrEmpty(strs[12])) float.TryParse(strs[12], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.attackInterval);
+            if (strs.Length > 13 && !string.IsNullOrEmpty(strs[13])) float.TryParse(strs[13], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.randomAttack);
             if (strs.Length > 14 && !string.IsNullOrEmpty(strs[14])) int.TryParse(strs[14], out elem.attackType);
             if (strs.Length > 15 && !string.IsNullOrEmpty(strs[15])) int.TryParse(strs[15], out elem.defPhysic);
             if (strs.Length > 16 && !string.IsNullOrEmpty(strs[16])) int.TryParse(strs[16], out elem.defIce);
@@ -104,9 +105,9 @@ public class MonsterConfig
             if (strs.Length > 25 && !string.IsNullOrEmpty(strs[25])) int.TryParse(strs[25], out elem.DropMoneyRandom);
             // DropMoneyRate is parsed as a float while DropMoneyRandom just before it is parsed as
             // an int, so a fractional value is kept here but would turn DropMoneyRandom into 0.
-            if (strs.Length > 26 && !string.IsNullOrEmpty(strs[26])) float.TryParse(strs[26], out elem.DropMoneyRate);
-			if (strs.Length > 27 && !string.IsNullOrEmpty(strs[27])) float.TryParse(strs[27], out elem.RunSpeed);
-			if (strs.Length > 28 && !string.IsNullOrEmpty(strs[28])) float.TryParse(strs[28], out elem.WalkSpeed);
+            if (strs.Length > 26 && !string.IsNullOrEmpty(strs[26])) float.TryParse(strs[26], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.DropMoneyRate);
+			if (strs.Length > 27 && !string.IsNullOrEmpty(strs[27])) float.TryParse(strs[27], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.RunSpeed);
+			if (strs.Length > 28 && !string.IsNullOrEmpty(strs[28])) float.TryParse(strs[28], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elem.WalkSpeed);
             if (strs.Length > 29 && !string.IsNullOrEmpty(strs[29])) int.TryParse(strs[29], out elem.backWhenLoseTarget);
 			if (strs.Length > 30 && !string.IsNullOrEmpty(strs[30])) int.TryParse(strs[30], out elem.callSupport);
             // Column 31 is the last one read, and any extra fields in the row are ignored.
