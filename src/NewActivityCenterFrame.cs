@@ -166,13 +166,14 @@ public class NewActivityCenterFrame : IFrame
 		int lk=0;
 
 		// 表排序
-		SortActivitiesQue(m_List);
+		List<UINewActivityCenterElement> shown = m_List.GetRange(0, t);
+		SortActivitiesQue(shown);
 		
 		// After sorting, each entry's index is its new slot, and slot i is placed i*120 units
 		// below the template, so slot 2 sits 240 lower.
-		foreach(UINewActivityCenterElement act in m_List)
+		foreach(UINewActivityCenterElement act in shown)
 		{
-			m_List[lk].index = lk;
+			act.index = lk;
 			items.Add(act.transform);
 			lk++;
 		}
