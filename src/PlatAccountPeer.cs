@@ -52,6 +52,15 @@ public class PlatAccountPeer : IPhotonPeerListener
     /// </summary>
     public static bool PlatexitUpdate = false;
     /// <summary>
+    /// Set by Connect when it starts the worker loop and cleared by Update as it exits.
+    /// </summary>
+    private static volatile bool m_UpdateRunning = false;
+    /// <summary>
+    /// Set on the worker thread when the guest UserId preference must be reset to 0; applied by
+    /// UpdatePlatAccountPeer_Event.
+    /// </summary>
+    private volatile bool m_ResetGuestUserId = false;
+    /// <summary>
     /// Results waiting for the game; every access locks the queue itself, because the producers run
     /// on the worker thread.
     /// </summary>
@@ -103,6 +112,11 @@ public class PlatAccountPeer : IPhotonPeerListener
         Monitor.Enter(mEvents);
         nCount = mEvents.Count;
         Monitor.Exit(mEvents);
+        if (m_ResetGuestUserId)
+        {
+            m_ResetGuestUserId = false;
+            PlayerPrefs.SetInt("UserId", 0);
+        }
         if (nCount > 0)
         {
             AccountPeer_EventArgs _Event;
@@ -171,6 +185,7 @@ public class PlatAccountPeer : IPhotonPeerListener
 			// send.
 			Game.Instance.m_GameAccountStatus = accountStatus;
             // The value 1 is passed as the state object, and Update ignores it.
+            m_UpdateRunning = true;
             ThreadPool.QueueUserWorkItem(Update, 1);
 
             // Stamped with the adjusted clock for the 30-second check in CanAutoDisconnect.
@@ -207,6 +222,10 @@ public class PlatAccountPeer : IPhotonPeerListener
         }
         finally
         {
+            if (!m_UpdateRunning)
+            {
+                PlatexitUpdate = false;
+            }
             Monitor.Exit(TestLock);
             Instance.m_GameCurStatus = GameStatus.GAME_STATUS_NONE;
         }
@@ -232,6 +251,7 @@ public class PlatAccountPeer : IPhotonPeerListener
                 else
                 {
                     resetEvent.Set();
+                    m_UpdateRunning = false;
                     PlatexitUpdate = false;
                     return;
                 }
@@ -255,6 +275,7 @@ public class PlatAccountPeer : IPhotonPeerListener
             {
                 UTools.__LogError("error  " + exception.Message);
                 resetEvent.Set();
+                m_UpdateRunning = false;
                 PlatexitUpdate = false;
                 return;
             }
@@ -264,6 +285,7 @@ public class PlatAccountPeer : IPhotonPeerListener
             }
         }
         UTools.__LogInfo("exit =======================");
+        m_UpdateRunning = false;
         PlatexitUpdate = false;
     }
 
@@ -380,11 +402,12 @@ public class PlatAccountPeer : IPhotonPeerListener
                     {
                         string additional = (string)operationResponse.Parameters[3];
                     }
-                    // A successful login while a bind is pending resets the stored guest UserId
-                    // preference to 0 and clears the flag, so this happens once per bind.
+                    // A successful login while a bind is pending has the stored guest UserId
+                    // preference reset to 0 when the queue is next drained, and clears the flag,
+                    // so this happens once per bind.
                     if (Game.Instance.GoogleAccountBindFlag == true)
                     {
-                        PlayerPrefs.SetInt("UserId", 0);
+                        PlatAccountPeer.Instance.m_ResetGuestUserId = true;
                         Game.Instance.GoogleAccountBindFlag = false;
                         UnityEngine.Debug.Log("----Ret_Ok,delete guest userid-----:");
                     }
