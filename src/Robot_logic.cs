@@ -931,7 +931,7 @@ public class Robot_logic: IPhotonPeerListener
                 break;
             }
         }
-        return 1;
+        return CopyID;
     }
 
     /// <summary>
