@@ -478,6 +478,8 @@ public class SKBonjour
 
 		if (string.IsNullOrEmpty(UIServer.ChooseServer))
 		{
+			if (GlobalTools.Instance.onShaLou != null)
+				GlobalTools.Instance.onShaLou(false);
 			return;
 		}
 		else
@@ -497,9 +499,17 @@ public class SKBonjour
 			{
 				// Dns.GetHostEntry blocks the calling thread until resolution finishes. Only the
 				// first returned address is used: a host resolving to address A with port 5055
-				// gives "A:5055". If resolution returns nothing, login stops here, and
-				// GameServerIP keeps its previous value.
-				IPHostEntry en = Dns.GetHostEntry(ServerConfig.dic[UIServer.ChooseServer].IP);
+				// gives "A:5055". If resolution fails or returns nothing, login stops here with
+				// the indicator off, and GameServerIP keeps its previous value.
+				IPHostEntry en = null;
+				try
+				{
+					en = Dns.GetHostEntry(ServerConfig.dic[UIServer.ChooseServer].IP);
+				}
+				catch (Exception)
+				{
+					en = null;
+				}
 				if (en != null && en.AddressList.Length > 0)
 				{
 					Game.Instance.GameServerIP = en.AddressList[0].ToString() + ":" + ServerConfig.dic[UIServer.ChooseServer].port;
@@ -507,6 +517,8 @@ public class SKBonjour
 				}
 				else
 				{
+					if (GlobalTools.Instance.onShaLou != null)
+						GlobalTools.Instance.onShaLou(false);
 					return;
 				}
 			}
