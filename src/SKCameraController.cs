@@ -313,8 +313,12 @@ CA4c3diMdRtLENExPjuykuFBulxKKtfmAg0d+kGl+XW/BzYujqTnMp38yGBfz4Y=
 			                    StartCoroutine(SendRequest(post_data,  
 			                                               delegate(string r, string e) { 
 				                    Debug.Log( "Enter BoaCompra payment_6" );
-				                // Text and error are joined before parsing, so when an error
-				                // string comes back it becomes part of what is parsed.
+				                // A request that comes back with an error stops here; otherwise
+				                // the response text is parsed.
+				                if (!string.IsNullOrEmpty(e))
+				                {
+					                return;
+				                }
 				                response = r + e;
 			                    
 			                    JSONObject jsonDataItemObject = new JSONObject ( response );

@@ -123,10 +123,11 @@ public class PlatformTests
         World.Until(() => PlatAccountPeer.Instance.peer == null, "the purchase was not consumed");
     }
 
-    // D25 (SKCameraController.cs:262), D28 (DrawIxvirioPayFootPage.cs.cs:88, 97): a web order is posted at the
-    // reply item's price, the checkout loads under the footer, whose buttons close it and open the help pages.
+    // D25 (SKCameraController.cs:262, 319), D28 (DrawIxvirioPayFootPage.cs.cs:88, 97): a web order is posted at the
+    // reply item's price; the failed order request saves no order and loads no checkout. The footer's buttons
+    // close the web view and open the help pages.
     [Fact]
-    public void WebOrderLoadsTheCheckoutAndTheFooterButtonsCloseIt()
+    public void FailedWebOrderLoadsNoCheckoutAndTheFooterButtonsCloseIt()
     {
         using var server = NetworkTests.LoginServer(NetworkTests.PayReply(2, 50, "SN-2", "499"));
         PayAs(SouthAmericanPayType.Type_BoaCompra);
@@ -134,11 +135,13 @@ public class PlatformTests
         UniWebView web = footer.GetComponentInChildren<UniWebView>();
         web.gameObject.tag = "go_UniWebViewObject";
         PlatAccountPeer.Instance.Connect(GameAccountStatus.GAME_ACCOUNT_STATUS_PAYFOR);
-        World.Until(() => web.IsLoading);
+        World.Until(() => Driver.WebPosts.Count == 1);
+        World.Tick(2);
         string[] form = Driver.WebPosts.Single().Split(' ', '&');
         Assert.Contains("price=4.99", form);
         Assert.Contains("payload=SN-2", form);
-        Assert.Equal("https://payment.shop.example/store/purchase/order-info?order=&language=pt-BR", web.url);
+        Assert.False(web.IsLoading || PlayerPrefs.HasKey("last_order"));
+        DrawIxvirioPayFootPage.SetState(DrawIxvirioPayFootPage.PurchaseState.BUYING);
 
         float w = Screen.width, h = Screen.height;
         Driver.ClickGui(new Vector2(w * 0.12f, h * 0.9f));
