@@ -4,8 +4,8 @@
  * requests the font asynchronously and chooses the text: a localized key when no role data is set,
  * otherwise the role name. For the player's own character, LateUpdate rebuilds a multi-line tag
  * each frame with peerage, guild, VIP or GM tag, and name. OnWillRenderObject sets a coloured-name
- * tag whenever the character is rendered. Both paths do nothing until the font, both cameras, the
- * effect root and the hero object exist.
+ * tag whenever any other character is rendered. Both paths do nothing until the font, both cameras,
+ * the effect root and the hero object exist.
  */
 using UnityEngine;
 using System;
@@ -284,7 +284,8 @@ public class UINormalHeadInfor : MonoBehaviour
 
     /// <summary>
     /// Runs once for each camera rendering this object; it shares the lazy panel setup with
-    /// ShowHeroHeadInfo but replaces the text with the role name in its RoleNameColor.
+    /// ShowHeroHeadInfo but replaces the text with the role name in its RoleNameColor, except for
+    /// the player's own character.
     /// </summary>
     void OnWillRenderObject()
     {
@@ -351,7 +352,7 @@ public class UINormalHeadInfor : MonoBehaviour
 
         if (null != lb_infor)
         {
-            if (null != m_roleData && m_roleData.DataRaw != null)
+            if (null != m_roleData && m_roleData.DataRaw != null && m_roleData.DataRaw.RoleID != Hero.MyHero.RoleId)
             {
                 if (m_roleData.DataRaw.Level <= 0)
                 {

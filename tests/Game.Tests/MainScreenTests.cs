@@ -482,6 +482,7 @@ public class MainScreenTests : IDisposable
         tag.m_roleData = rd;
         tag.m_Offset = new Vector3(0, 2, 0);
         World.Tick(2);
+        rd.gameObject.SendMessage("OnWillRenderObject");
         Assert.Equal(new[] { "[00d2ff]Baronet[-]\n[FFCC33]<Owls>[-]\n[ffa500]GM[-] [ffffff]Hero[-]" }, Texts(root));
         rd.transform.position = new Vector3(-2, 0, 5);
         World.Tick();
