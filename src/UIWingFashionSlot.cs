@@ -72,12 +72,14 @@ public class UIWingFashionSlot : UIItemSlot
 	}
 
     /// <summary>
-    /// Null or non-equipment drags are rejected before equipment.TestTargetToWear is asked.
+    /// Null or non-equipment drags, and any drag on a slot without an equipment, are rejected
+    /// before equipment.TestTargetToWear is asked.
     /// </summary>
     public override bool IsCanDrop()
     {
         if (mDraggedItem == null)   return false;
         else if (!mDraggedItem.IsEquipment()) return false;
+        else if (equipment == null) return false;
         return equipment.TestTargetToWear(mDraggedItem);
     }
 
