@@ -11,7 +11,7 @@ public struct UniWebViewMessage
 			scheme = strTokens[0];
 			string temp = string.Empty;
 			for (int i = 1; i < strTokens.Length; ++i) {
-				temp += strTokens[i];
+				temp += (i > 1 ? "://" : string.Empty) + strTokens[i];
 			}
 			var argTokens = temp.Split(new char[] {'?'});
 	
