@@ -130,7 +130,7 @@ public class MonsterAI : AnimateMsgAccepter
 	/// would leave the array.
 	/// </summary>
 	public Vector3[]	m_PatrolPosList;
-	private int			m_PatrolStep = 1;
+	private int			m_PatrolStep;
 	private int			m_NextPatrolPos;
 	private float PatrolCD;
 	private float PatrolRandCD;
