@@ -319,7 +319,7 @@ CA4c3diMdRtLENExPjuykuFBulxKKtfmAg0d+kGl+XW/BzYujqTnMp38yGBfz4Y=
 				                {
 					                return;
 				                }
-				                response = r + e;
+				                response = r;
 			                    
 			                    JSONObject jsonDataItemObject = new JSONObject ( response );
 
