@@ -298,16 +298,19 @@ public class GuildTests
         Press("GuildMemberListFrame/btn_Promotion");
         Assert.Equal(3L, Sent(server, GuildEventEnum.Promotion).Get(Basic.MEMBERID));
         Assert.Equal(1, GM.dic_GuildMemberList[3].m_duty);
+        Assert.Equal("Member promoted.", World.Tips().Last());
         Assert.False(GM.IsPromotion());
         Press("GuildMemberListFrame/lab_Members1");
         Press("GuildMemberListFrame/btn_Demotion");
         Assert.Equal(2L, Sent(server, GuildEventEnum.Demotion).Get(Basic.MEMBERID));
         Assert.Equal(0, GM.dic_GuildMemberList[2].m_duty);
+        Assert.Equal(Loc("DemotionSucceed"), World.Tips().Last());
         Assert.True(GM.IsPromotion());
         Press("GuildMemberListFrame/lab_Members3");
         Press("GuildMemberListFrame/btn_Expel");
         Assert.Equal(4L, Sent(server, GuildEventEnum.KickOut).Get(Basic.MEMBERID));
         Assert.False(GM.dic_GuildMemberList.ContainsKey(4));
+        Assert.Equal("Member expelled.", World.Tips().Last());
         Assert.Equal("#2<1, >System#Cat was expelled from the guild.", Sent(server, GuildEventEnum.GuildChat).Get(Guild.GUILD_MESSAGE));
         Press("GuildMemberListFrame/lab_Members2");
         Press("GuildMemberListFrame/btn_Transfer");
@@ -315,6 +318,7 @@ public class GuildTests
         Assert.Equal(new object[] { 3L, "Bob" }, new[] { transfer.Get(Basic.MEMBERID), transfer.Get(Basic.ROLE_NAME) });
         Assert.Equal(new[] { 0, 2 }, new int[] { GM.dic_GuildMemberList[1].m_duty, GM.dic_GuildMemberList[3].m_duty });
         Assert.Equal("Bob", GM.GuildInfo.m_guildChairman);
+        Assert.Equal(Loc("TransferSucceed"), World.Tips().Last());
         Assert.StartsWith("Bob Lv.10 " + Loc("GuildDuty2"), frame.lab_Members[2].text);
         Assert.False(frame.lab_Members[3].gameObject.activeSelf);
 
@@ -326,7 +330,7 @@ public class GuildTests
         Press("GuildMemberListFrame/btn_Power");
         Assert.Equal(3000, Sent(server, GuildEventEnum.ModifyAutoJoinGuild).Get(Guild.AUTO_JOIN));
         Assert.Equal(3000, GM.GuildInfo.m_autoJoinCombat);
-        Assert.Equal(new[] { "Member promoted.", Loc("DemotionSucceed"), "Member expelled.", Loc("TransferSucceed"), Loc("ModilyPowerSucceed") }, World.Tips());
+        Assert.Equal(Loc("ModilyPowerSucceed"), World.Tips().Last());
     }
 
     // F9: the member screen's blessing button opens the blessing screen with its info; Bless blesses the picked member, who is marked;
