@@ -155,12 +155,12 @@ public class FightAttrAddFrame : IFrame
         if (!startRecord)
         {
             btn_StartREC.transform.FindChild("sprite").GetComponent<UISprite>().spriteName = "kaishi";
-            SKBonjour.StartRecord();
+            SKBonjour.StopRecord();
         }
         else
         {
             btn_StartREC.transform.FindChild("sprite").GetComponent<UISprite>().spriteName = "tingzhi";
-            SKBonjour.StopRecord();
+            SKBonjour.StartRecord();
         }
     }
 
