@@ -372,12 +372,11 @@ public class GuildStoreFrame : IFrame
 
                 dumyPreview.ClearData();
                 int modelID = Hero.MyHero.EquipWingModelID;
-                // When the hero has an equipped wing model and fashion display is on, the hero's
-                // current models are shown instead of the preview arrays, so the selected item
-                // does not appear on the dummy.
+                // When the hero has an equipped wing model and fashion display is on, the dummy
+                // wears that wing instead of the preview wing.
                 if (modelID > 0 && FashionManager.m_bShowFashion)
                 {
-                    dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, Hero.MyHero.DressingModels, Hero.MyHero.WeaponID, modelID);
+                    dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, DressModels, WeaponId, modelID);
                 }
                 else
                 {
@@ -405,7 +404,7 @@ public class GuildStoreFrame : IFrame
                 int modelID = Hero.MyHero.EquipWingModelID;
                 if (modelID > 0 && FashionManager.m_bShowFashion)
                 {
-                    dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, Hero.MyHero.DressingModels, Hero.MyHero.WeaponID, modelID);
+                    dumyPreview.SetRoleData(Hero.MyHero.RoleType, Hero.MyHero.Sex, DressModels, WeaponId, modelID);
                 }
                 else
                 {

@@ -988,6 +988,11 @@ public class GuildTests
         Assert.Equal(1.3f, f.dumyPreview.mDummyPosition.transform.localScale.x, 3);
         World.Click(f.slots[3]);
         Assert.Equal(3701, f.dumyPreview.WingID);
+        Hero.MyHero.EquipWingModelID = 3801;
+        World.Click(f.slots[1]);
+        Assert.Equal(new[] { 201, 3801 }, new[] { f.dumyPreview.DressingModels[(int)EquipPart.Head], f.dumyPreview.WingID });
+        World.Click(f.slots[2]);
+        Assert.Equal(new[] { 901, 3801 }, new[] { f.dumyPreview.DressingModels[(int)EquipPart.Head], f.dumyPreview.WingID });
         Assert.Empty(Driver.Exceptions);
     }
 
