@@ -481,7 +481,7 @@ public class rectangle : TargetsFindLogic
 					dot = Vector3.Dot(directionTmp.normalized, directionToTarget);
 				}
 				float dot2 = dot*dot;
-				float width2 = dist * (1- dot2);
+				float width2 = dist - dot2;
 
 				// The limit is the same for every target: nDist 5 and nFanDegree 0.6 give 25 ×
 				// 0.64 = 16.

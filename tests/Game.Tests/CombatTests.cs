@@ -582,8 +582,7 @@ public class CombatTests
         Assert.Equal(new[] { "ahead", "far", "post" }, Find(new Sputtering(), caster, 10, 0));
         Assert.Equal(new[] { "ahead", "post" }, Find(new Line_Capsule(), caster, 4, 0.5f));
         Assert.Equal(new[] { "caster" }, Find(new Self(), caster, 4, 0));
-        Assert.Contains("behind", Find(new rectangle(), caster, 4, 0.6f));
-        Assert.Contains("ahead", Find(new rectangle(), caster, 4, 0.6f));
+        Assert.Equal(new[] { "ahead", "behind" }, Find(new rectangle(), caster, 4, 0.9f));
         Assert.Equal(new[] { "ahead" }, Find(new SquareLine(), caster, 4, 0.99f));
         Assert.Equal(new[] { "ahead", "diagonal", "side" }, Find(new SquareLine(), caster, 4, 0.7f));
     }
