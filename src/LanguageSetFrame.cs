@@ -126,12 +126,12 @@ public class LanguageSetFrame : MonoBehaviour
 	}
 	/// <summary>
 	/// Applies the saved language, falling back to the first listed one when nothing is saved; if
-	/// Language.dic is empty, language stays null and the current language is left unchanged.
+	/// no language is listed, language stays null and the current language is left unchanged.
 	/// </summary>
 	void OnReturn(GameObject go)
 	{
 		string language=null;
-		if (Language.dic.Count>0) 
+		if (languageSum.Count>0) 
 		{
 			language = PlayerPrefs.GetString("LanguageSet",languageSum[0]);
 		}

@@ -234,6 +234,14 @@ public class WidgetTests
         World.Key(KeyCode.Escape);
         Assert.False(frame.gameObject.activeSelf);
         Assert.Equal(AndroidBackKeyFlag.CLOSE_UI, CommonUIManager.Instance.UIBackEventFlag);
+
+        // A login language number missing from the table leaves the list empty: return keeps the language.
+        LanguageSetFrame.languageSum.Clear();
+        frame.gameObject.SetActive(true);
+        World.Click(frame.btn_Return);
+        LanguageSetFrame.existLanguage = null;
+        Assert.Equal("English", Localization.instance.currentLanguage);
+        Assert.False(frame.gameObject.activeSelf);
     }
 
     // B14
